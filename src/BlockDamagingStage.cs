@@ -1,0 +1,54 @@
+using UnityEngine;
+
+
+public class BlockDamagingStage : BlockDamaging
+{
+	public BlockDamagingStage()
+	{
+	}
+
+	public override bool IsSideSolid(BlockValue _blockValue, BlockFace crossingFace)
+	{
+		return true;
+	}
+
+	public override float GetFaceFactor(BlockValue _blockValue, BlockFace crossingFace)
+	{
+		return 1f;
+	}
+
+	public override bool CanPlaceBlockAt(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
+	{
+		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && Block.list[(int)_world.GetBlock(_blockPos - Vector3i.up).type].shape.IsSolidCube;
+	}
+
+	public override BlockValue InitBlockState(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, Entity3 _ea)
+	{
+		// The stage is how far this block's id lies past the base id, so base+3 is stage 3.
+		_blockValue.damage = (byte)((int)_blockValue.type - (int)this.baseBlockValue.type);
+		return _blockValue;
+	}
+
+	public override bool OnHitByEntity(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity2 _targetEntity)
+	{
+		// Later stages hurt less: stage 0 deals 35, stage 6 deals 5.
+		this.damage = (6 - (int)_blockValue.damage + 1) * 5;
+		if (!base.OnHitByEntity(_world, _x, _y, _z, _blockValue, _targetEntity))
+		{
+			return false;
+		}
+		int _damagePoints = GameConstants.BlockDestroyDamage;
+		// Below stage 5, a hit moves to the next id if that id shares this base, and applies 1
+		// point. From stage 5 on it applies full destroy damage.
+		if (_blockValue.damage < 5)
+		{
+			if ((int)Block.list[(int)_blockValue.type + 1].baseBlockValue.type == (int)this.baseBlockValue.type)
+			{
+				_blockValue.type += 1;
+			}
+			_damagePoints = 1;
+		}
+		this.OnBlockDamaged(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity2.InvalidEntityId);
+		return true;
+	}
+}

@@ -1,0 +1,199 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using System.Collections;
+
+public class BlockTickScheduler
+{
+	public bool ProcessImmediately;
+	private int randomSeed;
+	private World world;
+	private bool tickEvenChunks;
+	private SortedList scheduledTicks;
+	private HashSet<ScheduledBlockTick> scheduledTicksSet;
+
+	public BlockTickScheduler(World _world)
+	{
+		scheduledTicks = new SortedList(new TickTimeComparer());
+		scheduledTicksSet = new HashSet<ScheduledBlockTick>();
+		world = _world;
+		randomSeed = new System.Random().Next();
+	}
+
+	public void Tick(HashSet<long> _activeChunks, EntityPlayer _thePlayer)
+	{
+		if (!GameManager.bTickingActive)
+		{
+			return;
+		}
+		if (!world.IsRemote())
+		{
+			ProcessScheduledTicks(false);
+		}
+		if (!world.IsRemote())
+		{
+			tickChunks(_activeChunks, tickEvenChunks);
+			tickEvenChunks = !tickEvenChunks;
+		}
+		if (_thePlayer != null)
+		{
+			Vector3i vector3i = World.worldToBlockPos(_thePlayer.position);
+			RandomDisplayTicks(vector3i.x, vector3i.y, vector3i.z);
+		}
+	}
+
+	public void ScheduleBlockTick(Vector3i _pos, int _blockId, int _ticks)
+	{
+		byte i = 8;
+		// The tick is dropped if the area within 8 blocks is not loaded.
+		if (!world.IsChunkAreaLoaded(_pos.x - i, _pos.y - i, _pos.z - i, _pos.x + i, _pos.y + i, _pos.z + i))
+		{
+			return;
+		}
+		if (ProcessImmediately)
+		{
+			BlockValue vox = world.GetBlock(_pos);
+			if (vox.type == _blockId && vox.type > 0)
+			{
+				Block.list[vox.type].UpdateTick(world, _pos, vox);
+			}
+			return;
+		}
+		ScheduledBlockTick item = new ScheduledBlockTick(_pos, _blockId);
+		if (_blockId > 0)
+		{
+			item.SetScheduledTime((ulong)((long)_ticks + (long)world.gameTime));
+		}
+		if (!scheduledTicksSet.Contains(item))
+		{
+			scheduledTicksSet.Add(item);
+			scheduledTicks.Add(item, null);
+		}
+	}
+
+	private bool ProcessScheduledTicks(bool _force)
+	{
+		int num = scheduledTicks.Count;
+		// The sorted list and the set must always hold the same entries; a count mismatch means
+		// they have drifted apart.
+		if (num != scheduledTicksSet.Count)
+		{
+			throw new Exception("Err");
+		}
+		// At most 1000 ticks run per call; the rest wait for later calls.
+		if (num > 1000)
+		{
+			num = 1000;
+		}
+		for (int i = 0; i < num; i++)
+		{
+			ScheduledBlockTick scheduledTick = (ScheduledBlockTick)scheduledTicks.GetKey(0);
+			// The list is ordered by scheduled time, so the first entry not yet due ends the scan.
+			// Passing _force runs entries regardless of time.
+			if (!_force && scheduledTick.scheduledTime > world.gameTime)
+			{
+				break;
+			}
+			// Both collections are removed from before UpdateTick runs, so a block that
+			// reschedules itself during its own tick is queued again instead of being dropped as a
+			// duplicate.
+			scheduledTicks.Remove(scheduledTick);
+			scheduledTicksSet.Remove(scheduledTick);
+			byte i2 = 8;
+			if (world.IsChunkAreaLoaded(scheduledTick.position.x - i2, scheduledTick.position.y - i2, scheduledTick.position.z - i2, scheduledTick.position.x + i2, scheduledTick.position.y + i2, scheduledTick.position.z + i2))
+			{
+				BlockValue vox = world.GetBlock(scheduledTick.position);
+				// The block may have changed since scheduling, so only a matching, non-empty block
+				// is ticked.
+				if (vox.type == scheduledTick.blockId && vox.type > 0)
+				{
+					Block.list[vox.type].UpdateTick(world, scheduledTick.position, vox);
+				}
+			}
+		}
+		return !(scheduledTicks.Count == 0);
+	}
+
+	private void RandomDisplayTicks(int _x, int _y, int _z)
+	{
+		int fd = GameConstants.randomDisplayTickRange;
+		for (int i = 0; i < 1000; i++)
+		{
+			for (int j = 0; j < world.ChunkClusters.Count; j++)
+			{
+				if (world.ChunkClusters[j] != null)
+				{
+					ChunkCluster chunkCluster = world.ChunkClusters[j];
+					Vector3 position = (new Vector3(_x, _y, _z) - chunkCluster.Position) / chunkCluster.GetScale();
+					Vector3i vector3i = World.worldToBlockPos(position);
+					// Subtracting two draws gives offsets from -(fd-1) to fd-1 that cluster near
+					// zero.
+					int num = vector3i.x + world.GetRand().Next(fd) - world.GetRand().Next(fd);
+					int num2 = vector3i.y + world.GetRand().Next(fd) - world.GetRand().Next(fd);
+					int num3 = vector3i.z + world.GetRand().Next(fd) - world.GetRand().Next(fd);
+					if (num2 > 0 && num2 < 256)
+					{
+						BlockValue vox = chunkCluster.GetBlock(num, num2, num3);
+						if (vox.type > 0)
+						{
+							Block.list[vox.type].RandomDisplayTick(world, num, num2, num3, vox);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	private void tickChunks(HashSet<long> _activeChunkSet, bool _bTickEvenChunks)
+	{
+		foreach (long item in _activeChunkSet)
+		{
+			if (UnityEngine.Random.value < 0.25f)
+			{
+				Chunk chunkSync = world.ChunkCache.GetChunkSync(item);
+				TickChunk(chunkSync);
+			}
+		}
+		for (int i = 1; i < world.ChunkClusters.Count; i++)
+		{
+			if (world.ChunkClusters[i] != null)
+			{
+				List<Chunk> chunkArrayCopySync = world.ChunkClusters[i].GetChunkArrayCopySync();
+				for (int j = 0; j < chunkArrayCopySync.Count; j++)
+				{
+					TickChunk(chunkArrayCopySync[j]);
+				}
+			}
+		}
+	}
+
+	private void TickChunk(Chunk _chunk)
+	{
+		if (_chunk != null && !_chunk.NeedsLightCalculation)
+		{
+			Vector3i worldPos = _chunk.GetWorldPos();
+			for (int i = 0; i < 256; i++)
+			{
+				if (_chunk.GetTickRefCount(i) == 0)
+				{
+					continue;
+				}
+				for (int j = 0; j < 3; j++)
+				{
+					// The int arithmetic wraps on overflow. Bits 0-3 of num give x and bits 8-11
+					// give z, each 0..15, e.g. num 0x0A3 gives x 3, z 0.
+					randomSeed = randomSeed * 3 + 1013904223;
+					int num = randomSeed >> 2;
+					int num2 = num & 0xF;
+					int num3 = (num >> 8) & 0xF;
+					BlockValue vox = _chunk.GetBlock(num2, i, num3);
+					Block block = Block.list[vox.type];
+					if (block != null && block.IsRandomlyTick())
+					{
+						block.UpdateTick(world, new Vector3i(num2 + worldPos.x, i, num3 + worldPos.z), vox);
+					}
+				}
+			}
+		}
+	}
+}

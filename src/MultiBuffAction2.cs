@@ -1,0 +1,104 @@
+using System.IO;
+
+public class MultiBuffAction2 : NetPackage
+{
+	private int instigatorId;
+
+	private int entityId;
+
+	private string buffClassId;
+
+	private bool debuff;
+
+	private float chance;
+
+	public MultiBuffAction2()
+	{
+	}
+
+	public MultiBuffAction2(int insitgatorId, Entity3 target, string buffClassId, float chance, bool debuff) : this(insitgatorId, target.entityId, buffClassId, chance, debuff)
+	{
+	}
+
+	public MultiBuffAction2(int insitgatorId, int entityId, string buffClassId, float chance, bool debuff)
+	{
+		this.instigatorId = insitgatorId;
+		this.entityId = entityId;
+		this.buffClassId = buffClassId;
+		this.debuff = debuff;
+		this.chance = chance;
+	}
+
+	public override MultiBuffActionType GetActionType()
+	{
+		return MultiBuffActionType.MultiBuffClassActionExecute;
+	}
+
+	public override void Read(BinaryReader _reader)
+	{
+		this.instigatorId = _reader.ReadInt32();
+		this.entityId = _reader.ReadInt32();
+		this.chance = _reader.ReadSingle();
+		this.buffClassId = _reader.ReadString();
+		this.debuff = _reader.ReadBoolean();
+	}
+
+	public override void Write(BinaryWriter _writer)
+	{
+		base.Write(_writer);
+		_writer.Write(this.instigatorId);
+		_writer.Write(this.entityId);
+		_writer.Write(this.chance);
+		_writer.Write(this.buffClassId);
+		_writer.Write(this.debuff);
+	}
+
+	public override void Execute(World _world, INetConnectionCallbacks _netConnectionCallback)
+	{
+		if (_world == null)
+		{
+			return;
+		}
+
+		Entity3 entityAlive = _world.GetEntity(this.entityId) as Entity3;
+
+		if (entityAlive != null)
+		{
+			if (_world.IsRemote())
+			{
+				if (!entityAlive.isEntityRemote)
+				{
+					this.ExecuteOnTarget(entityAlive);
+				}
+			}
+			else if (entityAlive.isEntityRemote)
+			{
+				this.SendToEntityOwner(_world);
+			}
+			else
+			{
+				this.ExecuteOnTarget(entityAlive);
+			}
+		}
+	}
+
+	private void ExecuteOnTarget(Entity3 target)
+	{
+		MultiBuffClass multiBuffClass = MultiBuffClass.FindClass(this.buffClassId);
+
+		if (multiBuffClass != null)
+		{
+			MultiBuffClassAction.Execute(this.instigatorId, multiBuffClass, target, this.chance, this.debuff);
+		}
+	}
+
+	private void SendToEntityOwner(World world)
+	{
+		world.gameNetwork.SendPackageToEntity(this.entityId, this.instigatorId, new MultiBuffAction2(this.instigatorId, this.entityId, this.buffClassId, this.chance, this.debuff));
+	}
+
+	public override int GetPriority()
+	{
+		return 0;
+	}
+}

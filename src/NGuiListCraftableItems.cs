@@ -1,0 +1,473 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// Crafting recipe list that regroups into collapsible categories plus a fixed "Scrap and Repair"
+/// section, and rebuilds whenever the bag or belt grid changes.
+/// </summary>
+public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
+{
+	/// <summary>
+	/// Per-row payload stored in NGuiListItem.userData; OnSelected reads it back to decide what a
+	/// click means.
+	/// </summary>
+	private struct ListItemData
+	{
+		public ListItemState State;
+
+		public string Name;
+
+		public Recipe Recipe;
+
+		public ListItemData(ListItemState _state, string _name, Recipe _recipe)
+		{
+			State = _state;
+			Name = _name;
+			Recipe = _recipe;
+		}
+
+		public ListItemData(ListItemState _state, string _name)
+		{
+			State = _state;
+			Name = _name;
+			Recipe = null;
+		}
+
+		/// <summary>
+		/// Used for the Breakdown and Repair rows, which carry neither a name nor a recipe.
+		/// </summary>
+		public ListItemData(ListItemState _state)
+		{
+			State = _state;
+			Name = string.Empty;
+			Recipe = null;
+		}
+	}
+
+	private enum ListItemState
+	{
+		NotCrafted,
+		Craftable,
+		Crafted,
+		ClosedCategory,
+		OpenCategory,
+		Breakdown,
+		Repair
+	}
+
+	public Transform InvGridCraftingGrid;
+
+	public Transform InvGridBag;
+
+	public Transform InvGridQuickAccess;
+
+	public AudioClip ClickItemSound;
+
+	private Color colorCrafted = Color.green;
+
+	private Color colorDefault = Color.white;
+
+	private Color colorCategory = new Color(225f / 255f, 1f, 124f / 255f);
+
+	private List<string> listRecipeNames = new List<string>();
+
+	private Dictionary<string, Recipe> recipesByName = new Dictionary<string, Recipe>();
+
+	private Dictionary<string, ListItemData> categoryStates = new Dictionary<string, ListItemData>();
+
+	private NGuiInvGridCrafting craftingGrid;
+
+	private NGuiInvGrid bagGrid;
+
+	private NGuiInvGrid quickAccessGrid;
+
+	private GameManager gameManager;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		gameManager = (GameManager)FindObjectOfType(typeof(GameManager));
+		if (InvGridCraftingGrid != null)
+		{
+			craftingGrid = InvGridCraftingGrid.GetComponent<NGuiInvGridCrafting>();
+		}
+		if (InvGridBag != null)
+		{
+			bagGrid = InvGridBag.GetComponent<NGuiInvGrid>();
+			bagGrid.AddChangeListener(this);
+		}
+		if (InvGridQuickAccess != null)
+		{
+			quickAccessGrid = InvGridQuickAccess.GetComponent<NGuiInvGrid>();
+			quickAccessGrid.AddChangeListener(this);
+		}
+		// Every category starts collapsed; UpdateRecipeList indexes this dictionary by group name,
+		// so a group missing here would throw there.
+		string[] groupNameArray = Groups.GetGroupNameArray(true, false);
+		foreach (string text in groupNameArray)
+		{
+			categoryStates.Add(text, new ListItemData(ListItemState.ClosedCategory, text));
+		}
+		// Not a real item group, so it is added by hand and must match the literal used in
+		// UpdateRecipeList and the text parsed in OnSelected.
+		categoryStates.Add("Scrap and Repair", new ListItemData(ListItemState.ClosedCategory, "Scrap and Repair"));
+		base.IsLocalized = true;
+	}
+
+	protected void OnEnable()
+	{
+		UpdateRecipeList();
+	}
+
+	/// <summary>
+	/// Rows are rebuilt from scratch on every call: category header, then its recipes when open,
+	/// then "Scrap and Repair" pushed to the top.
+	/// </summary>
+	private void UpdateRecipeList()
+	{
+		// Counts include the bag, the belt and whatever is held on the cursor, so a dragged stack
+		// still counts toward craftability.
+		Dictionary<ItemValue, int> sumOfItems = GetSumOfItems();
+		string[] categories = Groups.GetGroupNameArray(true, false);
+		List<NGuiListItem> list = new List<NGuiListItem>();
+		for (int i = 0; i < categories.Length; i++)
+		{
+			ListItemData categoryData = categoryStates[categories[i]];
+			// The "+" or "-" prefix marks closed or open; OnSelected strips it again to recover
+			// the dictionary key.
+			NGuiListItem nGuiListItem = new NGuiListItem(string.Format("{1}{0}", categories[i], categoryData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
+			nGuiListItem.userData = categoryStates[categories[i]];
+			list.Add(nGuiListItem);
+			listRecipeNames.Add(string.Empty);
+			// Because this is true, the filter keeps every recipe of the category regardless of
+			// craftability or crafted state.
+			bool showAll = true;
+			// Blocks take their group from block data, other items from ItemClass.GroupName;
+			// recipes with a crafting area or flagged wildcardForgeCategory are kept out of normal
+			// categories.
+			List<Recipe> list2 = CraftingManager.GetRecipes().Where((Recipe r) => ((!ItemClass.list[r.itemValue.type].IsBlock()) ? ItemClass.list[r.itemValue.type].GroupName : Block.fd0085[Block.md0053(r.GetName()).prop0041].fd009f).Equals(categories[i]) && r.craftingArea.Equals(string.Empty) && !r.wildcardForgeCategory && (showAll || r.CanBeCraftedWith(sumOfItems) || CraftingManager.AlreadyCraftedList.Contains(r.GetName()))).ToList();
+			IOrderedEnumerable<Recipe> source = list2.OrderByDescending((Recipe r) => r.CanBeCraftedWith(sumOfItems));
+			// Order: craftable first, then already crafted, then alphabetical by localized name.
+			List<Recipe> list3 = source.ThenByDescending((Recipe r) => CraftingManager.AlreadyCraftedList.Contains(r.GetName())).ThenBy((Recipe r) => Localization.Get(r.GetName())).ToList();
+			int num = 0;
+			// A category with no recipes is dropped entirely, header included.
+			if (list3.Count == 0)
+			{
+				list.Remove(nGuiListItem);
+				continue;
+			}
+			for (int j = 0; j < list3.Count; j++)
+			{
+				string name = list3[j].GetName();
+				Recipe recipe = list3[j];
+				bool flag = CraftingManager.AlreadyCraftedList.Contains(name);
+				bool flag2 = recipe.CanBeCraftedWith(sumOfItems);
+				// Alpha is reset after scaling because multiplying a Color also scales alpha; 0.7
+				// gives a dimmed white for uncraftable rows.
+				Color color = colorDefault * 0.7f;
+				color.a = 1f;
+				Color color2 = colorCrafted * 0.6f;
+				color2.a = 1f;
+				Color color3 = color;
+				if (recipe.wildcardForgeCategory)
+				{
+					color3 = colorCategory;
+				}
+				else if (flag && flag2)
+				{
+					// num counts recipes craftable now; crafted-and-craftable shows bright green,
+					// crafted-but-not-craftable dim green.
+					num++;
+					color3 = colorCrafted;
+				}
+				else if (flag && !flag2)
+				{
+					color3 = color2;
+				}
+				else if (flag2)
+				{
+					num++;
+					color3 = colorDefault;
+				}
+				if (categoryStates[categories[i]].State.Equals(ListItemState.OpenCategory))
+				{
+					NGuiListItem nGuiListItem2 = new NGuiListItem(string.Format("   {0}", Localization.Get(name)), color3);
+					nGuiListItem2.userData = new ListItemData(flag ? ListItemState.Crafted : ListItemState.NotCrafted, name, recipe);
+					list.Add(nGuiListItem2);
+					listRecipeNames.Add(recipe.GetName());
+				}
+			}
+			// Header shows craftable/total, e.g. " (3/12)"; the count is highlighted in white only
+			// when above zero, otherwise the header is dimmed.
+			if (num == 0)
+			{
+				nGuiListItem.color *= 0.6f;
+				nGuiListItem.color.a = 1f;
+				nGuiListItem.text += $" ({num}/{list3.Count})";
+			}
+			else
+			{
+				nGuiListItem.text += $" ([FFFFFF]{num}[-]/{list3.Count})";
+			}
+		}
+		ListItemData scrapData = categoryStates["Scrap and Repair"];
+		NGuiListItem nGuiListItem3 = new NGuiListItem(string.Format("{0}Scrap and Repair", scrapData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
+		nGuiListItem3.userData = categoryStates["Scrap and Repair"];
+		// Insert at 0 so this section always sits above all categories; its sub-rows then take
+		// positions 1, 2, 3 and onward.
+		list.Insert(0, nGuiListItem3);
+		if (categoryStates["Scrap and Repair"].State.Equals(ListItemState.OpenCategory))
+		{
+			NGuiListItem nGuiListItem4 = new NGuiListItem(string.Format("   {0}", Localization.Get("breakdownWeapon")), colorDefault);
+			NGuiListItem nGuiListItem5 = new NGuiListItem(string.Format("   {0}", Localization.Get("repairWeapon")), colorDefault);
+			nGuiListItem4.userData = new ListItemData(ListItemState.Breakdown);
+			nGuiListItem5.userData = new ListItemData(ListItemState.Repair);
+			list.Insert(1, nGuiListItem4);
+			list.Insert(2, nGuiListItem5);
+			Recipe[] recipes = CraftingManager.GetRecipes();
+			// Forge wildcard recipes: crafted-and-craftable first, then crafted-but-not-craftable,
+			// then the rest.
+			List<Recipe> list4 = recipes.Where((Recipe r) => r.craftingArea.Equals(string.Empty) && r.wildcardForgeCategory).OrderBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && r.CanBeCraftedWith(sumOfItems)) ? 0 : 1).ThenBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && !r.CanBeCraftedWith(sumOfItems)) ? 0 : 1)
+				.ToList();
+			// Starts after the header and the Breakdown and Repair rows.
+			int num2 = 3;
+			foreach (Recipe item in list4)
+			{
+				string name2 = item.GetName();
+				bool flag3 = CraftingManager.AlreadyCraftedList.Contains(name2);
+				NGuiListItem nGuiListItem6 = new NGuiListItem(string.Format("   {0}", Localization.Get(name2)), item.wildcardForgeCategory ? colorDefault : (flag3 ? colorCrafted : colorDefault));
+				nGuiListItem6.userData = new ListItemData(flag3 ? ListItemState.Crafted : ListItemState.NotCrafted, name2, item);
+				list.Insert(num2, nGuiListItem6);
+				num2++;
+			}
+		}
+		SetContent(list.ToArray(), false);
+	}
+
+	private Dictionary<ItemValue, int> GetSumOfItems()
+	{
+		Dictionary<ItemValue, int> dictionary = new Dictionary<ItemValue, int>();
+		cl0011[] itemStack = bagGrid.GetItemStack();
+		for (int i = 0; i < itemStack.Length; i++)
+		{
+			cl0011 stack = itemStack[i];
+			if (dictionary.ContainsKey(stack.fd0013))
+			{
+				dictionary[stack.fd0013] += stack.fd0014;
+			}
+			else
+			{
+				dictionary[stack.fd0013] = stack.fd0014;
+			}
+		}
+		cl0011[] itemStack2 = quickAccessGrid.GetItemStack();
+		for (int i = 0; i < itemStack2.Length; i++)
+		{
+			cl0011 stack2 = itemStack2[i];
+			if (dictionary.ContainsKey(stack2.fd0013))
+			{
+				dictionary[stack2.fd0013] += stack2.fd0014;
+			}
+			else
+			{
+				dictionary[stack2.fd0013] = stack2.fd0014;
+			}
+		}
+		if (NGuiDragAndDropItemRoot.item != null)
+		{
+			cl0011 itemStack3 = NGuiDragAndDropItemRoot.item.itemStack;
+			if (dictionary.ContainsKey(itemStack3.fd0013))
+			{
+				dictionary[itemStack3.fd0013] += itemStack3.fd0014;
+			}
+			else
+			{
+				dictionary[itemStack3.fd0013] = itemStack3.fd0014;
+			}
+		}
+		return dictionary;
+	}
+
+	/// <summary>
+	/// Marks a recipe as crafted and recolours its row in place without a full rebuild; only the
+	/// first row whose text equals the name is touched.
+	/// </summary>
+	public void AddRecipe(Recipe _r)
+	{
+		string name = _r.GetName();
+		CraftingManager.AlreadyCraftedList.Add(name);
+		for (int i = 0; i < content.Length; i++)
+		{
+			if (content[i].text.Equals(name))
+			{
+				content[i].color = colorCrafted;
+				if ((bool)content[i].uiLabel)
+				{
+					content[i].uiLabel.color = colorCrafted;
+				}
+				ListItemData itemData = (ListItemData)content[i].userData;
+				itemData.State = ListItemState.Crafted;
+				content[i].userData = itemData;
+				break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Sends crafting grid stacks back to bag and belt; anything that does not fit is dropped at
+	/// the player's feet, and the grid is cleared regardless.
+	/// </summary>
+	private void ReturnCraftingGridItems()
+	{
+		for (int i = 0; i < craftingGrid.GetItemStack().Length; i++)
+		{
+			cl0011 item = craftingGrid.GetItemStack()[i];
+			if (craftingGrid.uiInvGridCraftedItem.IsItemPlacedByUser())
+			{
+				continue;
+			}
+			if (!item.md0003())
+			{
+				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(bagGrid, quickAccessGrid, ref item, null, null);
+			}
+			if (!item.md0003())
+			{
+				DropItemStack(item);
+			}
+		}
+		craftingGrid.ClearItemStack();
+		bagGrid.UpdateContent();
+		quickAccessGrid.UpdateContent();
+	}
+
+	private void DropItemStack(cl0011 _itemStack)
+	{
+		gameManager.DropEntityItemServer((int)_itemStack.fd0013.rawData, _itemStack.fd0014, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), cl0012.fd0065, gameManager.World.GetLocalPlayer().fd00b0);
+		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().fd00b0, "itemdropped");
+	}
+
+	protected override void OnSelected(int _idx, string _text)
+	{
+		if (craftingGrid == null || bagGrid == null)
+		{
+			return;
+		}
+		// Strips the " (n/m)" count suffix and the "+"/"-" prefix so the text matches a
+		// categoryStates key.
+		if (_text.IndexOf(" (") > -1)
+		{
+			_text = _text.Substring(0, _text.IndexOf(" ("));
+		}
+		_text = _text.Trim().Replace("+", string.Empty).Replace("-", string.Empty);
+		if (ClickItemSound != null)
+		{
+			NGUITools.PlaySound(ClickItemSound);
+		}
+		// State comes from userData rather than the text, since recipe rows share the same
+		// indented text format.
+		ListItemData itemData = (ListItemData)content[_idx].userData;
+		if (itemData.State == ListItemState.Breakdown)
+		{
+			gameManager.ShowTooltip("ttBreakdownWeapon");
+			craftingGrid.SetSelectedRecipe(null);
+			craftingGrid.HightlightCraftedGrid();
+			return;
+		}
+		if (itemData.State == ListItemState.Repair)
+		{
+			gameManager.ShowTooltip("ttRepairWeapon");
+			craftingGrid.SetSelectedRecipe(null);
+			craftingGrid.HightlightCraftingGrid();
+			return;
+		}
+		if (itemData.State == ListItemState.ClosedCategory)
+		{
+			ListItemData value = categoryStates[_text];
+			value.State = ListItemState.OpenCategory;
+			categoryStates[_text] = value;
+			UpdateRecipeList();
+			return;
+		}
+		if (itemData.State == ListItemState.OpenCategory)
+		{
+			ListItemData value2 = categoryStates[_text];
+			value2.State = ListItemState.ClosedCategory;
+			categoryStates[_text] = value2;
+			UpdateRecipeList();
+			return;
+		}
+		if (itemData.Recipe == null)
+		{
+			return;
+		}
+		craftingGrid.OutlineRecipe(itemData.Recipe);
+		cl0011[] itemStack = bagGrid.GetItemStack();
+		cl0011[] itemStack2 = quickAccessGrid.GetItemStack();
+		cl0011[] array = new cl0011[itemStack.Length + itemStack2.Length];
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+		}
+		Recipe recipe = itemData.Recipe;
+		// Switching to a different recipe first returns the old ingredients, then re-reads bag and
+		// belt so the array reflects the returned items.
+		if (!recipe.Equals(craftingGrid.GetCraftableRecipe()))
+		{
+			ReturnCraftingGridItems();
+			craftingGrid.ClearItemStack();
+			craftingGrid.SetSelectedRecipe(recipe);
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+			}
+		}
+		if (recipe.tooltip != null)
+		{
+			gameManager.ShowTooltip(recipe.tooltip);
+		}
+		craftingGrid.SetSelectedRecipe(recipe);
+		// Recipes never crafted are only outlined; ingredients are moved in solely for recipes
+		// already crafted.
+		if (itemData.State == ListItemState.NotCrafted)
+		{
+			ReturnCraftingGridItems();
+			craftingGrid.UpdateCraftedItem();
+			return;
+		}
+		// Shift takes as many sets as the stacks allow (-1); otherwise one set. num is how many
+		// sets were removed and scales each ingredient placed on the grid.
+		int num = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(array, 1) : recipe.RemoveRecipeFromItemStack(array, -1));
+		// The combined array is split back: the first itemStack.Length entries go to the bag, the
+		// rest to the belt.
+		bagGrid.SetContent(cl0011.md000e(array, 0, itemStack.Length));
+		quickAccessGrid.SetContent(cl0011.md000e(array, itemStack.Length, itemStack2.Length));
+		foreach (Vector2i key in recipe.ingredients.Keys)
+		{
+			craftingGrid.AddItemStackNoUpdate(key, new cl0011(recipe.ingredients[key].fd0013, recipe.ingredients[key].fd0014 * num));
+		}
+		craftingGrid.UpdateContent();
+		craftingGrid.UpdateCraftedItem();
+	}
+
+	public void OnInvGridItemRemoved(NGuiInvGrid _invGrid, int _idx, cl0011 _itemStack)
+	{
+		OnInvGridChanged();
+	}
+
+	public void OnInvGridItemAdded(NGuiInvGrid _invGrid, int _idx, cl0011 _itemStack)
+	{
+		OnInvGridChanged();
+	}
+
+	private void OnInvGridChanged()
+	{
+		if (bagGrid == null || quickAccessGrid == null)
+		{
+			return;
+		}
+		UpdateRecipeList();
+	}
+}

@@ -1,0 +1,47 @@
+using System.IO;
+
+public class StatModifierMax : StatModifier
+{
+    private float value;
+    private BuffTimer applyTimer;
+
+    public StatModifierMax()
+    {
+    }
+
+    public StatModifierMax(Stat stat, float value, BuffTimer timer, BuffTimer applyTimer, EnumBuffCategoryFlags categories, int uid)
+        : base(stat, timer, categories, EnumStatModifierClassId.StatModifierMax, uid)
+    {
+        this.value = value;
+        this.applyTimer = applyTimer != null ? applyTimer : BuffTimer.Null;
+    }
+
+    public override void Apply(float dt, ulong worldTime, bool immune)
+    {
+        base.Apply(dt, worldTime, immune);
+        if (!immune)
+        {
+            this.Stat.MaxModifier += value * applyTimer.TimeFraction * StackCount;
+        }
+    }
+
+    public override void Write(BinaryWriter stream)
+    {
+        base.Write(stream);
+        stream.Write(value);
+    }
+
+    public override void Read(BinaryReader stream, int version)
+    {
+        base.Read(stream, version);
+        value = stream.ReadSingle();
+    }
+
+    public float Value
+    {
+        get
+        {
+            return value;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using UnityEngine;
+
+ 
+public class cl00c1 : cl00b6
+{
+	
+	private Vector3i blockPos;
+	
+	private cl0009 block;
+	
+	private BlockFace blockFace;
+	
+	private GameManager gameManager;
+	
+	public cl00c1(GameManager _gm) : base(fd0004, 220, 140, true)
+	{
+		gameManager = _gm;
+	}
+	
+	public static string fd0004 = typeof(cl00c1).Name;
+   
+    public override void mdv0032(bool _inputActive)
+    {
+        base.mdv0032(_inputActive);
+        GUILayout.Space(20f);
+        GUILayout.BeginVertical(new GUILayoutOption[0]);
+        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.Space(20f);
+        // Unity immediate-mode GUI calls this method every frame, so the decal flag and texture
+        // index are written into the cached block on each draw, but nothing reaches the world
+        // until Ok is pressed.
+        block.prop0044 = GUILayout.Toggle(block.prop0044, " Decal on", new GUILayoutOption[]
+			{
+				GUILayout.Width(80f)
+			});
+        GUILayout.EndHorizontal();
+        GUILayout.Space(10f);
+        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.Space(20f);
+        GUILayout.Label("Texture idx:", new GUILayoutOption[]
+			{
+			GUILayout.Width(80f)
+			});
+        // int.Parse throws on an empty or non-numeric field, and the byte cast keeps only the low
+        // 8 bits, so 300 becomes 44.
+        block.prop0042 = (byte)(int.Parse(GUILayout.TextField(block.prop0042.ToString(), new GUILayoutOption[]
+			{
+				GUILayout.Width(40f)
+			})));
+        GUILayout.EndHorizontal();
+        GUILayout.Space(10f);
+        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.Space(20f);
+        if (md000a("Ok"))
+        {
+            // With the decal off, the face is reset to Top rather than left at the face that was
+            // clicked.
+            if (block.prop0044)
+            {
+                block.prop0045 = blockFace;
+            }
+            else
+            {
+                block.prop0045 = BlockFace.Top;
+            }
+            gameManager.World.SetBlockRPC(blockPos, block);
+            fd001e.Close(this);
+        }
+        GUILayout.EndHorizontal();
+        GUILayout.Space(10f);
+        GUILayout.EndVertical();
+    }
+ 
+    /// <summary>
+    /// Call this before the window is drawn: block stays null until then and the draw code
+    /// dereferences it.
+    /// </summary>
+    public void md0003(Vector3i _blockPos, BlockFace _blockFace)
+    {
+        blockFace = _blockFace;
+        blockPos = _blockPos;
+        block = gameManager.World.GetBlock(_blockPos);
+    }
+	
+	
+}

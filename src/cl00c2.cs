@@ -1,0 +1,130 @@
+using UnityEngine;
+
+ 
+/// <summary>
+/// Entity editor on an NGUI window. The sliders map 0..1 onto yaw 0..360 degrees and onto health
+/// 0..max health.
+/// </summary>
+public class cl00c2 : cl00c3, INGuiButtonOnClick
+{
+
+	
+	private cl0002 entity;
+	
+	private UISlider yawSlider;
+	
+	private UISlider healthSlider;
+
+	private UILabel yawLabel;
+	
+	private UILabel healthLabel;
+	
+	private Transform deleteButton;
+	
+	private Transform closeButton;
+	
+	public cl00c2() : base(EnumNGUIWindow.EditEntity)
+	{
+		yawSlider = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("sldYaw").GetComponent<UISlider>();
+		EventDelegate.Add(yawSlider.onChange, new EventDelegate.Callback(md0006));
+		yawLabel = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblYawDegree").GetComponent<UILabel>();
+		healthSlider = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("sldHealth").GetComponent<UISlider>();
+		EventDelegate.Add(healthSlider.onChange, new EventDelegate.Callback(md0007));
+		healthLabel = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblHealthValue").GetComponent<UILabel>();
+		deleteButton = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("btnDeleteEntity");
+		this.deleteButton.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
+		closeButton = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("btnClose");
+		this.closeButton.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
+	}
+	
+	public void md0001(cl0002 _e)
+	{
+		entity = _e;
+		// A yaw of 90 degrees puts the slider at 0.25.
+		yawSlider.sliderValue = entity.rotation.y / 360f;
+		if (entity is cl0006)
+		{
+			cl0006 entityAlive = (cl0006)_e;
+			// One slider step per health point, so the slider snaps to whole values; entities that
+			// are not cl0006 get no steps and show 0 health.
+			healthSlider.numberOfSteps = entityAlive.GetMaxHealth();
+			healthSlider.sliderValue = (float)entityAlive.Health / (float)entityAlive.GetMaxHealth();
+		}
+		else
+		{
+			healthSlider.sliderValue = 0f;
+			healthSlider.numberOfSteps = 0;
+		}
+		UpdateYawLabel();
+		UpdateHealthLabel();
+	}
+	
+	public cl0002 md0002()
+	{
+		return entity;
+	}
+	
+	private void UpdateYawLabel()
+	{
+		yawLabel.text = string.Format("{0:F1}", entity.rotation.y);
+	}
+	
+	private void UpdateHealthLabel()
+	{
+		int num = 0;
+		if (entity is cl0006)
+		{
+			num = ((cl0006)entity).Health;
+		}
+		healthLabel.text = string.Format("{0}", num);
+	}
+   
+    public override void mdv0030()
+    {
+        base.mdv0030();
+        NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblEntityName").GetComponent<UILabel>().text = entity.name;
+    }
+	
+	public void md0006()
+	{
+		// UIProgressBar.current is only set while an NGUI onChange callback is running, so this
+		// method is only meaningful as the slider's callback.
+		float value = UIProgressBar.current.value;
+		entity.mdv0034(new Vector3(entity.rotation.x, 360f * value, entity.rotation.z));
+		UpdateYawLabel();
+	}
+	
+	public void md0007()
+	{
+		float num = UIProgressBar.current.value;
+		if (entity is cl0006)
+		{
+			((cl0006)entity).Health = (int)cl0001.md0019(num * (float)((cl0006)entity).GetMaxHealth(), 1f);
+			UpdateHealthLabel();
+		}
+	}
+   
+    public void NGuiButtonOnClick(Transform _t)
+    {
+        if (_t == closeButton)
+        {
+            fd001e.Close(this);
+            return;
+        }
+        if (_t == deleteButton)
+        {
+            // The entity is marked for unloading first, then living entities also get md00d4
+            // called with int.MaxValue, before the window closes.
+            entity.MarkToUnload();
+            if (entity is cl0006)
+            {
+                ((cl0006)entity).md00d4(2147483647);
+            }
+            fd001e.Close(this);
+            return;
+        }
+    }
+	
+	
+	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+ 
+/// <summary>
+/// Base for windows whose content is an NGUI prefab: opening and closing only forward to
+/// NGUIWindowManager with the stored enum, and the window name is the enum's name.
+/// </summary>
+public class cl00c3 : cl00b6
+{
+	
+	protected EnumNGUIWindow nguiEnum;
+	
+	/// <summary>
+	/// An empty Rect is passed because NGUI, not the base window, handles layout.
+	/// </summary>
+	public cl00c3(EnumNGUIWindow _nguiEnum) : base(_nguiEnum.ToString(), new Rect())
+	{
+		nguiEnum = _nguiEnum;
+	}
+	
+	public cl00c3(EnumNGUIWindow _nguiEnum, bool _bDrawBackground) : base(_nguiEnum.ToString(), new Rect(), _bDrawBackground)
+	{
+		nguiEnum = _nguiEnum;
+	}
+   
+    public override void mdv0030()
+    {
+        NGUIWindowManager.Instance.Open(nguiEnum);
+    }
+
+    public override void mdv0031()
+    {
+        NGUIWindowManager.Instance.Close(nguiEnum);
+    }
+	
+}

@@ -1,0 +1,65 @@
+using System;
+using UnityEngine;
+
+ 
+public class cl00c4 : cl00b6
+{
+
+	
+	private UnityEngine.Object[] skins;
+	
+	private Texture2D skinTexture;
+	
+	private int skinIndex;
+	
+	public cl00c4() : base(fd0007, 450, 500, true)
+	{
+		skins = md0004();
+        // A saved index that is out of range after the skin set shrinks is reset to 0 by the check
+        // below.
+        if (PlayerPrefs.HasKey("skin.index"))
+        {
+            skinIndex = PlayerPrefs.GetInt("skin.index");
+        }
+        else
+        {
+            // Random.Range with int arguments excludes the upper bound, so this is always a valid
+            // index when skins is not empty.
+            skinIndex = UnityEngine.Random.Range(0, skins.Length);
+        }
+        if (skinIndex >= skins.Length)
+        {
+            skinIndex = 0;
+        }
+
+        // An empty Skins resource folder still fails here: the index is 0 and the array has no
+        // elements.
+        skinTexture = (Texture2D)skins[skinIndex];
+		// Point filtering keeps small skin textures sharp when they are scaled up.
+		skinTexture.filterMode = FilterMode.Point;
+	}
+	
+	public static string fd0007 = typeof(cl00c4).Name;
+    
+    public override void mdv0032(bool _inputActive)
+    {
+        base.mdv0032(_inputActive);
+    }
+    
+    public override void mdv0033()
+    {
+    }
+    
+    public static UnityEngine.Object[] md0004()
+    {
+        return Resources.LoadAll("Skins", typeof(Texture2D));
+    }
+
+    public override void mdv0030()
+    {
+    }
+    
+    public override void mdv0031()
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+ 
+/// <summary>
+/// Friends panel that always opens the bag together with it and closes the bag together with it.
+/// </summary>
+public class cl00c7 : cl00b6
+{
+	
+	private GameManager gameManager;
+	
+	public cl00c7(GameManager _gameManager) : base(fd0004, 0, 0, false)
+	{
+		gameManager = _gameManager;
+	}
+	
+	public static string fd0004 = typeof(cl00c7).Name;
+   
+    public override void mdv0030()
+    {
+        base.mdv0030();
+        gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Crafting/open_inventory");
+        NGUIWindowManager.Instance.Open(EnumNGUIWindow.Friends);
+        // The bag is opened without checking whether it is already open, unlike in the forge
+        // window.
+        gameManager.windowManager.Open(EnumNGUIWindow.Bag.ToString(), false);
+    }
+
+    public override void mdv0031()
+    {
+        gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Crafting/close_inventory");
+        NGUIWindowManager.Instance.Close(EnumNGUIWindow.Friends);
+        gameManager.windowManager.Close(EnumNGUIWindow.Bag.ToString());
+    }
+	
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+//////////////////////////
+// cl00cf
+public class cl00cf : cl00c3, INGuiButtonOnClick {
+  private GameManager gameManager;
+  private bool canJoin;
+  private UILabel infoLabel;
+  private UILabel titleLabel;
+  private UIButton nearBedrollButton;
+  private UIButton onBedrollButton;
+  private bool bedrollChoiceActive;
+  public bool IsSpawnOnBedroll;
+  /// <summary>
+  /// Seconds to wait after opening before the loading state is checked.
+  /// </summary>
+  private float delay; // Delay counter
+
+  public cl00cf(GameManager _gm) : base(EnumNGUIWindow.Respawn) {
+    this.gameManager = _gm;
+    Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Respawn);
+    this.titleLabel = window.Find("lblTitle").GetComponent<UILabel>();
+    this.infoLabel = window.Find("lblInfo").GetComponent<UILabel>();
+    this.nearBedrollButton = window.Find("btnSpawnNearBedroll").GetComponent<UIButton>();
+    this.nearBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = (INGuiButtonOnClick) this;
+    this.onBedrollButton = window.Find("btnSpawnOnBedroll").GetComponent<UIButton>();
+    this.onBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = (INGuiButtonOnClick) this;
+  }
+
+  public void md0001(bool _bActive) {
+    this.bedrollChoiceActive = _bActive;
+  }
+
+  public override void mdv0033() {
+    base.mdv0033();
+    // Nothing happens until the game has started; if game state becomes 2, the screen closes at
+    // once.
+    if (!this.gameManager.gameStatsManager.IsGameStarted())
+      return;
+    if (GameStats.GetInt(EnumGameStats.GameState) == 2) {
+      this.fd001e.Close(this);
+    } else {
+      if ((double) this.delay > 0.0) {
+        this.delay -= Time.deltaTime;
+        return;
+      }
+      // Fewer than 30 displayed chunk objects counts as still loading; the message is shown only
+      // on clients with a non-empty game and mode name.
+      if (this.gameManager.m_ChunkManager.GetDisplayedChunkGameObjectsCount() < 30) {
+        if (!Network.isServer) {
+          string name = GamePrefs.GetString(EnumGamePrefs.GameName);
+          string modeName = this.gameManager.gameStatsManager.GetModeName();
+          if (modeName != null && !modeName.IsEmpty<char>() && (name != null && !name.IsEmpty<char>()))
+            this.infoLabel.text = string.Format("Starting '{0}' mode {1}...", (object) name, (object) modeName);
+        }
+      } else if (this.bedrollChoiceActive && this.gameManager.World != null && (this.gameManager.World.GetLocalPlayer() != null && this.gameManager.World.GetLocalPlayer().SpawnPoints.Count > 0)) {
+        this.infoLabel.gameObject.SetActive(false);
+        this.titleLabel.gameObject.SetActive(true);
+        this.nearBedrollButton.gameObject.SetActive(true);
+        this.onBedrollButton.gameObject.SetActive(true);
+      } else {
+        this.infoLabel.text = "Press <ENTER> to join the world!";
+        this.canJoin = true;
+      }
+      // Once canJoin is set it stays true for the rest of this opening, because mdv0030 does not
+      // reset it.
+      if (!this.canJoin || !Input.GetKeyDown(KeyCode.Return))
+        return;
+      AudioManager.AudioManager.PlayButtonClick();
+      this.fd001e.Close(this);
+    }
+  }
+
+  public override void mdv0030() {
+    base.mdv0030();
+    // Resets the view to the loading message and defaults to spawning on the bedroll.
+    this.delay = 1f;
+    this.IsSpawnOnBedroll = true;
+    this.infoLabel.gameObject.SetActive(true);
+    this.infoLabel.text = "Building the environment...";
+    this.titleLabel.gameObject.SetActive(false);
+    this.nearBedrollButton.gameObject.SetActive(false);
+    this.onBedrollButton.gameObject.SetActive(false);
+  }
+
+  public void NGuiButtonOnClick(Transform _t) {
+    // Any click other than the on-bedroll button selects spawning near the bedroll.
+    this.IsSpawnOnBedroll = (Object) _t == (Object) this.onBedrollButton.transform;
+    this.fd001e.Close(this);
+  }
+}
