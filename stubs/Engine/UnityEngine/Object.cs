@@ -1,0 +1,315 @@
+// Stand-in for the engine's object model: UnityEngine.Object, GameObject, Component, Behaviour,
+// MonoBehaviour and Transform. It keeps a real object tree; AddComponent runs Awake.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		public string name;
+
+		internal bool destroyed;
+
+		public static implicit operator bool(Object _o)
+		{
+			return _o != null && !_o.destroyed;
+		}
+
+		public static void Destroy(Object _o)
+		{
+			if (_o == null)
+			{
+				return;
+			}
+			_o.destroyed = true;
+			if (_o is GameObject go)
+			{
+				GameObject.all.Remove(go);
+				foreach (Transform child in go.transform.children.ToArray())
+				{
+					Object.Destroy(child.gameObject);
+				}
+				go.transform.SetParent(null);
+			}
+			else if (_o is Component c && c.gameObject != null)
+			{
+				c.gameObject.components.Remove(c);
+			}
+		}
+
+		public static void DestroyObject(Object _o)
+		{
+			Object.Destroy(_o);
+		}
+
+		public static void DontDestroyOnLoad(Object _o)
+		{
+		}
+
+		public static Object FindObjectOfType(Type _type)
+		{
+			Object[] found = Object.FindObjectsOfType(_type);
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		public static Object[] FindObjectsOfType(Type _type)
+		{
+			List<Object> list = new List<Object>();
+			foreach (GameObject go in GameObject.all.ToArray())
+			{
+				if (_type.IsInstanceOfType(go))
+				{
+					list.Add(go);
+				}
+				foreach (Component c in go.components.ToArray())
+				{
+					if (_type.IsInstanceOfType(c))
+					{
+						list.Add(c);
+					}
+				}
+			}
+			return list.ToArray();
+		}
+
+		public override string ToString()
+		{
+			return this.name;
+		}
+	}
+
+	public class GameObject : Object
+	{
+		internal static readonly List<GameObject> all = new List<GameObject>();
+
+		internal readonly List<Component> components = new List<Component>();
+
+		public readonly Transform transform;
+
+		private bool active = true;
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string _name)
+		{
+			this.name = _name;
+			this.transform = new Transform();
+			this.transform.gameObject = this;
+			this.transform.name = _name;
+			this.components.Add(this.transform);
+			GameObject.all.Add(this);
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public bool activeSelf
+		{
+			get { return this.active; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get { return this.active && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy); }
+		}
+
+		public void SetActive(bool _value)
+		{
+			this.active = _value;
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)this.AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type _type)
+		{
+			Component c = (Component)Activator.CreateInstance(_type, true);
+			c.gameObject = this;
+			c.name = this.name;
+			this.components.Add(c);
+			c.CallMessage("Awake");
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			return (T)(object)this.GetComponent(typeof(T));
+		}
+
+		public Component GetComponent(Type _type)
+		{
+			return this.components.Find((Component c) => _type.IsInstanceOfType(c));
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			T c = this.GetComponent<T>();
+			if (c != null)
+			{
+				return c;
+			}
+			foreach (Transform child in this.transform.children)
+			{
+				c = child.gameObject.GetComponentInChildren<T>();
+				if (c != null)
+				{
+					return c;
+				}
+			}
+			return default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in this.components)
+			{
+				if (c is T t)
+				{
+					list.Add(t);
+				}
+			}
+			foreach (Transform child in this.transform.children)
+			{
+				list.AddRange(child.gameObject.GetComponentsInChildren<T>());
+			}
+			return list.ToArray();
+		}
+
+		public void SendMessage(string _method, SendMessageOptions _options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (Component c in this.components.ToArray())
+			{
+				c.CallMessage(_method);
+			}
+		}
+
+		public static GameObject Find(string _name)
+		{
+			return GameObject.all.Find((GameObject go) => go.name == _name && go.activeInHierarchy);
+		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject;
+
+		public Transform transform
+		{
+			get { return this.gameObject.transform; }
+		}
+
+		public T GetComponent<T>()
+		{
+			return this.gameObject.GetComponent<T>();
+		}
+
+		public Component GetComponent(Type _type)
+		{
+			return this.gameObject.GetComponent(_type);
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return this.gameObject.GetComponentInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return this.gameObject.GetComponentsInChildren<T>();
+		}
+
+		public void SendMessage(string _method, SendMessageOptions _options = SendMessageOptions.RequireReceiver)
+		{
+			this.gameObject.SendMessage(_method, _options);
+		}
+
+		/// <summary>Calls the named message method (public or not, declared anywhere up the hierarchy) if this component has one.</summary>
+		public bool CallMessage(string _method)
+		{
+			for (Type t = this.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethod(_method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				if (m != null)
+				{
+					m.Invoke(this, null);
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		public bool enabled = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+	}
+
+	public class Transform : Component
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+
+		public Transform parent { get; private set; }
+
+		public Vector3 position;
+
+		public Vector3 localPosition;
+
+		public Quaternion rotation = Quaternion.identity;
+
+		public Vector3 localScale = Vector3.one;
+
+		public int childCount
+		{
+			get { return this.children.Count; }
+		}
+
+		public Transform GetChild(int _index)
+		{
+			return this.children[_index];
+		}
+
+		public void SetParent(Transform _parent)
+		{
+			if (this.parent != null)
+			{
+				this.parent.children.Remove(this);
+			}
+			this.parent = _parent;
+			if (_parent != null)
+			{
+				_parent.children.Add(this);
+			}
+		}
+
+		public Transform Find(string _name)
+		{
+			int slash = _name.IndexOf('/');
+			string first = slash < 0 ? _name : _name.Substring(0, slash);
+			Transform child = this.children.Find((Transform c) => c.gameObject.name == first);
+			if (child == null || slash < 0)
+			{
+				return child;
+			}
+			return child.Find(_name.Substring(slash + 1));
+		}
+	}
+}
