@@ -242,6 +242,7 @@ public class ConsoleSdtd : ConsoleWindow
 			});
 			return;
 		}
+		System.Console.WriteLine(_line);
 		this.AddEntry(new ConsoleSdtd.LogEntry(_line, string.Empty, LogType.Log));
 		this.scrollPosition.y = 100000f;
 	}

@@ -14,5 +14,6 @@ public enum EnumGamePrefs
 	OptionsMusicVolumeLevel,
 	OptionsOverallAudioVolumeLevel,
 	OptionsPlayerModel,
+	TelnetPort,
 	Last
 }

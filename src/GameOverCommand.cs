@@ -14,6 +14,7 @@ public class GameOverCommand : ConsoleCommand
 
     public override void Run(string[] _params)
     {
+        GameStats.Set(EnumGameStats.GameState, 2);
     }
 
     public override string Description() => "sets the game state to GameOver";

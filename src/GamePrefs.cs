@@ -22,6 +22,7 @@ public class GamePrefs
 		GamePrefs.Set(EnumGamePrefs.OptionsMusicVolumeLevel, 0.5f);
 		GamePrefs.Set(EnumGamePrefs.OptionsOverallAudioVolumeLevel, 1f);
 		GamePrefs.Set(EnumGamePrefs.OptionsPlayerModel, "playerMale");
+		GamePrefs.Set(EnumGamePrefs.TelnetPort, 8081);
 	}
 
 	public static void Set(EnumGamePrefs _pref, object _value)

@@ -1,6 +1,7 @@
 // Stand-in for the engine's player, the host's part and no more: it makes the one scene object (a
 // GameObject holding GameManager), runs Awake and Start, then each frame Update and OnGUI of the active
-// behaviours at a fixed time step, until Application.Quit.
+// behaviours at a fixed time step, until Application.Quit. Each line of standard input goes to the
+// console, as the telnet server's lines do.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,7 +16,18 @@ public static class Host
 
 	public static int Main(string[] _args)
 	{
-		Host.StartGame();
+		GameManager gm = Host.StartGame();
+		ConsoleSdtd console = (ConsoleSdtd)gm.windowManager.GetWindow(ConsoleSdtd.WindowName);
+		Thread input = new Thread(() =>
+		{
+			string line;
+			while ((line = Console.In.ReadLine()) != null)
+			{
+				console.QueueCommand(line);
+			}
+		});
+		input.IsBackground = true;
+		input.Start();
 		while (!Application.isQuitting)
 		{
 			long begin = System.Environment.TickCount64;

@@ -1,13 +1,18 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the game as the player does, on a fresh scene.</summary>
+/// <summary>Starts the game as the player does, on a fresh scene, and types into its console.</summary>
 public static class Scene
 {
 	public static GameManager Start(bool _dedicated = true)
 	{
+		foreach (Object o in Object.FindObjectsOfType(typeof(GameManager)))
+		{
+			((GameManager)o).Shutdown();
+		}
 		foreach (Object o in Object.FindObjectsOfType(typeof(GameObject)))
 		{
 			Object.Destroy(o);
@@ -22,5 +27,31 @@ public static class Scene
 		{
 			Host.Frame();
 		}
+	}
+
+	public static ConsoleSdtd Console(GameManager _gm)
+	{
+		return (ConsoleSdtd)_gm.windowManager.GetWindow(ConsoleSdtd.WindowName);
+	}
+
+	/// <summary>Types each line into the console, one a frame, and returns what the program printed.</summary>
+	public static string Type(GameManager _gm, params string[] _lines)
+	{
+		TextWriter stdout = System.Console.Out;
+		StringWriter output = new StringWriter();
+		System.Console.SetOut(output);
+		try
+		{
+			foreach (string line in _lines)
+			{
+				Scene.Console(_gm).QueueCommand(line);
+				Host.Frame();
+			}
+		}
+		finally
+		{
+			System.Console.SetOut(stdout);
+		}
+		return output.ToString();
 	}
 }

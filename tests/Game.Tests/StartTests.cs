@@ -15,10 +15,13 @@ public class StartTests
 	}
 
 	[Fact]
-	public void ShutdownQuitsThePlayer()
+	public void ClientStartPutsTheLocalPlayerIntoTheWorldAndShutdownQuits()
 	{
 		GameManager gm = Scene.Start(false);
 		Assert.False(GameManager.IsDedicatedServer);
+		EntityPlayer player = gm.World.GetLocalPlayer();
+		Assert.Same(gm.World, player.world);
+		Assert.Equal(player.entityId, gm.World.GetLocalPlayerId());
 		gm.Shutdown();
 		Assert.True(Application.isQuitting);
 	}

@@ -1,0 +1,4 @@
+public class AIDirector
+{
+	public static bool DebugOutput;
+}

@@ -1,0 +1,7 @@
+namespace AudioManager
+{
+	public class AudioManager
+	{
+		public static bool DebugOutput;
+	}
+}

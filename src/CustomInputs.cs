@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The key bindings; index 17 opens and closes the console.
+/// </summary>
+public class CustomInputs
+{
+	public static CustomInputs Instance = new CustomInputs();
+
+	public KeyCode[] default_inputKeys = new KeyCode[18];
+
+	public CustomInputs()
+	{
+		this.default_inputKeys[17] = KeyCode.BackQuote;
+	}
+}

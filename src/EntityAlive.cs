@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// An entity with health, senses, an inventory and its own movement.
+/// </summary>
+public class EntityAlive : Entity
+{
+	public string EntityName = string.Empty;
+
+	public int Health = 100;
+
+	public int TeamNumber;
+
+	public bool Crouching;
+
+	public bool MovementRunning;
+
+	public bool JetpackWearing;
+
+	public bool ParachuteWearing;
+
+	public bool usingGodModeFlying;
+
+	public float MusculatureForce;
+
+	public float LowLandsHopperLandsAccelerate = 0.1f;
+
+	public float AIRBORNE_ACCELERATE = 0.02f;
+
+	public Inventory inventory = new Inventory();
+
+	private EntitySenses senses = new EntitySenses();
+
+	public virtual int GetMaxHealth()
+	{
+		return 100;
+	}
+
+	public bool IsDead()
+	{
+		return this.Health <= 0;
+	}
+
+	public EntitySenses GetEntitySenses()
+	{
+		return this.senses;
+	}
+
+	public virtual float GetSeeDistance()
+	{
+		return 30f;
+	}
+
+	public virtual Vector3 getHeadPosition()
+	{
+		return this.position + new Vector3(0f, this.height, 0f);
+	}
+
+	protected virtual float getSpeedModifier()
+	{
+		return Constants.cWalkSpeed;
+	}
+
+	protected virtual string GetSoundHurt()
+	{
+		return null;
+	}
+
+	protected virtual string GetSoundHurt(int _damageStrength)
+	{
+		return this.GetSoundHurt();
+	}
+
+	protected virtual string GetSoundHurtSmall()
+	{
+		return null;
+	}
+
+	protected virtual bool isDetailedHeadBodyColliders()
+	{
+		return false;
+	}
+
+	public virtual float GetSightDetectionScale()
+	{
+		return 1f;
+	}
+
+	public virtual float GetLightBrightness()
+	{
+		return 1f;
+	}
+
+	public bool IsHoldingLight()
+	{
+		return false;
+	}
+
+	public virtual void SetDamagedTarget(EntityAlive _attackTarget)
+	{
+	}
+}

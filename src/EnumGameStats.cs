@@ -1,0 +1,6 @@
+public enum EnumGameStats
+{
+	GameState,
+	IsSpawnNearOtherPlayer,
+	Last
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// A window that GUIWindowManager opens, updates, draws and closes.
+/// </summary>
+public class GUIWindow
+{
+	public string ID;
+
+	public GUIWindowManager windowManager;
+
+	public Rect windowRect;
+
+	public bool isModal;
+
+	protected bool bDrawBackground;
+
+	public GUIWindow(string _id, int _w, int _h, bool _bDrawBackground) : this(_id, new Rect((float)((Screen.width - _w) / 2), (float)((Screen.height - _h) / 2), (float)_w, (float)_h), _bDrawBackground)
+	{
+	}
+
+	public GUIWindow(string _id, Rect _rect) : this(_id, _rect, false)
+	{
+	}
+
+	public GUIWindow(string _id, Rect _rect, bool _bDrawBackground)
+	{
+		this.ID = _id;
+		this.windowRect = _rect;
+		this.bDrawBackground = _bDrawBackground;
+	}
+
+	public virtual void OnOpen()
+	{
+	}
+
+	public virtual void OnClose()
+	{
+	}
+
+	public virtual void OnGUI(bool _inputActive)
+	{
+		if (this.bDrawBackground)
+		{
+			GUI.Box(this.windowRect, string.Empty);
+		}
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public bool GUILayoutButton(string _text)
+	{
+		return GUILayout.Button(_text);
+	}
+}

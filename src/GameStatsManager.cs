@@ -1,0 +1,7 @@
+public class GameStatsManager
+{
+	public bool IsGameStarted()
+	{
+		return GameStats.GetInt(EnumGameStats.GameState) > 0;
+	}
+}
