@@ -40,7 +40,7 @@ public class BanCommand : ConsoleCommand{
                 {
                     list.Add(entityPlayer);
                 }
-                else if (entityPlayer.fd0087.ToString().Equals(text.Trim()))
+                else if (entityPlayer.entityId.ToString().Equals(text.Trim()))
                 {
                     list.Add(entityPlayer);
                 }
@@ -65,13 +65,13 @@ public class BanCommand : ConsoleCommand{
                         {
                             // Both messages go out before the connection is closed, because
                             // afterwards they could no longer be delivered.
-                            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer2.fd0087, 1, new BanNoticeMessage("Banned"));
-                            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer2.fd0087, 1, new DisconnectMessage());
-                            foreach (ClientInfo cInfo in SingletonMonoBehaviour<ConnectionManager>.Instance.md000c())
+                            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer2.entityId, 1, new BanNoticeMessage("Banned"));
+                            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer2.entityId, 1, new DisconnectMessage());
+                            foreach (ClientInfo cInfo in SingletonMonoBehaviour<ConnectionManager>.Instance.GetClients())
                             {
-                                if (entityPlayer2.fd0087 == SingletonMonoBehaviour<ConnectionManager>.Instance.GetEntityIdForClientId(cInfo.clientId))
+                                if (entityPlayer2.entityId == SingletonMonoBehaviour<ConnectionManager>.Instance.GetEntityIdForClientId(cInfo.clientId))
                                 {
-                                    SingletonMonoBehaviour<ConnectionManager>.Instance.md000f(cInfo.clientId, false);
+                                    SingletonMonoBehaviour<ConnectionManager>.Instance.SetIsLoggedIn(cInfo.clientId, false);
                                     UnityEngine.Network.CloseConnection(cInfo.networkPlayer, true);
                                 }
                             }
@@ -89,13 +89,13 @@ public class BanCommand : ConsoleCommand{
                 var entityPlayer = list[0];
                 DateTime date2 = GetDateTimeFromResolutionAndDays(days, resolution);
                 this.m_Console.PrintLine(string.Format("Banning Player {0}, SteamID {1}", entityPlayer.EntityName, SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(entityPlayer.EntityName)));
-                SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.fd0087, 1, new BanNoticeMessage("Banned"));
-                SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.fd0087, 1, new DisconnectMessage());
-                foreach (ClientInfo clientInfo2 in SingletonMonoBehaviour<ConnectionManager>.Instance.md000c())
+                SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.entityId, 1, new BanNoticeMessage("Banned"));
+                SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.entityId, 1, new DisconnectMessage());
+                foreach (ClientInfo clientInfo2 in SingletonMonoBehaviour<ConnectionManager>.Instance.GetClients())
                 {
-                    if (entityPlayer.fd0087 == SingletonMonoBehaviour<ConnectionManager>.Instance.GetEntityIdForClientId(clientInfo2.clientId))
+                    if (entityPlayer.entityId == SingletonMonoBehaviour<ConnectionManager>.Instance.GetEntityIdForClientId(clientInfo2.clientId))
                     {
-                        SingletonMonoBehaviour<ConnectionManager>.Instance.md000f(clientInfo2.clientId, false);
+                        SingletonMonoBehaviour<ConnectionManager>.Instance.SetIsLoggedIn(clientInfo2.clientId, false);
                         UnityEngine.Network.CloseConnection(clientInfo2.networkPlayer, true);
                     }
                 }
@@ -110,7 +110,7 @@ public class BanCommand : ConsoleCommand{
                 this.m_Console.PrintLine(string.Format("{0} players found with name containing or id of '{1}' please refine search:", list.Count, text));
                 for (int i = 0; i < list.Count; i++)
                 {
-                    this.m_Console.PrintLine(string.Format("{0}. name: {1} id: {2}", i + 1, list[i].EntityName, list[i].fd0087));
+                    this.m_Console.PrintLine(string.Format("{0}. name: {1} id: {2}", i + 1, list[i].EntityName, list[i].entityId));
                 }
             }
             return;

@@ -37,8 +37,14 @@ public abstract class ConsoleCommand
 		_console.PrintLine(names + " => " + this.Description());
 	}
 
+	/// <summary>Runs the command for a connected player whose permission level allows it.</summary>
 	public virtual void ExecuteRemote(string _playerId, string[] _params)
 	{
+		if (!this.m_Console.gameManager.adminTools.IsAllowedToRunCommand(_playerId, this.Names()))
+		{
+			this.m_Console.PrintLine("*** ERROR: you are not allowed to run '" + this.Names()[0] + "'");
+			return;
+		}
 		this.Run(_params);
 	}
 }

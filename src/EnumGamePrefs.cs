@@ -15,5 +15,6 @@ public enum EnumGamePrefs
 	OptionsOverallAudioVolumeLevel,
 	OptionsPlayerModel,
 	TelnetPort,
+	ControlPanelPort,
 	Last
 }

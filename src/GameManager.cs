@@ -17,6 +17,8 @@ public class GameManager : MonoBehaviour
 
 	public GameStatsManager gameStatsManager = new GameStatsManager();
 
+	public AdminTools adminTools = new AdminTools();
+
 	private ConsoleSdtd console;
 
 	private NetTelnetServer telnetServer;
@@ -31,6 +33,8 @@ public class GameManager : MonoBehaviour
 		GamePrefs.Set(EnumGamePrefs.DedicatedServer, GameManager.IsDedicatedServer);
 		GameStats.InitDefaults();
 		this.networkView = base.gameObject.AddComponent<NetworkView>();
+		base.gameObject.AddComponent<ConnectionManager>();
+		base.gameObject.AddComponent<Authenticator>();
 		this.World = new World();
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
@@ -40,14 +44,20 @@ public class GameManager : MonoBehaviour
 
 	private void addCommands()
 	{
+		this.console.AddCommand(new AdminCommand(this.console, this));
 		this.console.AddCommand(new AiDebugCommand(this.console));
+		this.console.AddCommand(new BanCommand(this.console, this));
+		this.console.AddCommand(new CommandPermissionCommand(this.console, this));
 		this.console.AddCommand(new DebugMenuCommand(this.console, this));
 		this.console.AddCommand(new EnableScopeCommand(this.console));
 		this.console.AddCommand(new GameOverCommand(this.console, this));
+		this.console.AddCommand(new KickCommand(this.console, this));
 		this.console.AddCommand(new ListThreadsCommand(this.console));
+		this.console.AddCommand(new ModCommand(this.console, this));
 		this.console.AddCommand(new SayCommand(this.console, this));
 		this.console.AddCommand(new ShutdownCommand(this.console, this));
 		this.console.AddCommand(new SoundDebugCommand(this.console));
+		this.console.AddCommand(new WhitelistCommand(this.console, this));
 	}
 
 	private void Start()
@@ -57,6 +67,8 @@ public class GameManager : MonoBehaviour
 		{
 			this.telnetServer = new NetTelnetServer(this.console, GamePrefs.GetInt(EnumGamePrefs.TelnetPort));
 			this.console.SetTelnetServer(this.telnetServer);
+			ControlPanel.Start(GamePrefs.GetInt(EnumGamePrefs.ControlPanelPort));
+			ControlPanel.SetConsole(this.console);
 		}
 		else
 		{
@@ -85,6 +97,18 @@ public class GameManager : MonoBehaviour
 		return this.networkView;
 	}
 
+	/// <summary>On the server: a client's console line.</summary>
+	private void RPC_ServerCommand(string _playerName, string _command, NetworkMessageInfo _info)
+	{
+		this.console.ExecuteCmdFromClient(_info.sender, _playerName, _command);
+	}
+
+	/// <summary>On a client: a line that the server's console printed for it.</summary>
+	private void RPC_Console(string _line, bool _bError)
+	{
+		this.console.PrintLine(_line);
+	}
+
 	public void SendChatMessage(string _text, int _senderId, string _playerName)
 	{
 		Log.Out("Chat: '" + _playerName + "':" + _text);
@@ -97,6 +121,7 @@ public class GameManager : MonoBehaviour
 		{
 			this.telnetServer.Stop();
 		}
+		ControlPanel.End();
 		Application.Quit();
 	}
 }

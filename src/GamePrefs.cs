@@ -23,6 +23,7 @@ public class GamePrefs
 		GamePrefs.Set(EnumGamePrefs.OptionsOverallAudioVolumeLevel, 1f);
 		GamePrefs.Set(EnumGamePrefs.OptionsPlayerModel, "playerMale");
 		GamePrefs.Set(EnumGamePrefs.TelnetPort, 8081);
+		GamePrefs.Set(EnumGamePrefs.ControlPanelPort, 8080);
 	}
 
 	public static void Set(EnumGamePrefs _pref, object _value)

@@ -94,7 +94,7 @@ public class ModCommand : ConsoleCommand
             {
                 list.Add(entityPlayer);
             }
-            else if (entityPlayer.fd0087.ToString().Equals(nameOrId.Trim()))
+            else if (entityPlayer.entityId.ToString().Equals(nameOrId.Trim()))
             {
                 list.Add(entityPlayer);
             }
@@ -112,7 +112,7 @@ public class ModCommand : ConsoleCommand
             this.m_Console.PrintLine(string.Format("{0} players found with name containing or id of '{1}' please refine search:", list.Count, nameOrId));
             for (int i = 0; i < list.Count; i++)
             {
-                this.m_Console.PrintLine(string.Format("{0}. name: {1} id: {2}", i + 1, list[i].EntityName, list[i].fd0087));
+                this.m_Console.PrintLine(string.Format("{0}. name: {1} id: {2}", i + 1, list[i].EntityName, list[i].entityId));
             }
         }
         return string.Empty;

@@ -7,6 +7,8 @@ public class World
 {
 	public ulong gameTime;
 
+	public DictionaryList<int, EntityPlayer> playerEntities = new DictionaryList<int, EntityPlayer>();
+
 	private Dictionary<int, Entity> entities = new Dictionary<int, Entity>();
 
 	private EntityPlayer localPlayer;
@@ -18,12 +20,29 @@ public class World
 		this.gameTime++;
 	}
 
-	public void AddLocalPlayer(EntityPlayer _player)
+	public void AddPlayer(EntityPlayer _player)
 	{
 		_player.world = this;
 		_player.entityId = this.nextEntityId++;
 		_player.Spawned = true;
 		this.entities[_player.entityId] = _player;
+		this.playerEntities.Add(_player.entityId, _player);
+	}
+
+	public void RemovePlayer(int _entityId)
+	{
+		Entity entity;
+		if (this.entities.TryGetValue(_entityId, out entity))
+		{
+			this.entities.Remove(_entityId);
+			this.playerEntities.Remove(_entityId);
+			UnityEngine.Object.Destroy(entity.gameObject);
+		}
+	}
+
+	public void AddLocalPlayer(EntityPlayer _player)
+	{
+		this.AddPlayer(_player);
 		this.localPlayer = _player;
 	}
 
@@ -35,5 +54,10 @@ public class World
 	public int GetLocalPlayerId()
 	{
 		return (this.localPlayer != null) ? this.localPlayer.entityId : -1;
+	}
+
+	public List<EntityPlayer> GetPlayers()
+	{
+		return this.playerEntities.list;
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the engine's networking (Network, NetworkPlayer, NetworkView, RPCs): there are no peers
-// unless the host adds one. An RPC for this machine runs here, on the view's game object.
+// unless the host adds one (Network.Connect). An RPC for this machine runs here, on the scripts beside
+// the network views; one for a peer goes to the receiver that the host gave for it.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -47,6 +49,11 @@ namespace UnityEngine
 		}
 	}
 
+	public struct NetworkMessageInfo
+	{
+		public NetworkPlayer sender;
+	}
+
 	public static class Network
 	{
 		public static bool isServer;
@@ -54,9 +61,71 @@ namespace UnityEngine
 		/// <summary>This machine; the server is player 0.</summary>
 		public static NetworkPlayer player = new NetworkPlayer(0);
 
+		private static readonly Dictionary<int, Action<string, object[]>> peers = new Dictionary<int, Action<string, object[]>>();
+
+		private static int nextPeer = 1;
+
 		public static void InitializeServer(int _connections, int _listenPort, bool _useNat)
 		{
 			Network.isServer = true;
+			Network.peers.Clear();
+		}
+
+		/// <summary>The host: a peer connects, and every script hears OnPlayerConnected. RPCs for it go to _receive.</summary>
+		public static NetworkPlayer Connect(Action<string, object[]> _receive)
+		{
+			NetworkPlayer peer = new NetworkPlayer(Network.nextPeer++);
+			Network.peers[peer.id] = _receive;
+			Network.Broadcast("OnPlayerConnected", peer);
+			return peer;
+		}
+
+		public static bool IsConnected(NetworkPlayer _peer)
+		{
+			return Network.peers.ContainsKey(_peer.id);
+		}
+
+		/// <summary>The host: the peer sends an RPC to this machine.</summary>
+		public static void Send(NetworkPlayer _from, string _name, params object[] _args)
+		{
+			if (!Network.IsConnected(_from))
+			{
+				return;
+			}
+			foreach (Object o in Object.FindObjectsOfType(typeof(NetworkView)))
+			{
+				((NetworkView)o).Invoke(_name, _args, _from);
+			}
+		}
+
+		public static void CloseConnection(NetworkPlayer _target, bool _sendDisconnectionNotification)
+		{
+			if (Network.peers.Remove(_target.id))
+			{
+				Network.Broadcast("OnPlayerDisconnected", _target);
+			}
+		}
+
+		internal static void Deliver(NetworkPlayer _to, string _name, object[] _args)
+		{
+			Action<string, object[]> receive;
+			if (Network.peers.TryGetValue(_to.id, out receive))
+			{
+				receive(_name, _args);
+			}
+		}
+
+		internal static IEnumerable<int> PeerIds()
+		{
+			return new List<int>(Network.peers.Keys);
+		}
+
+		private static void Broadcast(string _message, NetworkPlayer _player)
+		{
+			foreach (Object o in Object.FindObjectsOfType(typeof(MonoBehaviour)))
+			{
+				((MonoBehaviour)o).CallMessage(_message, _player);
+			}
 		}
 	}
 
@@ -64,9 +133,16 @@ namespace UnityEngine
 	{
 		public void RPC(string _name, RPCMode _mode, params object[] _args)
 		{
-			if (_mode != RPCMode.Others && (Network.isServer || _mode == RPCMode.All))
+			if (_mode == RPCMode.All || (_mode == RPCMode.Server && Network.isServer))
 			{
-				this.Invoke(_name, _args);
+				this.Invoke(_name, _args, Network.player);
+			}
+			if (_mode != RPCMode.Server)
+			{
+				foreach (int peer in Network.PeerIds())
+				{
+					Network.Deliver(new NetworkPlayer(peer), _name, _args);
+				}
 			}
 		}
 
@@ -74,19 +150,30 @@ namespace UnityEngine
 		{
 			if (_target == Network.player)
 			{
-				this.Invoke(_name, _args);
+				this.Invoke(_name, _args, Network.player);
+				return;
 			}
+			Network.Deliver(_target, _name, _args);
 		}
 
-		private void Invoke(string _name, object[] _args)
+		/// <summary>Runs the RPC on the scripts of this view's game object; a last NetworkMessageInfo parameter gets the sender.</summary>
+		internal void Invoke(string _name, object[] _args, NetworkPlayer _sender)
 		{
 			foreach (Component c in this.gameObject.components.ToArray())
 			{
-				System.Reflection.MethodInfo m = c.GetType().GetMethod(_name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-				if (m != null)
+				MethodInfo m = c.GetType().GetMethod(_name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (m == null)
 				{
-					m.Invoke(c, _args);
+					continue;
 				}
+				object[] args = _args;
+				if (m.GetParameters().Length == _args.Length + 1)
+				{
+					args = new object[_args.Length + 1];
+					_args.CopyTo(args, 0);
+					args[_args.Length] = new NetworkMessageInfo { sender = _sender };
+				}
+				m.Invoke(c, args);
 			}
 		}
 	}

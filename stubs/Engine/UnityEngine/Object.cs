@@ -239,15 +239,17 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the named message method (public or not, declared anywhere up the hierarchy) if this component has one.</summary>
-		public bool CallMessage(string _method)
+		public bool CallMessage(string _method, params object[] _args)
 		{
 			for (Type t = this.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 			{
-				MethodInfo m = t.GetMethod(_method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if (m != null)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					m.Invoke(this, null);
-					return true;
+					if (m.Name == _method && m.GetParameters().Length == _args.Length)
+					{
+						m.Invoke(this, _args);
+						return true;
+					}
 				}
 			}
 			return false;

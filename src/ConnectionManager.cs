@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The server's connected clients: each logs in with its player's name and id, is refused while
+/// banned, and otherwise brings its player into the world.
+/// </summary>
+public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INetConnectionCallbacks
+{
+	private List<ClientInfo> clients = new List<ClientInfo>();
+
+	public List<ClientInfo> GetClients()
+	{
+		return new List<ClientInfo>(this.clients);
+	}
+
+	public int GetEntityIdForClientId(int _clientId)
+	{
+		ClientInfo client = this.clients.Find((ClientInfo c) => c.clientId == _clientId);
+		return (client != null) ? client.entityId : -1;
+	}
+
+	public void SetIsLoggedIn(int _clientId, bool _loggedIn)
+	{
+		ClientInfo client = this.clients.Find((ClientInfo c) => c.clientId == _clientId);
+		if (client != null)
+		{
+			client.loggedIn = _loggedIn;
+		}
+	}
+
+	/// <summary>Sends the package to the client whose player has this entity id.</summary>
+	public void SendToConnectedClients(int _entityId, int _channel, NetPackage _package)
+	{
+		foreach (ClientInfo client in this.clients)
+		{
+			if (client.entityId == _entityId)
+			{
+				this.sendPackage(client.networkPlayer, _package);
+			}
+		}
+	}
+
+	private void sendPackage(NetworkPlayer _to, NetPackage _package)
+	{
+		base.GetComponent<NetworkView>().RPC("RPC_NetPackage", _to, new object[]
+		{
+			_package.ToBytes()
+		});
+	}
+
+	private void OnPlayerConnected(NetworkPlayer _networkPlayer)
+	{
+		this.clients.Add(new ClientInfo
+		{
+			clientId = _networkPlayer.id,
+			networkPlayer = _networkPlayer
+		});
+	}
+
+	private void OnPlayerDisconnected(NetworkPlayer _networkPlayer)
+	{
+		ClientInfo client = this.clients.Find((ClientInfo c) => c.networkPlayer == _networkPlayer);
+		if (client == null)
+		{
+			return;
+		}
+		this.clients.Remove(client);
+		if (client.entityId != -1)
+		{
+			Entity.gameManager.World.RemovePlayer(client.entityId);
+		}
+	}
+
+	/// <summary>A client presents its player's name and id; a banned id is refused.</summary>
+	private void RPC_PlayerLogin(string _playerName, string _playerId, NetworkMessageInfo _info)
+	{
+		ClientInfo client = this.clients.Find((ClientInfo c) => c.networkPlayer == _info.sender);
+		if (client == null)
+		{
+			return;
+		}
+		if (Entity.gameManager.adminTools.IsBanned(_playerId))
+		{
+			Log.Out("Refused banned player " + _playerName + " (" + _playerId + ")");
+			this.sendPackage(client.networkPlayer, new BanNoticeMessage("Banned"));
+			this.sendPackage(client.networkPlayer, new DisconnectMessage());
+			Network.CloseConnection(client.networkPlayer, true);
+			return;
+		}
+		SingletonMonoBehaviour<Authenticator>.Instance.AddPlayer(_playerName, _playerId);
+		EntityPlayer player = new GameObject(_playerName).AddComponent<EntityPlayer>();
+		player.EntityName = _playerName;
+		Entity.gameManager.World.AddPlayer(player);
+		client.playerId = _playerId;
+		client.entityId = player.entityId;
+		client.loggedIn = true;
+		Log.Out("Player " + _playerName + " (" + _playerId + ") joined the game");
+	}
+}

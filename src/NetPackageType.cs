@@ -1,0 +1,6 @@
+public enum NetPackageType : byte
+{
+	AudioManagerClientMessage,
+	BanNotice,
+	Disconnect
+}
