@@ -1073,6 +1073,43 @@ public class Block {
 		this.shape.renderDecorations(_blockValue, _drawPos, _vertices, _lightingAround, _meshes);
 	}
 
+	/// <summary>
+	/// The block that this one belongs to: itself, or for a chain of stages the first of them.
+	/// </summary>
+	public BlockValue baseBlockValue;
+
+	/// <summary>
+	/// The block hears OnBlockLoaded when its chunk loads.
+	/// </summary>
+	public bool IsNotifyOnLoadUnload;
+
+	private bool bTickRandomly;
+
+	public Block SetTickRandomly(bool _b) {
+		this.bTickRandomly = _b;
+		return this;
+	}
+
+	public bool IsRandomlyTick() {
+		return this.bTickRandomly;
+	}
+
+	public virtual void RandomDisplayTick(WorldBase _world, int _x, int _y, int _z, BlockValue _blockValue) { }
+
+	public virtual bool IsSupported(WorldBase _world, int _x, int _y, int _z, BlockValue _blockValue) {
+		return true;
+	}
+
+	public virtual bool IsSideSolid(BlockValue _blockValue, BlockFace _face) {
+		return this.shape.IsSolidCube;
+	}
+
+	public virtual void OnEntityDetected(WorldBase _world, Vector3i _blockPos, BlockValue _blockValue, int _entityId) { }
+
+	public string GetLocalizationKey(int _meta2) {
+		return this.GetBlockName();
+	}
+
 	protected struct DropEntry
 	{
 		public DropEntry(string _name, int _minCount, int _maxCount, float _prob) {

@@ -22,7 +22,7 @@ public class BlockDamagingStage : BlockDamaging
 		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && Block.list[(int)_world.GetBlock(_blockPos - Vector3i.up).type].shape.IsSolidCube;
 	}
 
-	public override BlockValue InitBlockState(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, Entity3 _ea)
+	public override BlockValue OnBlockPlaced(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, Entity3 _ea)
 	{
 		// The stage is how far this block's id lies past the base id, so base+3 is stage 3.
 		_blockValue.damage = (byte)((int)_blockValue.type - (int)this.baseBlockValue.type);
@@ -48,7 +48,7 @@ public class BlockDamagingStage : BlockDamaging
 			}
 			_damagePoints = 1;
 		}
-		this.OnBlockDamaged(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity2.InvalidEntityId);
+		this.DamageBlock(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity2.InvalidEntityId);
 		return true;
 	}
 }

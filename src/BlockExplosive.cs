@@ -15,12 +15,13 @@ public class BlockExplosive : Block
 		this.explosion = new ExplosionData(this.Properties);
 	}
 
-	public override void OnEntityCollided(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity2 entity)
+	public override bool OnEntityCollidedWithBlock(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity2 entity)
 	{
 		this.Explode(_world, (new UnityEngine.Vector3((float)_x, (float)_y, (float)_z)), entity.entityId);
+		return true;
 	}
 
-	public override int OnBlockDamaged(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, float _damagePoints, int _entityId)
+	public override int DamageBlock(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, float _damagePoints, int _entityId)
 	{
 		// Damage above 29 always detonates. Smaller hits detonate about two times in three.
 		if (_damagePoints > 29f || UnityEngine.Random.value > 0.33f)
@@ -30,7 +31,7 @@ public class BlockExplosive : Block
 		return (int)_blockValue.damage;
 	}
 
-	public override void OnBlockDestroyedByPlayer(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
+	public override void OnBlockDestroyedBy(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
 	{
 		// Breaking the block detonates it about one time in three.
 		if (UnityEngine.Random.value < 0.33f)

@@ -22,14 +22,15 @@ public class BlockGroundPlant : Block
 		return Block.list[_dirtBlockId].blockMaterial.FertileLevel > 0;
 	}
 
-	public override void OnNeighborBlockChanged(GameWorld _world, Vector3i _myBlockPos, BlockValue _newNeighborBlockValue, BlockValue _oldNeighborBlockValue, Vector3i _blockPosThatChanged)
+	public override void OnNeighborBlockChange(GameWorld _world, Vector3i _myBlockPos, BlockValue _newNeighborBlockValue, BlockValue _oldNeighborBlockValue, Vector3i _blockPosThatChanged)
 	{
-		base.OnNeighborBlockChanged(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
+		base.OnNeighborBlockChange(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
 		this.DropIfNotSupported(_world, _myBlockPos.x, _myBlockPos.y, _myBlockPos.z, _world.GetBlock(_myBlockPos));
 	}
 
-	public override void OnBlockUpdated(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
+	public override void UpdateTick(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue)
 	{
+		Vector3i _blockPos = new Vector3i(_x, _y, _z);
 		this.DropIfNotSupported(_world, _blockPos.x, _blockPos.y, _blockPos.z, _blockValue);
 	}
 
@@ -38,7 +39,7 @@ public class BlockGroundPlant : Block
 		if (!this.IsSupported(_world, _x, _y, _z, _blockValue))
 		{
 			// The plant drops itself as an item before its cell is cleared to air.
-			_world.GetGameManager().DropEntityItemServer((int)_blockValue.rawData, 1, new UnityEngine.Vector3((float)_x, (float)_y, (float)_z), UnityEngine.Vector3.zero, UnityEngine.Vector3.zero, GameConstants.DroppedItemLifetime, Entity2.InvalidEntityId);
+			_world.GetGameManager().DropEntityItemServer((int)_blockValue.ToItemValue().rawData, 1, new UnityEngine.Vector3((float)_x, (float)_y, (float)_z), UnityEngine.Vector3.zero, UnityEngine.Vector3.zero, Constants.ItemDropLifetime, Entity2.InvalidEntityId);
 			_world.SetBlockRPC(new Vector3i(_x, _y, _z), BlockValue.Air);
 		}
 	}

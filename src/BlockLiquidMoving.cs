@@ -56,8 +56,9 @@ public class BlockLiquidMoving : LiquidBlock
 		return this.GetSmallerLevel(world, pos.x, pos.y, pos.z + 1, smallest);
 	}
 
-	public override void OnBlockUpdated(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
+	public override void UpdateTick(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue)
 	{
+		Vector3i _blockPos = new Vector3i(_x, _y, _z);
 		byte flowRange = this.GetFlowRange();
 		bool makeStatic = true;
 		int x = _blockPos.x;
@@ -124,7 +125,7 @@ public class BlockLiquidMoving : LiquidBlock
 					BlockValue current = _world.GetBlock(x, y, z);
 					current.meta = (byte)level;
 					_world.SetBlockRPC(_blockPos, current);
-					_world.GetWBT().AddScheduledBlockUpdate(_blockPos, this.blockID, this.GetTickRate());
+					_world.GetWBT().ScheduleBlockTick(_blockPos, this.blockID, this.GetTickRate());
 				}
 			}
 			else if (makeStatic)
@@ -348,7 +349,7 @@ public class BlockLiquidMoving : LiquidBlock
 		// Schedules the first update only when the placed value is this block.
 		if (_blockValue.type == this.blockID)
 		{
-			_world.GetWBT().AddScheduledBlockUpdate(new Vector3i(_x, _y, _z), this.blockID, this.GetTickRate());
+			_world.GetWBT().ScheduleBlockTick(new Vector3i(_x, _y, _z), this.blockID, this.GetTickRate());
 		}
 	}
 }

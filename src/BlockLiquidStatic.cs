@@ -26,9 +26,9 @@ public class BlockLiquidStatic : LiquidBlock
 		}
 	}
 
-	public override void OnNeighborBlockChanged(GameWorld _world, Vector3i _myBlockPos, BlockValue _newNeighborBlockValue, BlockValue _oldNeighborBlockValue, Vector3i _blockPosThatChanged)
+	public override void OnNeighborBlockChange(GameWorld _world, Vector3i _myBlockPos, BlockValue _newNeighborBlockValue, BlockValue _oldNeighborBlockValue, Vector3i _blockPosThatChanged)
 	{
-		base.OnNeighborBlockChanged(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
+		base.OnNeighborBlockChange(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
 		// Changes to this liquid or its moving form are ignored, so spreading liquid nearby does
 		// not wake it. It also checks that this block is still in place.
 		if (_oldNeighborBlockValue.type != _newNeighborBlockValue.type && _world.GetBlock(_myBlockPos).type == this.blockID && _newNeighborBlockValue.type != this.blockID && _newNeighborBlockValue.type != this.movingBlockValue.type)
@@ -44,6 +44,6 @@ public class BlockLiquidStatic : LiquidBlock
 		// re-evaluates.
 		this.movingBlockValue.meta = (byte)meta;
 		world.SetBlockRPC(pos, this.movingBlockValue);
-		world.GetWBT().AddScheduledBlockUpdate(pos, this.movingBlockValue.type, this.GetTickRate());
+		world.GetWBT().ScheduleBlockTick(pos, this.movingBlockValue.type, this.GetTickRate());
 	}
 }

@@ -24,9 +24,9 @@ public class BlockLockableContainer : Block
   {
   }
 
-  public override void ReadProperties()
+  public override void Init()
   {
-    base.ReadProperties();
+    base.Init();
     // A container without a loot list fails at load. A value that does not parse leaves lootList
     // at 0.
     if (!this.Properties.Values.ContainsKey(BlockLockableContainer.PropLootList))
@@ -34,7 +34,7 @@ public class BlockLockableContainer : Block
     int.TryParse(this.Properties.Values[BlockLockableContainer.PropLootList], out this.lootList);
   }
 
-  public override void OnBlockPlacedBy(
+  public override void PlaceBlock(
     GameWorld _world,
     Vector3i _blockPos,
     BlockValue _blockValue,
@@ -66,7 +66,7 @@ public class BlockLockableContainer : Block
     return tileEntity != null ? (!tileEntity.IsLocked() ? string.Format(Localization.Get("tooltipUnlocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str) : string.Format(Localization.Get("tooltipLocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str)) : string.Empty;
   }
 
-  public override BlockActivationCommand[] GetActivationCommands(
+  public override BlockActivationCommand[] GetBlockActivationCommands(
     GameWorld _world,
     BlockValue _blockValue,
     Vector3i _blockPos,
@@ -174,7 +174,7 @@ public class BlockLockableContainer : Block
         _world.GetGameManager().ShowTooltip("containerUnlocked");
         return true;
       case 3:
-        _world.GetGameManager().GetWindowManager().Open(WindowIds.Keypad, true);
+        _world.GetGameManager().windowManager.Open(EnumNGUIWindow.Keypad.ToString(), true);
         // The keypad window checks its code against this tile entity.
         NGuiKeypad.Instance.SecureTileEntity = tileEntity;
         return true;

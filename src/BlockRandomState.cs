@@ -19,7 +19,7 @@ public class BlockRandomState : BlockGroundPlant
 		}
 	}
 
-	public override BlockValue RandomizeState(BlockValue _blockValue, Random _random)
+	public override BlockValue RandomizeValue(BlockValue _blockValue, Random _random)
 	{
 		// Next(15) gives meta 0 to 14.
 		_blockValue.meta = (byte)_random.Next(15);

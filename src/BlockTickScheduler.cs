@@ -55,7 +55,7 @@ public class BlockTickScheduler
 			BlockValue vox = world.GetBlock(_pos);
 			if (vox.type == _blockId && vox.type > 0)
 			{
-				Block.list[vox.type].UpdateTick(world, _pos, vox);
+				Block.list[vox.type].UpdateTick(world, _pos.x, _pos.y, _pos.z, vox);
 			}
 			return;
 		}
@@ -107,7 +107,7 @@ public class BlockTickScheduler
 				// is ticked.
 				if (vox.type == scheduledTick.blockId && vox.type > 0)
 				{
-					Block.list[vox.type].UpdateTick(world, scheduledTick.position, vox);
+					Block.list[vox.type].UpdateTick(world, scheduledTick.position.x, scheduledTick.position.y, scheduledTick.position.z, vox);
 				}
 			}
 		}
@@ -190,7 +190,7 @@ public class BlockTickScheduler
 					Block block = Block.list[vox.type];
 					if (block != null && block.IsRandomlyTick())
 					{
-						block.UpdateTick(world, new Vector3i(num2 + worldPos.x, i, num3 + worldPos.z), vox);
+						block.UpdateTick(world, num2 + worldPos.x, i, num3 + worldPos.z, vox);
 					}
 				}
 			}

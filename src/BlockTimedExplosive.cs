@@ -14,7 +14,7 @@ public class BlockTimedExplosive : Block
 		this.explosion = new ExplosionData(this.Properties);
 	}
 
-	public override int OnBlockDamaged(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, float _damagePoints, int _entityId)
+	public override int DamageBlock(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, float _damagePoints, int _entityId)
 	{
 		// Any positive damage detonates after 0.1. Breaking the block detonates after a random 0.3
 		// to 0.8.
@@ -25,7 +25,7 @@ public class BlockTimedExplosive : Block
 		return (int)_blockValue.damage;
 	}
 
-	public override void OnBlockDestroyedByPlayer(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
+	public override void OnBlockDestroyedBy(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
 	{
 		this.Explode(_world, _pos, _playerIdx, UnityEngine.Random.Range(0.3f, 0.8f));
 	}

@@ -11,9 +11,9 @@ public class BlockTreeTrunk : BlockShapeBase
 
   public BlockTreeTrunk() => this.fertileLevel = 1;
 
-  public override void ReadProperties()
+  public override void Init()
   {
-    base.ReadProperties();
+    base.Init();
     // Every trunk needs a model-entity shape, so a wrong block definition fails at load instead of
     // later.
     if (!(this.shape is BlockShapeModelEntity))
@@ -37,7 +37,7 @@ public class BlockTreeTrunk : BlockShapeBase
     base.OnTickUnlessFlagged(_world, _blockPos, _blockValue);
   }
 
-  public override void OnNeighborChanged(
+  public override void OnNeighborBlockChange(
     GameWorld _world,
     Vector3i _myBlockPos,
     BlockValue _newNeighborBlockValue,
@@ -48,10 +48,10 @@ public class BlockTreeTrunk : BlockShapeBase
     // ignore neighbour changes.
     if (((int) _world.GetBlock(_myBlockPos).meta & 1) != 0)
       return;
-    base.OnNeighborChanged(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
+    base.OnNeighborBlockChange(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
   }
 
-  public override void OnBlockChanged(
+  public override void OnBlockValueChanged(
     GameWorld _world,
     int _x,
     int _y,
@@ -61,10 +61,10 @@ public class BlockTreeTrunk : BlockShapeBase
   {
     if (((int) _newBlockValue.meta & 1) != 0)
       return;
-    base.OnBlockChanged(_world, _x, _y, _z, _oldBlockValue, _newBlockValue);
+    base.OnBlockValueChanged(_world, _x, _y, _z, _oldBlockValue, _newBlockValue);
   }
 
-  public override void OnBlockTick(
+  public override void UpdateTick(
     GameWorld _world,
     int _x,
     int _y,
@@ -73,7 +73,7 @@ public class BlockTreeTrunk : BlockShapeBase
   {
   }
 
-  public override bool IsPlacementAllowed(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
+  public override bool CanPlaceBlockAt(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
   {
     // Refuses placement if any trunk sits in the 7x7 square at the same height, this cell
     // included. Only this one layer is checked.
@@ -116,7 +116,7 @@ public class BlockTreeTrunk : BlockShapeBase
     int _z,
     BlockValue _blockValue)
   {
-    this.RemoveTrunk(_world, _chunk, _x, _y, _z, _blockValue, Entity2.InvalidId, false);
+    this.RemoveTrunk(_world, _chunk, _x, _y, _z, _blockValue, Entity2.InvalidEntityId, false);
   }
 
   private void RemoveTrunk(
@@ -140,7 +140,7 @@ public class BlockTreeTrunk : BlockShapeBase
       Vector3i _blockPos = new Vector3i(x, y, z);
       this.DropItems(world, _blockPos, blockValue, entityIdThatCaused);
       float _brightness = world.GetLightBrightness(_blockPos);
-      this.PlayDestroyEffects(world, blockValue, _blockPos, _brightness, GetColorForSide(blockValue, BlockFace.Top), entityIdThatCaused);
+      this.SpawnDestroyParticleEffect(world, blockValue, _blockPos, _brightness, GetColorForSide(blockValue, BlockFace.Top), entityIdThatCaused);
     }
     // Removing the base clears every filler above it.
     if (((int) blockValue.meta & 1) == 0)
@@ -184,7 +184,7 @@ public class BlockTreeTrunk : BlockShapeBase
     Block.list[(int) blockValue.type].DropItemsOnEvent(world, blockValue, EnumDropEvent.Destroy, 1f, World.blockToTransformPos(blockPos), new Vector3(0.5f, 0.0f, 0.5f), 0.0f, entityIdThatCaused, true);
   }
 
-  public override void OnExploded(
+  public override void OnBlockDestroyedByExplosion(
     GameWorld _world,
     Vector3i _blockPos,
     BlockValue _blockValue,
@@ -196,11 +196,11 @@ public class BlockTreeTrunk : BlockShapeBase
   public override void OnBlockDestroyed(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
   {
     float _brightness = _world.GetLightBrightness(_blockPos);
-    this.PlayDestroyEffects(_world, _blockValue, _blockPos, _brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity2.InvalidId);
-    this.DropItems(_world, _blockPos, _blockValue, Entity2.InvalidId);
+    this.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, _brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity2.InvalidEntityId);
+    this.DropItems(_world, _blockPos, _blockValue, Entity2.InvalidEntityId);
   }
 
-  public override void PlayDestroyEffects(
+  public override void SpawnDestroyParticleEffect(
     GameWorld _world,
     BlockValue _blockValue,
     Vector3i _blockPos,
@@ -211,7 +211,7 @@ public class BlockTreeTrunk : BlockShapeBase
     // Without a ParticleOnDeath property the default destroy effects play.
     if (this.particleOnDeath == null)
     {
-      base.PlayDestroyEffects(_world, _blockValue, _blockPos, _lightValue, _color, _entityIdThatCaused);
+      base.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, _lightValue, _color, _entityIdThatCaused);
       return;
     }
     // The sound goes to all clients. The particle starts half a block up from the cell.

@@ -12,9 +12,9 @@ public class BlockUpwardColumn : Block
   {
   }
 
-  public override void ReadProperties()
+  public override void Init()
   {
-    base.ReadProperties();
+    base.Init();
     if (this.Properties.Values.ContainsKey("UpwardsCount"))
       this.upwardsCount = int.Parse(this.Properties.Values["UpwardsCount"]);
     else
@@ -81,7 +81,7 @@ public class BlockUpwardColumn : Block
     }
   }
 
-  public override void RenderBlock(
+  public override void renderDecorations(
     BlockValue _blockValue,
     Vector3 _drawPos,
     Vector3[] _vertices,

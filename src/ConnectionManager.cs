@@ -9,6 +9,12 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 {
 	private List<ClientInfo> clients = new List<ClientInfo>();
 
+	/// <summary>On a client: its connection to the server.</summary>
+	public NetConnection ServerConnection
+	{
+		get { return new NetConnection(base.GetComponent<NetworkView>()); }
+	}
+
 	public List<ClientInfo> GetClients()
 	{
 		return new List<ClientInfo>(this.clients);
@@ -68,7 +74,7 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		this.clients.Remove(client);
 		if (client.entityId != -1)
 		{
-			Entity.gameManager.World.RemovePlayer(client.entityId);
+			Entity.gameManager.World.RemoveEntity(client.entityId);
 		}
 	}
 

@@ -9,8 +9,11 @@ public class CustomInputs
 
 	public KeyCode[] default_inputKeys = new KeyCode[18];
 
+	public KeyCode[] inputKey = new KeyCode[18];
+
 	public CustomInputs()
 	{
 		this.default_inputKeys[17] = KeyCode.BackQuote;
+		this.default_inputKeys.CopyTo(this.inputKey, 0);
 	}
 }

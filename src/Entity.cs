@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Entity : MonoBehaviour
 {
+	public const int InvalidEntityId = -1;
+
 	public static GameManager gameManager;
 
 	public World world;
@@ -42,6 +44,21 @@ public class Entity : MonoBehaviour
 
 	protected virtual void Update()
 	{
+	}
+
+	public EntityType entityType
+	{
+		get { return this.IsPlayer ? EntityType.Player : EntityType.Unknown; }
+	}
+
+	/// <summary>A sound that the entity makes; sound is the engine's part.</summary>
+	public void PlayOneShot(string _clipName)
+	{
+	}
+
+	public virtual int GetWeight()
+	{
+		return 70;
 	}
 
 	public Vector3 GetPosition()

@@ -15,6 +15,8 @@ public class EntityAlive : Entity
 
 	public bool MovementRunning;
 
+	public bool AimingGun;
+
 	public bool JetpackWearing;
 
 	public bool ParachuteWearing;
@@ -29,11 +31,30 @@ public class EntityAlive : Entity
 
 	public Inventory inventory = new Inventory();
 
+	public EntityStats Stats = new EntityStats();
+
+	public bool isEntityRemote;
+
 	private EntitySenses senses = new EntitySenses();
 
 	public virtual int GetMaxHealth()
 	{
 		return 100;
+	}
+
+	public void DamageEntity(int _damage)
+	{
+		this.Health -= _damage;
+	}
+
+	public void DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit)
+	{
+		this.DamageEntity(_strength);
+	}
+
+	public void Kill(DamageSource _damageSource)
+	{
+		this.Health = 0;
 	}
 
 	public bool IsDead()

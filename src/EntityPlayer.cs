@@ -18,6 +18,7 @@ public class EntityPlayer : EntityAlive
 
 	public SpawnPosition lastSpawnPosition = SpawnPosition.Undef;
 	public long selectedSpawnPointKey = cSpawnPointKeyInvalid;
+	public SpawnPointList SpawnPoints = new SpawnPointList();
 
 	public EntityPlayer()
 		: base()

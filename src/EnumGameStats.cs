@@ -2,5 +2,8 @@ public enum EnumGameStats
 {
 	GameState,
 	IsSpawnNearOtherPlayer,
+	BlockDurabilityModifier,
+	CraftTimer,
+	PlayerDamageGiven,
 	Last
 }

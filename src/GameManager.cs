@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +26,14 @@ public class GameManager : MonoBehaviour
 
 	private NetworkView networkView;
 
+	private PersistentPlayerList persistentPlayerList = new PersistentPlayerList();
+
+	/// <summary>Explosions waiting for their delay: when they go off, and what they are.</summary>
+	private List<KeyValuePair<float, System.Action>> pendingExplosions = new List<KeyValuePair<float, System.Action>>();
+
+	/// <summary>The tile entities that a player holds open, by position: the player's entity id.</summary>
+	public Dictionary<Vector3i, int> lockedTileEntities = new Dictionary<Vector3i, int>();
+
 	private void Awake()
 	{
 		GameManager.IsDedicatedServer = System.Array.IndexOf(Environment.GetCommandLineArgs(), "-dedicated") >= 0;
@@ -35,7 +44,7 @@ public class GameManager : MonoBehaviour
 		this.networkView = base.gameObject.AddComponent<NetworkView>();
 		base.gameObject.AddComponent<ConnectionManager>();
 		base.gameObject.AddComponent<Authenticator>();
-		this.World = new World();
+		this.World = new World(this);
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
 		this.windowManager.Add(this.console);
@@ -82,6 +91,15 @@ public class GameManager : MonoBehaviour
 
 	private void Update()
 	{
+		foreach (KeyValuePair<float, System.Action> explosion in this.pendingExplosions.ToArray())
+		{
+			if (explosion.Key <= Time.time)
+			{
+				this.pendingExplosions.Remove(explosion);
+				explosion.Value();
+			}
+		}
+		GameTimer.Instance.ticks++;
 		this.World.Tick();
 		this.windowManager.Update();
 		this.console.Update();
@@ -107,6 +125,98 @@ public class GameManager : MonoBehaviour
 	private void RPC_Console(string _line, bool _bError)
 	{
 		this.console.PrintLine(_line);
+	}
+
+	/// <summary>Drops the item stack into the world at the position, spread by up to _randomPosAdd.</summary>
+	public void DropEntityItemServer(int _rawData, int _count, Vector3 _pos, Vector3 _initialMotion, Vector3 _randomPosAdd, float _lifetime, int _entityId)
+	{
+		EntityItem item = new GameObject("EntityItem").AddComponent<EntityItem>();
+		item.itemStack = new ItemStack(new ItemValue(_rawData), _count);
+		item.position = _pos + new Vector3(Random.value * _randomPosAdd.x, Random.value * _randomPosAdd.y, Random.value * _randomPosAdd.z);
+		item.motion = _initialMotion;
+		item.lifetime = _lifetime;
+		this.World.AddEntity(item);
+	}
+
+	/// <summary>Particles are the engine's part.</summary>
+	public void SpawnParticleEffect(ParticleEffect _pe, bool _bLocal, int _entityThatCausedIt)
+	{
+	}
+
+	/// <summary>
+	/// After the delay, every block within the explosion's block radius takes its block damage (a
+	/// block that this destroys is destroyed by the explosion), and every living entity within its
+	/// entity radius takes its entity damage.
+	/// </summary>
+	public void ExplosionServer(Vector3 _worldPos, Quaternion _rotation, byte[] _explosionData, int _entityId, float _delay, bool _bRemoveBlockAtExplPosition)
+	{
+		ExplosionData data = new ExplosionData(_explosionData);
+		this.pendingExplosions.Add(new KeyValuePair<float, System.Action>(Time.time + _delay, () =>
+		{
+			Vector3i center = World.worldToBlockPos(_worldPos);
+			for (int x = -data.BlockRadius; x <= data.BlockRadius; x++)
+			{
+				for (int y = -data.BlockRadius; y <= data.BlockRadius; y++)
+				{
+					for (int z = -data.BlockRadius; z <= data.BlockRadius; z++)
+					{
+						Vector3i pos = center + new Vector3i(x, y, z);
+						BlockValue blockValue = this.World.GetBlock(pos);
+						if (blockValue.type == 0 || x * x + y * y + z * z > data.BlockRadius * data.BlockRadius)
+						{
+							continue;
+						}
+						if ((float)blockValue.damage + data.BlockDamage >= Constants.MaxBlockDamage)
+						{
+							Block.list[blockValue.type].OnBlockDestroyedByExplosion(this.World, pos, blockValue, _entityId);
+							this.World.SetBlockRPC(pos, BlockValue.Air);
+						}
+						else
+						{
+							Block.list[blockValue.type].DamageBlock(this.World, pos, blockValue, data.BlockDamage, _entityId);
+						}
+					}
+				}
+			}
+			foreach (Entity entity in this.World.GetEntities())
+			{
+				if (entity is EntityAlive && Vector3.Distance(entity.GetPosition(), _worldPos) <= (float)data.EntityRadius)
+				{
+					((EntityAlive)entity).DamageEntity((int)data.EntityDamage);
+				}
+			}
+		}));
+	}
+
+	/// <summary>A player asks to open a tile entity; it is granted when no other player holds it.</summary>
+	public void TELockServer(int _x, int _y, int _z, int _tileEntityId, int _entityIdThatOpenedIt)
+	{
+		Vector3i pos = new Vector3i(_x, _y, _z);
+		int holder;
+		if (this.lockedTileEntities.TryGetValue(pos, out holder) && holder != _entityIdThatOpenedIt && this.World.GetEntity(holder) != null)
+		{
+			return;
+		}
+		this.lockedTileEntities[pos] = _entityIdThatOpenedIt;
+	}
+
+	/// <summary>A spawn point block is gone: no player spawns there any more.</summary>
+	public void SpawnPointRemoved(int _x, int _y, int _z)
+	{
+		foreach (EntityPlayer player in this.World.GetPlayers())
+		{
+			player.SpawnPoints.Remove(new Vector3i(_x, _y, _z));
+		}
+	}
+
+	public PersistentPlayerList GetPersistentPlayerList()
+	{
+		return this.persistentPlayerList;
+	}
+
+	public void ShowTooltip(string _key)
+	{
+		Log.Out(Localization.Get(_key));
 	}
 
 	public void SendChatMessage(string _text, int _senderId, string _playerName)

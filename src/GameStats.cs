@@ -11,6 +11,9 @@ public class GameStats
 		GameStats.values = new object[(int)EnumGameStats.Last];
 		GameStats.Set(EnumGameStats.GameState, 0);
 		GameStats.Set(EnumGameStats.IsSpawnNearOtherPlayer, false);
+		GameStats.Set(EnumGameStats.BlockDurabilityModifier, 1f);
+		GameStats.Set(EnumGameStats.CraftTimer, 1);
+		GameStats.Set(EnumGameStats.PlayerDamageGiven, 100);
 	}
 
 	public static void Set(EnumGameStats _stat, object _value)
@@ -21,6 +24,11 @@ public class GameStats
 	public static int GetInt(EnumGameStats _stat)
 	{
 		return (int)GameStats.values[(int)_stat];
+	}
+
+	public static float GetFloat(EnumGameStats _stat)
+	{
+		return (float)GameStats.values[(int)_stat];
 	}
 
 	public static bool GetBool(EnumGameStats _stat)

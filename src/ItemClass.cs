@@ -1,10 +1,104 @@
 /// <summary>
-/// A kind of item.
+/// A kind of item; the blocks are items too, under their block ids.
 /// </summary>
 public class ItemClass
 {
+	public const int MaxItems = 8192;
+
+	public static ItemClass[] list = new ItemClass[ItemClass.MaxItems];
+
+	public int Id;
+
+	public string name;
+
+	public string GroupName = "Miscellaneous";
+
+	public int StackNumber = 64;
+
+	public int Weight;
+
+	public int FuelValue;
+
+	public int MaxUseTimes;
+
+	public int RepairAmount;
+
+	public float RepairTime;
+
+	public string[] RepairTools;
+
+	public MaterialBlock MadeOfMaterial = MaterialBlock.DefaultMaterial;
+
+	public ItemAction AttackAction;
+
+	public ItemAction UseAction;
+
+	public DynamicProperties Armor;
+
+	public EnumEquipmentSlot EquipSlot;
+
+	public ItemSmell Smell;
+
+	public ItemClass(int _id, string _name)
+	{
+		this.Id = _id;
+		this.name = _name;
+	}
+
+	/// <summary>The block or item of that name, or ItemValue.None.</summary>
+	public static ItemValue GetItem(string _name)
+	{
+		BlockValue blockValue = Block.GetBlockValue(_name);
+		if (!blockValue.Equals(BlockValue.Air))
+		{
+			return blockValue.ToItemValue();
+		}
+		for (int i = Block.BlockIdRange; i < ItemClass.list.Length; i++)
+		{
+			if (ItemClass.list[i] != null && ItemClass.list[i].name == _name)
+			{
+				ItemValue itemValue = new ItemValue();
+				itemValue.type = i;
+				return itemValue;
+			}
+		}
+		return ItemValue.None;
+	}
+
+	/// <summary>The forge weight of one: a block's Weight, else the item's.</summary>
+	public static int GetWeight(ItemValue _itemValue)
+	{
+		ItemClass itemClass = ItemClass.list[_itemValue.type];
+		return itemClass.IsBlock() ? Block.list[_itemValue.type].Weight : itemClass.Weight;
+	}
+
+	public bool IsBlock()
+	{
+		return this.Id < Block.BlockIdRange;
+	}
+
+	public bool CanStack()
+	{
+		return this.StackNumber > 1;
+	}
+
+	public string GetItemName(ItemValue _itemValue)
+	{
+		return this.IsBlock() ? Block.list[_itemValue.type].GetBlockName(_itemValue.blockinst) : this.name;
+	}
+
+	public string GetIconName(ItemValue _itemValue)
+	{
+		return this.GetItemName(_itemValue);
+	}
+
 	public virtual bool CanHold()
 	{
 		return true;
+	}
+
+	public virtual float GetLifetimeOnDrop()
+	{
+		return Constants.ItemDropLifetime;
 	}
 }

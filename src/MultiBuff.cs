@@ -39,7 +39,7 @@ public sealed class MultiBuff : Buff
         m_class      = buffClass;
 
         // figure out the timer based on the buff's expiry mode.
-        if (buffClass.DurationMode == MultiBuffClass.EnumDurationMode.Modifiers)
+        if (buffClass.DurationMode == MultiBuffClass.EnumDurationMode.Automatic)
         {
             // Example: modifiers lasting 5 and 10 seconds with no tick durations give a 15 second
             // buff timer. Any positive tick sum takes precedence over seconds. If neither sum is
@@ -150,7 +150,7 @@ public sealed class MultiBuff : Buff
         NetDirty = true;
 
         // time spans.
-        if (m_class.DurationMode == MultiBuffClass.EnumDurationMode.Modifiers)
+        if (m_class.DurationMode == MultiBuffClass.EnumDurationMode.Automatic)
         {
             float timeD     = 0;
             int   timeTicks = 0;
@@ -250,7 +250,7 @@ public sealed class MultiBuff : Buff
         {
             MultiBuffClass c = MultiBuffClass.FindClass(m_class.ExpiryBuff);
             if (c != null)
-                MultiBuffClassAction.Execute(Entity.world, c, Entity, m_class.ExpiryBuffChance, false);
+                MultiBuffClassAction.Execute(Entity.entityId, c, Entity, m_class.ExpiryBuffChance, false);
         }
 
     }
@@ -263,7 +263,7 @@ public sealed class MultiBuff : Buff
         {
             MultiBuffClass c = MultiBuffClass.FindClass(m_class.DebuffBuff);
             if (c != null)
-                MultiBuffClassAction.Execute(Entity.world, c, Entity, m_class.DebuffBuffChance, false);
+                MultiBuffClassAction.Execute(Entity.entityId, c, Entity, m_class.DebuffBuffChance, false);
         }
 
     }

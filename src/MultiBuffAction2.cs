@@ -29,7 +29,7 @@ public class MultiBuffAction2 : NetPackage
 		this.chance = chance;
 	}
 
-	public override MultiBuffActionType GetActionType()
+	public override MultiBuffActionType GetMessageType()
 	{
 		return MultiBuffActionType.MultiBuffClassActionExecute;
 	}
@@ -53,7 +53,7 @@ public class MultiBuffAction2 : NetPackage
 		_writer.Write(this.debuff);
 	}
 
-	public override void Execute(World _world, INetConnectionCallbacks _netConnectionCallback)
+	public override void Process(World _world, INetConnectionCallbacks _netConnectionCallback)
 	{
 		if (_world == null)
 		{

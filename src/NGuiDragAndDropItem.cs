@@ -162,7 +162,7 @@ public class NGuiDragAndDropItem : MonoBehaviour
 		GameManager gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 		if (gameManager)
 		{
-			gameManager.DropEntityItemServer((int)this.itemStack.itemValue.rawData, this.itemStack.count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), EnumDropEvent.NotRandom, gameManager.World.GetLocalPlayerId());
+			gameManager.DropEntityItemServer((int)this.itemStack.itemValue.rawData, this.itemStack.count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, gameManager.World.GetLocalPlayerId());
 			gameManager.World.GetLocalPlayer().PlayOneShot("itemdropped");
 			UnityEngine.Object.Destroy(base.transform.gameObject);
 			this.ResetDragState();
@@ -511,9 +511,9 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			if (block2.blockMaterial.ForgeCategory != null)
 			{
 				text += string.Format("Forge Material: [e9db68]{0}{1}[-]\n", block2.blockMaterial.ForgeCategory.Substring(0, 1).ToUpper(), block2.blockMaterial.ForgeCategory.Substring(1));
-				if (block2.ForgeWeight > 0)
+				if (block2.Weight > 0)
 				{
-					text += string.Format("Forge Weight: [e9db68]{0}[-]\n", block2.ForgeWeight);
+					text += string.Format("Forge Weight: [e9db68]{0}[-]\n", block2.Weight);
 				}
 			}
 		}

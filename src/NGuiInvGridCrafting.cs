@@ -637,8 +637,8 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
                             craftCount += this.items[i].count * ((float)ItemClass.list[this.items[i].itemValue.type].Weight / (float)ItemClass.list[itemValue.type].Weight);
                             this.craftableRecipe.AddIngredient(idx, this.items[i].itemValue, this.items[i].count);
                         }
-                        else if (Block.list[this.items[i].itemValue.ToBlockValue().type].forgeWeight > 0) {
-                            craftCount += this.items[i].count * ((float)Block.list[this.items[i].itemValue.ToBlockValue().type].forgeWeight / (float)ItemClass.list[itemValue.type].Weight);
+                        else if (Block.list[this.items[i].itemValue.ToBlockValue().type].Weight > 0) {
+                            craftCount += this.items[i].count * ((float)Block.list[this.items[i].itemValue.ToBlockValue().type].Weight / (float)ItemClass.list[itemValue.type].Weight);
                             this.craftableRecipe.AddIngredient(idx, this.items[i].itemValue, this.items[i].count);
                         }
                         else {
@@ -883,7 +883,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
     {
         // The item is dropped at the player's position with the standard dropped-item lifetime,
         // and the player is recorded as the owner.
-        this.gameManager.DropEntityItemServer((int)_itemStack.itemValue.rawData, _itemStack.count, this.gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.cItemDroppedLifetime, this.gameManager.World.GetLocalPlayer().entityId);
+        this.gameManager.DropEntityItemServer((int)_itemStack.itemValue.rawData, _itemStack.count, this.gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, this.gameManager.World.GetLocalPlayer().entityId);
         this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayer().entityId, "itemdropped");
     }
 

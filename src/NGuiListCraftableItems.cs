@@ -148,7 +148,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			// Blocks take their group from block data, other items from ItemClass.GroupName;
 			// recipes with a crafting area or flagged wildcardForgeCategory are kept out of normal
 			// categories.
-			List<Recipe> list2 = CraftingManager.GetRecipes().Where((Recipe r) => ((!ItemClass.list[r.itemValue.type].IsBlock()) ? ItemClass.list[r.itemValue.type].GroupName : Block.fd0085[Block.md0053(r.GetName()).prop0041].fd009f).Equals(categories[i]) && r.craftingArea.Equals(string.Empty) && !r.wildcardForgeCategory && (showAll || r.CanBeCraftedWith(sumOfItems) || CraftingManager.AlreadyCraftedList.Contains(r.GetName()))).ToList();
+			List<Recipe> list2 = CraftingManager.GetRecipes().Where((Recipe r) => ((!ItemClass.list[r.itemValue.type].IsBlock()) ? ItemClass.list[r.itemValue.type].GroupName : Block.list[Block.GetBlockValue(r.GetName()).type].GroupName).Equals(categories[i]) && r.craftingArea.Equals(string.Empty) && !r.wildcardForgeCategory && (showAll || r.CanBeCraftedWith(sumOfItems) || CraftingManager.AlreadyCraftedList.Contains(r.GetName()))).ToList();
 			IOrderedEnumerable<Recipe> source = list2.OrderByDescending((Recipe r) => r.CanBeCraftedWith(sumOfItems));
 			// Order: craftable first, then already crafted, then alphabetical by localized name.
 			List<Recipe> list3 = source.ThenByDescending((Recipe r) => CraftingManager.AlreadyCraftedList.Contains(r.GetName())).ThenBy((Recipe r) => Localization.Get(r.GetName())).ToList();
@@ -254,38 +254,38 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		for (int i = 0; i < itemStack.Length; i++)
 		{
 			cl0011 stack = itemStack[i];
-			if (dictionary.ContainsKey(stack.fd0013))
+			if (dictionary.ContainsKey(stack.itemValue))
 			{
-				dictionary[stack.fd0013] += stack.fd0014;
+				dictionary[stack.itemValue] += stack.count;
 			}
 			else
 			{
-				dictionary[stack.fd0013] = stack.fd0014;
+				dictionary[stack.itemValue] = stack.count;
 			}
 		}
 		cl0011[] itemStack2 = quickAccessGrid.GetItemStack();
 		for (int i = 0; i < itemStack2.Length; i++)
 		{
 			cl0011 stack2 = itemStack2[i];
-			if (dictionary.ContainsKey(stack2.fd0013))
+			if (dictionary.ContainsKey(stack2.itemValue))
 			{
-				dictionary[stack2.fd0013] += stack2.fd0014;
+				dictionary[stack2.itemValue] += stack2.count;
 			}
 			else
 			{
-				dictionary[stack2.fd0013] = stack2.fd0014;
+				dictionary[stack2.itemValue] = stack2.count;
 			}
 		}
 		if (NGuiDragAndDropItemRoot.item != null)
 		{
 			cl0011 itemStack3 = NGuiDragAndDropItemRoot.item.itemStack;
-			if (dictionary.ContainsKey(itemStack3.fd0013))
+			if (dictionary.ContainsKey(itemStack3.itemValue))
 			{
-				dictionary[itemStack3.fd0013] += itemStack3.fd0014;
+				dictionary[itemStack3.itemValue] += itemStack3.count;
 			}
 			else
 			{
-				dictionary[itemStack3.fd0013] = itemStack3.fd0014;
+				dictionary[itemStack3.itemValue] = itemStack3.count;
 			}
 		}
 		return dictionary;
@@ -329,11 +329,11 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			{
 				continue;
 			}
-			if (!item.md0003())
+			if (!item.IsEmpty())
 			{
 				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(bagGrid, quickAccessGrid, ref item, null, null);
 			}
-			if (!item.md0003())
+			if (!item.IsEmpty())
 			{
 				DropItemStack(item);
 			}
@@ -345,8 +345,8 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 
 	private void DropItemStack(cl0011 _itemStack)
 	{
-		gameManager.DropEntityItemServer((int)_itemStack.fd0013.rawData, _itemStack.fd0014, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), cl0012.fd0065, gameManager.World.GetLocalPlayer().fd00b0);
-		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().fd00b0, "itemdropped");
+		gameManager.DropEntityItemServer((int)_itemStack.itemValue.rawData, _itemStack.count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, gameManager.World.GetLocalPlayer().entityId);
+		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().entityId, "itemdropped");
 	}
 
 	protected override void OnSelected(int _idx, string _text)
@@ -442,11 +442,11 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		int num = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(array, 1) : recipe.RemoveRecipeFromItemStack(array, -1));
 		// The combined array is split back: the first itemStack.Length entries go to the bag, the
 		// rest to the belt.
-		bagGrid.SetContent(cl0011.md000e(array, 0, itemStack.Length));
-		quickAccessGrid.SetContent(cl0011.md000e(array, itemStack.Length, itemStack2.Length));
+		bagGrid.SetContent(cl0011.GetSlice(array, 0, itemStack.Length));
+		quickAccessGrid.SetContent(cl0011.GetSlice(array, itemStack.Length, itemStack2.Length));
 		foreach (Vector2i key in recipe.ingredients.Keys)
 		{
-			craftingGrid.AddItemStackNoUpdate(key, new cl0011(recipe.ingredients[key].fd0013, recipe.ingredients[key].fd0014 * num));
+			craftingGrid.AddItemStackNoUpdate(key, new cl0011(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * num));
 		}
 		craftingGrid.UpdateContent();
 		craftingGrid.UpdateCraftedItem();

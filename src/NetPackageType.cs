@@ -2,5 +2,6 @@ public enum NetPackageType : byte
 {
 	AudioManagerClientMessage,
 	BanNotice,
-	Disconnect
+	Disconnect,
+	MultiBuffClassActionExecute
 }

@@ -12,7 +12,8 @@ namespace UnityEngine
 		Escape,
 		UpArrow,
 		DownArrow,
-		BackQuote
+		BackQuote,
+		LeftShift
 	}
 
 	public class Event

@@ -179,9 +179,102 @@ namespace UnityEngine
 			get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
 		}
 
+		public static Color black
+		{
+			get { return new Color(0f, 0f, 0f, 1f); }
+		}
+
+		public static Color gray
+		{
+			get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
+		}
+
+		public static Color green
+		{
+			get { return new Color(0f, 1f, 0f, 1f); }
+		}
+
+		public float grayscale
+		{
+			get { return 0.299f * this.r + 0.587f * this.g + 0.114f * this.b; }
+		}
+
+		public static Color Lerp(Color _a, Color _b, float _t)
+		{
+			_t = Mathf.Clamp(_t, 0f, 1f);
+			return new Color(_a.r + (_b.r - _a.r) * _t, _a.g + (_b.g - _a.g) * _t, _a.b + (_b.b - _a.b) * _t, _a.a + (_b.a - _a.a) * _t);
+		}
+
+		public static Color operator *(Color _c, float _f)
+		{
+			return new Color(_c.r * _f, _c.g * _f, _c.b * _f, _c.a * _f);
+		}
+
+		public static bool operator ==(Color _a, Color _b)
+		{
+			return _a.r == _b.r && _a.g == _b.g && _a.b == _b.b && _a.a == _b.a;
+		}
+
+		public static bool operator !=(Color _a, Color _b)
+		{
+			return !(_a == _b);
+		}
+
+		public override bool Equals(object _o)
+		{
+			return _o is Color c && c == this;
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(this.r, this.g, this.b, this.a);
+		}
+
 		public override string ToString()
 		{
 			return "RGBA(" + this.r.ToString("F3") + ", " + this.g.ToString("F3") + ", " + this.b.ToString("F3") + ", " + this.a.ToString("F3") + ")";
+		}
+	}
+
+	/// <summary>An axis-aligned box.</summary>
+	public struct Bounds
+	{
+		public Vector3 center;
+
+		public Vector3 extents;
+
+		public Bounds(Vector3 _center, Vector3 _size)
+		{
+			this.center = _center;
+			this.extents = _size * 0.5f;
+		}
+
+		public Vector3 size
+		{
+			get { return this.extents * 2f; }
+		}
+
+		public Vector3 min
+		{
+			get { return this.center - this.extents; }
+			set { this.SetMinMax(value, this.max); }
+		}
+
+		public Vector3 max
+		{
+			get { return this.center + this.extents; }
+			set { this.SetMinMax(this.min, value); }
+		}
+
+		public void SetMinMax(Vector3 _min, Vector3 _max)
+		{
+			this.extents = (_max - _min) * 0.5f;
+			this.center = _min + this.extents;
+		}
+
+		public bool Intersects(Bounds _b)
+		{
+			return this.min.x <= _b.max.x && this.max.x >= _b.min.x && this.min.y <= _b.max.y && this.max.y >= _b.min.y && this.min.z <= _b.max.z && this.max.z >= _b.min.z;
 		}
 	}
 
@@ -201,6 +294,28 @@ namespace UnityEngine
 			this.y = _y;
 			this.width = _width;
 			this.height = _height;
+		}
+	}
+
+	/// <summary>The engine's random numbers, from one shared generator.</summary>
+	public static class Random
+	{
+		private static readonly System.Random random = new System.Random();
+
+		public static float value
+		{
+			get { return (float)Random.random.NextDouble(); }
+		}
+
+		/// <summary>From _min up to, not including, _max.</summary>
+		public static int Range(int _min, int _max)
+		{
+			return (_max <= _min) ? _min : Random.random.Next(_min, _max);
+		}
+
+		public static float Range(float _min, float _max)
+		{
+			return _min + (float)Random.random.NextDouble() * (_max - _min);
 		}
 	}
 
@@ -236,6 +351,16 @@ namespace UnityEngine
 		public static int Clamp(int _v, int _min, int _max)
 		{
 			return Math.Clamp(_v, _min, _max);
+		}
+
+		public static float Clamp01(float _v)
+		{
+			return Math.Clamp(_v, 0f, 1f);
+		}
+
+		public static float Floor(float _v)
+		{
+			return (float)Math.Floor(_v);
 		}
 
 		public static float Abs(float _v)

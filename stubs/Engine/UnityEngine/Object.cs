@@ -44,6 +44,28 @@ namespace UnityEngine
 			Object.Destroy(_o);
 		}
 
+		/// <summary>A copy of a game object with copies of its components and children.</summary>
+		public static Object Instantiate(Object _original)
+		{
+			GameObject original = (GameObject)_original;
+			GameObject copy = new GameObject(original.name);
+			copy.SetActive(original.activeSelf);
+			foreach (Component c in original.components)
+			{
+				if (!(c is Transform))
+				{
+					Component clone = (Component)c.MemberwiseCloneComponent();
+					clone.gameObject = copy;
+					copy.components.Add(clone);
+				}
+			}
+			foreach (Transform child in original.transform.children)
+			{
+				((GameObject)Object.Instantiate(child.gameObject)).transform.SetParent(copy.transform);
+			}
+			return copy;
+		}
+
 		public static void DontDestroyOnLoad(Object _o)
 		{
 		}
@@ -218,6 +240,11 @@ namespace UnityEngine
 			return this.gameObject.GetComponent<T>();
 		}
 
+		internal object MemberwiseCloneComponent()
+		{
+			return this.MemberwiseClone();
+		}
+
 		public Component GetComponent(Type _type)
 		{
 			return this.gameObject.GetComponent(_type);
@@ -236,6 +263,20 @@ namespace UnityEngine
 		public void SendMessage(string _method, SendMessageOptions _options = SendMessageOptions.RequireReceiver)
 		{
 			this.gameObject.SendMessage(_method, _options);
+		}
+
+		/// <summary>Calls the method on every component of this object and its children.</summary>
+		public void BroadcastMessage(string _method, SendMessageOptions _options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (Component c in this.gameObject.GetComponentsInChildren<Component>())
+			{
+				c.CallMessage(_method);
+			}
+		}
+
+		public BoxCollider collider
+		{
+			get { return this.GetComponent<BoxCollider>(); }
 		}
 
 		/// <summary>Calls the named message method (public or not, declared anywhere up the hierarchy) if this component has one.</summary>
@@ -269,7 +310,13 @@ namespace UnityEngine
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 
-		public Transform parent { get; private set; }
+		private Transform parentTransform;
+
+		public Transform parent
+		{
+			get { return this.parentTransform; }
+			set { this.SetParent(value); }
+		}
 
 		public Vector3 position;
 
@@ -291,11 +338,11 @@ namespace UnityEngine
 
 		public void SetParent(Transform _parent)
 		{
-			if (this.parent != null)
+			if (this.parentTransform != null)
 			{
-				this.parent.children.Remove(this);
+				this.parentTransform.children.Remove(this);
 			}
-			this.parent = _parent;
+			this.parentTransform = _parent;
 			if (_parent != null)
 			{
 				_parent.children.Add(this);

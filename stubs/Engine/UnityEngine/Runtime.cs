@@ -41,6 +41,9 @@ namespace UnityEngine
 
 		private static LogCallback logCallback;
 
+		/// <summary>The folder for the user's data; the host may set it.</summary>
+		public static string persistentDataPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Game");
+
 		/// <summary>Set by Quit; the host's loop ends when it sees it.</summary>
 		public static bool isQuitting;
 
@@ -100,6 +103,34 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>A sound; sound is not played.</summary>
+	public class AudioClip : Object
+	{
+	}
+
+	/// <summary>A box collider; physics takes the call and does nothing.</summary>
+	public class BoxCollider : Component
+	{
+		public bool enabled = true;
+
+		public Vector3 center;
+
+		public Vector3 size;
+	}
+
+	/// <summary>The keys that the host holds down.</summary>
+	public static class Input
+	{
+		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+
+		public static Vector3 mousePosition;
+
+		public static bool GetKey(KeyCode _key)
+		{
+			return Input.keysHeld.Contains(_key);
+		}
+	}
+
 	public class TextAsset : Object
 	{
 		public string text;
@@ -155,6 +186,12 @@ namespace UnityEngine
 
 		/// <summary>The game's Resources folder, beside the program.</summary>
 		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		public static Object Load(string _path, Type _type)
+		{
+			Object asset = Resources.Load(_path);
+			return (asset != null && _type.IsInstanceOfType(asset)) ? asset : null;
+		}
 
 		public static Object Load(string _path)
 		{

@@ -1,0 +1,8 @@
+public class BlockColumnIndex
+{
+	/// <summary>The index of a chunk's block column x, z (0 to 15 each).</summary>
+	public static int md000b(int _x, int _z)
+	{
+		return _x + (_z << 4);
+	}
+}

@@ -1,0 +1,10 @@
+public enum BlockFace : byte
+{
+	Top,
+	Bottom,
+	North,
+	West,
+	South,
+	East,
+	None
+}

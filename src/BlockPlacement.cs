@@ -1,0 +1,6 @@
+/// <summary>
+/// How a block is placed.
+/// </summary>
+public class BlockPlacement
+{
+}

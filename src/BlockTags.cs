@@ -1,0 +1,5 @@
+public enum BlockTags
+{
+	None,
+	Door
+}

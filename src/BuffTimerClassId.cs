@@ -1,0 +1,6 @@
+public enum BuffTimerClassId : byte
+{
+	Null,
+	Duration,
+	Scheduled
+}

@@ -1,0 +1,6 @@
+/// <summary>Whether an armor's protection takes its item's wear into account.</summary>
+public enum EnumArmorDamageModifier
+{
+	None,
+	ItemDegradation
+}

@@ -1,0 +1,6 @@
+public enum EnumDamageSourceType
+{
+	Undef,
+	Bleeding,
+	Disease
+}

@@ -1,0 +1,6 @@
+public enum EnumDropEvent
+{
+	Destroy,
+	Harvest,
+	NotRandom
+}

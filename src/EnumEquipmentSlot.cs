@@ -1,0 +1,9 @@
+public enum EnumEquipmentSlot
+{
+	None,
+	Head,
+	Chest,
+	Hands,
+	Legs,
+	Feet
+}

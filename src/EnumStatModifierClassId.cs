@@ -1,0 +1,5 @@
+public enum EnumStatModifierClassId : byte
+{
+	StatModifierMax,
+	StatModifierValue
+}

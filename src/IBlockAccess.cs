@@ -1,0 +1,4 @@
+public interface IBlockAccess
+{
+	BlockValue GetBlock(int _x, int _y, int _z);
+}

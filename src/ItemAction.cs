@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// What an item does when used or when it attacks, with the buffs that it gives.
+/// </summary>
+public class ItemAction
+{
+	public List<MultiBuffClassAction> BuffActions;
+}

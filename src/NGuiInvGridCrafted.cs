@@ -1,0 +1,31 @@
+/// <summary>
+/// The crafting output slot: it knows whether its item was crafted or put there by the player.
+/// </summary>
+public class NGuiInvGridCrafted : NGuiInvGrid
+{
+	private bool itemPlacedByUser;
+
+	public bool IsItemPlacedByUser()
+	{
+		return this.itemPlacedByUser;
+	}
+
+	/// <summary>Crafting puts its output into the slot.</summary>
+	public void SetItemInSlot(int _idx, ItemStack _itemStack)
+	{
+		this.items[_idx] = _itemStack;
+		this.itemPlacedByUser = false;
+	}
+
+	public override void OnItemAdded(int _idx, ItemStack _itemStack)
+	{
+		this.itemPlacedByUser = true;
+		base.OnItemAdded(_idx, _itemStack);
+	}
+
+	public override void OnItemRemoved(int _idx)
+	{
+		this.itemPlacedByUser = false;
+		base.OnItemRemoved(_idx);
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// A row of an NGuiList: its text and colour, the label that shows it, and the caller's data.
+/// </summary>
+public class NGuiListItem
+{
+	public string text;
+
+	public Color color;
+
+	public UILabel uiLabel;
+
+	public object userData;
+
+	public NGuiListItem(string _text, Color _color)
+	{
+		this.text = _text;
+		this.color = _color;
+	}
+}

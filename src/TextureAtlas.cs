@@ -1,0 +1,4 @@
+public class TextureAtlas
+{
+	public UVRectTiling[] uvMapping = new UVRectTiling[0];
+}
