@@ -44,11 +44,40 @@ public class GameManager : MonoBehaviour
 		this.networkView = base.gameObject.AddComponent<NetworkView>();
 		base.gameObject.AddComponent<ConnectionManager>();
 		base.gameObject.AddComponent<Authenticator>();
+		string config = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "Config");
+		BlocksFromXml.LoadMaterials(System.IO.Path.Combine(config, "materials.xml"));
+		LootContainer.LoadLootContainers(System.IO.Path.Combine(config, "loot.xml"));
+		BlocksFromXml.LoadBlocks(System.IO.Path.Combine(config, "blocks.xml"));
 		this.World = new World(this);
+		this.createFlatChunks();
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
 		this.windowManager.Add(this.console);
 		this.addCommands();
+	}
+
+	/// <summary>The chunks around the spawn: stone up to height 9, fertile dirt at 10, air above.</summary>
+	private void createFlatChunks()
+	{
+		BlockValue stone = Block.GetBlockValue("stone");
+		BlockValue dirt = Block.GetBlockValue("fertileDirt");
+		for (int cx = -2; cx < 2; cx++)
+		{
+			for (int cz = -2; cz < 2; cz++)
+			{
+				Chunk chunk = new Chunk(cx, cz);
+				for (int i = 0; i < Chunk.cSizeXZ * Chunk.cSizeXZ; i++)
+				{
+					for (int y = 0; y <= 10; y++)
+					{
+						chunk.SetBlockRaw(i, y, (y < 10) ? stone : dirt);
+					}
+				}
+				chunk.RefreshSunlight();
+				chunk.ResetStability();
+				this.World.ChunkCache.AddChunkSync(chunk);
+			}
+		}
 	}
 
 	private void addCommands()
@@ -57,6 +86,7 @@ public class GameManager : MonoBehaviour
 		this.console.AddCommand(new AiDebugCommand(this.console));
 		this.console.AddCommand(new BanCommand(this.console, this));
 		this.console.AddCommand(new CommandPermissionCommand(this.console, this));
+		this.console.AddCommand(new ConvertDtmCommand(this.console, this));
 		this.console.AddCommand(new DebugMenuCommand(this.console, this));
 		this.console.AddCommand(new EnableScopeCommand(this.console));
 		this.console.AddCommand(new GameOverCommand(this.console, this));

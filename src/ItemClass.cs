@@ -45,15 +45,10 @@ public class ItemClass
 		this.name = _name;
 	}
 
-	/// <summary>The block or item of that name, or ItemValue.None.</summary>
+	/// <summary>The item or block of that name (a block also by the name of one of its instances), or ItemValue.None.</summary>
 	public static ItemValue GetItem(string _name)
 	{
-		BlockValue blockValue = Block.GetBlockValue(_name);
-		if (!blockValue.Equals(BlockValue.Air))
-		{
-			return blockValue.ToItemValue();
-		}
-		for (int i = Block.BlockIdRange; i < ItemClass.list.Length; i++)
+		for (int i = 1; i < ItemClass.list.Length; i++)
 		{
 			if (ItemClass.list[i] != null && ItemClass.list[i].name == _name)
 			{
@@ -62,7 +57,8 @@ public class ItemClass
 				return itemValue;
 			}
 		}
-		return ItemValue.None;
+		BlockValue blockValue = Block.GetBlockValue(_name);
+		return blockValue.Equals(BlockValue.Air) ? ItemValue.None : blockValue.ToItemValue();
 	}
 
 	/// <summary>The forge weight of one: a block's Weight, else the item's.</summary>
