@@ -249,7 +249,18 @@ public class GameManager : MonoBehaviour
 		Log.Out(Localization.Get(_key));
 	}
 
+	/// <summary>Sends the chat line to this game and to every connected client.</summary>
 	public void SendChatMessage(string _text, int _senderId, string _playerName)
+	{
+		this.networkView.RPC("RPC_ChatMessage", RPCMode.All, new object[]
+		{
+			_text,
+			_senderId,
+			_playerName
+		});
+	}
+
+	private void RPC_ChatMessage(string _text, int _senderId, string _playerName)
 	{
 		Log.Out("Chat: '" + _playerName + "':" + _text);
 	}

@@ -62,10 +62,12 @@ public class ConsoleTests
 	}
 
 	[Fact]
-	public void SaySendsAChatLineFromServer()
+	public void SaySendsAChatLineFromServerToTheLogAndTheClients()
 	{
 		GameManager gm = Scene.Start();
+		Peer client = new Peer("Reader", "400001");
 		Assert.Contains("Chat: 'Server': hello world", Scene.Type(gm, "say hello world"));
+		Assert.Equal(new[] { "Server: hello world" }, client.chatLines);
 	}
 
 	[Fact]

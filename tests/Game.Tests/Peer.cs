@@ -8,6 +8,8 @@ public class Peer
 
 	public List<string> consoleLines = new List<string>();
 
+	public List<string> chatLines = new List<string>();
+
 	public List<NetPackageType> packages = new List<NetPackageType>();
 
 	public Peer(string _name, string _playerId)
@@ -17,6 +19,10 @@ public class Peer
 			if (_rpc == "RPC_Console")
 			{
 				this.consoleLines.Add((string)_args[0]);
+			}
+			else if (_rpc == "RPC_ChatMessage")
+			{
+				this.chatLines.Add((string)_args[2] + ":" + (string)_args[0]);
 			}
 			else if (_rpc == "RPC_NetPackage")
 			{

@@ -15,11 +15,6 @@ namespace UnityEngine
 			this.y = _y;
 		}
 
-		public static Vector2 zero
-		{
-			get { return new Vector2(0f, 0f); }
-		}
-
 		public override string ToString()
 		{
 			return "(" + this.x.ToString("F1") + ", " + this.y.ToString("F1") + ")";
@@ -321,8 +316,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = 3.1415927f;
-
 		public static int Max(int _a, int _b)
 		{
 			return Math.Max(_a, _b);
@@ -376,21 +369,6 @@ namespace UnityEngine
 		public static int RoundToInt(float _v)
 		{
 			return (int)Math.Round(_v, MidpointRounding.ToEven);
-		}
-
-		public static float Sin(float _v)
-		{
-			return (float)Math.Sin(_v);
-		}
-
-		public static float Cos(float _v)
-		{
-			return (float)Math.Cos(_v);
-		}
-
-		public static float Sqrt(float _v)
-		{
-			return (float)Math.Sqrt(_v);
 		}
 
 		public static float Lerp(float _a, float _b, float _t)

@@ -173,11 +173,6 @@ namespace UnityEngine
 		{
 			return (Color[])this.pixels.Clone();
 		}
-
-		public Color GetPixel(int _x, int _y)
-		{
-			return this.pixels[_y * this.width + _x];
-		}
 	}
 
 	public static class Resources
