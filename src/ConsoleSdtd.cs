@@ -375,7 +375,7 @@ public class ConsoleSdtd : ConsoleWindow
 			this.PrintLine("*** ERROR: unknown command '" + array[0] + "'");
 			return;
 		}
-		if (consoleCommand != null && (forceLocal || Network.isServer))
+		if (consoleCommand != null && (forceLocal || Network.isServer || consoleCommand.IsExecuteOnClient))
 		{
 			if (isLoop)
 			{

@@ -49,6 +49,16 @@ public class ConsoleTests
 	}
 
 	[Fact]
+	public void OnAClientOnlyClientCommandsRunHere()
+	{
+		GameManager gm = Scene.Start(false);
+		Network.isServer = false;
+		string output = Scene.Type(gm, "es net 1", "lt");
+		Assert.Contains("Enabled scope net", output);
+		Assert.DoesNotContain("Threads:", output);
+	}
+
+	[Fact]
 	public void DebugTogglesPrintTheirNewState()
 	{
 		GameManager gm = Scene.Start();
