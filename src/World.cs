@@ -31,6 +31,16 @@ public class World : WorldBase
 
 	private int nextEntityId = 1;
 
+	private static readonly Vector3i[] neighbourOffsets = new Vector3i[]
+	{
+		new Vector3i(-1, 0, 0),
+		new Vector3i(1, 0, 0),
+		new Vector3i(0, -1, 0),
+		new Vector3i(0, 1, 0),
+		new Vector3i(0, 0, -1),
+		new Vector3i(0, 0, 1)
+	};
+
 	public World(GameManager _gameManager)
 	{
 		this.gameManager = _gameManager;
@@ -163,17 +173,9 @@ public class World : WorldBase
 		{
 			Block.list[_blockValue.type].OnBlockValueChanged(this, _pos.x, _pos.y, _pos.z, old, _blockValue);
 		}
-		Vector3i[] neighbours = new Vector3i[]
+		foreach (Vector3i offset in World.neighbourOffsets)
 		{
-			new Vector3i(_pos.x - 1, _pos.y, _pos.z),
-			new Vector3i(_pos.x + 1, _pos.y, _pos.z),
-			new Vector3i(_pos.x, _pos.y - 1, _pos.z),
-			new Vector3i(_pos.x, _pos.y + 1, _pos.z),
-			new Vector3i(_pos.x, _pos.y, _pos.z - 1),
-			new Vector3i(_pos.x, _pos.y, _pos.z + 1)
-		};
-		foreach (Vector3i neighbour in neighbours)
-		{
+			Vector3i neighbour = _pos + offset;
 			BlockValue neighbourValue = this.GetBlock(neighbour);
 			if (neighbourValue.type != 0)
 			{
@@ -208,11 +210,11 @@ public class World : WorldBase
 		{
 			return 15;
 		}
-		int light = 0;
-		for (int i = 0; i < 7; i++)
+		BlockValue blockValue = this.GetBlock(_pos);
+		int light = (int)Block.list[blockValue.type].GetLightValue(blockValue);
+		foreach (Vector3i offset in World.neighbourOffsets)
 		{
-			Vector3i pos = _pos + new Vector3i((i == 1) ? 1 : ((i == 2) ? -1 : 0), (i == 3) ? 1 : ((i == 4) ? -1 : 0), (i == 5) ? 1 : ((i == 6) ? -1 : 0));
-			BlockValue blockValue = this.GetBlock(pos);
+			blockValue = this.GetBlock(_pos + offset);
 			light = Mathf.Max(light, (int)Block.list[blockValue.type].GetLightValue(blockValue));
 		}
 		return light;

@@ -9,12 +9,6 @@ public class BlockTests
 		return Block.GetBlockValue(_name);
 	}
 
-	private static string nameAt(World _world, int _x, int _y, int _z)
-	{
-		BlockValue blockValue = _world.GetBlock(_x, _y, _z);
-		return Block.list[blockValue.type].GetBlockName() + ((blockValue.meta != 0) ? ":" + blockValue.meta : string.Empty);
-	}
-
 	private static List<EntityItem> drops(World _world)
 	{
 		return _world.GetEntities().FindAll((Entity e) => e is EntityItem).ConvertAll((Entity e) => (EntityItem)e);
@@ -31,14 +25,14 @@ public class BlockTests
 	{
 		World world = Scene.Start().World;
 		world.SetBlockRPC(new Vector3i(0, 11, 0), bv("woodColumn"));
-		Assert.Equal(new[] { "woodColumn", "woodColumn:1", "woodColumn:1", "air" }, new[] { nameAt(world, 0, 11, 0), nameAt(world, 0, 12, 0), nameAt(world, 0, 13, 0), nameAt(world, 0, 14, 0) });
+		Assert.Equal(new[] { "woodColumn", "woodColumn:1", "woodColumn:1", "air" }, new[] { Scene.BlockAt(world, 0, 11, 0), Scene.BlockAt(world, 0, 12, 0), Scene.BlockAt(world, 0, 13, 0), Scene.BlockAt(world, 0, 14, 0) });
 		world.SetBlockRPC(new Vector3i(0, 13, 0), BlockValue.Air);
-		Assert.Equal(new[] { "air", "air", "air" }, new[] { nameAt(world, 0, 11, 0), nameAt(world, 0, 12, 0), nameAt(world, 0, 13, 0) });
+		Assert.Equal(new[] { "air", "air", "air" }, new[] { Scene.BlockAt(world, 0, 11, 0), Scene.BlockAt(world, 0, 12, 0), Scene.BlockAt(world, 0, 13, 0) });
 
 		world.SetBlockRPC(new Vector3i(5, 11, 5), bv("treeTrunk"));
-		Assert.Equal("treeTrunk:1", nameAt(world, 5, 14, 5));
+		Assert.Equal("treeTrunk:1", Scene.BlockAt(world, 5, 14, 5));
 		world.SetBlockRPC(new Vector3i(5, 11, 5), BlockValue.Air);
-		Assert.Equal(new[] { "air", "air", "air" }, new[] { nameAt(world, 5, 12, 5), nameAt(world, 5, 13, 5), nameAt(world, 5, 14, 5) });
+		Assert.Equal(new[] { "air", "air", "air" }, new[] { Scene.BlockAt(world, 5, 12, 5), Scene.BlockAt(world, 5, 13, 5), Scene.BlockAt(world, 5, 14, 5) });
 	}
 
 	[Fact]
@@ -48,11 +42,11 @@ public class BlockTests
 		world.SetBlockRPC(new Vector3i(0, 11, 0), bv("grassPlant"));
 		world.SetBlockRPC(new Vector3i(2, 11, 0), bv("flowerRandom"));
 		world.SetBlockRPC(new Vector3i(0, 10, 1), bv("stone"));
-		Assert.Equal("grassPlant", nameAt(world, 0, 11, 0));
+		Assert.Equal("grassPlant", Scene.BlockAt(world, 0, 11, 0));
 		world.SetBlockRPC(new Vector3i(0, 10, 0), bv("stone"));
 		world.SetBlockRPC(new Vector3i(2, 10, 0), bv("stone"));
-		Assert.Equal("air", nameAt(world, 0, 11, 0));
-		Assert.Equal("air", nameAt(world, 2, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 0, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 2, 11, 0));
 		List<EntityItem> items = drops(world);
 		Assert.Single(items);
 		Assert.Equal(bv("grassPlant").type, items[0].itemStack.itemValue.type);
@@ -70,11 +64,11 @@ public class BlockTests
 		Assert.Equal(100, stone.DamageBlock(world, pos, world.GetBlock(pos), 100.4f, 1));
 		Assert.Equal(100, world.GetBlock(pos).damage);
 		Assert.Equal(0, stone.DamageBlock(world, pos, world.GetBlock(pos), 160f, 1));
-		Assert.Equal("fertileDirt", nameAt(world, 0, 9, 0));
+		Assert.Equal("fertileDirt", Scene.BlockAt(world, 0, 9, 0));
 		Assert.Equal(0, world.GetBlock(pos).damage);
 		Block dirt = Block.list[bv("fertileDirt").type];
 		Assert.Equal((int)Constants.MaxBlockDamage, dirt.DamageBlock(world, pos, world.GetBlock(pos), 300f, 1));
-		Assert.Equal("air", nameAt(world, 0, 9, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 0, 9, 0));
 		List<EntityItem> items = drops(world);
 		Assert.Equal(2, items.Count);
 		Assert.Equal(new[] { bv("stone").type, bv("fertileDirt").type }, items.ConvertAll((EntityItem i) => i.itemStack.itemValue.type));
@@ -98,7 +92,7 @@ public class BlockTests
 		{
 			BlockValue current = world.GetBlock(pos);
 			Block.list[current.type].OnEntityCollidedWithBlock(world, 0, 11, 0, current, player);
-			seen.Add(nameAt(world, 0, 11, 0) + "/" + world.GetBlock(pos).damage + "/" + player.Health);
+			seen.Add(Scene.BlockAt(world, 0, 11, 0) + "/" + world.GetBlock(pos).damage + "/" + player.Health);
 		}
 		Assert.Equal(new[] { "spikesStage1/1/965", "spikesStage2/2/935", "spikesStage2/3/910", "spikesStage2/4/890", "spikesStage2/5/875", "air/0/865" }, seen);
 		Assert.Single(drops(world));
@@ -137,17 +131,17 @@ public class BlockTests
 		world.SetBlockRPC(new Vector3i(0, 11, 0), bv("explosiveBarrel"));
 		world.SetBlockRPC(new Vector3i(0, 11, 3), bv("stone"));
 		Block.list[bv("explosiveBarrel").type].OnEntityCollidedWithBlock(world, 0, 11, 0, world.GetBlock(0, 11, 0), player);
-		Assert.Equal("explosiveBarrel", nameAt(world, 0, 11, 0));
+		Assert.Equal("explosiveBarrel", Scene.BlockAt(world, 0, 11, 0));
 		Scene.Frames(3);
-		Assert.Equal(new[] { "air", "air", "air", "stone" }, new[] { nameAt(world, 0, 11, 0), nameAt(world, 0, 10, 0), nameAt(world, 1, 10, 0), nameAt(world, 0, 11, 3) });
-		Assert.Equal("fertileDirt", nameAt(world, 2, 10, 1));
+		Assert.Equal(new[] { "air", "air", "air", "stone" }, new[] { Scene.BlockAt(world, 0, 11, 0), Scene.BlockAt(world, 0, 10, 0), Scene.BlockAt(world, 1, 10, 0), Scene.BlockAt(world, 0, 11, 3) });
+		Assert.Equal("fertileDirt", Scene.BlockAt(world, 2, 10, 1));
 		Assert.Equal(50, player.Health);
 
 		world.SetBlockRPC(new Vector3i(10, 11, 0), bv("timedCharge"));
 		Block charge = Block.list[bv("timedCharge").type];
 		charge.DamageBlock(world, new Vector3i(10, 11, 0), world.GetBlock(10, 11, 0), 0f, player.entityId);
 		Scene.Frames(3);
-		Assert.Equal("timedCharge", nameAt(world, 10, 11, 0));
+		Assert.Equal("timedCharge", Scene.BlockAt(world, 10, 11, 0));
 		charge.DamageBlock(world, new Vector3i(10, 11, 0), world.GetBlock(10, 11, 0), 1f, player.entityId);
 		Scene.Frames(3);
 		Assert.Equal(100, world.GetBlock(10, 10, 0).damage);
@@ -198,7 +192,7 @@ public class BlockTests
 		Assert.True(spawnBed.OnBlockActivated(world, pos, 0, bed, alice));
 		Assert.Equal(new List<Vector3i> { pos }, alice.SpawnPoints);
 		Assert.Equal(alice.SpawnPoints.GetKey(0), alice.selectedSpawnPointKey);
-		Assert.Equal("spawnBed", nameAt(world, 1, 11, 0));
+		Assert.Equal("spawnBed", Scene.BlockAt(world, 1, 11, 0));
 		Assert.False(spawnBed.OnBlockActivated(world, pos, 0, bed, bob));
 		Assert.Empty(bob.SpawnPoints);
 		Assert.Equal("useSpawn is owned by Alice", spawnBed.GetActivationText(world, bed, pos, bob));

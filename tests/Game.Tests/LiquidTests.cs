@@ -3,16 +3,6 @@ using Xunit;
 
 public class LiquidTests
 {
-	private static BlockValue at(World _world, int _x, int _y, int _z)
-	{
-		return _world.GetBlock(_x, _y, _z);
-	}
-
-	private static string describe(BlockValue _bv)
-	{
-		return Block.list[_bv.type].GetBlockName() + ":" + _bv.meta;
-	}
-
 	[Fact]
 	public void WaterSpreadsLevelByLevelOnTheFloorAndSettlesStatic()
 	{
@@ -20,17 +10,17 @@ public class LiquidTests
 		World world = gm.World;
 		world.SetBlockRPC(new Vector3i(0, 11, 0), Block.GetBlockValue("water"));
 		Scene.Frames(12);
-		Assert.Equal("waterStatic:0", describe(at(world, 0, 11, 0)));
-		Assert.Equal("water:1", describe(at(world, 1, 11, 0)));
-		Assert.Equal("air:0", describe(at(world, 2, 11, 0)));
+		Assert.Equal("waterStatic", Scene.BlockAt(world, 0, 11, 0));
+		Assert.Equal("water:1", Scene.BlockAt(world, 1, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 2, 11, 0));
 		Scene.Frames(100);
 		for (int x = 1; x < 8; x++)
 		{
-			Assert.Equal("waterStatic:" + x, describe(at(world, x, 11, 0)));
-			Assert.Equal("waterStatic:" + x, describe(at(world, 0, 11, -x)));
+			Assert.Equal("waterStatic:" + x, Scene.BlockAt(world, x, 11, 0));
+			Assert.Equal("waterStatic:" + x, Scene.BlockAt(world, 0, 11, -x));
 		}
-		Assert.Equal("air:0", describe(at(world, 8, 11, 0)));
-		Assert.Equal("air:0", describe(at(world, 0, 12, 0)));
+		Assert.Equal("air", Scene.BlockAt(world, 8, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 0, 12, 0));
 	}
 
 	[Fact]
@@ -41,10 +31,10 @@ public class LiquidTests
 		world.SetBlockRPC(new Vector3i(2, 10, 0), BlockValue.Air);
 		world.SetBlockRPC(new Vector3i(0, 11, 0), Block.GetBlockValue("water"));
 		Scene.Frames(40);
-		Assert.Equal("waterStatic:1", describe(at(world, 1, 11, 0)));
-		Assert.Equal("air:0", describe(at(world, -1, 11, 0)));
-		Assert.Equal("air:0", describe(at(world, 0, 11, 1)));
-		Assert.Equal("waterStatic:10", describe(at(world, 2, 10, 0)));
+		Assert.Equal("waterStatic:1", Scene.BlockAt(world, 1, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, -1, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 0, 11, 1));
+		Assert.Equal("waterStatic:10", Scene.BlockAt(world, 2, 10, 0));
 	}
 
 	[Fact]
@@ -54,10 +44,10 @@ public class LiquidTests
 		World world = gm.World;
 		world.SetBlockRPC(new Vector3i(0, 11, 0), Block.GetBlockValue("mud"));
 		Scene.Frames(60);
-		Assert.Equal("mudStatic:0", describe(at(world, 0, 11, 0)));
-		Assert.Equal("mudStatic:3", describe(at(world, 1, 11, 0)));
-		Assert.Equal("mudStatic:6", describe(at(world, 2, 11, 0)));
-		Assert.Equal("air:0", describe(at(world, 3, 11, 0)));
+		Assert.Equal("mudStatic", Scene.BlockAt(world, 0, 11, 0));
+		Assert.Equal("mudStatic:3", Scene.BlockAt(world, 1, 11, 0));
+		Assert.Equal("mudStatic:6", Scene.BlockAt(world, 2, 11, 0));
+		Assert.Equal("air", Scene.BlockAt(world, 3, 11, 0));
 	}
 
 	[Fact]
@@ -74,11 +64,11 @@ public class LiquidTests
 		}
 		world.SetBlockRPC(new Vector3i(0, 11, 0), Block.GetBlockValue("water"));
 		Scene.Frames(12);
-		Assert.Equal("waterStatic:0", describe(at(world, 0, 11, 0)));
+		Assert.Equal("waterStatic", Scene.BlockAt(world, 0, 11, 0));
 		world.SetBlockRPC(new Vector3i(1, 11, 0), BlockValue.Air);
-		Assert.Equal("water:0", describe(at(world, 0, 11, 0)));
+		Assert.Equal("water", Scene.BlockAt(world, 0, 11, 0));
 		Scene.Frames(30);
-		Assert.Equal("waterStatic:1", describe(at(world, 1, 11, 0)));
-		Assert.Equal("waterStatic:0", describe(at(world, 0, 11, 0)));
+		Assert.Equal("waterStatic:1", Scene.BlockAt(world, 1, 11, 0));
+		Assert.Equal("waterStatic", Scene.BlockAt(world, 0, 11, 0));
 	}
 }

@@ -29,6 +29,13 @@ public static class Scene
 		}
 	}
 
+	/// <summary>The name of the block at the position, with its meta where that is not 0.</summary>
+	public static string BlockAt(World _world, int _x, int _y, int _z)
+	{
+		BlockValue blockValue = _world.GetBlock(_x, _y, _z);
+		return Block.list[blockValue.type].GetBlockName() + ((blockValue.meta != 0) ? ":" + blockValue.meta : string.Empty);
+	}
+
 	public static ConsoleSdtd Console(GameManager _gm)
 	{
 		return (ConsoleSdtd)_gm.windowManager.GetWindow(ConsoleSdtd.WindowName);
