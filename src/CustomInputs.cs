@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The key bindings; index 17 opens and closes the console.
+/// The key bindings and which of them went down this frame: index 8 activates the block looked at,
+/// 9 opens and closes the inventory, 17 opens and closes the console.
 /// </summary>
 public class CustomInputs
 {
@@ -11,8 +12,12 @@ public class CustomInputs
 
 	public KeyCode[] inputKey = new KeyCode[18];
 
+	public bool[] isInputDown = new bool[18];
+
 	public CustomInputs()
 	{
+		this.default_inputKeys[8] = KeyCode.E;
+		this.default_inputKeys[9] = KeyCode.Tab;
 		this.default_inputKeys[17] = KeyCode.BackQuote;
 		this.default_inputKeys.CopyTo(this.inputKey, 0);
 	}

@@ -42,8 +42,10 @@ public class Entity : MonoBehaviour
 	{
 	}
 
+	/// <summary>The engine's transform follows the entity's position.</summary>
 	protected virtual void Update()
 	{
+		base.transform.position = this.position;
 	}
 
 	public EntityType entityType

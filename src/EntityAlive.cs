@@ -31,6 +31,8 @@ public class EntityAlive : Entity
 
 	public Inventory inventory = new Inventory();
 
+	public Equipment equipment = new Equipment();
+
 	public EntityStats Stats = new EntityStats();
 
 	public bool isEntityRemote;

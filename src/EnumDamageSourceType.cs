@@ -2,5 +2,9 @@ public enum EnumDamageSourceType
 {
 	Undef,
 	Bleeding,
-	Disease
+	Disease,
+	Melee,
+	Bullet,
+	Explosion,
+	Fire
 }

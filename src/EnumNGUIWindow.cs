@@ -1,4 +1,20 @@
+/// <summary>The NGUI windows of the scene; each is the child of NGUIWindowManager's object named like its value.</summary>
 public enum EnumNGUIWindow
 {
-	Keypad
+	Bag,
+	Campfire,
+	CampfireEditor,
+	Character,
+	Crafting,
+	CraftingEditor,
+	CreativeMenu,
+	EditEntity,
+	Forge,
+	Friends,
+	Keypad,
+	LootContainer,
+	RadialMenu,
+	Respawn,
+	Timer,
+	TitleMenu
 }

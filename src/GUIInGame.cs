@@ -1,3 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// The local player's input in the game: each frame it reads the keys of CustomInputs, opens and
+/// closes the inventory and activates the block that the player looks at.
+/// </summary>
 public class GUIInGame
 {
+	/// <summary>How far off a block can be activated.</summary>
+	private const float cActivationDistance = 4f;
+
+	private GameManager gameManager;
+
+	public GUIInGame(GameManager _gameManager)
+	{
+		this.gameManager = _gameManager;
+	}
+
+	public void Update()
+	{
+		CustomInputs inputs = CustomInputs.Instance;
+		for (int i = 0; i < inputs.inputKey.Length; i++)
+		{
+			inputs.isInputDown[i] = Input.GetKeyDown(inputs.inputKey[i]);
+		}
+		if (inputs.isInputDown[9])
+		{
+			if (this.gameManager.windowManager.IsWindowOpen(cl00ca.fd0006))
+			{
+				this.gameManager.windowManager.Close(cl00ca.fd0006);
+			}
+			else
+			{
+				this.gameManager.windowManager.Open(cl00ca.fd0006, true);
+			}
+		}
+		if (inputs.isInputDown[8])
+		{
+			this.activateBlockLookedAt(this.gameManager.World.GetLocalPlayer());
+		}
+	}
+
+	public void OnGUI()
+	{
+		this.gameManager.World.GetLocalPlayer().OnHUD(this);
+	}
+
+	/// <summary>Runs the first enabled activation command of the block in the player's line of sight.</summary>
+	private void activateBlockLookedAt(EntityPlayer _player)
+	{
+		float pitch = _player.rotation.x * Mathf.Deg2Rad;
+		float yaw = _player.rotation.y * Mathf.Deg2Rad;
+		Vector3 look = new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
+		World world = this.gameManager.World;
+		if (!Voxel.Raycast(world, new Ray(_player.getHeadPosition(), look), GUIInGame.cActivationDistance, 255, 0f))
+		{
+			return;
+		}
+		Vector3i pos = Voxel.voxelRayHitInfo.hit.blockPos;
+		BlockValue blockValue = world.GetBlock(pos);
+		BlockActivationCommand[] commands = Block.list[blockValue.type].GetBlockActivationCommands(world, blockValue, pos, _player);
+		for (int i = 0; i < commands.Length; i++)
+		{
+			if (commands[i].enabled)
+			{
+				Block.list[blockValue.type].OnBlockActivated(i, world, pos, 0, blockValue, _player);
+				return;
+			}
+		}
+	}
 }

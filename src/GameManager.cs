@@ -22,6 +22,8 @@ public class GameManager : MonoBehaviour
 
 	private ConsoleSdtd console;
 
+	private GUIInGame guiInGame;
+
 	private NetTelnetServer telnetServer;
 
 	private NetworkView networkView;
@@ -48,11 +50,17 @@ public class GameManager : MonoBehaviour
 		BlocksFromXml.LoadMaterials(System.IO.Path.Combine(config, "materials.xml"));
 		LootContainer.LoadLootContainers(System.IO.Path.Combine(config, "loot.xml"));
 		BlocksFromXml.LoadBlocks(System.IO.Path.Combine(config, "blocks.xml"));
+		ItemClasses.LoadItems(System.IO.Path.Combine(config, "items.xml"));
 		this.World = new World(this);
 		this.createFlatChunks();
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
 		this.windowManager.Add(this.console);
+		this.windowManager.Add(new cl00ca());
+		this.windowManager.Add(new GUIWindowCharacter(this));
+		this.windowManager.Add(new GUIWindowCrafting(this));
+		this.windowManager.Add(new cl00c7(this));
+		this.windowManager.Add(new cl00c3(EnumNGUIWindow.Bag));
 		this.addCommands();
 	}
 
@@ -114,6 +122,7 @@ public class GameManager : MonoBehaviour
 			EntityPlayer player = new GameObject("Player").AddComponent<EntityPlayer>();
 			player.EntityName = "Player";
 			this.World.AddLocalPlayer(player);
+			this.guiInGame = new GUIInGame(this);
 		}
 		GameStats.Set(EnumGameStats.GameState, 1);
 		Log.Out("Game started" + (GameManager.IsDedicatedServer ? " (dedicated server)" : string.Empty));
@@ -131,6 +140,10 @@ public class GameManager : MonoBehaviour
 		}
 		GameTimer.Instance.ticks++;
 		this.World.Tick();
+		if (this.guiInGame != null)
+		{
+			this.guiInGame.Update();
+		}
 		this.windowManager.Update();
 		this.console.Update();
 	}
@@ -138,6 +151,15 @@ public class GameManager : MonoBehaviour
 	private void OnGUI()
 	{
 		this.windowManager.OnGUI();
+		if (this.guiInGame != null)
+		{
+			this.guiInGame.OnGUI();
+		}
+	}
+
+	public bool IsEditMode()
+	{
+		return this.World.IsEditor();
 	}
 
 	public NetworkView GetRPCNetworkView()

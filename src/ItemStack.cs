@@ -1,18 +1,13 @@
 /// <summary>
-/// A number of one item.
+/// A number of one item, as a value: a copy is a new stack, and two stacks are equal when their item and count are.
 /// </summary>
-public class ItemStack
+public struct ItemStack
 {
 	public static ItemStack Empty = new ItemStack(ItemValue.None, 0);
 
 	public ItemValue itemValue;
 
 	public int count;
-
-	public ItemStack()
-	{
-		this.itemValue = ItemValue.None;
-	}
 
 	public ItemStack(ItemValue _itemValue, int _count)
 	{
@@ -37,12 +32,6 @@ public class ItemStack
 		return this.count + _count <= ItemClass.list[this.itemValue.type].StackNumber;
 	}
 
-	/// <summary>Whether anything more fits onto this stack.</summary>
-	public bool CanStackPartly(int _count)
-	{
-		return _count > 0 && this.count < ItemClass.list[this.itemValue.type].StackNumber;
-	}
-
 	public static ItemStack[] Clone(ItemStack[] _stacks)
 	{
 		ItemStack[] copy = new ItemStack[_stacks.Length];
@@ -63,5 +52,15 @@ public class ItemStack
 	public ItemStack Clone()
 	{
 		return new ItemStack(this.itemValue, this.count);
+	}
+
+	public override bool Equals(object _obj)
+	{
+		return _obj is ItemStack other && other.count == this.count && other.itemValue.Equals(this.itemValue);
+	}
+
+	public override int GetHashCode()
+	{
+		return this.itemValue.GetHashCode() * 31 + this.count;
 	}
 }

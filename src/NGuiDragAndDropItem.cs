@@ -147,7 +147,7 @@ public class NGuiDragAndDropItem : MonoBehaviour
 	{
 		if (this.itemStack.itemValue.Equals(_itemValue))
 		{
-			if (this.itemStack.CanStackPartly(_count) || this.getContainer().grid.IgnoreStackLimits())
+			if (this.itemStack.CanStack(_count) || this.getContainer().grid.IgnoreStackLimits())
 			{
 				this.itemStack.count += _count;
 				this.SetItemStack(this.itemStack);
@@ -231,7 +231,6 @@ public class NGuiDragAndDropItem : MonoBehaviour
 				if (this.itemStack.count > 0 && container.grid.UiGridQuickTake2 != null)
 				{
 					container.grid.UiGridQuickTake2.AddItemStack(ref this.itemStack, true);
-					num2 += this.itemStack.count;
 				}
 			}
 			if (this.itemStack.count == 0 && container != null)
@@ -240,8 +239,8 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			}
 			else
 			{
-				// Anything the targets refused stays in this slot.
-				num2 = this.itemStack.count;
+				// Anything the targets refused stays in this slot, with what was left behind.
+				num2 += this.itemStack.count;
 			}
 			// Nothing is left to keep, so the slot object is removed.
 			if (num2 == 0)

@@ -2,14 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A grid of col x row item slots (bag, belt, crafting grid, ...): it holds their stacks and tells its
-/// listeners when a stack is added or removed. The slots' objects are the scene's.
+/// A grid of col x row item slots (bag, belt, crafting grid, ...), maybe over several pages: it holds
+/// their stacks, shows the page's stacks in its slots (one NGuiDragAndDropItem in each slot that holds
+/// one) and tells its listeners when a stack is added or removed.
 /// </summary>
 public class NGuiInvGrid : MonoBehaviour
 {
 	public int col = 5;
 
 	public int row = 5;
+
+	public int numPages = 1;
+
+	/// <summary>The object that the slots are made under; the grid's own when not set.</summary>
+	public Transform grid;
 
 	public NGuiInvGrid UiGridQuickTake;
 
@@ -21,11 +27,15 @@ public class NGuiInvGrid : MonoBehaviour
 
 	protected ItemStack[] items;
 
+	private int page;
+
+	private NGuiDragAndDropContainer[] slots = new NGuiDragAndDropContainer[0];
+
 	private List<IInvGridChangedListener> listeners = new List<IInvGridChangedListener>();
 
 	protected virtual void Awake()
 	{
-		this.items = new ItemStack[this.col * this.row];
+		this.items = new ItemStack[this.col * this.row * this.numPages];
 		for (int i = 0; i < this.items.Length; i++)
 		{
 			this.items[i] = ItemStack.Empty.Clone();
@@ -33,9 +43,23 @@ public class NGuiInvGrid : MonoBehaviour
 		this.createSlots();
 	}
 
-	/// <summary>The slots' objects come with the scene.</summary>
+	/// <summary>Makes the col x row slots of a page.</summary>
 	protected virtual void createSlots()
 	{
+		if (this.grid == null)
+		{
+			this.grid = base.transform;
+		}
+		this.slots = new NGuiDragAndDropContainer[this.col * this.row];
+		for (int i = 0; i < this.slots.Length; i++)
+		{
+			GameObject slot = new GameObject("Slot" + i);
+			slot.transform.parent = this.grid;
+			slot.AddComponent<BoxCollider>();
+			this.slots[i] = slot.AddComponent<NGuiDragAndDropContainer>();
+			this.slots[i].grid = this;
+			this.slots[i].Index = i;
+		}
 	}
 
 	public ItemStack[] GetItemStack()
@@ -43,23 +67,65 @@ public class NGuiInvGrid : MonoBehaviour
 		return this.items;
 	}
 
-	public void SetContent(ItemStack[] _items, bool _bNotify)
+	/// <summary>Takes the stacks; a longer or shorter content changes the number of pages.</summary>
+	public virtual void SetContent(ItemStack[] _items, bool _bResetPage)
 	{
-		this.SetContent(_items);
-	}
-
-	public void SetContent(ItemStack[] _items)
-	{
-		for (int i = 0; i < this.items.Length && i < _items.Length; i++)
+		int pageSize = this.col * this.row;
+		if (_items.Length != this.items.Length)
 		{
-			this.items[i] = _items[i];
+			this.numPages = System.Math.Max(1, (_items.Length + pageSize - 1) / pageSize);
+			this.items = new ItemStack[this.numPages * pageSize];
+		}
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			this.items[i] = (i < _items.Length) ? _items[i] : ItemStack.Empty.Clone();
+		}
+		if (_bResetPage || this.page >= this.numPages)
+		{
+			this.page = 0;
 		}
 		this.UpdateContent();
 	}
 
-	/// <summary>Shows the stacks in the slots; drawing is the UI kit's.</summary>
-	public void UpdateContent()
+	public void SetContent(ItemStack[] _items)
 	{
+		this.SetContent(_items, false);
+	}
+
+	/// <summary>Shows the page's stacks in the slots.</summary>
+	public virtual void UpdateContent()
+	{
+		for (int i = 0; i < this.slots.Length; i++)
+		{
+			this.slots[i].Index = this.page * this.slots.Length + i;
+			NGuiInvGrid.SetItemInSlot(this, this.slots[i].gameObject, this.items[this.slots[i].Index]);
+		}
+	}
+
+	public int GetPage()
+	{
+		return this.page;
+	}
+
+	/// <summary>Shows another page; one past the first or last is not taken.</summary>
+	public void SetPage(int _page)
+	{
+		if (_page >= 0 && _page < this.numPages)
+		{
+			this.page = _page;
+			this.UpdateContent();
+		}
+	}
+
+	/// <summary>Puts the stack into the slot and shows it there.</summary>
+	public void SetItemInSlot(int _idx, ItemStack _itemStack)
+	{
+		this.items[_idx] = _itemStack;
+		int slot = _idx - this.page * this.slots.Length;
+		if (slot >= 0 && slot < this.slots.Length)
+		{
+			NGuiInvGrid.SetItemInSlot(this, this.slots[slot].gameObject, _itemStack);
+		}
 	}
 
 	public void AddChangeListener(IInvGridChangedListener _listener)
@@ -123,9 +189,19 @@ public class NGuiInvGrid : MonoBehaviour
 
 	/// <summary>
 	/// Puts as much of the stack as fits into the grid: onto stacks of the same item first, then, if
-	/// allowed, into empty slots. What does not fit stays in _itemStack.
+	/// allowed, into empty slots, and shows what changed. What does not fit stays in _itemStack.
 	/// </summary>
 	public bool AddItemStack(ref ItemStack _itemStack, bool _bAllowEmptySlots)
+	{
+		bool changed = this.addItemStackNoUpdate(ref _itemStack, _bAllowEmptySlots);
+		if (changed)
+		{
+			this.UpdateContent();
+		}
+		return changed;
+	}
+
+	private bool addItemStackNoUpdate(ref ItemStack _itemStack, bool _bAllowEmptySlots)
 	{
 		int before = _itemStack.count;
 		for (int i = 0; i < this.items.Length && _itemStack.count > 0; i++)
@@ -162,10 +238,10 @@ public class NGuiInvGrid : MonoBehaviour
 	public static bool TransferItemStackToBagAndBeltNoUpdate(NGuiInvGrid _bag, NGuiInvGrid _belt, ref ItemStack _itemStack, NGuiInvGrid _bagTakeTarget, NGuiInvGrid _beltTakeTarget)
 	{
 		int before = _itemStack.count;
-		_bag.AddItemStack(ref _itemStack, true);
+		_bag.addItemStackNoUpdate(ref _itemStack, true);
 		if (_itemStack.count > 0)
 		{
-			_belt.AddItemStack(ref _itemStack, true);
+			_belt.addItemStackNoUpdate(ref _itemStack, true);
 		}
 		return _itemStack.count < before;
 	}
@@ -180,13 +256,37 @@ public class NGuiInvGrid : MonoBehaviour
 	{
 	}
 
-	/// <summary>Shows the stack in a slot's object; drawing is the UI kit's.</summary>
+	/// <summary>Shows the stack in the slot: makes, updates or removes the slot's item.</summary>
 	public static void SetItemInSlot(NGuiInvGrid _grid, GameObject _slot, ItemStack _itemStack)
 	{
+		NGuiDragAndDropItem item = NGuiDragAndDropContainer.GetDragAndDropItem(_slot.transform);
+		if (_itemStack.IsEmpty())
+		{
+			if (item != null)
+			{
+				UnityEngine.Object.Destroy(item.gameObject);
+			}
+			return;
+		}
+		if (item == null)
+		{
+			GameObject go = new GameObject("Item");
+			go.transform.parent = _slot.transform;
+			go.AddComponent<BoxCollider>();
+			GameObject name = new GameObject("Name");
+			name.transform.parent = go.transform;
+			item = go.AddComponent<NGuiDragAndDropItem>();
+			item.uilabelName = name.AddComponent<UILabel>();
+		}
+		item.SetItemStack(_itemStack);
 	}
 
-	/// <summary>Lets the pointer hit the slots, or not; the pointer is the UI kit's.</summary>
+	/// <summary>While an item is dragged the slots take the pointer, so that it can be dropped on them.</summary>
 	public static void EnableSlotColliders(bool _enable)
 	{
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(NGuiDragAndDropContainer)))
+		{
+			((NGuiDragAndDropContainer)o).collider.enabled = _enable;
+		}
 	}
 }

@@ -11,9 +11,9 @@ public class NGuiInvGridCrafted : NGuiInvGrid
 	}
 
 	/// <summary>Crafting puts its output into the slot.</summary>
-	public void SetItemInSlot(int _idx, ItemStack _itemStack)
+	public new void SetItemInSlot(int _idx, ItemStack _itemStack)
 	{
-		this.items[_idx] = _itemStack;
+		base.SetItemInSlot(_idx, _itemStack);
 		this.itemPlacedByUser = false;
 	}
 

@@ -60,7 +60,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 			return false;
 		}
 		// Only items whose EquipSlot matches this grid's slot may be dropped here.
-		return ItemClass.list[NGuiDragAndDropItemRoot.item.itemStack.fd0013.type].EquipSlot.Equals(Slot);
+		return ItemClass.list[NGuiDragAndDropItemRoot.item.itemStack.itemValue.type].EquipSlot.Equals(Slot);
 	}
 
 	public override void OnItemAdded(int _idx, cl0011 _itemStack)
@@ -68,7 +68,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 		// The previous item is moved out first so equipping never silently overwrites it.
 		MoveCurrentItemToBag();
 		SetItemInSlot(_idx, _itemStack);
-		gameManager.World.GetLocalPlayer().equipment.SetSlotItem(Slot, _itemStack.fd0013);
+		gameManager.World.GetLocalPlayer().equipment.SetSlotItem(Slot, _itemStack.itemValue);
 		updateDefenseValues();
 	}
 
@@ -83,7 +83,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 	{
 		cl0011 item = items[0];
 		// md0003 true means nothing remains, so the slot is simply reset to the default stack.
-		if (item.md0003())
+		if (item.IsEmpty())
 		{
 			items[0] = default(cl0011);
 		}
@@ -92,7 +92,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 			// Whatever does not fit in bag or belt stays in item and is dropped on the ground.
 			TransferItemStackToBagAndBeltNoUpdate(bagGrid, quickAccessGrid, ref item, null, null);
 			items[0] = item;
-			if (!item.md0003())
+			if (!item.IsEmpty())
 			{
 				DropCurrentItem();
 			}
@@ -104,8 +104,8 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 
 	private void DropCurrentItem()
 	{
-		gameManager.DropEntityItemServer((int)items[0].fd0013.rawData, items[0].fd0014 - 1, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), cl0012.fd0065, gameManager.World.GetLocalPlayer().fd00b0);
-		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().fd00b0, "itemdropped");
+		gameManager.DropEntityItemServer((int)items[0].itemValue.rawData, items[0].count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), cl0012.ItemDropLifetime, gameManager.World.GetLocalPlayer().entityId);
+		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().entityId, "itemdropped");
 	}
 
 	protected void updateDefenseValues()
@@ -113,7 +113,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 		for (int i = 0; i < 5; i++)
 		{
 			EnumDamageSourceType damageSourceFromArmorType = Equipment.GetDamageSourceFromArmorType((EnumArmorTypes)i);
-			defenseValues[i] = Equipment.CalcAbsorbtion(items[0].fd0013, damageSourceFromArmorType, EnumArmorDamageModifier.ItemDegradation);
+			defenseValues[i] = Equipment.CalcAbsorbtion(items[0].itemValue, damageSourceFromArmorType, EnumArmorDamageModifier.ItemDegradation);
 		}
 		// Notifies the window two levels up to refresh the totals; DontRequireReceiver keeps this
 		// from erroring when no handler exists.

@@ -69,7 +69,7 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 	{
 		if (!isUpdatingInventory)
 		{
-			base.SetContent(cl0011.md000d(_inventory.CloneItemStack()), _bResetPage: false);
+			base.SetContent(cl0011.Clone(_inventory.CloneItemStack()), _bResetPage: false);
 		}
 	}
 }

@@ -40,11 +40,11 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 	/// </summary>
 	protected void Update()
 	{
-		if (inventoryWindow.md0004().Equals(cl00bd.fd0005))
+		if (inventoryWindow.md0004().Equals(GUIWindowCrafting.ID))
 		{
 			HighlightButton(btnCrafting);
 		}
-		else if (inventoryWindow.md0004().Equals(cl00b9.fd0004))
+		else if (inventoryWindow.md0004().Equals(GUIWindowCharacter.ID))
 		{
 			HighlightButton(btnCharacter);
 		}
@@ -58,11 +58,11 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 	{
 		if (_t == btnCrafting)
 		{
-			inventoryWindow.md0005(cl00bd.fd0005);
+			inventoryWindow.md0005(GUIWindowCrafting.ID);
 		}
 		else if (_t == btnCharacter)
 		{
-			inventoryWindow.md0005(cl00b9.fd0004);
+			inventoryWindow.md0005(GUIWindowCharacter.ID);
 		}
 		else if (_t == btnFriends)
 		{

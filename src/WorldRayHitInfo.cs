@@ -6,6 +6,8 @@ public class WorldRayHitInfo
 	{
 		public Vector3 pos;
 
+		public Vector3i blockPos;
+
 		public BlockFace blockFace;
 	}
 

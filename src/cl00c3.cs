@@ -23,12 +23,12 @@ public class cl00c3 : cl00b6
 		nguiEnum = _nguiEnum;
 	}
    
-    public override void mdv0030()
+    public override void OnOpen()
     {
         NGUIWindowManager.Instance.Open(nguiEnum);
     }
 
-    public override void mdv0031()
+    public override void OnClose()
     {
         NGUIWindowManager.Instance.Close(nguiEnum);
     }

@@ -16,9 +16,9 @@ public class cl00c7 : cl00b6
 	
 	public static string fd0004 = typeof(cl00c7).Name;
    
-    public override void mdv0030()
+    public override void OnOpen()
     {
-        base.mdv0030();
+        base.OnOpen();
         gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Crafting/open_inventory");
         NGUIWindowManager.Instance.Open(EnumNGUIWindow.Friends);
         // The bag is opened without checking whether it is already open, unlike in the forge
@@ -26,7 +26,7 @@ public class cl00c7 : cl00b6
         gameManager.windowManager.Open(EnumNGUIWindow.Bag.ToString(), false);
     }
 
-    public override void mdv0031()
+    public override void OnClose()
     {
         gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Crafting/close_inventory");
         NGUIWindowManager.Instance.Close(EnumNGUIWindow.Friends);

@@ -1,6 +1,6 @@
 // Stand-in for the engine's player, the host's part and no more: it makes the one scene object (a
 // GameObject holding GameManager), runs Awake and Start, then each frame Update and OnGUI of the active
-// behaviours at a fixed time step, until Application.Quit. Each line of standard input goes to the
+// behaviours at a fixed time step (Update, LateUpdate, then the coroutines), until Application.Quit. Each line of standard input goes to the
 // console, as the telnet server's lines do.
 using System;
 using System.Collections.Generic;
@@ -51,14 +51,18 @@ public static class Host
 		return gm;
 	}
 
-	/// <summary>One frame: Start of newly active behaviours, then Update of all active ones, then OnGUI.</summary>
+	/// <summary>One frame: Start of newly active behaviours, then Update, LateUpdate and OnGUI of all active ones; the coroutines go on after LateUpdate; the keys pressed for this frame are let go at its end.</summary>
 	public static void Frame()
 	{
 		Time.deltaTime = FrameSeconds;
 		Time.time += FrameSeconds;
 		Time.frameCount++;
-		foreach (string message in new[] { "Update", "OnGUI" })
+		foreach (string message in new[] { "Update", "LateUpdate", "OnGUI" })
 		{
+			if (message == "OnGUI")
+			{
+				MonoBehaviour.RunCoroutines();
+			}
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 			{
 				MonoBehaviour mb = (MonoBehaviour)o;
@@ -73,6 +77,7 @@ public static class Host
 				Host.Call(mb, message);
 			}
 		}
+		Input.keysDown.Clear();
 	}
 
 	private static void Call(MonoBehaviour _mb, string _message)

@@ -13,7 +13,9 @@ namespace UnityEngine
 		UpArrow,
 		DownArrow,
 		BackQuote,
-		LeftShift
+		LeftShift,
+		Tab,
+		E
 	}
 
 	public class Event

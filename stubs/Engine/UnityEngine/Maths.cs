@@ -1,4 +1,4 @@
-// Stand-in for the engine's maths types: Vector2, Vector3, Quaternion, Color, Rect and Mathf, doing real maths.
+// Stand-in for the engine's maths types: Vector2, Vector3, Quaternion, Color, Ray, Rect and Mathf, doing real maths.
 using System;
 
 namespace UnityEngine
@@ -232,6 +232,19 @@ namespace UnityEngine
 	}
 
 	/// <summary>An axis-aligned box.</summary>
+	public struct Ray
+	{
+		public Vector3 origin;
+
+		public Vector3 direction;
+
+		public Ray(Vector3 _origin, Vector3 _direction)
+		{
+			this.origin = _origin;
+			this.direction = _direction;
+		}
+	}
+
 	public struct Bounds
 	{
 		public Vector3 center;
@@ -316,6 +329,18 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = (float)(Math.PI / 180.0);
+
+		public static float Sin(float _f)
+		{
+			return (float)Math.Sin(_f);
+		}
+
+		public static float Cos(float _f)
+		{
+			return (float)Math.Cos(_f);
+		}
+
 		public static int Max(int _a, int _b)
 		{
 			return Math.Max(_a, _b);

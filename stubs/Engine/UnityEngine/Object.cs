@@ -1,6 +1,9 @@
 // Stand-in for the engine's object model: UnityEngine.Object, GameObject, Component, Behaviour,
-// MonoBehaviour and Transform. It keeps a real object tree; AddComponent runs Awake.
+// MonoBehaviour and Transform. It keeps a real object tree; AddComponent runs Awake (on an inactive object
+// when it first becomes active) and OnEnable; SetActive runs OnEnable and OnDisable; StartCoroutine's
+// routines go on in later frames (RunCoroutines).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -143,7 +146,28 @@ namespace UnityEngine
 
 		public void SetActive(bool _value)
 		{
+			bool was = this.activeInHierarchy;
 			this.active = _value;
+			if (was != this.activeInHierarchy)
+			{
+				this.activeChanged(!was);
+			}
+		}
+
+		/// <summary>This object and its own active children became active (Awake the first time, then OnEnable) or inactive (OnDisable).</summary>
+		private void activeChanged(bool _nowActive)
+		{
+			foreach (Component c in this.components.ToArray())
+			{
+				c.activeChanged(_nowActive);
+			}
+			foreach (Transform child in this.transform.children.ToArray())
+			{
+				if (child.gameObject.activeSelf)
+				{
+					child.gameObject.activeChanged(_nowActive);
+				}
+			}
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -157,7 +181,10 @@ namespace UnityEngine
 			c.gameObject = this;
 			c.name = this.name;
 			this.components.Add(c);
-			c.CallMessage("Awake");
+			if (this.activeInHierarchy)
+			{
+				c.activeChanged(true);
+			}
 			return c;
 		}
 
@@ -214,6 +241,21 @@ namespace UnityEngine
 			}
 		}
 
+		public void SendMessage(string _method, object _value, SendMessageOptions _options)
+		{
+			foreach (Component c in this.components.ToArray())
+			{
+				if (_value == null)
+				{
+					c.CallMessage(_method);
+				}
+				else
+				{
+					c.CallMessage(_method, _value);
+				}
+			}
+		}
+
 		public static GameObject Find(string _name)
 		{
 			return GameObject.all.Find((GameObject go) => go.name == _name && go.activeInHierarchy);
@@ -230,9 +272,24 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 
+		private bool awoken;
+
 		public Transform transform
 		{
 			get { return this.gameObject.transform; }
+		}
+
+		internal void activeChanged(bool _nowActive)
+		{
+			if (_nowActive && !this.awoken)
+			{
+				this.awoken = true;
+				this.CallMessage("Awake");
+			}
+			if (!(this is Behaviour b) || b.enabled)
+			{
+				this.CallMessage(_nowActive ? "OnEnable" : "OnDisable");
+			}
 		}
 
 		public T GetComponent<T>()
@@ -256,6 +313,12 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponentsInChildren<T>()
+		{
+			return this.gameObject.GetComponentsInChildren<T>();
+		}
+
+		/// <summary>The tree's components, active or not.</summary>
+		public T[] GetComponentsInChildren<T>(bool _includeInactive)
 		{
 			return this.gameObject.GetComponentsInChildren<T>();
 		}
@@ -304,9 +367,46 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		private static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> routines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
+
+		/// <summary>Runs the routine up to its first yield; RunCoroutines takes it on from there.</summary>
+		public void StartCoroutine(IEnumerator _routine)
+		{
+			if (_routine.MoveNext())
+			{
+				MonoBehaviour.routines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, _routine));
+			}
+		}
+
+		/// <summary>The host calls this once a frame: each routine whose wait is over runs to its next yield.</summary>
+		public static void RunCoroutines()
+		{
+			foreach (KeyValuePair<MonoBehaviour, IEnumerator> r in MonoBehaviour.routines.ToArray())
+			{
+				WaitForSeconds wait = r.Value.Current as WaitForSeconds;
+				if (wait != null && Time.time < wait.until && r.Key)
+				{
+					continue;
+				}
+				if (!r.Key || !r.Value.MoveNext())
+				{
+					MonoBehaviour.routines.Remove(r);
+				}
+			}
+		}
 	}
 
-	public class Transform : Component
+	public class WaitForSeconds
+	{
+		internal readonly float until;
+
+		public WaitForSeconds(float _seconds)
+		{
+			this.until = Time.time + _seconds;
+		}
+	}
+
+	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 
@@ -359,6 +459,16 @@ namespace UnityEngine
 				return child;
 			}
 			return child.Find(_name.Substring(slash + 1));
+		}
+
+		public Transform FindChild(string _name)
+		{
+			return this.Find(_name);
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return this.children.ToArray().GetEnumerator();
 		}
 	}
 }

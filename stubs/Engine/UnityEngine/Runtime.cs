@@ -123,11 +123,19 @@ namespace UnityEngine
 	{
 		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 
+		/// <summary>The keys that the host pressed for the next frame; the player lets them go at its end.</summary>
+		public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+
 		public static Vector3 mousePosition;
 
 		public static bool GetKey(KeyCode _key)
 		{
 			return Input.keysHeld.Contains(_key);
+		}
+
+		public static bool GetKeyDown(KeyCode _key)
+		{
+			return Input.keysDown.Contains(_key);
 		}
 	}
 

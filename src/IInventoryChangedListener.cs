@@ -1,0 +1,4 @@
+public interface IInventoryChangedListener
+{
+	void OnInventoryChanged(Inventory _inventory);
+}

@@ -1,0 +1,166 @@
+using UnityEngine;
+
+/// <summary>
+/// The host's part: the inventory's NGUI objects as the scene's prefabs hold them, built under an
+/// inactive UI root with their inspector fields set, then activated as the engine loads a scene; and
+/// the pointer's and the keys' events.
+/// </summary>
+public class InventoryUi
+{
+	public GameObject background;
+
+	public NGuiInvGrid bag;
+
+	public NGuiInvGridQuickAccess belt;
+
+	public NGuiInvGridEquipment head;
+
+	public NGuiInvGridEquipment chest;
+
+	public NGuiInvGridPageButton nextPage;
+
+	public Transform btnCrafting;
+
+	public Transform btnCharacter;
+
+	public Transform btnFriends;
+
+	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
+	public static InventoryUi Build()
+	{
+		InventoryUi ui = new InventoryUi();
+		GameObject root = new GameObject("UI Root");
+		root.SetActive(false);
+		UIRoot uiRoot = root.AddComponent<UIRoot>();
+		root.AddComponent<NGUIWindowManager>();
+		InventoryUi.Child(root, "DragAndDrop").AddComponent<NGuiDragAndDropItemRoot>().UIRootTransform = root.transform;
+		ui.background = InventoryUi.Child(root, "Background");
+		ui.background.AddComponent<NGuiDropDraggedItemInWorld>();
+		GameObject popup = InventoryUi.Child(root, "InfoPopup");
+		NGuiWdwInfoPopup info = popup.AddComponent<NGuiWdwInfoPopup>();
+		info.uiHeader = InventoryUi.Child(popup, "Header").AddComponent<UILabel>();
+		info.uiContent = InventoryUi.Child(popup, "Content").AddComponent<UILabel>();
+		info.uiBackground = InventoryUi.Child(popup, "Background").AddComponent<UISprite>();
+		info.uiDivider = InventoryUi.Child(popup, "Divider").AddComponent<UISprite>();
+		info.uiRoot = uiRoot;
+
+		GameObject bagWindow = InventoryUi.Child(root, "Bag");
+		ui.bag = InventoryUi.Child(bagWindow, "InvGridBag").AddComponent<NGuiInvGrid>();
+		ui.bag.col = 4;
+		ui.bag.row = 2;
+		ui.bag.numPages = 2;
+		ui.nextPage = InventoryUi.Child(bagWindow, "NextPage").AddComponent<NGuiInvGridPageButton>();
+		ui.nextPage.PageAdd = 1;
+		GameObject tabs = InventoryUi.Child(bagWindow, "Tabs");
+		NGuiInventoryMenu menu = tabs.AddComponent<NGuiInventoryMenu>();
+		menu.btnCrafting = ui.btnCrafting = InventoryUi.Button(tabs, "Crafting");
+		menu.btnCharacter = ui.btnCharacter = InventoryUi.Button(tabs, "Character");
+		menu.btnFriends = ui.btnFriends = InventoryUi.Button(tabs, "Friends");
+
+		GameObject toolbelt = InventoryUi.Child(root, "Toolbelt");
+		ui.belt = toolbelt.AddComponent<NGuiInvGridQuickAccess>();
+		ui.belt.col = Inventory.cSlotCount;
+		ui.belt.row = 1;
+		ui.belt.TransformHighlightSlot = InventoryUi.Child(toolbelt, "Highlight").transform;
+		ui.bag.UiGridQuickTake = ui.belt;
+		ui.belt.UiGridQuickTake = ui.bag;
+
+		GameObject gear = InventoryUi.Child(InventoryUi.Child(root, "Character"), "Gear");
+		ui.head = InventoryUi.Gear(gear, EnumEquipmentSlot.Head, ui);
+		ui.chest = InventoryUi.Gear(gear, EnumEquipmentSlot.Chest, ui);
+
+		GameObject crafting = InventoryUi.Child(root, "Crafting");
+		NGuiInvGridCrafting craftingGrid = InventoryUi.Child(crafting, "InvGridCrafting").AddComponent<NGuiInvGridCrafting>();
+		craftingGrid.CraftedGrid = InventoryUi.Child(crafting, "InvGridCrafted").AddComponent<NGuiInvGridCrafted>().transform;
+		craftingGrid.CraftedGrid.GetComponent<NGuiInvGridCrafted>().col = 1;
+		craftingGrid.CraftedGrid.GetComponent<NGuiInvGridCrafted>().row = 1;
+		GameObject recipes = InventoryUi.Child(crafting, "RecipeList");
+		InventoryUi.Child(InventoryUi.Child(recipes, "GridPanel"), "UIGrid").AddComponent<UIGrid>();
+		NGuiListCraftableItems recipeList = recipes.AddComponent<NGuiListCraftableItems>();
+		recipeList.InvGridCraftingGrid = craftingGrid.transform;
+		recipeList.InvGridBag = ui.bag.transform;
+		recipeList.InvGridQuickAccess = ui.belt.transform;
+		GameObject row = new GameObject("ListItem");
+		row.AddComponent<BoxCollider>();
+		row.AddComponent<UICheckbox>();
+		InventoryUi.Child(row, "Label").AddComponent<UILabel>();
+		recipeList.prefabListItem = row.transform;
+		craftingGrid.RecipeList = recipes.transform;
+		craftingGrid.btnCraft = InventoryUi.Button(crafting, "Craft");
+		craftingGrid.sprPreview = InventoryUi.Child(crafting, "Preview").AddComponent<UISprite>().transform;
+		craftingGrid.sprPreviewFilled = InventoryUi.Child(crafting, "PreviewFilled").AddComponent<UISprite>().transform;
+		craftingGrid.sprPreviewPercentage = InventoryUi.Child(crafting, "PreviewPercentage").AddComponent<UISprite>().transform;
+		craftingGrid.lblTimeValue = InventoryUi.Child(crafting, "Time").AddComponent<UILabel>().transform;
+		craftingGrid.lblCountValue = InventoryUi.Child(crafting, "Count").AddComponent<UILabel>().transform;
+		craftingGrid.lblOutput = InventoryUi.Child(crafting, "Output").AddComponent<UILabel>().transform;
+		InventoryUi.Child(root, "Friends");
+
+		root.SetActive(true);
+		Scene.Frames(1);
+		return ui;
+	}
+
+	private static NGuiInvGridEquipment Gear(GameObject _parent, EnumEquipmentSlot _slot, InventoryUi _ui)
+	{
+		NGuiInvGridEquipment grid = InventoryUi.Child(_parent, _slot.ToString()).AddComponent<NGuiInvGridEquipment>();
+		grid.col = 1;
+		grid.row = 1;
+		grid.Slot = _slot;
+		grid.InvGridBag = _ui.bag.transform;
+		grid.InvGridQuickAccess = _ui.belt.transform;
+		return grid;
+	}
+
+	private static GameObject Child(GameObject _parent, string _name)
+	{
+		GameObject go = new GameObject(_name);
+		go.transform.parent = _parent.transform;
+		return go;
+	}
+
+	private static Transform Button(GameObject _parent, string _name)
+	{
+		GameObject button = InventoryUi.Child(_parent, _name);
+		button.AddComponent<NGuiButtonOnClickHandler>();
+		InventoryUi.Child(button, "Label").AddComponent<UILabel>();
+		return button.transform;
+	}
+
+	/// <summary>The key goes down for the next frame, which runs.</summary>
+	public static void Key(KeyCode _key)
+	{
+		Input.keysDown.Add(_key);
+		Scene.Frames(1);
+	}
+
+	public static void Click(Transform _t)
+	{
+		UICamera.Notify(_t.gameObject, "OnClick", null);
+	}
+
+	/// <summary>A press of the button (-1 left, -2 right) on the object, as the pointer over it gives it.</summary>
+	public static void Press(GameObject _go, int _button)
+	{
+		UICamera.currentTouchID = _button;
+		UICamera.hoveredObject = _go;
+		UICamera.Notify(_go, "OnPress", true);
+		UICamera.Notify(_go, "OnPress", false);
+	}
+
+	public static GameObject Slot(NGuiInvGrid _grid, int _slot)
+	{
+		return _grid.grid.GetChild(_slot).gameObject;
+	}
+
+	/// <summary>The stack that the slot shows, or empty.</summary>
+	public static ItemStack Shown(NGuiInvGrid _grid, int _slot)
+	{
+		NGuiDragAndDropItem item = NGuiDragAndDropContainer.GetDragAndDropItem(_grid.grid.GetChild(_slot));
+		return item == null ? ItemStack.Empty : item.itemStack;
+	}
+
+	public static ItemStack Stack(string _name, int _count)
+	{
+		return new ItemStack(ItemClass.GetItem(_name), _count);
+	}
+}
