@@ -29,6 +29,7 @@ public class InventoryUi
 	public static InventoryUi Build()
 	{
 		InventoryUi ui = new InventoryUi();
+		NGuiDragAndDropItemRoot.item = null;
 		GameObject root = new GameObject("UI Root");
 		root.SetActive(false);
 		UIRoot uiRoot = root.AddComponent<UIRoot>();
@@ -138,9 +139,17 @@ public class InventoryUi
 		UICamera.Notify(_t.gameObject, "OnClick", null);
 	}
 
-	/// <summary>A press of the button (-1 left, -2 right) on the object, as the pointer over it gives it.</summary>
+	/// <summary>
+	/// A press of the button (-1 left, -2 right) on the object, as the pointer over it gives it: on a
+	/// slot, its item takes the press unless an item is dragged, when the slots take the pointer.
+	/// </summary>
 	public static void Press(GameObject _go, int _button)
 	{
+		NGuiDragAndDropItem item = NGuiDragAndDropContainer.GetDragAndDropItem(_go.transform);
+		if (NGuiDragAndDropItemRoot.item == null && item != null)
+		{
+			_go = item.gameObject;
+		}
 		UICamera.currentTouchID = _button;
 		UICamera.hoveredObject = _go;
 		UICamera.Notify(_go, "OnPress", true);
@@ -149,13 +158,13 @@ public class InventoryUi
 
 	public static GameObject Slot(NGuiInvGrid _grid, int _slot)
 	{
-		return _grid.grid.GetChild(_slot).gameObject;
+		return _grid.grid.Find("Slot" + _slot).gameObject;
 	}
 
 	/// <summary>The stack that the slot shows, or empty.</summary>
 	public static ItemStack Shown(NGuiInvGrid _grid, int _slot)
 	{
-		NGuiDragAndDropItem item = NGuiDragAndDropContainer.GetDragAndDropItem(_grid.grid.GetChild(_slot));
+		NGuiDragAndDropItem item = NGuiDragAndDropContainer.GetDragAndDropItem(InventoryUi.Slot(_grid, _slot).transform);
 		return item == null ? ItemStack.Empty : item.itemStack;
 	}
 
