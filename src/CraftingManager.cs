@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 
 /// <summary>
 /// The game's recipes and the names of those that the player has crafted.
@@ -8,6 +10,35 @@ public class CraftingManager
 	public static List<Recipe> recipes = new List<Recipe>();
 
 	public static HashSet<string> AlreadyCraftedList = new HashSet<string>();
+
+	/// <summary>
+	/// Each &lt;recipe name="" count="" craft_time="" craft_area="" craft_tool="" scrapable=""
+	/// wildcard_forge_category="" tooltip=""&gt; (name: the item made) with its &lt;ingredient name=""
+	/// count="" x="" y=""/&gt; at their grid positions (the grid's centre is 0, 0).
+	/// </summary>
+	public static void LoadRecipes(string _path)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(_path);
+		CraftingManager.recipes.Clear();
+		foreach (XmlElement e in doc.DocumentElement.SelectNodes("recipe"))
+		{
+			Recipe recipe = new Recipe();
+			recipe.itemValue = ItemClass.GetItem(e.GetAttribute("name"));
+			recipe.count = e.HasAttribute("count") ? int.Parse(e.GetAttribute("count")) : 1;
+			recipe.craftingTime = e.HasAttribute("craft_time") ? float.Parse(e.GetAttribute("craft_time"), CultureInfo.InvariantCulture) : 0f;
+			recipe.craftingArea = e.GetAttribute("craft_area");
+			recipe.craftingTool = e.HasAttribute("craft_tool") ? ItemClass.GetItem(e.GetAttribute("craft_tool")) : ItemValue.None;
+			recipe.scrapable = e.GetAttribute("scrapable") == "true";
+			recipe.wildcardForgeCategory = e.GetAttribute("wildcard_forge_category") == "true";
+			recipe.tooltip = e.HasAttribute("tooltip") ? e.GetAttribute("tooltip") : null;
+			foreach (XmlElement ingredient in e.SelectNodes("ingredient"))
+			{
+				recipe.AddIngredient(new Vector2i(int.Parse(ingredient.GetAttribute("x")), int.Parse(ingredient.GetAttribute("y"))), ItemClass.GetItem(ingredient.GetAttribute("name")), int.Parse(ingredient.GetAttribute("count")));
+			}
+			CraftingManager.recipes.Add(recipe);
+		}
+	}
 
 	public static Recipe[] GetRecipes()
 	{
@@ -20,7 +51,7 @@ public class CraftingManager
 		_count = 0;
 		foreach (Recipe recipe in CraftingManager.recipes)
 		{
-			while (_grid.CanCraft(recipe))
+			while (recipe.ingredients.Count > 0 && _grid.CanCraft(recipe))
 			{
 				_grid.Remove(recipe, 1);
 				_count++;

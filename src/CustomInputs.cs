@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The key bindings and which of them went down this frame: index 8 activates the block looked at,
-/// 9 opens and closes the inventory, 17 opens and closes the console.
+/// 9 opens and closes the inventory, 10 the creative menu, 17 the console.
 /// </summary>
 public class CustomInputs
 {
@@ -18,6 +18,7 @@ public class CustomInputs
 	{
 		this.default_inputKeys[8] = KeyCode.E;
 		this.default_inputKeys[9] = KeyCode.Tab;
+		this.default_inputKeys[10] = KeyCode.B;
 		this.default_inputKeys[17] = KeyCode.BackQuote;
 		this.default_inputKeys.CopyTo(this.inputKey, 0);
 	}

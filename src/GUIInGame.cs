@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The local player's input in the game: each frame it reads the keys of CustomInputs, opens and
-/// closes the inventory and activates the block that the player looks at.
+/// closes the inventory and the creative menu and activates the block that the player looks at.
 /// </summary>
 public class GUIInGame
 {
@@ -25,18 +25,28 @@ public class GUIInGame
 		}
 		if (inputs.isInputDown[9])
 		{
-			if (this.gameManager.windowManager.IsWindowOpen(cl00ca.fd0006))
-			{
-				this.gameManager.windowManager.Close(cl00ca.fd0006);
-			}
-			else
-			{
-				this.gameManager.windowManager.Open(cl00ca.fd0006, true);
-			}
+			this.toggleWindow(cl00ca.fd0006);
+		}
+		if (inputs.isInputDown[10])
+		{
+			this.toggleWindow(GUIWindowCreativeMenu.ID);
 		}
 		if (inputs.isInputDown[8])
 		{
 			this.activateBlockLookedAt(this.gameManager.World.GetLocalPlayer());
+		}
+	}
+
+	/// <summary>Opens the window, modal, or closes it when it is open.</summary>
+	private void toggleWindow(string _id)
+	{
+		if (this.gameManager.windowManager.IsWindowOpen(_id))
+		{
+			this.gameManager.windowManager.Close(_id);
+		}
+		else
+		{
+			this.gameManager.windowManager.Open(_id, true);
 		}
 	}
 

@@ -51,6 +51,7 @@ public class GameManager : MonoBehaviour
 		LootContainer.LoadLootContainers(System.IO.Path.Combine(config, "loot.xml"));
 		BlocksFromXml.LoadBlocks(System.IO.Path.Combine(config, "blocks.xml"));
 		ItemClasses.LoadItems(System.IO.Path.Combine(config, "items.xml"));
+		CraftingManager.LoadRecipes(System.IO.Path.Combine(config, "recipes.xml"));
 		this.World = new World(this);
 		this.createFlatChunks();
 		this.windowManager = new GUIWindowManager();
@@ -61,6 +62,7 @@ public class GameManager : MonoBehaviour
 		this.windowManager.Add(new GUIWindowCrafting(this));
 		this.windowManager.Add(new cl00c7(this));
 		this.windowManager.Add(new cl00c3(EnumNGUIWindow.Bag));
+		this.windowManager.Add(new GUIWindowCreativeMenu(this));
 		this.addCommands();
 	}
 

@@ -11,7 +11,7 @@ public class Groups
 		List<string> names = new List<string>();
 		foreach (ItemClass itemClass in ItemClass.list)
 		{
-			if (itemClass != null)
+			if (itemClass != null && !(itemClass is ItemUnknown))
 			{
 				string name = itemClass.IsBlock() ? Block.list[itemClass.Id].GroupName : itemClass.GroupName;
 				if (name != null && !names.Contains(name))

@@ -88,6 +88,12 @@ public class ItemClass
 		return this.GetItemName(_itemValue);
 	}
 
+	/// <summary>The meta that a new item of this kind starts with.</summary>
+	public virtual byte GetInitialMetadata(ItemValue _itemValue)
+	{
+		return 0;
+	}
+
 	public virtual bool CanHold()
 	{
 		return true;

@@ -1,14 +1,26 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
-/// The items that are not blocks, loaded from their XML file into ItemClass.list.
+/// The items: the ids of blocks (below MaxBlockTypes) and of other items (up to MaxItemTypeTypes), the
+/// texture instances of each block, and the loader of the items that are not blocks.
 /// </summary>
 public class ItemClasses
 {
+	public static int MaxBlockTypes = Block.BlockIdRange;
+
+	public static int MaxItemTypeTypes = ItemClass.MaxItems;
+
+	/// <summary>For each block id, the texture instances that its names give.</summary>
+	public static List<byte>[] AllowedBlockInst = new List<byte>[ItemClasses.MaxBlockTypes];
+
 	/// <summary>
-	/// Each &lt;item id="" name=""&gt; (an id from Block.BlockIdRange up) with its StackNumber and
-	/// EquipSlot, and the &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear.
+	/// Each &lt;item id="" name=""&gt; (an id from Block.BlockIdRange up) with its StackNumber, Group,
+	/// EquipSlot, MaxUseTimes, RepairTools (comma separated), RepairAmount and RepairTime, and the
+	/// &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear. Ids that nothing uses
+	/// then hold an ItemUnknown.
 	/// </summary>
 	public static void LoadItems(string _path)
 	{
@@ -17,13 +29,24 @@ public class ItemClasses
 		foreach (XmlElement e in doc.DocumentElement.SelectNodes("item"))
 		{
 			ItemClass itemClass = new ItemClass(int.Parse(e.GetAttribute("id")), e.GetAttribute("name"));
-			if (e.HasAttribute("StackNumber"))
+			itemClass.StackNumber = ItemClasses.intAttribute(e, "StackNumber", itemClass.StackNumber);
+			itemClass.MaxUseTimes = ItemClasses.intAttribute(e, "MaxUseTimes", 0);
+			itemClass.RepairAmount = ItemClasses.intAttribute(e, "RepairAmount", 0);
+			if (e.HasAttribute("Group"))
 			{
-				itemClass.StackNumber = int.Parse(e.GetAttribute("StackNumber"));
+				itemClass.GroupName = e.GetAttribute("Group");
 			}
 			if (e.HasAttribute("EquipSlot"))
 			{
 				itemClass.EquipSlot = (EnumEquipmentSlot)Enum.Parse(typeof(EnumEquipmentSlot), e.GetAttribute("EquipSlot"));
+			}
+			if (e.HasAttribute("RepairTools"))
+			{
+				itemClass.RepairTools = e.GetAttribute("RepairTools").Split(',');
+			}
+			if (e.HasAttribute("RepairTime"))
+			{
+				itemClass.RepairTime = float.Parse(e.GetAttribute("RepairTime"), CultureInfo.InvariantCulture);
 			}
 			foreach (XmlElement armor in e.SelectNodes("armor"))
 			{
@@ -32,5 +55,28 @@ public class ItemClasses
 			}
 			ItemClass.list[itemClass.Id] = itemClass;
 		}
+		for (int i = 0; i < ItemClass.list.Length; i++)
+		{
+			if (i < ItemClasses.MaxBlockTypes)
+			{
+				ItemClasses.AllowedBlockInst[i] = new List<byte>();
+				for (int inst = 0; inst < 8 && Block.list[i] != null; inst++)
+				{
+					if (Block.list[i].GetBlockName((byte)inst) != null)
+					{
+						ItemClasses.AllowedBlockInst[i].Add((byte)inst);
+					}
+				}
+			}
+			if (ItemClass.list[i] == null)
+			{
+				ItemClass.list[i] = new ItemUnknown(i);
+			}
+		}
+	}
+
+	private static int intAttribute(XmlElement _e, string _name, int _default)
+	{
+		return _e.HasAttribute(_name) ? int.Parse(_e.GetAttribute(_name)) : _default;
 	}
 }

@@ -152,12 +152,14 @@ public class NGuiInvGrid : MonoBehaviour
 		}
 	}
 
+	/// <summary>Empties every slot and shows it.</summary>
 	public void ClearItemStack()
 	{
 		for (int i = 0; i < this.items.Length; i++)
 		{
 			this.items[i] = ItemStack.Empty.Clone();
 		}
+		this.UpdateContent();
 	}
 
 	public bool IsItemStackEmpty()

@@ -23,9 +23,10 @@ public class NGuiInvGridCrafted : NGuiInvGrid
 		base.OnItemAdded(_idx, _itemStack);
 	}
 
+	/// <summary>The listeners still see whether the item was the player's.</summary>
 	public override void OnItemRemoved(int _idx)
 	{
-		this.itemPlacedByUser = false;
 		base.OnItemRemoved(_idx);
+		this.itemPlacedByUser = false;
 	}
 }

@@ -186,7 +186,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
     /// <summary>
     /// Builds a one-off repair recipe when the grid holds a repairable tool and a material listed
     /// in its RepairTools. Returns false for a tool with no wear, no matching material, or no tool.
-    /// The last repair material scanned wins, but counts from every material stack are summed.
+    /// The last repair material scanned wins; its count is summed over its stacks and taken from each.
     /// </summary>
     private bool setupRepairRecipe()
     {
@@ -218,7 +218,6 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             return false;
         }
         bool toolAdded = false;
-        bool materialAdded = false;
         if (!tool.Equals(ItemValue.None) && !repairMaterial.Equals(ItemValue.None)) {
             int toolUseTimes = tool.usetimes;
             int usedMaterial = materialCount;
@@ -245,23 +244,25 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
                 if (materialCount < usedMaterial)
                     usedMaterial = materialCount;
             }
+            // The material is taken from as many of its stacks as it needs.
+            int materialLeft = usedMaterial;
             this.craftableRecipe = new Recipe();
             this.craftableRecipe.scrapable = false;
             this.craftableRecipe.count = 1;
             this.craftableRecipe.wildcardForgeCategory = false;
             for (int i = 0; i < this.items.Length; ++i) {
-                if ((this.items[i].itemValue.type == tool.type && !toolAdded) || (this.items[i].itemValue.type == repairMaterial.type && !materialAdded)) {
+                if ((this.items[i].itemValue.type == tool.type && !toolAdded) || (this.items[i].itemValue.type == repairMaterial.type && materialLeft > 0)) {
                     // The slot index is mapped to a grid position centred on zero, so a 5-wide
                     // grid runs from -2 to 2.
-                    Vector2i pos = new Vector2i((i % this.col - 2), (i / this.row - 2));
+                    Vector2i pos = new Vector2i(i % this.col - this.col / 2, i / this.col - this.row / 2);
                     if (this.items[i].itemValue.type == tool.type)
                         this.craftableRecipe.AddIngredient(pos, this.items[i].itemValue, this.items[i].count);
                     else
-                        this.craftableRecipe.AddIngredient(pos, this.items[i].itemValue, usedMaterial);
+                        this.craftableRecipe.AddIngredient(pos, this.items[i].itemValue, Math.Min(materialLeft, this.items[i].count));
                     if (this.items[i].itemValue.type == tool.type)
                         toolAdded = true;
                     else
-                        materialAdded = true;
+                        materialLeft -= Math.Min(materialLeft, this.items[i].count);
                 }
             }
             // The repair time scales with the material consumed, not with the amount repaired.
@@ -629,7 +630,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
                 this.craftableRecipe.itemValue = itemValue;
 
                 for (int i = 0; i < this.items.Length; i++) {
-                    Vector2i idx = new Vector2i((i % this.col - 2), (i / this.row - 2));
+                    Vector2i idx = new Vector2i(i % this.col - this.col / 2, i / this.col - this.row / 2);
                     if (!this.items[i].IsEmpty()) {
                         if (ItemClass.list[this.items[i].itemValue.type].Weight > 0) {
                             // Example: 10 items of weight 5 feeding a product of weight 2 give 25
@@ -833,7 +834,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             if (this.craftableRecipe == null) {
                 return;
             }
-            if (!this.craftableRecipe.Equals(this.uiInvGridCraftedItem.IsItemStackEmpty())) {
+            if (this.uiInvGridCraftedItem.IsItemStackEmpty()) {
                 this.craftableRecipe = null;
                 this.craftableItemsList.UnSelectAll();
             }

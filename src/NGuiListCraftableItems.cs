@@ -293,7 +293,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 
 	/// <summary>
 	/// Marks a recipe as crafted and recolours its row in place without a full rebuild; only the
-	/// first row whose text equals the name is touched.
+	/// first row that shows the name is touched.
 	/// </summary>
 	public void AddRecipe(Recipe _r)
 	{
@@ -301,7 +301,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		CraftingManager.AlreadyCraftedList.Add(name);
 		for (int i = 0; i < content.Length; i++)
 		{
-			if (content[i].text.Equals(name))
+			if (content[i].text.Equals(string.Format("   {0}", Localization.Get(name))))
 			{
 				content[i].color = colorCrafted;
 				if ((bool)content[i].uiLabel)

@@ -18,4 +18,15 @@ public class NGuiListItem
 		this.text = _text;
 		this.color = _color;
 	}
+
+	/// <summary>A row of each text, in the default colour.</summary>
+	public static NGuiListItem[] ToArray(string[] _texts)
+	{
+		NGuiListItem[] items = new NGuiListItem[_texts.Length];
+		for (int i = 0; i < _texts.Length; i++)
+		{
+			items[i] = new NGuiListItem(_texts[i], Color.white);
+		}
+		return items;
+	}
 }

@@ -10,4 +10,9 @@ public static class Localization
 		string text;
 		return dictionary.TryGetValue(_key, out text) ? text : _key;
 	}
+
+	public static bool Exists(string _key)
+	{
+		return dictionary.ContainsKey(_key);
+	}
 }

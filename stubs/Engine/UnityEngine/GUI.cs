@@ -15,7 +15,8 @@ namespace UnityEngine
 		BackQuote,
 		LeftShift,
 		Tab,
-		E
+		E,
+		B
 	}
 
 	public class Event

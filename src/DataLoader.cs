@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Where the game's data files are: a folder under the user's data folder
+/// (Application.persistentDataPath) is preferred to the one that ships with the game.
+/// </summary>
+public class DataLoader
+{
+	public static string PreferredDataPath(string _path)
+	{
+		string userPath = Path.Combine(Application.persistentDataPath, _path);
+		return Directory.Exists(userPath) ? userPath : Path.Combine(AppContext.BaseDirectory, _path);
+	}
+
+	/// <summary>The files of the folder that match the pattern, as FileInfo.</summary>
+	public static object[] GetFiles(string _path, string _pattern)
+	{
+		return new DirectoryInfo(_path).GetFiles(_pattern);
+	}
+}
