@@ -15,12 +15,14 @@ public class CraftingManager
 	/// Each &lt;recipe name="" count="" craft_time="" craft_area="" craft_tool="" scrapable=""
 	/// wildcard_forge_category="" tooltip=""&gt; (name: the item made) with its &lt;ingredient name=""
 	/// count="" x="" y=""/&gt; at their grid positions (the grid's centre is 0, 0).
+	/// None of them is learned yet.
 	/// </summary>
 	public static void LoadRecipes(string _path)
 	{
 		XmlDocument doc = new XmlDocument();
 		doc.Load(_path);
 		CraftingManager.recipes.Clear();
+		CraftingManager.AlreadyCraftedList.Clear();
 		foreach (XmlElement e in doc.DocumentElement.SelectNodes("recipe"))
 		{
 			Recipe recipe = new Recipe();

@@ -230,10 +230,15 @@ public class NGuiInvGrid : MonoBehaviour
 		return _itemStack.count < before;
 	}
 
-	/// <summary>Puts the stack into the slot at the grid position (the grid's centre is 0, 0).</summary>
+	/// <summary>Adds the stack to the slot at the grid position (the grid's centre is 0, 0): onto the same item, else in place of what is there.</summary>
 	public void AddItemStackNoUpdate(Vector2i _pos, ItemStack _itemStack)
 	{
-		this.items[CraftingGrid.GridPosToIdx(_pos.x, _pos.y, this.col, this.row)] = _itemStack;
+		int idx = CraftingGrid.GridPosToIdx(_pos.x, _pos.y, this.col, this.row);
+		if (!this.items[idx].IsEmpty() && this.items[idx].itemValue.Equals(_itemStack.itemValue))
+		{
+			_itemStack.count += this.items[idx].count;
+		}
+		this.items[idx] = _itemStack;
 	}
 
 	/// <summary>Moves the stack into the bag, then what is left into the belt; true when anything moved.</summary>

@@ -834,7 +834,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             if (this.craftableRecipe == null) {
                 return;
             }
-            if (this.uiInvGridCraftedItem.IsItemStackEmpty()) {
+            if (!new CraftingGrid(this.items, this.col, this.row).CanCraft(this.craftableRecipe)) {
                 this.craftableRecipe = null;
                 this.craftableItemsList.UnSelectAll();
             }

@@ -25,6 +25,22 @@ public class InventoryUi
 
 	public Transform btnFriends;
 
+	public NGuiInvGridCrafting crafting;
+
+	public NGuiInvGridCrafted crafted;
+
+	public NGuiListCraftableItems recipes;
+
+	public NGuiInvGridCreativeMenu creative;
+
+	public Transform[] creativePages;
+
+	public NGuiListItemGroup groups;
+
+	public UICheckbox editGroup;
+
+	public UIInput search;
+
 	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
 	public static InventoryUi Build()
 	{
@@ -71,21 +87,19 @@ public class InventoryUi
 		ui.chest = InventoryUi.Gear(gear, EnumEquipmentSlot.Chest, ui);
 
 		GameObject crafting = InventoryUi.Child(root, "Crafting");
-		NGuiInvGridCrafting craftingGrid = InventoryUi.Child(crafting, "InvGridCrafting").AddComponent<NGuiInvGridCrafting>();
+		NGuiInvGridCrafting craftingGrid = ui.crafting = InventoryUi.Child(crafting, "InvGridCrafting").AddComponent<NGuiInvGridCrafting>();
+		craftingGrid.col = 3;
+		craftingGrid.row = 3;
 		craftingGrid.CraftedGrid = InventoryUi.Child(crafting, "InvGridCrafted").AddComponent<NGuiInvGridCrafted>().transform;
-		craftingGrid.CraftedGrid.GetComponent<NGuiInvGridCrafted>().col = 1;
-		craftingGrid.CraftedGrid.GetComponent<NGuiInvGridCrafted>().row = 1;
+		ui.crafted = craftingGrid.CraftedGrid.GetComponent<NGuiInvGridCrafted>();
+		ui.crafted.col = 1;
+		ui.crafted.row = 1;
 		GameObject recipes = InventoryUi.Child(crafting, "RecipeList");
-		InventoryUi.Child(InventoryUi.Child(recipes, "GridPanel"), "UIGrid").AddComponent<UIGrid>();
-		NGuiListCraftableItems recipeList = recipes.AddComponent<NGuiListCraftableItems>();
+		NGuiListCraftableItems recipeList = ui.recipes = recipes.AddComponent<NGuiListCraftableItems>();
+		recipeList.prefabListItem = InventoryUi.ListRows(recipes);
 		recipeList.InvGridCraftingGrid = craftingGrid.transform;
 		recipeList.InvGridBag = ui.bag.transform;
 		recipeList.InvGridQuickAccess = ui.belt.transform;
-		GameObject row = new GameObject("ListItem");
-		row.AddComponent<BoxCollider>();
-		row.AddComponent<UICheckbox>();
-		InventoryUi.Child(row, "Label").AddComponent<UILabel>();
-		recipeList.prefabListItem = row.transform;
 		craftingGrid.RecipeList = recipes.transform;
 		craftingGrid.btnCraft = InventoryUi.Button(crafting, "Craft");
 		craftingGrid.sprPreview = InventoryUi.Child(crafting, "Preview").AddComponent<UISprite>().transform;
@@ -95,6 +109,21 @@ public class InventoryUi
 		craftingGrid.lblCountValue = InventoryUi.Child(crafting, "Count").AddComponent<UILabel>().transform;
 		craftingGrid.lblOutput = InventoryUi.Child(crafting, "Output").AddComponent<UILabel>().transform;
 		InventoryUi.Child(root, "Friends");
+
+		GameObject creative = InventoryUi.Child(root, "CreativeMenu");
+		ui.creative = InventoryUi.Child(creative, "InvGridItems").AddComponent<NGuiInvGridCreativeMenu>();
+		ui.creative.col = 4;
+		ui.creative.row = 2;
+		ui.creativePages = ui.creative.PageButtons = new Transform[] { InventoryUi.Button(creative, "Page1"), InventoryUi.Button(creative, "Page2"), InventoryUi.Button(creative, "Page3"), InventoryUi.Button(creative, "Page4") };
+		GameObject groups = InventoryUi.Child(creative, "ListGroups");
+		ui.groups = groups.AddComponent<NGuiListItemGroup>();
+		ui.groups.prefabListItem = InventoryUi.ListRows(groups);
+		ui.editGroup = InventoryUi.Child(creative, "EditGroup").AddComponent<UICheckbox>();
+		GameObject search = InventoryUi.Child(creative, "Search");
+		ui.search = search.AddComponent<UIInput>();
+		NGuiEdtItemFulltextSearch fulltextSearch = search.AddComponent<NGuiEdtItemFulltextSearch>();
+		fulltextSearch.invGridCreativeMenu = ui.creative.transform;
+		fulltextSearch.lstGroups = groups.transform;
 
 		root.SetActive(true);
 		Scene.Frames(1);
@@ -110,6 +139,37 @@ public class InventoryUi
 		grid.InvGridBag = _ui.bag.transform;
 		grid.InvGridQuickAccess = _ui.belt.transform;
 		return grid;
+	}
+
+	/// <summary>The rows' panel of a list, and the prefab of a row.</summary>
+	private static Transform ListRows(GameObject _list)
+	{
+		InventoryUi.Child(InventoryUi.Child(_list, "GridPanel"), "UIGrid").AddComponent<UIGrid>();
+		GameObject row = new GameObject("ListItem");
+		row.AddComponent<BoxCollider>();
+		row.AddComponent<UICheckbox>();
+		InventoryUi.Child(row, "Label").AddComponent<UILabel>();
+		return row.transform;
+	}
+
+	/// <summary>The row of the list that shows the text.</summary>
+	public static Transform Row(NGuiList _list, string _text)
+	{
+		foreach (Transform row in _list.transform.Find("GridPanel/UIGrid"))
+		{
+			if (row.Find("Label").GetComponent<UILabel>().text.StartsWith(_text))
+			{
+				return row;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>Drags the whole stack of one slot onto another.</summary>
+	public static void Move(NGuiInvGrid _from, int _fromSlot, NGuiInvGrid _to, int _toSlot)
+	{
+		InventoryUi.Press(InventoryUi.Slot(_from, _fromSlot), -1);
+		InventoryUi.Press(InventoryUi.Slot(_to, _toSlot), -1);
 	}
 
 	private static GameObject Child(GameObject _parent, string _name)
