@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INetConnectionCallbacks
 {
+	/// <summary>The id of this machine's player; 0 where no sign-in service gave one.</summary>
+	public ulong LocalPlayerId;
+
 	private List<ClientInfo> clients = new List<ClientInfo>();
 
 	/// <summary>On a client: its connection to the server.</summary>

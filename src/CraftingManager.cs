@@ -47,6 +47,12 @@ public class CraftingManager
 		return CraftingManager.recipes.ToArray();
 	}
 
+	/// <summary>The recipes that make the item of that name.</summary>
+	public static Recipe[] GetRecipes(string _name)
+	{
+		return CraftingManager.recipes.FindAll((Recipe r) => r.GetName() == _name).ToArray();
+	}
+
 	/// <summary>The first recipe that the grid holds, and how many times over it holds it.</summary>
 	public static Recipe GetCraftableRecipe(CraftingGrid _grid, out int _count)
 	{

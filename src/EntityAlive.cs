@@ -44,9 +44,22 @@ public class EntityAlive : Entity
 		return 100;
 	}
 
+	/// <summary>Frames that the entity still counts as attacked, after its last damage.</summary>
+	public int hasBeenAttackedTime;
+
 	public void DamageEntity(int _damage)
 	{
 		this.Health -= _damage;
+		this.hasBeenAttackedTime = 20;
+	}
+
+	protected override void Update()
+	{
+		base.Update();
+		if (this.hasBeenAttackedTime > 0)
+		{
+			this.hasBeenAttackedTime--;
+		}
 	}
 
 	public void DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit)

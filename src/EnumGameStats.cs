@@ -4,6 +4,7 @@ public enum EnumGameStats
 	IsSpawnNearOtherPlayer,
 	BlockDurabilityModifier,
 	CraftTimer,
+	LootTimer,
 	PlayerDamageGiven,
 	Last
 }

@@ -104,9 +104,8 @@ public class GUIWindowLoot : GUIWindow
 				{
 					this.timerTimeLeftLabel = this.timerWindow.FindChild("UILabelTimeLeft").GetComponent<UILabel>();
 				}
-				// The divisor uses 2x for crouching while OnOpen used 1.5x, so the crouching fill
-				// starts at 0.75, not 1.
-				this.timerSprite.fillAmount = this.openTime / ((!this.gameManager.World.GetLocalPlayer().Crouching) ? this.lootContainer.GetOpenTime() : (this.lootContainer.GetOpenTime() * 2f));
+				// The divisor is the whole search time, 1.5x when crouching as in OnOpen.
+				this.timerSprite.fillAmount = this.openTime / ((!this.gameManager.World.GetLocalPlayer().Crouching) ? this.lootContainer.GetOpenTime() : (this.lootContainer.GetOpenTime() * 1.5f));
 				this.timerTitleLabel.text = this.lootContainerName;
 				// Shows the remaining seconds rounded to two decimals, e.g. 3.14159 becomes 3.14.
 				this.timerTimeLeftLabel.text = Math.Round((decimal)this.openTime, 2).ToString();

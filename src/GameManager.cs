@@ -63,6 +63,9 @@ public class GameManager : MonoBehaviour
 		this.windowManager.Add(new cl00c7(this));
 		this.windowManager.Add(new cl00c3(EnumNGUIWindow.Bag));
 		this.windowManager.Add(new GUIWindowCreativeMenu(this));
+		this.windowManager.Add(new GUIWindowLoot(this));
+		this.windowManager.Add(new GUIWindowCampfire(this));
+		this.windowManager.Add(new cl00c6(this));
 		this.addCommands();
 	}
 
@@ -242,7 +245,10 @@ public class GameManager : MonoBehaviour
 		}));
 	}
 
-	/// <summary>A player asks to open a tile entity; it is granted when no other player holds it.</summary>
+	/// <summary>
+	/// A player asks to open a tile entity; it is granted when no other player holds it. A loot
+	/// container is filled at its first search. The local player then gets the window that fits it.
+	/// </summary>
 	public void TELockServer(int _x, int _y, int _z, int _tileEntityId, int _entityIdThatOpenedIt)
 	{
 		Vector3i pos = new Vector3i(_x, _y, _z);
@@ -252,6 +258,36 @@ public class GameManager : MonoBehaviour
 			return;
 		}
 		this.lockedTileEntities[pos] = _entityIdThatOpenedIt;
+		TileEntity te = this.World.GetTileEntity(pos);
+		if (te is TileEntityLootContainer)
+		{
+			((TileEntityLootContainer)te).Touch();
+		}
+		if (_entityIdThatOpenedIt != this.World.GetLocalPlayerId())
+		{
+			return;
+		}
+		if (te is TileEntityLootContainer)
+		{
+			((GUIWindowLoot)this.windowManager.GetWindow(GUIWindowLoot.ID)).SetTileEntity(Localization.Get(Block.list[this.World.GetBlock(pos).type].GetBlockName()), (TileEntityLootContainer)te);
+			this.windowManager.Open(GUIWindowLoot.ID, true);
+		}
+		else if (te is TileEntityCampfire)
+		{
+			((GUIWindowCampfire)this.windowManager.GetWindow(GUIWindowCampfire.ID)).SetTileEntity((TileEntityCampfire)te);
+			this.windowManager.Open(GUIWindowCampfire.ID, true);
+		}
+		else if (te is TileEntityForge)
+		{
+			((cl00c6)this.windowManager.GetWindow(cl00c6.fd0006)).md0002((TileEntityForge)te);
+			this.windowManager.Open(cl00c6.fd0006, true);
+		}
+	}
+
+	/// <summary>The window of a tile entity was closed: another player may open it.</summary>
+	public void TEUnlockServer(int _x, int _y, int _z, int _tileEntityId)
+	{
+		this.lockedTileEntities.Remove(new Vector3i(_x, _y, _z));
 	}
 
 	/// <summary>A spawn point block is gone: no player spawns there any more.</summary>

@@ -13,6 +13,7 @@ public class GameStats
 		GameStats.Set(EnumGameStats.IsSpawnNearOtherPlayer, false);
 		GameStats.Set(EnumGameStats.BlockDurabilityModifier, 1f);
 		GameStats.Set(EnumGameStats.CraftTimer, 1);
+		GameStats.Set(EnumGameStats.LootTimer, 1);
 		GameStats.Set(EnumGameStats.PlayerDamageGiven, 100);
 	}
 

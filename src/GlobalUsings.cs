@@ -14,3 +14,6 @@ global using PerlinNoise = TS_PerlinNoise;
 global using BlockMesh = VoxelMesh;
 global using cl0011 = ItemStack;
 global using MultiBuffActionType = NetPackageType;
+global using cl003f = TileEntityForge;
+global using cl004c = ConnectionManager;
+global using cl0007 = ItemClass;

@@ -39,6 +39,9 @@ public class ItemClass
 
 	public ItemSmell Smell;
 
+	/// <summary>What a mold casts; ItemValue.None for an item that is no mold.</summary>
+	public ItemValue MoldTarget = ItemValue.None;
+
 	public ItemClass(int _id, string _name)
 	{
 		this.Id = _id;
@@ -66,6 +69,13 @@ public class ItemClass
 	{
 		ItemClass itemClass = ItemClass.list[_itemValue.type];
 		return itemClass.IsBlock() ? Block.list[_itemValue.type].Weight : itemClass.Weight;
+	}
+
+	/// <summary>The seconds that one burns: a block's FuelValue, else the item's.</summary>
+	public static int GetFuelValue(ItemValue _itemValue)
+	{
+		ItemClass itemClass = ItemClass.list[_itemValue.type];
+		return itemClass.IsBlock() ? Block.list[_itemValue.type].FuelValue : itemClass.FuelValue;
 	}
 
 	public bool IsBlock()

@@ -18,7 +18,8 @@ public class ItemClasses
 
 	/// <summary>
 	/// Each &lt;item id="" name=""&gt; (an id from Block.BlockIdRange up) with its StackNumber, Group,
-	/// EquipSlot, MaxUseTimes, RepairTools (comma separated), RepairAmount and RepairTime, and the
+	/// EquipSlot, MaxUseTimes, RepairTools (comma separated), RepairAmount, RepairTime, FuelValue,
+	/// Weight, Material (whose ForgeCategory it melts into) and MoldTarget (the item a mold casts), and the
 	/// &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear. Ids that nothing uses
 	/// then hold an ItemUnknown.
 	/// </summary>
@@ -32,6 +33,12 @@ public class ItemClasses
 			itemClass.StackNumber = ItemClasses.intAttribute(e, "StackNumber", itemClass.StackNumber);
 			itemClass.MaxUseTimes = ItemClasses.intAttribute(e, "MaxUseTimes", 0);
 			itemClass.RepairAmount = ItemClasses.intAttribute(e, "RepairAmount", 0);
+			itemClass.FuelValue = ItemClasses.intAttribute(e, "FuelValue", 0);
+			itemClass.Weight = ItemClasses.intAttribute(e, "Weight", 0);
+			if (e.HasAttribute("Material"))
+			{
+				itemClass.MadeOfMaterial = MaterialBlock.Get(e.GetAttribute("Material"));
+			}
 			if (e.HasAttribute("Group"))
 			{
 				itemClass.GroupName = e.GetAttribute("Group");
@@ -54,6 +61,10 @@ public class ItemClasses
 				itemClass.Armor.Values[armor.GetAttribute("name")] = armor.GetAttribute("value");
 			}
 			ItemClass.list[itemClass.Id] = itemClass;
+		}
+		foreach (XmlElement e in doc.DocumentElement.SelectNodes("item[@MoldTarget]"))
+		{
+			ItemClass.list[int.Parse(e.GetAttribute("id"))].MoldTarget = ItemClass.GetItem(e.GetAttribute("MoldTarget"));
 		}
 		for (int i = 0; i < ItemClass.list.Length; i++)
 		{

@@ -9,6 +9,9 @@ public class NGUIWindowManager : MonoBehaviour
 {
 	public static NGUIWindowManager Instance;
 
+	/// <summary>The loot window's grid.</summary>
+	public Transform NGuiInvGridLootContainer;
+
 	/// <summary>The crafting grid is set up before anything of it wakes: the bag and belt that it finds are where picked up blocks go.</summary>
 	protected void Awake()
 	{

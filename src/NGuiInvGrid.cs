@@ -27,6 +27,9 @@ public class NGuiInvGrid : MonoBehaviour
 
 	protected ItemStack[] items;
 
+	/// <summary>Lays the slots out.</summary>
+	protected UIGrid uiGrid;
+
 	private int page;
 
 	private NGuiDragAndDropContainer[] slots = new NGuiDragAndDropContainer[0];
@@ -43,12 +46,17 @@ public class NGuiInvGrid : MonoBehaviour
 		this.createSlots();
 	}
 
-	/// <summary>Makes the col x row slots of a page.</summary>
+	/// <summary>Makes the col x row slots of a page, in place of those that there were.</summary>
 	protected virtual void createSlots()
 	{
 		if (this.grid == null)
 		{
 			this.grid = base.transform;
+		}
+		this.uiGrid = this.grid.GetComponent<UIGrid>() ?? this.grid.gameObject.AddComponent<UIGrid>();
+		foreach (NGuiDragAndDropContainer old in this.slots)
+		{
+			UnityEngine.Object.Destroy(old.gameObject);
 		}
 		this.slots = new NGuiDragAndDropContainer[this.col * this.row];
 		for (int i = 0; i < this.slots.Length; i++)
@@ -203,6 +211,20 @@ public class NGuiInvGrid : MonoBehaviour
 		return changed;
 	}
 
+	/// <summary>Puts the whole stack onto a stack of the same item or into an empty slot; the slot, or -1 when it fits nowhere.</summary>
+	public virtual int AddItemStackNoUpdate(ItemStack _itemStack)
+	{
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			if (this.items[i].IsEmpty() || (this.items[i].itemValue.Equals(_itemStack.itemValue) && this.items[i].CanStack(_itemStack.count)))
+			{
+				this.items[i] = new ItemStack(_itemStack.itemValue, (this.items[i].IsEmpty() ? 0 : this.items[i].count) + _itemStack.count);
+				return i;
+			}
+		}
+		return -1;
+	}
+
 	private bool addItemStackNoUpdate(ref ItemStack _itemStack, bool _bAllowEmptySlots)
 	{
 		int before = _itemStack.count;
@@ -242,7 +264,7 @@ public class NGuiInvGrid : MonoBehaviour
 	}
 
 	/// <summary>Moves the stack into the bag, then what is left into the belt; true when anything moved.</summary>
-	public static bool TransferItemStackToBagAndBeltNoUpdate(NGuiInvGrid _bag, NGuiInvGrid _belt, ref ItemStack _itemStack, NGuiInvGrid _bagTakeTarget, NGuiInvGrid _beltTakeTarget)
+	public static bool TransferItemStackToBagAndBeltNoUpdate(NGuiInvGrid _bag, NGuiInvGrid _belt, ref ItemStack _itemStack, NGuiInvGrid _bagTakeTarget = null, NGuiInvGrid _beltTakeTarget = null)
 	{
 		int before = _itemStack.count;
 		_bag.addItemStackNoUpdate(ref _itemStack, true);

@@ -209,8 +209,8 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
           break;
         }
         // Eases toward fuel left over the burning item's fuel value at a rate tied to frame time;
-        // a zero burningItemFuelValue gives a non-finite ratio.
-        this.sprItemBurning.fillAmount = Mathf.Lerp(this.sprItemBurning.fillAmount, (float) this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / (float) this.burningItemFuelValue, Time.deltaTime);
+        // empty until something burns.
+        this.sprItemBurning.fillAmount = Mathf.Lerp(this.sprItemBurning.fillAmount, this.burningItemFuelValue > 0 ? (float) this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / (float) this.burningItemFuelValue : 0.0f, Time.deltaTime);
         // Darkens the burning icon as its fuel runs down.
         this.sprItemBurning.color = new Color(this.sprItemBurning.fillAmount, this.sprItemBurning.fillAmount, this.sprItemBurning.fillAmount, 0.65f);
         this.litTexture.gameObject.SetActive(true);
@@ -224,7 +224,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
           this.updateOutputPreview(craftableRecipe.itemValue);
           this.totalCraftingTime += craftableRecipe.craftingTime;
           // Each recipe name is added to the cookable list only once.
-          if (this.listCookable.AlreadyCraftedList.Contains(craftableRecipe.GetName()))
+          if (CraftingManager.AlreadyCraftedList.Contains(craftableRecipe.GetName()))
             break;
           this.listCookable.AddRecipe(craftableRecipe);
           break;
@@ -320,8 +320,8 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
 
   private void DropItem(ItemStack _itemStack)
   {
-    this.gameManager.DropEntityItemServer((int) _itemStack.itemValue.rawData, _itemStack.count, this.gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0.0f, 0.5f), EntityItem.MAX_ENTITY_ITEM_LIFETIME_PLAYER_DROP, this.gameManager.World.GetLocalPlayer().playerId);
-    this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayer().playerId, "itemdropped");
+    this.gameManager.DropEntityItemServer((int) _itemStack.itemValue.rawData, _itemStack.count, this.gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0.0f, 0.5f), Constants.ItemDropLifetime, this.gameManager.World.GetLocalPlayer().entityId);
+    this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayer().entityId, "itemdropped");
   }
 
   public void SetSelectedRecipe(Recipe _recipe)
@@ -471,7 +471,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
             this.putOutputInBagOrQuickAccess();
           }
           this.totalCraftingTime += recipeFromInputGrid.craftingTime;
-          if (!this.listCookable.AlreadyCraftedList.Contains(recipeFromInputGrid.GetName()))
+          if (!CraftingManager.AlreadyCraftedList.Contains(recipeFromInputGrid.GetName()))
             this.listCookable.AddRecipe(recipeFromInputGrid);
         }
         this.world.audioManager.PlayOneShot(this.world.GetLocalPlayer().entityId, "Campfire/campfire_place_ingrediant");

@@ -106,13 +106,13 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         switch (GridType)
         {
             case EnumForgeGridType.Fuel:
-                result = (cl0007.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.fd0013) > 0);
+                result = (cl0007.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.itemValue) > 0);
                 break;
             case EnumForgeGridType.Mold:
-                result = (!cl0007.list[NGuiDragAndDropItemRoot.item.itemStack.fd0013.type].MoldTarget.Equals(ItemValue.None));
+                result = (!cl0007.list[NGuiDragAndDropItemRoot.item.itemStack.itemValue.type].MoldTarget.Equals(ItemValue.None));
                 break;
             case EnumForgeGridType.Input:
-                ItemValue itemValue = NGuiDragAndDropItemRoot.item.itemStack.fd0013;
+                ItemValue itemValue = NGuiDragAndDropItemRoot.item.itemStack.itemValue;
                 // Metal is accepted only when it has weight and its material category matches what
                 // the current mold makes. With no mold, forgeCategory is null and every input is
                 // refused.
@@ -151,7 +151,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                         this.updateTimer.Reset();
                         this.forge.UpdateTick(this.world);
                     }
-                    int num = this.forge.GetFuelLeft(cl004c.Instance.fd000f) + this.forge.GetFuelInStorage();
+                    int num = this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) + this.forge.GetFuelInStorage();
                     // Fuel is counted in seconds, so 125 is formatted as 2 minutes and "05".
                     this.fuelLabel.text = string.Format(Localization.Get("forgeFuelBurnTime"), num / 60, (num % 60).ToString("D2"));
                     break;
@@ -159,7 +159,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
             case EnumForgeGridType.Input:
                 {
                     string text = this.GetMoldMaterialCategory();
-                    float num2 = (float)(this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(cl004c.Instance.fd000f)) / 16f;
+                    float num2 = (float)(this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(cl004c.Instance.LocalPlayerId)) / 16f;
                     this.inputLabel.text = string.Format(Localization.Get("forgeInputWeight"), num2.ToString("0.0"));
                     this.metalTypeLabel.text = string.Format(Localization.Get("forgeInputType"), text != null ? text : string.Empty);
                     break;
@@ -168,31 +168,32 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                 {
                     // When fuel left goes up, a new item has started burning, so the burn bar
                     // jumps back to full before it eases down.
-                    if (this.forge.GetFuelLeft(cl004c.Instance.fd000f) > this.lastFuelLeft)
+                    if (this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) > this.lastFuelLeft)
                     {
                         this.burningItemSprite.fillAmount = 1f;
                     }
-                    if (this.forge.GetFuelLeft(cl004c.Instance.fd000f) == 0)
+                    if (this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) == 0)
                     {
                         this.burningItemSprite.fillAmount = 0f;
                     }
-                    this.lastFuelLeft = this.forge.GetFuelLeft(cl004c.Instance.fd000f);
+                    this.lastFuelLeft = this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId);
                     // Lerp with Time.deltaTime eases the bar toward the real ratio over several
-                    // frames. burningFuelValue is set when the burning item is refreshed.
-                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (float)this.forge.GetFuelLeft(cl004c.Instance.fd000f) / (float)this.burningFuelValue, Time.deltaTime);
+                    // frames. burningFuelValue is set when the burning item is refreshed; the bar
+                    // stays empty until something burns.
+                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (this.burningFuelValue > 0) ? ((float)this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) / (float)this.burningFuelValue) : 0f, Time.deltaTime);
                     float num3 = 0f;
                     if (this.forge.GetOutputWeight() != 0)
                     {
                         // If the forged amount went down, a new casting has started, so the fill
                         // starts again from empty instead of easing back down.
-                        if (this.forge.GetMetalForgedSoFar(cl004c.Instance.fd000f) < this.lastMetalForged)
+                        if (this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId) < this.lastMetalForged)
                         {
                             this.previewFilledSprite.fillAmount = num3;
                         }
-                        this.lastMetalForged = this.forge.GetMetalForgedSoFar(cl004c.Instance.fd000f);
+                        this.lastMetalForged = this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId);
                         // For example, 24 forged out of an output weight of 48 gives a preview
                         // that is half filled.
-                        num3 = (float)this.forge.GetMetalForgedSoFar(cl004c.Instance.fd000f) / (float)this.forge.GetOutputWeight();
+                        num3 = (float)this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId) / (float)this.forge.GetOutputWeight();
                         this.previewFilledSprite.fillAmount = Mathf.Lerp(this.previewFilledSprite.fillAmount, num3, Time.deltaTime);
                     }
                     else
@@ -210,7 +211,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
 
     private string GetMoldMaterialCategory()
     {
-        ItemValue itemValue = this.forge.GetMold().fd0013;
+        ItemValue itemValue = this.forge.GetMold().itemValue;
         if (!cl0007.list[itemValue.type].MoldTarget.Equals(ItemValue.None))
         {
             cl0007 targetItem = cl0007.list[cl0007.list[itemValue.type].MoldTarget.type];
@@ -243,29 +244,29 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         this.StoreItemsInForge();
         // When the mold is taken out, any metal still in the input is dropped into the world
         // halfway between the player and the forge, and the input slots are emptied.
-        if (GridType == EnumForgeGridType.Mold && this.items[0].md0003() && forge.GetInputWeight() > 0)
+        if (GridType == EnumForgeGridType.Mold && this.items[0].IsEmpty() && forge.GetInputWeight() > 0)
         {
             cl0011[] input = this.forge.GetInput();
             EntityPlayer localPlayer = this.gameManager.World.GetLocalPlayer();
             Vector3 position = localPlayer.GetPosition() + (this.forge.ToWorldPos().ToVector3() - localPlayer.GetPosition()) / 2f;
             for (int i = 0; i < input.Length; i++)
             {
-                if (!input[i].md0003())
+                if (!input[i].IsEmpty())
                 {
-                    this.gameManager.DropEntityItemServer((int)input[i].fd0013.rawData, input[i].fd0014, position, Vector3.zero, Vector3.zero, cl0012.fd0065, localPlayer.fd0087);
-                    input[i].md0004();
+                    this.gameManager.DropEntityItemServer((int)input[i].itemValue.rawData, input[i].count, position, Vector3.zero, Vector3.zero, cl0012.ItemDropLifetime, localPlayer.entityId);
+                    input[i].Clear();
                 }
             }
             this.forge.SetInput(input);
         }
         // Taking out the mold also drops any finished output the same way.
-        if (GridType == EnumForgeGridType.Mold && this.items[0].md0003() && !this.forge.GetOutput().md0003())
+        if (GridType == EnumForgeGridType.Mold && this.items[0].IsEmpty() && !this.forge.GetOutput().IsEmpty())
         {
             cl0011 output = this.forge.GetOutput();
             EntityPlayer localPlayer2 = this.gameManager.World.GetLocalPlayer();
             Vector3 position2 = localPlayer2.GetPosition() + (this.forge.ToWorldPos().ToVector3() - localPlayer2.GetPosition()) / 2f;
-            this.gameManager.DropEntityItemServer((int)output.fd0013.rawData, output.fd0014, position2, Vector3.zero, Vector3.zero, cl0012.fd0065, localPlayer2.fd0087);
-            output.md0004();
+            this.gameManager.DropEntityItemServer((int)output.itemValue.rawData, output.count, position2, Vector3.zero, Vector3.zero, cl0012.ItemDropLifetime, localPlayer2.entityId);
+            output.Clear();
             this.forge.SetOutput(output);
         }
     }
@@ -276,7 +277,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         switch (GridType)
         {
             case EnumForgeGridType.Fuel:
-                if (forge.GetMold().Equals(cl0011.fd0012))
+                if (forge.GetMold().Equals(cl0011.Empty))
                 {
                     this.gameManager.ShowTooltip("ttForgeMoldRequired");
                 }
@@ -291,7 +292,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                 {
                     this.gameManager.ShowTooltip("ttForgeFuelRequired");
                 }
-                else if (forge.GetMold().Equals(cl0011.fd0012))
+                else if (forge.GetMold().Equals(cl0011.Empty))
                 {
                     this.gameManager.ShowTooltip("ttForgeMoldRequired");
                 }
@@ -351,14 +352,14 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                     else if (fuelLeft == 0 && this.litTexture.gameObject.activeSelf)
                     {
                         this.litTexture.gameObject.SetActive(false);
-                        this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().fd0087, "Forge/forge_fire_die");
+                        this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().entityId, "Forge/forge_fire_die");
                     }
                     base.SetContent(this.forge.GetFuel());
                     // Bit 1 of the change data marks that a fuel item began burning. The early
                     // return skips nothing that comes after this point.
                     if (((int)_dataObject & 1) != 0)
                     {
-                        this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().fd0087, "Forge/forge_burn_fuel");
+                        this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().entityId, "Forge/forge_burn_fuel");
                         return;
                     }
                     break;
@@ -376,7 +377,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                     });
                     // The mold preview is drawn half transparent, and the filled copy over it has
                     // its fill raised as metal is forged.
-                    this.UpdateMoldPreview(this.forge.GetMold().fd0013);
+                    this.UpdateMoldPreview(this.forge.GetMold().itemValue);
                     ItemValue burningItemValue = this.forge.GetBurningItemValue();
                     if (!burningItemValue.Equals(ItemValue.None))
                     {
@@ -402,11 +403,11 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
     private void UpdateForgeCategory()
     {
         cl0011 mold = this.forge.GetMold();
-        if (!mold.fd0013.Equals(ItemValue.None) && !cl0007.list[mold.fd0013.type].MoldTarget.Equals(ItemValue.None))
+        if (!mold.itemValue.Equals(ItemValue.None) && !cl0007.list[mold.itemValue.type].MoldTarget.Equals(ItemValue.None))
         {
             // A mold whose target has no MadeOfMaterial would throw here, while
             // GetMoldMaterialCategory checks for that case.
-            this.forgeCategory = cl0007.list[cl0007.list[mold.fd0013.type].MoldTarget.type].MadeOfMaterial.ForgeCategory;
+            this.forgeCategory = cl0007.list[cl0007.list[mold.itemValue.type].MoldTarget.type].MadeOfMaterial.ForgeCategory;
         }
         else
         {
@@ -440,7 +441,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
             case EnumForgeGridType.Mold:
                 isUpdatingForge = true;
                 forge.SetMold(items[0]);
-                this.UpdateMoldPreview(items[0].fd0013);
+                this.UpdateMoldPreview(items[0].itemValue);
                 isUpdatingForge = false;
                 break;
 

@@ -242,8 +242,12 @@ public class NGuiListCookableItems : NGuiList, IInvGridChangedListener
 			if (!tis.IsEmpty())
 			{
 				// Each stack goes back to bag then belt without a refresh; both grids are
-				// refreshed once after the campfire grid is cleared.
+				// refreshed once after the campfire grid is cleared. What does not fit is dropped.
 				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(invGridBag, invGridQuickAccess, ref tis);
+			}
+			if (!tis.IsEmpty())
+			{
+				gm.DropEntityItemServer((int)tis.itemValue.rawData, tis.count, gm.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, gm.World.GetLocalPlayer().entityId);
 			}
 		}
 
@@ -337,7 +341,7 @@ public class NGuiListCookableItems : NGuiList, IInvGridChangedListener
 		invGridBag.SetContent(ItemStack.GetSlice(allAvailableIngredients, 0, nis1.Length));
 		invGridQuickAccess.SetContent(ItemStack.GetSlice(allAvailableIngredients, nis1.Length, nis2.Length));
 
-		ItemStack[] ofromCrafting = ItemStack.CloneThem(invGridCraftingGrid.GetItemStack());
+		ItemStack[] ofromCrafting = ItemStack.Clone(invGridCraftingGrid.GetItemStack());
 		//set all available ingredients
 		foreach (Vector2i key in _cookingRecipe.ingredients.Keys)
 		{
@@ -358,7 +362,7 @@ public class NGuiListCookableItems : NGuiList, IInvGridChangedListener
 			}
 		}
 
-		invGridCraftingGrid.SetInput(ItemStack.CloneThem(ofromCrafting));
+		invGridCraftingGrid.SetInput(ItemStack.Clone(ofromCrafting));
 		invGridCraftingGrid.SetSelectedRecipe(_cookingRecipe);
 		if (CraftingManager.AlreadyCraftedList.Contains(ItemClass.list[_cookingRecipe.itemValue.type].GetItemName(_cookingRecipe.itemValue)))
 		{

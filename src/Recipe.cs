@@ -66,11 +66,17 @@ public class Recipe
 		return true;
 	}
 
+	/// <summary>How many times over the stacks hold the ingredients.</summary>
+	public int CanCraft(ItemStack[] _stacks)
+	{
+		return this.RemoveRecipeFromItemStack(ItemStack.Clone(_stacks), -1);
+	}
+
 	/// <summary>
 	/// Takes the ingredients of up to _maxCount crafts (-1: as many as there are) out of the stacks
 	/// and returns how many crafts' worth it took.
 	/// </summary>
-	public int RemoveRecipeFromItemStack(ItemStack[] _stacks, int _maxCount)
+	public int RemoveRecipeFromItemStack(ItemStack[] _stacks, int _maxCount = 1)
 	{
 		Dictionary<ItemValue, int> needed = this.neededItems();
 		int crafts = 0;

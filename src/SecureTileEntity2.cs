@@ -1,20 +1,12 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The tile entity of a lockable container: its items, its loot list, its owner, whether it is
-/// locked, its password and the players it lets in.
+/// The tile entity of a lockable container: a loot container with an owner, a lock, a password and
+/// the players it lets in.
 /// </summary>
-public class SecureTileEntity2 : TileEntity
+public class SecureTileEntity2 : TileEntityLootContainer
 {
-	public ushort lootListIndex;
-
-	public ItemStack[] items = new ItemStack[0];
-
 	public bool bPlayerStorage;
-
-	public bool bTouched;
-
-	public bool bWasTouched;
 
 	private string owner;
 
@@ -28,21 +20,12 @@ public class SecureTileEntity2 : TileEntity
 	{
 	}
 
-	public void SetContainerSize(int _size)
-	{
-		this.items = new ItemStack[_size];
-		for (int i = 0; i < _size; i++)
-		{
-			this.items[i] = ItemStack.Empty.Clone();
-		}
-	}
-
 	/// <summary>Empties the container and forgets its owner, lock, password and users.</summary>
 	public void SetEmpty()
 	{
-		foreach (ItemStack stack in this.items)
+		for (int i = 0; i < this.items.Length; i++)
 		{
-			stack.Clear();
+			this.items[i].Clear();
 		}
 		this.owner = null;
 		this.locked = false;

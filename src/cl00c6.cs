@@ -25,7 +25,7 @@ public class cl00c6 : cl00b6
 		tileEntityForge = _te;
 	}
    
-    public override void mdv0030()
+    public override void OnOpen()
     {
         gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Forge/forge_open");
         // The grids have to be bound before the NGUI window opens, because each grid's OnEnable
@@ -34,9 +34,9 @@ public class cl00c6 : cl00b6
         NGUIWindowManager.Instance.Open(EnumNGUIWindow.Forge);
         // The bag is opened only if it is not already open, but closing the forge always closes
         // it.
-        if (!fd001e.IsWindowOpen(EnumNGUIWindow.Bag.ToString()))
+        if (!windowManager.IsWindowOpen(EnumNGUIWindow.Bag.ToString()))
         {
-            fd001e.Open(EnumNGUIWindow.Bag.ToString(), false);
+            windowManager.Open(EnumNGUIWindow.Bag.ToString(), false);
         }
     }
 	
@@ -70,7 +70,7 @@ public class cl00c6 : cl00b6
 	
 	}
    
-    public override void mdv0031()
+    public override void OnClose()
     {
         gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayerId(), "Forge/forge_close");
         // Unbinding with null removes each grid from the forge's listener list, so closed grids no
@@ -79,7 +79,7 @@ public class cl00c6 : cl00b6
         NGUIWindowManager.Instance.Close(EnumNGUIWindow.Forge);
         Vector3i vector3i = tileEntityForge.ToWorldPos();
         gameManager.TEUnlockServer(vector3i.x, vector3i.y, vector3i.z, tileEntityForge.entityId);
-        fd001e.Close(EnumNGUIWindow.Bag.ToString());
+        windowManager.Close(EnumNGUIWindow.Bag.ToString());
     }
 
 	

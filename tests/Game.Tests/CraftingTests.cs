@@ -168,10 +168,12 @@ public class CraftingTests
 			InventoryUi ui = InventoryUi.Build();
 			InventoryUi.Key(KeyCode.B);
 			Assert.True(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.CreativeMenu).gameObject.activeSelf);
-			Assert.Equal(3, ui.creative.numPages);
-			Assert.False(ui.creativePages[3].gameObject.activeSelf);
-			InventoryUi.Click(ui.creativePages[2]);
-			Assert.Equal("leatherHelmet", ItemClass.list[InventoryUi.Shown(ui.creative, 4).itemValue.type].name);
+			ItemStack[] items = ui.creative.GetAllItems();
+			int all = ui.creative.GetAllBlocks().Length + items.Length;
+			Assert.Equal((all + 7) / 8, ui.creative.numPages);
+			Assert.False(ui.creativePages[ui.creative.numPages].gameObject.activeSelf);
+			InventoryUi.Click(ui.creativePages[ui.creative.numPages - 1]);
+			Assert.Equal(items[items.Length - 1], InventoryUi.Shown(ui.creative, (all - 1) % 8));
 			ui.search.text = "ROCK";
 			Assert.Equal(InventoryUi.Stack("rock", 10), InventoryUi.Shown(ui.creative, 0));
 			Assert.True(InventoryUi.Shown(ui.creative, 1).IsEmpty());

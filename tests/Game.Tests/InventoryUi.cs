@@ -114,7 +114,7 @@ public class InventoryUi
 		ui.creative = InventoryUi.Child(creative, "InvGridItems").AddComponent<NGuiInvGridCreativeMenu>();
 		ui.creative.col = 4;
 		ui.creative.row = 2;
-		ui.creativePages = ui.creative.PageButtons = new Transform[] { InventoryUi.Button(creative, "Page1"), InventoryUi.Button(creative, "Page2"), InventoryUi.Button(creative, "Page3"), InventoryUi.Button(creative, "Page4") };
+		ui.creativePages = ui.creative.PageButtons = new Transform[] { InventoryUi.Button(creative, "Page1"), InventoryUi.Button(creative, "Page2"), InventoryUi.Button(creative, "Page3"), InventoryUi.Button(creative, "Page4"), InventoryUi.Button(creative, "Page5"), InventoryUi.Button(creative, "Page6") };
 		GameObject groups = InventoryUi.Child(creative, "ListGroups");
 		ui.groups = groups.AddComponent<NGuiListItemGroup>();
 		ui.groups.prefabListItem = InventoryUi.ListRows(groups);

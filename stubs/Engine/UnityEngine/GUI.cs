@@ -16,7 +16,8 @@ namespace UnityEngine
 		LeftShift,
 		Tab,
 		E,
-		B
+		B,
+		R
 	}
 
 	public class Event

@@ -1,0 +1,7 @@
+public enum EnumCampfireGridType
+{
+	Fuel,
+	Input,
+	Utensil,
+	Output
+}

@@ -1,0 +1,7 @@
+public enum EnumForgeGridType
+{
+	Fuel,
+	Input,
+	Mold,
+	Output
+}
