@@ -41,6 +41,26 @@ public class InventoryUi
 
 	public UIInput search;
 
+	public NGuiInvGridLootContainer loot;
+
+	public UISprite timer;
+
+	public NGuiInvGridCampfire campfireFuel;
+
+	public NGuiInvGridCampfire campfireInput;
+
+	public NGuiInvGridCampfire campfireUtensil;
+
+	public NGuiInvGridCampfire campfireOutput;
+
+	public NGuiInvGridForge forgeFuel;
+
+	public NGuiInvGridForge forgeInput;
+
+	public NGuiInvGridForge forgeMold;
+
+	public NGuiInvGridForge forgeOutput;
+
 	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
 	public static InventoryUi Build()
 	{
@@ -125,6 +145,51 @@ public class InventoryUi
 		fulltextSearch.invGridCreativeMenu = ui.creative.transform;
 		fulltextSearch.lstGroups = groups.transform;
 
+		GameObject lootWindow = InventoryUi.Child(root, "LootContainer");
+		ui.loot = InventoryUi.Child(lootWindow, "InvGridLootContainer").AddComponent<NGuiInvGridLootContainer>();
+		ui.loot.UiGridQuickTake = ui.bag;
+		root.GetComponent<NGUIWindowManager>().NGuiInvGridLootContainer = ui.loot.transform;
+		InventoryUi.Child(InventoryUi.Child(lootWindow, "ButtonTakeAll"), "Label").AddComponent<UILabel>().text = "Take All";
+		InventoryUi.Labels(lootWindow, "Title/UILabel");
+		GameObject timerWindow = InventoryUi.Child(root, "Timer");
+		ui.timer = InventoryUi.Child(timerWindow, "Sprite").AddComponent<UISprite>();
+		InventoryUi.Labels(timerWindow, "Title/UILabel", "UILabelTimeLeft");
+
+		GameObject campfire = InventoryUi.Child(root, "Campfire");
+		campfire.SetActive(false);
+		ui.campfireFuel = InventoryUi.Station<NGuiInvGridCampfire>(campfire, "InvFuel", 3, 1);
+		ui.campfireInput = InventoryUi.Station<NGuiInvGridCampfire>(campfire, "InvInput", 2, 2);
+		ui.campfireInput.grid = InventoryUi.Child(InventoryUi.Child(ui.campfireInput.gameObject, "GridPanel"), "UIGrid").transform;
+		ui.campfireInput.grid.gameObject.AddComponent<UIGrid>();
+		ui.campfireUtensil = InventoryUi.Station<NGuiInvGridCampfire>(campfire, "InvUtensil", 1, 1);
+		ui.campfireOutput = InventoryUi.Station<NGuiInvGridCampfire>(campfire, "InvOutput", 1, 1);
+		ui.campfireInput.GridType = EnumCampfireGridType.Input;
+		ui.campfireUtensil.GridType = EnumCampfireGridType.Utensil;
+		ui.campfireOutput.GridType = EnumCampfireGridType.Output;
+		NGuiListCookableItems cookable = InventoryUi.Child(campfire, "ListCookable").AddComponent<NGuiListCookableItems>();
+		cookable.prefabListItem = InventoryUi.ListRows(cookable.gameObject);
+		cookable.InvGridBag = ui.bag.transform;
+		cookable.InvGridQuickAccess = ui.belt.transform;
+		cookable.InvGridCraftingGrid = ui.campfireInput.transform;
+		cookable.InvGridUtensil = ui.campfireUtensil.transform;
+		InventoryUi.Button(campfire, "btnCook");
+		InventoryUi.Labels(campfire, "Background/TextureLit", "Background/TextureNotLit", "fuelGlobalTimer/lblFuel", "lblInput", "lblUtensil", "lblOutput", "lblTime", "lblCount");
+		ui.campfireOutput.lblTimeValue = campfire.transform.Find("lblTime");
+		ui.campfireOutput.lblCountValue = campfire.transform.Find("lblCount");
+		InventoryUi.Sprites(campfire, "sprItemBurning", "sprPreview", "sprPreviewFilled", "sprPreviewPercentage");
+
+		GameObject forge = InventoryUi.Child(root, "Forge");
+		forge.SetActive(false);
+		ui.forgeFuel = InventoryUi.Station<NGuiInvGridForge>(forge, "InvFuel", 3, 1);
+		ui.forgeInput = InventoryUi.Station<NGuiInvGridForge>(forge, "InvInput", 3, 1);
+		ui.forgeMold = InventoryUi.Station<NGuiInvGridForge>(forge, "InvMold", 1, 1);
+		ui.forgeOutput = InventoryUi.Station<NGuiInvGridForge>(forge, "InvOutput", 1, 1);
+		ui.forgeInput.GridType = EnumForgeGridType.Input;
+		ui.forgeMold.GridType = EnumForgeGridType.Mold;
+		ui.forgeOutput.GridType = EnumForgeGridType.Output;
+		InventoryUi.Labels(forge, "Background/TextureLit", "Background/TextureNotLit", "lblFuel", "lblInput", "lblMetalType", "lblMold", "lblOutput");
+		InventoryUi.Sprites(forge, "sprItemBurning", "sprPreview", "sprPreviewFilled", "sprPreviewPercentage");
+
 		root.SetActive(true);
 		Scene.Frames(1);
 		return ui;
@@ -139,6 +204,42 @@ public class InventoryUi
 		grid.InvGridBag = _ui.bag.transform;
 		grid.InvGridQuickAccess = _ui.belt.transform;
 		return grid;
+	}
+
+	/// <summary>A grid of a campfire or a forge window.</summary>
+	private static T Station<T>(GameObject _window, string _name, int _col, int _row) where T : NGuiInvGrid
+	{
+		T grid = InventoryUi.Child(_window, _name).AddComponent<T>();
+		grid.col = _col;
+		grid.row = _row;
+		return grid;
+	}
+
+	/// <summary>A label at each path (parents made as needed).</summary>
+	private static void Labels(GameObject _parent, params string[] _paths)
+	{
+		foreach (string path in _paths)
+		{
+			InventoryUi.Path(_parent, path).AddComponent<UILabel>();
+		}
+	}
+
+	private static void Sprites(GameObject _parent, params string[] _paths)
+	{
+		foreach (string path in _paths)
+		{
+			InventoryUi.Path(_parent, path).AddComponent<UISprite>();
+		}
+	}
+
+	private static GameObject Path(GameObject _parent, string _path)
+	{
+		foreach (string name in _path.Split('/'))
+		{
+			Transform child = _parent.transform.Find(name);
+			_parent = (child != null) ? child.gameObject : InventoryUi.Child(_parent, name);
+		}
+		return _parent;
 	}
 
 	/// <summary>The rows' panel of a list, and the prefab of a row.</summary>
