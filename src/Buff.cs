@@ -54,6 +54,23 @@ public abstract class Buff
 		this.NetDirty = true;
 	}
 
+	/// <summary>Reads what WriteBlob wrote.</summary>
+	public static Buff.NetBlob ReadNetBlob(BinaryReader _stream)
+	{
+		Buff.NetBlob blob = new MultiBuff.NetBlob();
+		blob.Read(_stream, 1);
+		return blob;
+	}
+
+	/// <summary>The buff that a blob describes, on the entity.</summary>
+	public static Buff NewFromNetBlob(EntityAlive _entity, Buff.NetBlob _blob)
+	{
+		MultiBuff buff = new MultiBuff();
+		buff.Entity = _entity;
+		buff.ParseBlob(_blob);
+		return buff;
+	}
+
 	public EnumBuffCategoryFlags CategoryFlags
 	{
 		get { return this.categories; }

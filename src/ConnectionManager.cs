@@ -106,4 +106,13 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		client.loggedIn = true;
 		Log.Out("Player " + _playerName + " (" + _playerId + ") joined the game");
 	}
+
+	/// <summary>A package from the other side: made from its type byte, read and processed.</summary>
+	private void RPC_NetPackage(byte[] _data, NetworkMessageInfo _info)
+	{
+		System.IO.BinaryReader reader = new System.IO.BinaryReader(new System.IO.MemoryStream(_data));
+		NetPackage package = NetPackage.Create((NetPackageType)reader.ReadByte());
+		package.Read(reader);
+		package.Process(Entity.gameManager.World, this);
+	}
 }

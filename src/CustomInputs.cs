@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The key bindings and which of them went down this frame: index 8 activates the block looked at,
-/// 9 opens and closes the inventory, 10 the creative menu, 11 takes all from a loot container, 17
-/// opens and closes the console.
+/// 9 opens and closes the inventory, 10 the creative menu, 11 takes all from a loot container, 12
+/// uses the held item, 17 opens and closes the console.
 /// </summary>
 public class CustomInputs
 {
@@ -21,6 +21,7 @@ public class CustomInputs
 		this.default_inputKeys[9] = KeyCode.Tab;
 		this.default_inputKeys[10] = KeyCode.B;
 		this.default_inputKeys[11] = KeyCode.R;
+		this.default_inputKeys[12] = KeyCode.Mouse1;
 		this.default_inputKeys[17] = KeyCode.BackQuote;
 		this.default_inputKeys.CopyTo(this.inputKey, 0);
 	}

@@ -7,7 +7,12 @@ public class EntityAlive : Entity
 {
 	public string EntityName = string.Empty;
 
-	public int Health = 100;
+	/// <summary>The value of Stats.Health: damage, buffs and editors change the one value.</summary>
+	public int Health
+	{
+		get { return (int)this.Stats.Health.Value; }
+		set { this.Stats.Health.Value = value; }
+	}
 
 	public int TeamNumber;
 
@@ -41,7 +46,13 @@ public class EntityAlive : Entity
 
 	public virtual int GetMaxHealth()
 	{
-		return 100;
+		return (int)this.Stats.Health.Max;
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+		this.Stats.Entity = this;
 	}
 
 	/// <summary>Frames that the entity still counts as attacked, after its last damage.</summary>
@@ -53,12 +64,17 @@ public class EntityAlive : Entity
 		this.hasBeenAttackedTime = 20;
 	}
 
+	/// <summary>Ticks the stats and buffs each frame.</summary>
 	protected override void Update()
 	{
 		base.Update();
 		if (this.hasBeenAttackedTime > 0)
 		{
 			this.hasBeenAttackedTime--;
+		}
+		if (this.world != null)
+		{
+			this.Stats.Tick(Time.deltaTime, this.world.gameTime);
 		}
 	}
 

@@ -72,7 +72,7 @@ public class EntityBuffMessage : NetPackage
             {
                 case BuffCommand.Add:
                 case BuffCommand.Update:
-                    target = entity.Stats.FindBuff(netBlob.BuffNetId);
+                    target = entity.Stats.FindBuff(netBlob.NetId);
                     if (target == null)
                     {
                         if (command != BuffCommand.Update)

@@ -81,16 +81,17 @@ public class EntityTracker
             if (rule.entityType.IsAssignableFrom(_e.GetType()))
             {
                 AddTrackedEntity(_e, rule.maxDistance, rule.updateInterval, rule.trackMotion);
+                break;
             }
-            if (_e is EntityPlayer)
+        }
+        if (_e is EntityPlayer)
+        {
+            EntityPlayer player = (EntityPlayer)_e;
+            foreach (TrackedEntity tracked in trackedEntities)
             {
-                EntityPlayer player = (EntityPlayer)_e;
-                foreach (TrackedEntity tracked in trackedEntities)
+                if (tracked.trackedEntity != player)
                 {
-                    if (tracked.trackedEntity != player)
-                    {
-                        tracked.TryAddPlayer(player);
-                    }
+                    tracked.TryAddPlayer(player);
                 }
             }
         }
@@ -136,7 +137,7 @@ public class EntityTracker
 
     public void UpdateEntityPosition(Entity2 _e, Vector3 _pos, Vector3 _rot)
     {
-        TrackedEntity tracked = (TrackedEntity)trackedEntityMap.Remove(_e.entityId);
+        TrackedEntity tracked = (TrackedEntity)trackedEntityMap.Get(_e.entityId);
         if (tracked != null)
         {
             tracked.encodedPosition = TrackedEntity.EncodeVector(_pos);

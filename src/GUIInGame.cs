@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The local player's input in the game: each frame it reads the keys of CustomInputs, opens and
-/// closes the inventory and the creative menu and activates the block that the player looks at.
+/// closes the inventory and the creative menu, uses the held item and activates the block that the
+/// player looks at.
 /// </summary>
 public class GUIInGame
 {
@@ -30,6 +31,11 @@ public class GUIInGame
 		if (inputs.isInputDown[10])
 		{
 			this.toggleWindow(GUIWindowCreativeMenu.ID);
+		}
+		EntityPlayer player = this.gameManager.World.GetLocalPlayer();
+		if (inputs.isInputDown[12] && player.inventory.holdingItem != null && player.inventory.holdingItem.UseAction != null)
+		{
+			player.inventory.holdingItem.UseAction.ExecuteAction(player);
 		}
 		if (inputs.isInputDown[8])
 		{

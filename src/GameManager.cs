@@ -50,6 +50,7 @@ public class GameManager : MonoBehaviour
 		BlocksFromXml.LoadMaterials(System.IO.Path.Combine(config, "materials.xml"));
 		LootContainer.LoadLootContainers(System.IO.Path.Combine(config, "loot.xml"));
 		BlocksFromXml.LoadBlocks(System.IO.Path.Combine(config, "blocks.xml"));
+		BuffsFromXml.LoadBuffs(System.IO.Path.Combine(config, "buffs.xml"));
 		ItemClasses.LoadItems(System.IO.Path.Combine(config, "items.xml"));
 		CraftingManager.LoadRecipes(System.IO.Path.Combine(config, "recipes.xml"));
 		this.World = new World(this);
@@ -115,6 +116,7 @@ public class GameManager : MonoBehaviour
 	private void Start()
 	{
 		Network.InitializeServer(32, 25000, false);
+		this.World.audioManager.ServerAudio = new AudioManager.ServerAudio(this.World);
 		if (GameManager.IsDedicatedServer)
 		{
 			this.telnetServer = new NetTelnetServer(this.console, GamePrefs.GetInt(EnumGamePrefs.TelnetPort));

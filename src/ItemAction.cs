@@ -6,4 +6,9 @@ using System.Collections.Generic;
 public class ItemAction
 {
 	public List<MultiBuffClassAction> BuffActions;
+
+	/// <summary>What the item does when the entity that holds it uses it.</summary>
+	public virtual void ExecuteAction(EntityAlive _holder)
+	{
+	}
 }

@@ -3,6 +3,34 @@
 /// </summary>
 public class ItemActionEat : ItemAction
 {
+	/// <summary>
+	/// The held item is eaten: its gains go to the stomach, the water and the stats, one is taken
+	/// from the belt, and its buffs start.
+	/// </summary>
+	public override void ExecuteAction(EntityAlive _holder)
+	{
+		EntityPlayer player = _holder as EntityPlayer;
+		if (player != null)
+		{
+			player.Stomach.LifeLevel = System.Math.Min(player.Stomach.MaxLifeLevel, player.Stomach.LifeLevel + this.GainFood);
+			player.Water.LifeLevel = System.Math.Min(player.Water.MaxLifeLevel, player.Water.LifeLevel + this.GainWater);
+		}
+		_holder.Stats.Health.Value += this.GainHealth;
+		_holder.Stats.Stamina.Value += this.GainStamina;
+		_holder.Stats.Sickness.Value += this.GainSickness;
+		_holder.Stats.Gassiness.Value += this.GainGas;
+		int slot = _holder.inventory.holdingItemIdx;
+		ItemStack eaten = _holder.inventory.CloneItemStack()[slot];
+		_holder.inventory.SetItem(slot, eaten.itemValue, eaten.count - 1);
+		if (this.BuffActions != null)
+		{
+			foreach (MultiBuffClassAction action in this.BuffActions)
+			{
+				action.Execute(_holder.entityId, _holder);
+			}
+		}
+	}
+
 	public int GainHealth;
 
 	public int GainStamina;

@@ -20,7 +20,9 @@ public class ItemClasses
 	/// Each &lt;item id="" name=""&gt; (an id from Block.BlockIdRange up) with its StackNumber, Group,
 	/// EquipSlot, MaxUseTimes, RepairTools (comma separated), RepairAmount, RepairTime, FuelValue,
 	/// Weight, Material (whose ForgeCategory it melts into) and MoldTarget (the item a mold casts), and the
-	/// &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear. Ids that nothing uses
+	/// &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear, and the &lt;eat health=""
+	/// stamina="" food="" water="" sickness="" gas="" buffs=""/&gt; of food (a buff that does not
+	/// exist is left out). Ids that nothing uses
 	/// then hold an ItemUnknown.
 	/// </summary>
 	public static void LoadItems(string _path)
@@ -54,6 +56,27 @@ public class ItemClasses
 			if (e.HasAttribute("RepairTime"))
 			{
 				itemClass.RepairTime = float.Parse(e.GetAttribute("RepairTime"), CultureInfo.InvariantCulture);
+			}
+			foreach (XmlElement eat in e.SelectNodes("eat"))
+			{
+				ItemActionEat action = new ItemActionEat();
+				action.GainHealth = ItemClasses.intAttribute(eat, "health", 0);
+				action.GainStamina = ItemClasses.intAttribute(eat, "stamina", 0);
+				action.GainFood = ItemClasses.intAttribute(eat, "food", 0);
+				action.GainWater = ItemClasses.intAttribute(eat, "water", 0);
+				action.GainSickness = ItemClasses.intAttribute(eat, "sickness", 0);
+				action.GainGas = ItemClasses.intAttribute(eat, "gas", 0);
+				action.BuffActions = new List<MultiBuffClassAction>();
+				foreach (string buff in eat.GetAttribute("buffs").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					if (MultiBuffClass.FindClass(buff.Trim()) == null)
+					{
+						Log.Error("Item " + itemClass.name + ": buff '" + buff.Trim() + "' does not exist");
+						continue;
+					}
+					action.BuffActions.Add(MultiBuffClassAction.ParseXmlString(buff.Trim()));
+				}
+				itemClass.UseAction = action;
 			}
 			foreach (XmlElement armor in e.SelectNodes("armor"))
 			{

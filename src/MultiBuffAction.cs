@@ -186,25 +186,26 @@ public class MultiBuffAction
 
     private void Parse(ulong currentWorldTime, string action)
     {
-        action = action.Trim().ToLower();
-        if (action == "kill")
+        action = action.Trim();
+        string lower = action.ToLower();
+        if (lower == "kill")
         {
             command = EnumCommand.Kill;
             repeatCount = 1;
         }
-        else if (action.StartsWith("damage("))
+        else if (lower.StartsWith("damage("))
         {
             command = EnumCommand.Damage;
             repeatCount = 1;
             ParseDamage(currentWorldTime, action);
         }
-        else if (action.StartsWith("addimmunity("))
+        else if (lower.StartsWith("addimmunity("))
         {
             command = EnumCommand.AddImmunity;
             immunityCategories = ParseImmunity(action);
             repeatCount = 1;
         }
-        else if (action.StartsWith("debuff("))
+        else if (lower.StartsWith("debuff("))
         {
             command = EnumCommand.Debuff;
             debuffName = action.Substring("debuff(".Length, action.Length - "debuff(".Length - 1);

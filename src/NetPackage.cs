@@ -26,6 +26,26 @@ public abstract class NetPackage
 		return 0;
 	}
 
+	/// <summary>An empty package of the type, for Read to fill.</summary>
+	public static NetPackage Create(NetPackageType _type)
+	{
+		switch (_type)
+		{
+		case NetPackageType.AudioManagerClientMessage:
+			return new NetPackageAudioManagerClientMessage();
+		case NetPackageType.BanNotice:
+			return new BanNoticeMessage();
+		case NetPackageType.Disconnect:
+			return new DisconnectMessage();
+		case NetPackageType.MultiBuffClassActionExecute:
+			return new MultiBuffAction2();
+		case NetPackageType.EntityStatBuff:
+			return new EntityBuffMessage();
+		default:
+			return new EntityStatMessage();
+		}
+	}
+
 	public byte[] ToBytes()
 	{
 		MemoryStream stream = new MemoryStream();

@@ -14,12 +14,12 @@ public class NetPackageAudioManagerClientMessage : NetPackage
 		m_PlayMode = playMode;
 	}
 
-	public override NetPackageType GetPackageType ()
+	public override NetPackageType GetMessageType ()
 	{
 		return NetPackageType.AudioManagerClientMessage;
 	}
 
-	public override void read (BinaryReader _reader)
+	public override void Read (BinaryReader _reader)
 	{
 		m_PlayerId = _reader.ReadInt32();
 		m_EntityId = _reader.ReadInt32();
@@ -33,9 +33,9 @@ public class NetPackageAudioManagerClientMessage : NetPackage
 		}
 	}
 
-	public override void write(BinaryWriter _writer)
+	public override void Write(BinaryWriter _writer)
 	{
-		base.write(_writer);
+		base.Write(_writer);
 		_writer.Write(m_PlayerId);
 		_writer.Write(m_EntityId);
 		// A null clip name is written as empty because the writer needs a string.
@@ -43,7 +43,7 @@ public class NetPackageAudioManagerClientMessage : NetPackage
 		_writer.Write((byte)m_PlayMode);
 	}
 
-	public override void ProcessPackage(World _world, INetConnectionCallbacks _netConnectionCallback)
+	public override void Process(World _world, INetConnectionCallbacks _netConnectionCallback)
 	{
 		if(_world == null)
 		{

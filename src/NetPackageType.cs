@@ -3,5 +3,7 @@ public enum NetPackageType : byte
 	AudioManagerClientMessage,
 	BanNotice,
 	Disconnect,
-	MultiBuffClassActionExecute
+	MultiBuffClassActionExecute,
+	EntityStatBuff,
+	EntityStatChanged
 }

@@ -19,6 +19,7 @@ public class StatModifierMax : StatModifier
     public override void Apply(float dt, ulong worldTime, bool immune)
     {
         base.Apply(dt, worldTime, immune);
+        applyTimer.Tick(dt, worldTime);
         if (!immune)
         {
             this.Stat.MaxModifier += value * applyTimer.TimeFraction * StackCount;
@@ -29,12 +30,14 @@ public class StatModifierMax : StatModifier
     {
         base.Write(stream);
         stream.Write(value);
+        applyTimer.Write(stream);
     }
 
     public override void Read(BinaryReader stream, int version)
     {
         base.Read(stream, version);
         value = stream.ReadSingle();
+        applyTimer = BuffTimer.Read(stream);
     }
 
     public float Value

@@ -84,6 +84,10 @@ public class World : WorldBase
 			}
 		}
 		this.blockTickScheduler.Tick(activeChunks, this.localPlayer);
+		if (this.gameTime % EntityTracker.DefaultUpdateInterval == 0)
+		{
+			this.entityTracker.RefreshPlayerList();
+		}
 	}
 
 	public override GameManager GetGameManager()
@@ -247,12 +251,17 @@ public class World : WorldBase
 		}
 	}
 
+	/// <summary>A new entity in the world; the server's tracker follows it.</summary>
 	public void AddEntity(Entity _entity)
 	{
 		_entity.world = this;
 		_entity.entityId = this.nextEntityId++;
 		_entity.Spawned = true;
 		this.entities[_entity.entityId] = _entity;
+		if (!this.IsRemote())
+		{
+			this.entityTracker.RefreshTrackedEntity(_entity);
+		}
 	}
 
 	public void RemoveEntity(int _entityId)
@@ -262,6 +271,7 @@ public class World : WorldBase
 		{
 			this.entities.Remove(_entityId);
 			this.playerEntities.Remove(_entityId);
+			this.entityTracker.RemoveEntity(entity);
 			UnityEngine.Object.Destroy(entity.gameObject);
 		}
 	}

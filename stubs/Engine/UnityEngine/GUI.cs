@@ -17,7 +17,8 @@ namespace UnityEngine
 		Tab,
 		E,
 		B,
-		R
+		R,
+		Mouse1
 	}
 
 	public class Event
