@@ -44,8 +44,10 @@ public abstract class StatModifier
         m_nameToClassTable[classId] = type;
     }
 
+    /// <summary>For Read: the stack count is not saved, so a read modifier counts once.</summary>
     public StatModifier()
     {
+        m_stackCount = 1;
     }
 
     public StatModifier(Stat stat, BuffTimer timer, EnumBuffCategoryFlags categories, EnumStatModifierClassId classId, int uid)
