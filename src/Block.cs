@@ -333,6 +333,10 @@ public class Block {
 		return this;
 	}
 
+	public virtual bool IsLadder() {
+		return false;
+	}
+
 	public virtual bool IsMovementBlocked(BlockValue _blockDef, BlockFace _face) {
 		// Without the movement collision bit nothing blocks. Mode 0 asks the shape per face, mode
 		// 1 always blocks, and any other mode never blocks.

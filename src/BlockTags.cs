@@ -1,5 +1,6 @@
 public enum BlockTags
 {
 	None,
-	Door
+	Door,
+	Window
 }

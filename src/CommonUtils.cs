@@ -17,6 +17,11 @@ public class CommonUtils
 		return new Vector2i(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()));
 	}
 
+	public static int Fastfloor(double _v)
+	{
+		return (int)System.Math.Floor(_v);
+	}
+
 	public static float ParseFloat(string _s)
 	{
 		return float.Parse(_s.Trim(), CultureInfo.InvariantCulture);

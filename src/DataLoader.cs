@@ -10,8 +10,8 @@ public class DataLoader
 {
 	public static string PreferredDataPath(string _path)
 	{
-		string userPath = Path.Combine(Application.persistentDataPath, _path);
-		return Directory.Exists(userPath) ? userPath : Path.Combine(AppContext.BaseDirectory, _path);
+		string userPath = System.IO.Path.Combine(Application.persistentDataPath, _path);
+		return Directory.Exists(userPath) ? userPath : System.IO.Path.Combine(AppContext.BaseDirectory, _path);
 	}
 
 	/// <summary>The files of the folder that match the pattern, as FileInfo.</summary>

@@ -263,9 +263,9 @@ public abstract class SelectionCategoryWindow : ConsoleWindow
 
         foreach (SelectionCategory category in SelectionBoxManager.Instance.GetCategories().Values)
         {
-            // Categories without a callback are skipped. The drawn list is filtered by
-            // CanSetInvisible.
-            if (category.callback != null && category.callback.OnSelectionBoxIsAvailable(category.name, EnumSelectionBoxAvailabilities.CanSetInvisible))
+            // Categories without a callback are skipped. The drawn list is filtered by the
+            // window's own availability.
+            if (category.callback != null && category.callback.OnSelectionBoxIsAvailable(category.name, getProp()))
             {
                 GUILayout.BeginHorizontal();
                 GUILayout.Space(20f);
@@ -320,7 +320,7 @@ public class PropertiesSelectionWindow : SelectionCategoryWindow
     {
         if (addButtonNoChecked(_cat.name, GUILayout.Width(200f)))
         {
-            _cat.callback.OnSelectionBoxShowProperties(true, cb_Reset);
+            _cat.callback.OnSelectionBoxShowProperties(true, windowManager);
         }
     }
 
@@ -342,8 +342,8 @@ public class PropertiesSelectionWindow : SelectionCategoryWindow
                     if (category2.callback != null && category2.callback.OnSelectionBoxIsAvailable(category2.name,
                         EnumSelectionBoxAvailabilities.CanShowProperties))
                     {
-                        cb_Reset.Close(this);
-                        category2.callback.OnSelectionBoxShowProperties(true, cb_Reset);
+                        windowManager.Close(this);
+                        category2.callback.OnSelectionBoxShowProperties(true, windowManager);
                     }
                     break;
                 }
@@ -488,6 +488,7 @@ public class PlaceholderWindow : ConsoleWindow
 
         GUILayout.BeginHorizontal();
         GUILayout.Space(10f);
+        GUILayout.EndHorizontal();
         GUILayout.EndVertical();
     }
 

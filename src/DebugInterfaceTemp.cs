@@ -1,6 +1,10 @@
 /// <summary>
-/// The debug interface of a build without the debug tools: it keeps every default of DebugInterface.
+/// The debug interface of this build: the debug menu can be turned on; no god mode.
 /// </summary>
 public class DebugInterfaceTemp : DebugInterface
 {
+	public override bool IsDebugMenuEnabled()
+	{
+		return true;
+	}
 }

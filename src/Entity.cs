@@ -21,6 +21,23 @@ public class Entity : MonoBehaviour
 
 	public float height = 1.8f;
 
+	public float width = 0.6f;
+
+	public float depth = 0.6f;
+
+	public bool Climbing;
+
+	/// <summary>Where the entity came from, when a spawner made it.</summary>
+	public EnumSpawnerSource spawnerSource;
+
+	/// <summary>While set, the entity editor moves it by entityEditMove, once a frame.</summary>
+	public bool bEntityEditMove;
+
+	public Vector3 entityEditMove;
+
+	/// <summary>The world removes the entity at its next tick.</summary>
+	public bool IsMarkedForUnload;
+
 	public float fallDistance;
 
 	public bool isFlying;
@@ -42,10 +59,47 @@ public class Entity : MonoBehaviour
 	{
 	}
 
-	/// <summary>The engine's transform follows the entity's position.</summary>
+	/// <summary>The engine's transform follows the entity's position and rotation; an edit move is applied.</summary>
 	protected virtual void Update()
 	{
+		if (this.bEntityEditMove)
+		{
+			this.position += this.entityEditMove;
+			this.entityEditMove = Vector3.zero;
+		}
 		base.transform.position = this.position;
+		base.transform.eulerAngles = this.rotation;
+	}
+
+	public float yaw
+	{
+		get { return this.rotation.y; }
+	}
+
+	/// <summary>The box the entity fills: width x height x depth, standing on its position.</summary>
+	public Bounds boundingBox
+	{
+		get { return new Bounds(this.position + new Vector3(0f, this.height / 2f, 0f), new Vector3(this.width, this.height, this.depth)); }
+	}
+
+	public bool IsInWater()
+	{
+		return this.world != null && Block.list[this.world.GetBlock(World.worldToBlockPos(this.position)).type].blockMaterial.IsLiquid;
+	}
+
+	public virtual void SetRotation(Vector3 _rotation)
+	{
+		this.rotation = _rotation;
+	}
+
+	public void SetSpawnerSource(EnumSpawnerSource _source)
+	{
+		this.spawnerSource = _source;
+	}
+
+	public void MarkToUnload()
+	{
+		this.IsMarkedForUnload = true;
 	}
 
 	public EntityType entityType

@@ -50,6 +50,22 @@ public class GUIWindow
 	{
 	}
 
+	/// <summary>The manager calls it when the window opens: it sizes itself to what it shows.</summary>
+	public virtual void ResizeWindow()
+	{
+	}
+
+	/// <summary>The manager calls it when the window has closed.</summary>
+	public virtual void OnHidden()
+	{
+	}
+
+	/// <summary>Keeps the window centred on the screen.</summary>
+	public void SetSize(float _width, float _height)
+	{
+		this.windowRect = new Rect(((float)Screen.width - _width) / 2f, ((float)Screen.height - _height) / 2f, _width, _height);
+	}
+
 	public bool GUILayoutButton(string _text)
 	{
 		return GUILayout.Button(_text);

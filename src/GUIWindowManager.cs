@@ -16,6 +16,11 @@ public class GUIWindowManager
 		this.windows[_window.ID] = _window;
 	}
 
+	public T GetWindow<T>(string _id) where T : GUIWindow
+	{
+		return this.GetWindow(_id) as T;
+	}
+
 	public GUIWindow GetWindow(string _id)
 	{
 		GUIWindow window;
@@ -41,6 +46,7 @@ public class GUIWindowManager
 		_window.isModal = _bModal;
 		this.openWindows.Add(_window);
 		_window.OnOpen();
+		_window.ResizeWindow();
 	}
 
 	public void Close(string _id)
@@ -57,6 +63,7 @@ public class GUIWindowManager
 		if (this.openWindows.Remove(_window))
 		{
 			_window.OnClose();
+			_window.OnHidden();
 		}
 	}
 

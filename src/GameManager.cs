@@ -20,6 +20,8 @@ public class GameManager : MonoBehaviour
 
 	public AdminTools adminTools = new AdminTools();
 
+	public ChunkProvider ChunkProvider = new ChunkProvider();
+
 	private ConsoleSdtd console;
 
 	private GUIInGame guiInGame;
@@ -53,6 +55,7 @@ public class GameManager : MonoBehaviour
 		BuffsFromXml.LoadBuffs(System.IO.Path.Combine(config, "buffs.xml"));
 		ItemClasses.LoadItems(System.IO.Path.Combine(config, "items.xml"));
 		CraftingManager.LoadRecipes(System.IO.Path.Combine(config, "recipes.xml"));
+		EntityClass.LoadEntityClasses(System.IO.Path.Combine(config, "entityclasses.xml"));
 		this.World = new World(this);
 		this.createFlatChunks();
 		this.windowManager = new GUIWindowManager();
@@ -67,6 +70,11 @@ public class GameManager : MonoBehaviour
 		this.windowManager.Add(new GUIWindowLoot(this));
 		this.windowManager.Add(new GUIWindowCampfire(this));
 		this.windowManager.Add(new cl00c6(this));
+		this.windowManager.Add(new SpawnDebugWindow(this));
+		this.windowManager.Add(new PropertiesSelectionWindow());
+		this.windowManager.Add(new VisibilityWindow());
+		this.windowManager.Add(new SpawnPointPropsWindow(this));
+		this.windowManager.Add(new PlaceholderWindow(this));
 		this.addCommands();
 	}
 
@@ -108,6 +116,9 @@ public class GameManager : MonoBehaviour
 		this.console.AddCommand(new ListThreadsCommand(this.console));
 		this.console.AddCommand(new ModCommand(this.console, this));
 		this.console.AddCommand(new SayCommand(this.console, this));
+		this.console.AddCommand(new ShowNextHordeTimeCommand(this.console, this));
+		this.console.AddCommand(new SpawnAirDropCommand(this.console, this));
+		this.console.AddCommand(new SpawnWanderingHordeCommand(this.console, this));
 		this.console.AddCommand(new ShutdownCommand(this.console, this));
 		this.console.AddCommand(new SoundDebugCommand(this.console));
 		this.console.AddCommand(new WhitelistCommand(this.console, this));
@@ -117,6 +128,7 @@ public class GameManager : MonoBehaviour
 	{
 		Network.InitializeServer(32, 25000, false);
 		this.World.audioManager.ServerAudio = new AudioManager.ServerAudio(this.World);
+		this.World.aiDirector = new AIDirector(this.World);
 		if (GameManager.IsDedicatedServer)
 		{
 			this.telnetServer = new NetTelnetServer(this.console, GamePrefs.GetInt(EnumGamePrefs.TelnetPort));
@@ -151,6 +163,7 @@ public class GameManager : MonoBehaviour
 		{
 			this.guiInGame.Update();
 		}
+		this.showDebugWindows(GamePrefs.GetBool(EnumGamePrefs.DebugMenuEnabled));
 		this.windowManager.Update();
 		this.console.Update();
 	}
@@ -161,6 +174,22 @@ public class GameManager : MonoBehaviour
 		if (this.guiInGame != null)
 		{
 			this.guiInGame.OnGUI();
+		}
+	}
+
+	/// <summary>The debug windows are open while the debug menu is on.</summary>
+	private void showDebugWindows(bool _show)
+	{
+		foreach (string id in new string[] { SpawnDebugWindow.WindowId, PropertiesSelectionWindow.WindowId, VisibilityWindow.WindowId, PlaceholderWindow.WindowId })
+		{
+			if (_show && !this.windowManager.IsWindowOpen(id))
+			{
+				this.windowManager.Open(id, false);
+			}
+			else if (!_show && this.windowManager.IsWindowOpen(id))
+			{
+				this.windowManager.Close(id);
+			}
 		}
 	}
 

@@ -17,3 +17,5 @@ global using MultiBuffActionType = NetPackageType;
 global using cl003f = TileEntityForge;
 global using cl004c = ConnectionManager;
 global using cl0007 = ItemClass;
+global using GameUtils = CommonUtils;
+global using NGuiWdwEntityEdit = cl00c2;

@@ -45,7 +45,7 @@ public class GroupBlock
 				group.AppendChild(item);
 			}
 		}
-		doc.Save(Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), this.fileName));
+		doc.Save(System.IO.Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), this.fileName));
 		this.bDirty = false;
 	}
 
@@ -53,7 +53,7 @@ public class GroupBlock
 	public static GroupBlock FromXml(string _fileName, int _cols, int _rows)
 	{
 		XmlDocument doc = new XmlDocument();
-		doc.Load(Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), _fileName));
+		doc.Load(System.IO.Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), _fileName));
 		GroupBlock group = new GroupBlock();
 		group.fileName = _fileName;
 		group.name = doc.DocumentElement.GetAttribute("name");

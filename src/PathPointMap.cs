@@ -5,29 +5,48 @@ using System.Collections.Generic;
 /// </summary>
 public class PathPointMap
 {
-	private Dictionary<int, object> map = new Dictionary<int, object>();
+	private Dictionary<int, object> values = new Dictionary<int, object>();
 
 	public void Add(int _key, object _value)
 	{
-		this.map[_key] = _value;
+		this.values[_key] = _value;
+	}
+
+	public void Put(int _key, object _value)
+	{
+		this.values[_key] = _value;
+	}
+
+	public void Clear()
+	{
+		this.values.Clear();
+	}
+
+	/// <summary>Calls the action with each object.</summary>
+	public void map(System.Action<object> _action)
+	{
+		foreach (object value in new List<object>(this.values.Values))
+		{
+			_action(value);
+		}
 	}
 
 	public object Get(int _key)
 	{
 		object value;
-		this.map.TryGetValue(_key, out value);
+		this.values.TryGetValue(_key, out value);
 		return value;
 	}
 
 	public bool ContainsKey(int _key)
 	{
-		return this.map.ContainsKey(_key);
+		return this.values.ContainsKey(_key);
 	}
 
 	public object Remove(int _key)
 	{
 		object value = this.Get(_key);
-		this.map.Remove(_key);
+		this.values.Remove(_key);
 		return value;
 	}
 }

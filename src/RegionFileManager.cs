@@ -30,7 +30,7 @@ public class RegionFileManager
 	{
 		int rx = _chunkX >> 5;
 		int rz = _chunkZ >> 5;
-		return Path.Combine(_dir, "r." + rx + "." + rz + ".rg");
+		return System.IO.Path.Combine(_dir, "r." + rx + "." + rz + ".rg");
 	}
 
 	/// <summary>Writes the chunks into their region files, keeping the chunks that a file already holds.</summary>

@@ -8,6 +8,6 @@ public class SaveGameLocator
 {
 	public static string GetSaveGameRegionDirDefault(string _worldName)
 	{
-		return Path.Combine(Application.persistentDataPath, "Worlds", _worldName, "Region");
+		return System.IO.Path.Combine(Application.persistentDataPath, "Worlds", _worldName, "Region");
 	}
 }

@@ -56,6 +56,13 @@ public struct Vector3i
 		return this.x * 8976890 + this.y * 981131 + this.z;
 	}
 
+	/// <summary>Reads what ToString writes: "x, y, z".</summary>
+	public static Vector3i Parse(string _s)
+	{
+		string[] parts = _s.Split(',');
+		return new Vector3i(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()), int.Parse(parts[2].Trim()));
+	}
+
 	public override string ToString()
 	{
 		return string.Format("{0}, {1}, {2}", this.x, this.y, this.z);

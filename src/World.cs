@@ -5,7 +5,7 @@ using UnityEngine;
 /// The game world: its time, counted in ticks (24000 to a day), its chunks, the block ticks it has
 /// scheduled, and its entities.
 /// </summary>
-public class World : WorldBase
+public class World : WorldBase, IBlockAccess
 {
 	public ulong gameTime;
 
@@ -14,6 +14,11 @@ public class World : WorldBase
 	public DictionaryList<int, EntityPlayer> playerEntities = new DictionaryList<int, EntityPlayer>();
 
 	public EntityTracker entityTracker;
+
+	/// <summary>The server's; null on a client.</summary>
+	public AIDirector aiDirector;
+
+	public WorldSpawnPointList spawnPointList = new WorldSpawnPointList();
 
 	public GameNetwork gameNetwork = new GameNetwork();
 
@@ -84,6 +89,17 @@ public class World : WorldBase
 			}
 		}
 		this.blockTickScheduler.Tick(activeChunks, this.localPlayer);
+		if (this.aiDirector != null)
+		{
+			this.aiDirector.Tick();
+		}
+		foreach (Entity entity in this.GetEntities())
+		{
+			if (entity.IsMarkedForUnload)
+			{
+				this.RemoveEntity(entity.entityId);
+			}
+		}
 		if (this.gameTime % EntityTracker.DefaultUpdateInterval == 0)
 		{
 			this.entityTracker.RefreshPlayerList();
@@ -113,6 +129,11 @@ public class World : WorldBase
 	public override bool IsEditor()
 	{
 		return false;
+	}
+
+	public IChunk GetChunkFromWorldPos(Vector3i _pos)
+	{
+		return this.GetChunkFromWorldPos(_pos.x, _pos.y, _pos.z);
 	}
 
 	public override IChunk GetChunkFromWorldPos(int _x, int _y, int _z)
@@ -274,6 +295,12 @@ public class World : WorldBase
 			this.entityTracker.RemoveEntity(entity);
 			UnityEngine.Object.Destroy(entity.gameObject);
 		}
+	}
+
+	/// <summary>An entity that a spawner or the debug tools made comes into the world.</summary>
+	public void SpawnEntityInWorld(Entity _entity, bool _bFromSpawner)
+	{
+		this.AddEntity(_entity);
 	}
 
 	public void AddPlayer(EntityPlayer _player)

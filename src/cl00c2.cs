@@ -59,7 +59,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		UpdateHealthLabel();
 	}
 	
-	public cl0002 md0002()
+	public cl0002 getEntity()
 	{
 		return entity;
 	}
@@ -79,9 +79,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		healthLabel.text = string.Format("{0}", num);
 	}
    
-    public override void mdv0030()
+    public override void OnOpen()
     {
-        base.mdv0030();
+        base.OnOpen();
         NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblEntityName").GetComponent<UILabel>().text = entity.name;
     }
 	
@@ -90,7 +90,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		// UIProgressBar.current is only set while an NGUI onChange callback is running, so this
 		// method is only meaningful as the slider's callback.
 		float value = UIProgressBar.current.value;
-		entity.mdv0034(new Vector3(entity.rotation.x, 360f * value, entity.rotation.z));
+		entity.SetRotation(new Vector3(entity.rotation.x, 360f * value, entity.rotation.z));
 		UpdateYawLabel();
 	}
 	
@@ -108,7 +108,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
     {
         if (_t == closeButton)
         {
-            fd001e.Close(this);
+            windowManager.Close(this);
             return;
         }
         if (_t == deleteButton)
@@ -118,9 +118,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
             entity.MarkToUnload();
             if (entity is cl0006)
             {
-                ((cl0006)entity).md00d4(2147483647);
+                ((cl0006)entity).DamageEntity(2147483647);
             }
-            fd001e.Close(this);
+            windowManager.Close(this);
             return;
         }
     }

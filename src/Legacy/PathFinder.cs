@@ -132,7 +132,7 @@ namespace Legacy
             BlockValue block = this.m_BlockAccess.GetBlock(par0002.xCoord, par0002.yCoord, par0002.zCoord);
             if (block.type > 0) {
                 Block blockType = Block.list[block.type];
-                if (blockType.isMultiBlock(block, BlockFace.None)) {
+                if (blockType.IsMovementBlocked(block, BlockFace.None)) {
                     int var13 = this.isFree(par0001, par0002, par0002.xCoord, par0002.yCoord + 1, par0002.zCoord, par0004, BlockFace.None);
                     if (var13 == 1) {
                         par0002.blockShiftModifier = new Vector3(0.0f, 1.0f, 0.0f);
@@ -143,11 +143,11 @@ namespace Legacy
                 block = this.m_BlockAccess.GetBlock(par0002.xCoord, par0002.yCoord - 1, par0002.zCoord);
                 if (block.type > 0) {
                     Block blockType = Block.list[block.type];
-                    BlockFaceFlag flags = blockType.CheckFaces(block, 0f);
+                    BlockFaceFlag flags = blockType.JumpFaces(block, 0f);
                     if (flags != 0)
                     {
                         BlockFace face = BlockFaceFlags.ToBlockFace(flags);
-                        par0002.blockShiftModifier = blockType.GetShiftPosition(block, face, face, par0001.yaw);
+                        par0002.blockShiftModifier = blockType.StepMoveOffsetFromCenter(block, face, face, par0001.yaw);
                         par0002.blockShiftModifier.y = 0.0f;
                     }
                 }
@@ -264,7 +264,7 @@ namespace Legacy
             // face, its step height is at most 1. Otherwise no step-up is offered in any
             // direction.
             bool waterBlocked = var7 > 0;
-            BlockFaceFlag centerOpenFaceFlags = blockType.CheckFaces(block, par0002.yaw);
+            BlockFaceFlag centerOpenFaceFlags = blockType.JumpFaces(block, par0002.yaw);
 
             if (centerOpenFaceFlags != 0)
             {
@@ -353,7 +353,7 @@ namespace Legacy
             BlockValue ladderBlock = this.m_BlockAccess.GetBlock(par0003.xCoord, par0003.yCoord, par0003.zCoord);
             if (ladderBlock.type > 0) {
                 Block var18 = Block.list[ladderBlock.type];
-                BlockFaceFlag var22 = var18.CheckFaces(ladderBlock, 0f);
+                BlockFaceFlag var22 = var18.JumpFaces(ladderBlock, 0f);
 
                 ladderYaw = BlockFaceFlags.YawForDirection(BlockFaceFlags.ToBlockFace(var22));
             }
@@ -431,7 +431,7 @@ namespace Legacy
                             isBlock = false;
                         }
                     }
-                    else if (blockType.blockMaterial.IsLiquid || !blockType.isMultiBlock(block, BlockFace.None))
+                    else if (blockType.blockMaterial.IsLiquid || !blockType.IsMovementBlocked(block, BlockFace.None))
                     {
                         isBlock = false;
                     }
@@ -533,12 +533,14 @@ namespace Legacy
 
                     if (var21 > 0) {
                         Block var20 = Block.list[var21];
-                        BlockFaceFlag var22 = var20.CheckFaces(var18, par0001.yaw);
+                        BlockFaceFlag var22 = var20.JumpFaces(var18, par0001.yaw);
                         var22 &= BlockFaceFlag.Bottom | BlockFaceFlags.FromBlockFace(stepOverFace);
 
                         if (var22 != 0) {
                             if (this.m_ShouldRecord) {
-                                var13.blockShiftModifier = Vector3.zero;
+                                if (var13 != null) {
+                                    var13.blockShiftModifier = Vector3.zero;
+                                }
                             }
                             else {
                                 var13 = null;
@@ -610,7 +612,7 @@ namespace Legacy
         /// </summary>
         private PathPoint getDoorBlockPath(Entity3 par0001, PathPoint par0002, Block par0003, BlockValue par0004, int par0005, int par0006, int par0007, PathPoint par0008, BlockFace par0009, PathPoint par0010, float par0011)
         {
-            BlockFaceFlag bfFlags = par0003.CheckFaces(par0004, par0001.yaw);
+            BlockFaceFlag bfFlags = par0003.JumpFaces(par0004, par0001.yaw);
 
             if ((bfFlags & BlockFaceFlags.FromBlockFace(par0009)) != 0) {
                 
@@ -658,12 +660,12 @@ namespace Legacy
 
                 if (blockType > 0) {
                     Block var16 = Block.list[blockType];
-                    BlockFaceFlag flags = var16.CheckFaces(block, par0009) & BlockFaceFlags.FromBlockFace(par0007);
+                    BlockFaceFlag flags = var16.JumpFaces(block, par0009) & BlockFaceFlags.FromBlockFace(par0007);
 
                     // A matching face uses the block's shift position; otherwise its step height
                     // lifts the point. An empty cell leaves no shift.
                     if (flags != 0) {
-                        var13.blockShiftModifier = var16.GetShiftPosition(block, par0007, par0008, par0009);
+                        var13.blockShiftModifier = var16.StepMoveOffsetFromCenter(block, par0007, par0008, par0009);
                     }
                     else {
                         var13.blockShiftModifier = new Vector3(0.0f, var16.GetStepHeight(block, BlockFace.None), 0.0f);
@@ -755,7 +757,7 @@ namespace Legacy
                             cw |= BlockFaceFlags.FrontSidesFromPosition(new Vector3i(xx, yy, zz), startingPosition);
 
                             if (cw != 0) {
-                                BlockFaceFlag blockTypeCheckFaces = var31.CheckFaces(block, par0001.yaw) & cw;
+                                BlockFaceFlag blockTypeCheckFaces = var31.JumpFaces(block, par0001.yaw) & cw;
 
                                 //If one of the front faces is on the current center stepover position, don't include it in the check
                                 if (var33)
@@ -796,7 +798,7 @@ namespace Legacy
 
                         // Blocks without collision for the faces in cw pass; with m_BlockMovement,
                         // doors and windows pass too.
-                        if (!var31.isCollideMovement(block, cw) || this.m_BlockMovement && (Block.list[blockType].HasTag(BlockTags.Door) || Block.list[blockType].HasTag(BlockTags.Window)))
+                        if (!var31.IsMovementBlocked(block, cw) || this.m_BlockMovement && (Block.list[blockType].HasTag(BlockTags.Door) || Block.list[blockType].HasTag(BlockTags.Window)))
                         {
                             continue;
                         }

@@ -65,7 +65,7 @@ public class ConsoleTests
 		string output = Scene.Type(gm, "aiddebug", "sounddebug", "dm");
 		Assert.Contains("AIDirector debug output is " + (AIDirector.DebugOutput ? "ON." : "OFF."), output);
 		Assert.Contains("SoundManager debug output is " + (AudioManager.AudioManager.DebugOutput ? "ON." : "OFF."), output);
-		Assert.Contains("debugmenu disabled for this user", output);
+		Assert.Contains("debugmenu on", output);
 		bool before = AIDirector.DebugOutput;
 		Scene.Type(gm, "aiddebug");
 		Assert.NotEqual(before, AIDirector.DebugOutput);

@@ -157,9 +157,9 @@ public class CraftingTests
 	[Fact]
 	public void TheCreativeMenuPagesAndSearchesTheItemsAndAGroupEditedInItIsSaved()
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-		Directory.CreateDirectory(Path.Combine(dataPath, "Data/Config/Groups"));
-		File.Copy(Path.Combine(System.AppContext.BaseDirectory, "Data/Config/Groups/groupBuilding.xml"), Path.Combine(dataPath, "Data/Config/Groups/groupBuilding.xml"));
+		string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+		Directory.CreateDirectory(System.IO.Path.Combine(dataPath, "Data/Config/Groups"));
+		File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/Config/Groups/groupBuilding.xml"), System.IO.Path.Combine(dataPath, "Data/Config/Groups/groupBuilding.xml"));
 		string before = Application.persistentDataPath;
 		Application.persistentDataPath = dataPath;
 		try

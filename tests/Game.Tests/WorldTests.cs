@@ -51,7 +51,7 @@ public class WorldTests
 	{
 		Scene.Start();
 		XmlDocument doc = new XmlDocument();
-		doc.Load(Path.Combine(System.AppContext.BaseDirectory, "Data", "Config", "blocks.xml"));
+		doc.Load(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "Config", "blocks.xml"));
 		foreach (XmlElement e in doc.DocumentElement.SelectNodes("block"))
 		{
 			BlockValue blockValue = Block.GetBlockValue(e.GetAttribute("name").Split(',')[0]);
@@ -121,7 +121,7 @@ public class WorldTests
 	[Fact]
 	public void ConvertDtmWritesRegionFilesThatReadBackWithTheMapsHeights()
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
+		string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
 		Application.persistentDataPath = dataPath;
 		try
 		{

@@ -1,5 +1,6 @@
 // Stand-in for the UI kit's widgets that the game's scripts use: MonoBehaviours that hold their
 // properties; nothing is drawn.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -135,5 +136,38 @@ public static class NGUITools
 
 	public static void PlaySound(AudioClip _clip, float _volume, float _pitch)
 	{
+	}
+}
+
+/// <summary>A bar with a value from 0 to 1; setting the value runs onChange with current set to the bar.</summary>
+public class UIProgressBar : MonoBehaviour
+{
+	public static UIProgressBar current;
+
+	public int numberOfSteps;
+
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	private float mValue;
+
+	public float value
+	{
+		get { return this.mValue; }
+		set
+		{
+			this.mValue = value;
+			UIProgressBar.current = this;
+			EventDelegate.Execute(this.onChange);
+			UIProgressBar.current = null;
+		}
+	}
+}
+
+public class UISlider : UIProgressBar
+{
+	public float sliderValue
+	{
+		get { return this.value; }
+		set { this.value = value; }
 	}
 }

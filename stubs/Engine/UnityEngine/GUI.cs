@@ -1,6 +1,7 @@
 // Stand-in for the engine's immediate-mode GUI (GUI, GUILayout, Event, KeyCode). It draws nothing: a
-// control returns its current value, and a button returns true only once after the host pressed a
-// control with that text (GUI.Press).
+// control returns its current value, a button returns true (a toggle turns over) only once after the
+// host pressed a control with that text (GUI.Press), and a slider takes the value the host set
+// (GUILayout.SetSlider). Layout groups must close in order.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,7 +19,23 @@ namespace UnityEngine
 		E,
 		B,
 		R,
-		Mouse1
+		Mouse1,
+		W,
+		A,
+		S,
+		D,
+		C,
+		Space
+	}
+
+	public class GUIContent
+	{
+		public string text;
+
+		public GUIContent(string _text)
+		{
+			this.text = _text;
+		}
 	}
 
 	public class Event
@@ -62,6 +79,12 @@ namespace UnityEngine
 			return GUI.TakePress(_text);
 		}
 
+		/// <summary>A toggle turns over in the frame after the host pressed it (GUI.Press with its text).</summary>
+		public static bool Toggle(Rect _rect, bool _value, string _text)
+		{
+			return GUI.TakePress(_text) ? !_value : _value;
+		}
+
 		public static string TextField(Rect _rect, string _text)
 		{
 			return _text;
@@ -76,8 +99,65 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Lays controls out in nested groups: each End closes the group of its own kind or throws. A
+	/// slider returns what the host set for it (GUILayout.SetSlider), once, else its value.
+	/// </summary>
 	public static class GUILayout
 	{
+		private static readonly Stack<string> groups = new Stack<string>();
+
+		private static readonly Queue<float> sliderValues = new Queue<float>();
+
+		/// <summary>The host moves the next slider drawn to this value.</summary>
+		public static void SetSlider(float _value)
+		{
+			GUILayout.sliderValues.Enqueue(_value);
+		}
+
+		public static void BeginVertical(params GUILayoutOption[] _options)
+		{
+			GUILayout.groups.Push("Vertical");
+		}
+
+		public static void BeginHorizontal(params GUILayoutOption[] _options)
+		{
+			GUILayout.groups.Push("Horizontal");
+		}
+
+		public static void EndVertical()
+		{
+			GUILayout.endGroup("Vertical");
+		}
+
+		public static void EndHorizontal()
+		{
+			GUILayout.endGroup("Horizontal");
+		}
+
+		private static void endGroup(string _kind)
+		{
+			if (GUILayout.groups.Count == 0 || GUILayout.groups.Pop() != _kind)
+			{
+				GUILayout.groups.Clear();
+				throw new System.InvalidOperationException("End" + _kind + " does not close a " + _kind.ToLower() + " group");
+			}
+		}
+
+		public static void Label(GUIContent _content, params GUILayoutOption[] _options)
+		{
+		}
+
+		public static bool Toggle(bool _value, string _text, params GUILayoutOption[] _options)
+		{
+			return GUI.TakePress(_text) ? !_value : _value;
+		}
+
+		public static float HorizontalSlider(float _value, float _min, float _max, params GUILayoutOption[] _options)
+		{
+			return GUILayout.sliderValues.Count > 0 ? System.Math.Max(_min, System.Math.Min(_max, GUILayout.sliderValues.Dequeue())) : _value;
+		}
+
 		public static GUILayoutOption Width(float _width)
 		{
 			return new GUILayoutOption();

@@ -46,6 +46,11 @@ namespace UnityEngine
 			get { return new Vector3(1f, 1f, 1f); }
 		}
 
+		public static Vector3 Cross(Vector3 _a, Vector3 _b)
+		{
+			return new Vector3(_a.y * _b.z - _a.z * _b.y, _a.z * _b.x - _a.x * _b.z, _a.x * _b.y - _a.y * _b.x);
+		}
+
 		public static Vector3 up
 		{
 			get { return new Vector3(0f, 1f, 0f); }
@@ -138,6 +143,38 @@ namespace UnityEngine
 		public static Quaternion identity
 		{
 			get { return new Quaternion(0f, 0f, 0f, 1f); }
+		}
+
+		/// <summary>The rotation by the angles in degrees: z, then x, then y, as the engine turns.</summary>
+		public static Quaternion Euler(Vector3 _euler)
+		{
+			float rad = (float)(Math.PI / 360.0);
+			float cx = (float)Math.Cos(_euler.x * rad), sx = (float)Math.Sin(_euler.x * rad);
+			float cy = (float)Math.Cos(_euler.y * rad), sy = (float)Math.Sin(_euler.y * rad);
+			float cz = (float)Math.Cos(_euler.z * rad), sz = (float)Math.Sin(_euler.z * rad);
+			return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
+		}
+
+		public static Vector3 operator *(Quaternion _q, Vector3 _v)
+		{
+			Vector3 u = new Vector3(_q.x, _q.y, _q.z);
+			Vector3 t = Vector3.Cross(u, _v) * 2f;
+			return _v + t * _q.w + Vector3.Cross(u, t);
+		}
+
+		/// <summary>The angles in degrees (0 to 360) that Euler turns into this rotation.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Vector3 forward = this * new Vector3(0f, 0f, 1f);
+				Vector3 up = this * Vector3.up;
+				float x = (float)(Math.Asin(Math.Max(-1f, Math.Min(1f, -forward.y))) * 180.0 / Math.PI);
+				float y = (float)(Math.Atan2(forward.x, forward.z) * 180.0 / Math.PI);
+				Vector3 right = this * new Vector3(1f, 0f, 0f);
+				float z = (float)(Math.Atan2(right.y, up.y) * 180.0 / Math.PI);
+				return new Vector3((x + 360f) % 360f, (y + 360f) % 360f, (z + 360f) % 360f);
+			}
 		}
 	}
 

@@ -424,6 +424,22 @@ namespace UnityEngine
 
 		public Quaternion rotation = Quaternion.identity;
 
+		public Vector3 eulerAngles
+		{
+			get { return this.rotation.eulerAngles; }
+			set { this.rotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 forward
+		{
+			get { return this.rotation * new Vector3(0f, 0f, 1f); }
+		}
+
+		public Vector3 right
+		{
+			get { return this.rotation * new Vector3(1f, 0f, 0f); }
+		}
+
 		public Vector3 localScale = Vector3.one;
 
 		public int childCount
@@ -469,6 +485,20 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator()
 		{
 			return this.children.ToArray().GetEnumerator();
+		}
+	}
+
+	/// <summary>The scene's camera: main is the first one; a ray through the screen goes out along its forward.</summary>
+	public class Camera : Behaviour
+	{
+		public static Camera main
+		{
+			get { return (Camera)Object.FindObjectOfType(typeof(Camera)); }
+		}
+
+		public Ray ScreenPointToRay(Vector3 _screenPoint)
+		{
+			return new Ray(this.transform.position, this.transform.forward);
 		}
 	}
 }

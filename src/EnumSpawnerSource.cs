@@ -1,0 +1,7 @@
+public enum EnumSpawnerSource
+{
+	Unknown,
+	Dynamic,
+	StaticSpawner,
+	Biome
+}
