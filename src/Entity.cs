@@ -90,6 +90,7 @@ public class Entity : MonoBehaviour
 	public virtual void SetRotation(Vector3 _rotation)
 	{
 		this.rotation = _rotation;
+		base.transform.eulerAngles = _rotation;
 	}
 
 	public void SetSpawnerSource(EnumSpawnerSource _source)

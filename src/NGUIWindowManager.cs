@@ -12,10 +12,18 @@ public class NGUIWindowManager : MonoBehaviour
 	/// <summary>The loot window's grid.</summary>
 	public Transform NGuiInvGridLootContainer;
 
-	/// <summary>The crafting grid is set up before anything of it wakes: the bag and belt that it finds are where picked up blocks go.</summary>
+	/// <summary>
+	/// The crafting grid is set up before anything of it wakes: the bag and belt that it finds are
+	/// where picked up blocks go. The entity editor, which holds on to its window's controls, is
+	/// registered with the game's windows.
+	/// </summary>
 	protected void Awake()
 	{
 		NGUIWindowManager.Instance = this;
+		if (this.GetWindow(EnumNGUIWindow.EditEntity) != null)
+		{
+			((GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager))).windowManager.Add(new cl00c2());
+		}
 		foreach (NGuiInvGridCrafting crafting in base.GetComponentsInChildren<NGuiInvGridCrafting>(true))
 		{
 			crafting.Initialize();

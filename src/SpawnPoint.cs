@@ -31,9 +31,10 @@ public class WorldSpawnPointList : List<SpawnPoint>, ISelectionBoxCallback
 		return base.Find((SpawnPoint p) => World.worldToBlockPos(p.spawnPosition.position) == _blockPos);
 	}
 
+	/// <summary>Start points always show; they have properties.</summary>
 	public bool OnSelectionBoxIsAvailable(string _category, EnumSelectionBoxAvailabilities _criteria)
 	{
-		return true;
+		return _criteria == EnumSelectionBoxAvailabilities.CanShowProperties;
 	}
 
 	public void OnSelectionBoxShowProperties(bool _bVisible, GUIWindowManager _windowManager)

@@ -117,6 +117,11 @@ public class BuffTests
 		Scene.Frames(3);
 		Network.Send(alice.player, "RPC_NetPackage", new NetPackageAudioManagerClientMessage(alicePlayer.entityId, item.entityId, "Misc/hello", AudioManager.EnumSoundPlayMode.OneShot).ToBytes());
 		Assert.Contains(NetPackageType.AudioManagerClientMessage, bob.packages);
+		Entity zombie = EntityFactory.CreateEntity(EntityClass.FromString("zombie"), new Vector3(3f, 0f, 0f));
+		gm.World.SpawnEntityInWorld(zombie, false);
+		bob.packages.Clear();
+		Network.Send(alice.player, "RPC_NetPackage", new NetPackageAudioManagerClientMessage(alicePlayer.entityId, zombie.entityId, "Misc/hello", AudioManager.EnumSoundPlayMode.OneShot).ToBytes());
+		Assert.Contains(NetPackageType.AudioManagerClientMessage, bob.packages);
 	}
 
 	[Fact]

@@ -61,6 +61,12 @@ public class InventoryUi
 
 	public NGuiInvGridForge forgeOutput;
 
+	public UISlider yaw;
+
+	public UISlider health;
+
+	public GameObject editMove;
+
 	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
 	public static InventoryUi Build()
 	{
@@ -189,6 +195,16 @@ public class InventoryUi
 		ui.forgeOutput.GridType = EnumForgeGridType.Output;
 		InventoryUi.Labels(forge, "Background/TextureLit", "Background/TextureNotLit", "lblFuel", "lblInput", "lblMetalType", "lblMold", "lblOutput");
 		InventoryUi.Sprites(forge, "sprItemBurning", "sprPreview", "sprPreviewFilled", "sprPreviewPercentage");
+
+		GameObject editor = InventoryUi.Child(root, "EditEntity");
+		ui.yaw = InventoryUi.Child(editor, "sldYaw").AddComponent<UISlider>();
+		ui.health = InventoryUi.Child(editor, "sldHealth").AddComponent<UISlider>();
+		InventoryUi.Labels(editor, "lblYawDegree", "lblHealthValue", "lblEntityName");
+		InventoryUi.Button(editor, "btnDeleteEntity");
+		InventoryUi.Button(editor, "btnClose");
+		ui.editMove = InventoryUi.Child(editor, "chkMove");
+		ui.editMove.AddComponent<UICheckbox>();
+		ui.editMove.AddComponent<NGuiEditEntityMove>();
 
 		root.SetActive(true);
 		Scene.Frames(1);
