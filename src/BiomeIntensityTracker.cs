@@ -28,7 +28,7 @@ public class BiomeIntensityTracker
 
 		foreach (var ep in clients)
 		{
-			if (!ep.isSpawned)
+			if (!ep.Spawned)
 				continue;
 
 			var pos = ep.GetPosition();

@@ -66,6 +66,11 @@ public class Block {
 	public float LPHardnessScale;
 	public float MovementFactor;
 	public bool CanPickup;
+
+	/// <summary>How the mesher moves this block's vertices; allowJitter false keeps every vertex it touches in place.</summary>
+	public BlockJitter jitter = new BlockJitter();
+
+	public bool allowJitter = true;
 	public string PickedUpItemValue;
 	public string PickupAltBlockValue;
 	public byte MovementBlockedMode;

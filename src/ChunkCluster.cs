@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class ChunkCluster
 {
+	/// <summary>The world does not grow: it has the chunks that it was made with.</summary>
+	public bool IsFixedSize = true;
+
+	/// <summary>The chunk positions at the corners of the cluster.</summary>
+	public Vector2i ChunkMinPos;
+
+	public Vector2i ChunkMaxPos;
+
 	/// <summary>
 	/// Follows a position, around which the cluster keeps its chunks.
 	/// </summary>

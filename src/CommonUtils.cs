@@ -17,6 +17,12 @@ public class CommonUtils
 		return new Vector2i(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()));
 	}
 
+	/// <summary>The block that a world coordinate lies in.</summary>
+	public static int toBlockXZ(float _v)
+	{
+		return (int)System.Math.Floor(_v);
+	}
+
 	public static int Fastfloor(double _v)
 	{
 		return (int)System.Math.Floor(_v);

@@ -77,6 +77,7 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		this.clients.Remove(client);
 		if (client.entityId != -1)
 		{
+			Entity.gameManager.biomeIntensityTracker.RemovePlayer((EntityPlayer)Entity.gameManager.World.GetEntity(client.entityId));
 			Entity.gameManager.World.RemoveEntity(client.entityId);
 		}
 	}
@@ -104,6 +105,7 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		client.playerId = _playerId;
 		client.entityId = player.entityId;
 		client.loggedIn = true;
+		Entity.gameManager.biomeIntensityTracker.AddPlayer(player);
 		Log.Out("Player " + _playerName + " (" + _playerId + ") joined the game");
 	}
 

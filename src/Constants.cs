@@ -5,6 +5,18 @@ public class Constants
 	/// <summary>Seconds that a dropped item stays in the world.</summary>
 	public const float ItemDropLifetime = 300f;
 
+	/// <summary>The clouds' colour, and the sun and moon light's at night.</summary>
+	public static readonly UnityEngine.Color CloudColor = new UnityEngine.Color(0.3f, 0.3f, 0.4f, 0.3f);
+
+	/// <summary>The tint of the fog at the level's border.</summary>
+	public static readonly UnityEngine.Color FogColorLevelBorder = new UnityEngine.Color(0.6f, 0.65f, 0.7f, 1f);
+
+	/// <summary>The height of the sea around the world.</summary>
+	public const float SeaLevel = 8f;
+
+	/// <summary>The scale of the ground and sky planes around the player.</summary>
+	public const float WorldPlaneSize = 200f;
+
 	/// <summary>A block whose damage reaches this is destroyed.</summary>
 	public const float MaxBlockDamage = 255f;
 

@@ -20,6 +20,13 @@ public class EntityPlayer : EntityAlive
 	public long selectedSpawnPointKey = cSpawnPointKeyInvalid;
 	public SpawnPointList SpawnPoints = new SpawnPointList();
 
+	/// <summary>The biomes where the player stands, as the server last told.</summary>
+	public BiomeData biomeData = new BiomeData();
+
+	public Biome biomeStandingOn = WorldBiomeProvider.Default;
+
+	public bool IsSpectator;
+
 	public EntityPlayer()
 		: base()
 	{
@@ -243,6 +250,12 @@ public class EntityPlayer : EntityAlive
 	public override int GetLayerForMapIcon()
 	{
 		return 19;
+	}
+
+	/// <summary>Where the player looks: his pitch and yaw; _t is the part of the frame since the last tick.</summary>
+	public Vector3 GetCameraLook(float _t)
+	{
+		return Quaternion.Euler(new Vector3(rotation.x, rotation.y, 0f)) * new Vector3(0f, 0f, 1f);
 	}
 
     public virtual void OnHUD(GUIInGame _guiInGame)

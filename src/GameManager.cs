@@ -22,9 +22,23 @@ public class GameManager : MonoBehaviour
 
 	public ChunkProvider ChunkProvider = new ChunkProvider();
 
+	/// <summary>The world's chunks, once the world exists.</summary>
+	public ChunkCluster m_ChunkManager;
+
+	/// <summary>What biomes the world has where.</summary>
+	public IBiomeProvider biomeProvider;
+
+	public BiomeIntensityTracker biomeIntensityTracker = new BiomeIntensityTracker();
+
+	/// <summary>The sky, light and fog of a client start, on the scene's environment object.</summary>
+	public WorldEnvironment worldEnvironment;
+
 	private ConsoleSdtd console;
 
 	private GUIInGame guiInGame;
+
+	/// <summary>World blocks across the terrain noise's unit: its hills are tens of blocks wide.</summary>
+	private const float cTerrainScale = 256f;
 
 	private NetTelnetServer telnetServer;
 
@@ -57,7 +71,11 @@ public class GameManager : MonoBehaviour
 		CraftingManager.LoadRecipes(System.IO.Path.Combine(config, "recipes.xml"));
 		EntityClass.LoadEntityClasses(System.IO.Path.Combine(config, "entityclasses.xml"));
 		this.World = new World(this);
-		this.createFlatChunks();
+		int seed = GameManager.seedFromName(GamePrefs.GetString(EnumGamePrefs.GameName));
+		this.biomeProvider = new WorldBiomeProvider(seed);
+		this.World.Biomes.Add(WorldBiomeProvider.Default);
+		this.m_ChunkManager = this.World.ChunkCache;
+		this.createTerrainChunks(seed);
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
 		this.windowManager.Add(this.console);
@@ -78,9 +96,27 @@ public class GameManager : MonoBehaviour
 		this.addCommands();
 	}
 
-	/// <summary>The chunks around the spawn: stone up to height 9, fertile dirt at 10, air above.</summary>
-	private void createFlatChunks()
+	/// <summary>The world's seed, from its name, the same on every machine.</summary>
+	private static int seedFromName(string _name)
 	{
+		int seed = 0;
+		foreach (char c in _name)
+		{
+			seed = seed * 31 + c;
+		}
+		return seed;
+	}
+
+	/// <summary>
+	/// The chunks around the spawn, from the hills-and-flat heights where the biome is as strong as
+	/// the provider says: stone below each column's height, fertile dirt at it, air above.
+	/// </summary>
+	private void createTerrainChunks(int _seed)
+	{
+		TGMHillsAndFlat terrain = new TGMHillsAndFlat();
+		terrain.properties.Values["BaseHeight"] = "8";
+		terrain.Init();
+		terrain.SetSeed(_seed);
 		BlockValue stone = Block.GetBlockValue("stone");
 		BlockValue dirt = Block.GetBlockValue("fertileDirt");
 		for (int cx = -2; cx < 2; cx++)
@@ -88,11 +124,18 @@ public class GameManager : MonoBehaviour
 			for (int cz = -2; cz < 2; cz++)
 			{
 				Chunk chunk = new Chunk(cx, cz);
-				for (int i = 0; i < Chunk.cSizeXZ * Chunk.cSizeXZ; i++)
+				for (int x = 0; x < Chunk.cSizeXZ; x++)
 				{
-					for (int y = 0; y <= 10; y++)
+					for (int z = 0; z < Chunk.cSizeXZ; z++)
 					{
-						chunk.SetBlockRaw(i, y, (y < 10) ? stone : dirt);
+						int wx = cx * Chunk.cSizeXZ + x;
+						int wz = cz * Chunk.cSizeXZ + z;
+						float intensity = (float)this.biomeProvider.GetBiomeIntensityAt(wx, wz).biome1Intensity / 255f;
+						int height = (int)(terrain.GetBaseHeight() + terrain.GetValue((float)wx / GameManager.cTerrainScale, (float)wz / GameManager.cTerrainScale, intensity));
+						for (int y = 0; y <= height; y++)
+						{
+							chunk.SetBlockRaw(BlockColumnIndex.md000b(x, z), y, (y < height) ? stone : dirt);
+						}
 					}
 				}
 				chunk.RefreshSunlight();
@@ -159,6 +202,17 @@ public class GameManager : MonoBehaviour
 		}
 		GameTimer.Instance.ticks++;
 		this.World.Tick();
+		if (!GameManager.IsDedicatedServer && this.worldEnvironment == null && GameObject.Find("WorldEnvironment") != null)
+		{
+			GameObject environment = GameObject.Find("WorldEnvironment");
+			this.worldEnvironment = environment.GetComponent<WorldEnvironment>() ?? environment.AddComponent<WorldEnvironment>();
+			this.worldEnvironment.Init(new WorldCreationData(), this.World, this.biomeProvider);
+		}
+		if (this.worldEnvironment != null)
+		{
+			this.worldEnvironment.WorldTimeChanged();
+		}
+		this.biomeIntensityTracker.SendBiomeIntensityUpdates(this.biomeProvider);
 		if (this.guiInGame != null)
 		{
 			this.guiInGame.Update();

@@ -19,3 +19,4 @@ global using cl004c = ConnectionManager;
 global using cl0007 = ItemClass;
 global using GameUtils = CommonUtils;
 global using NGuiWdwEntityEdit = cl00c2;
+global using WorldConstants = Constants;

@@ -41,6 +41,8 @@ public abstract class NetPackage
 			return new MultiBuffAction2();
 		case NetPackageType.EntityStatBuff:
 			return new EntityBuffMessage();
+		case NetPackageType.BiomeIntensity:
+			return new BiomeIntensityPackage();
 		default:
 			return new EntityStatMessage();
 		}

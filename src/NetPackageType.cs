@@ -5,5 +5,6 @@ public enum NetPackageType : byte
 	Disconnect,
 	MultiBuffClassActionExecute,
 	EntityStatBuff,
-	EntityStatChanged
+	EntityStatChanged,
+	BiomeIntensity
 }

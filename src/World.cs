@@ -20,6 +20,11 @@ public class World : WorldBase, IBlockAccess
 
 	public WorldSpawnPointList spawnPointList = new WorldSpawnPointList();
 
+	public WorldBiomes Biomes = new WorldBiomes();
+
+	/// <summary>The moon's phase (0 to 7), one step a day.</summary>
+	public int m_iMoonPhase;
+
 	public GameNetwork gameNetwork = new GameNetwork();
 
 	public AudioManager.AudioManager audioManager = new AudioManager.AudioManager();
@@ -129,6 +134,17 @@ public class World : WorldBase, IBlockAccess
 	public override bool IsEditor()
 	{
 		return false;
+	}
+
+	/// <summary>Day is the first half of the 24000 ticks: from sunrise at 0 to sunset at 12000.</summary>
+	public bool IsDaytime()
+	{
+		return this.gameTime % 24000UL < 12000UL;
+	}
+
+	public int calcMoonPhase(float _t)
+	{
+		return (int)(this.gameTime / 24000UL % 8UL);
 	}
 
 	public IChunk GetChunkFromWorldPos(Vector3i _pos)

@@ -9,9 +9,9 @@ public class WorldColorSpectrums
 	public WorldColorSpectrums(World _world, IBiomeProvider _biomeProvider)
 	{
 		this.biomeProvider = _biomeProvider;
-		// Rows are indexed directly by byte biome id, covering ids 0 to 254.
-		this.spectrums = new ColorSpectrum[255][];
-		this.clouds = new Texture2D[255];
+		// Rows are indexed directly by byte biome id, covering ids 0 to 255.
+		this.spectrums = new ColorSpectrum[256][];
+		this.clouds = new Texture2D[256];
 		for (int i = 0; i < this.spectrums.GetLength(0); i++)
 		{
 			this.spectrums[i] = new ColorSpectrum[4];
@@ -39,9 +39,9 @@ public class WorldColorSpectrums
 			if (this.biomeProvider != null)
 			{
 				Vector3 position = _currentPlayer.GetPosition();
-				// A provider's intensity at the truncated x/z position takes precedence over the
+				// A provider's intensity at the x/z block position takes precedence over the
 				// player's own biome data.
-				this.biomeIntensityCur = this.biomeProvider.GetBiomeIntensityAt((int)position.x, (int)position.z);
+				this.biomeIntensityCur = this.biomeProvider.GetBiomeIntensityAt(GameUtils.toBlockXZ(position.x), GameUtils.toBlockXZ(position.z));
 				return;
 			}
 			this.biomeIntensityCur = _currentPlayer.biomeData.biomeIntensity;
@@ -114,9 +114,9 @@ public class WorldColorSpectrums
 		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
 		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
 		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][3].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][3].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][3].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][3].GetValue(_idx) * num4;
-		// Dividing by the weight sum normalises the blend, so at least one intensity must be
-		// nonzero. Example: 200 and 55 give weights of about 0.78 and 0.22.
-		return value / (num + num2 + num3 + num4);
+		// Dividing by the weight sum normalises the blend; with no weight at all the default
+		// row's colour is used. Example: 200 and 55 give weights of about 0.78 and 0.22.
+		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][3].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -129,7 +129,7 @@ public class WorldColorSpectrums
 		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
 		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
 		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][1].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][1].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][1].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][1].GetValue(_idx) * num4;
-		return value / (num + num2 + num3 + num4);
+		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][1].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -142,7 +142,7 @@ public class WorldColorSpectrums
 		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
 		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
 		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][0].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][0].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][0].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][0].GetValue(_idx) * num4;
-		return value / (num + num2 + num3 + num4);
+		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][0].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -155,7 +155,7 @@ public class WorldColorSpectrums
 		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
 		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
 		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][2].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][2].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][2].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][2].GetValue(_idx) * num4;
-		return value / (num + num2 + num3 + num4);
+		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][2].GetValue(_idx);
 	}
 
 	private ColorSpectrum[][] spectrums;

@@ -174,7 +174,8 @@ public class WorldEnvironment : WorldEnvironmentAbstract
             if (m_ImageEffectSunShaft == null)
             {
                 m_ImageEffectSunShaft = mainCamera.GetComponent<SunShafts>();
-                m_ImageEffectSunShaft.sunTransform = m_PlaneSun;
+                if (m_ImageEffectSunShaft != null)
+                    m_ImageEffectSunShaft.sunTransform = m_PlaneSun;
             }
 
             if (m_ImageEffectSunShaft != null)

@@ -48,7 +48,7 @@ public class AdminTests
 		Peer carl = new Peer("Carl", "333333");
 		string output = Scene.Type(gm, "ban carl 1 hour");
 		Assert.Contains("Banning Player Carl, SteamID 333333", output);
-		Assert.Equal(new[] { NetPackageType.BanNotice, NetPackageType.Disconnect }, carl.packages);
+		Assert.Equal(new[] { NetPackageType.BanNotice, NetPackageType.Disconnect }, carl.packages.FindAll((NetPackageType t) => t != NetPackageType.BiomeIntensity));
 		Assert.False(Network.IsConnected(carl.player));
 		Assert.Empty(gm.World.GetPlayers());
 		Peer again = new Peer("Carl", "333333");
@@ -69,7 +69,7 @@ public class AdminTests
 		Peer dan = new Peer("Dan", "666666");
 		Peer erin = new Peer("Erin", "777777");
 		Assert.Contains("Kicking Player Dan", Scene.Type(gm, "kick dan too loud"));
-		Assert.Equal(new[] { NetPackageType.Disconnect }, dan.packages);
+		Assert.Equal(new[] { NetPackageType.Disconnect }, dan.packages.FindAll((NetPackageType t) => t != NetPackageType.BiomeIntensity));
 		Assert.False(Network.IsConnected(dan.player));
 		Assert.True(Network.IsConnected(erin.player));
 		Assert.Equal(new[] { "Erin" }, gm.World.GetPlayers().ConvertAll((EntityPlayer p) => p.EntityName));

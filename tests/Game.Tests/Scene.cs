@@ -7,7 +7,8 @@ using Xunit;
 /// <summary>Starts the game as the player does, on a fresh scene, and types into its console.</summary>
 public static class Scene
 {
-	public static GameManager Start(bool _dedicated = true)
+	/// <summary>A start; unless asked for the generated terrain, the ground is levelled as the tests expect it: stone up to 9, fertile dirt at 10, air above.</summary>
+	public static GameManager Start(bool _dedicated = true, bool _terrain = false)
 	{
 		foreach (Object o in Object.FindObjectsOfType(typeof(GameManager)))
 		{
@@ -18,7 +19,23 @@ public static class Scene
 			Object.Destroy(o);
 		}
 		Environment.CommandLine = _dedicated ? new[] { "Player", "-dedicated" } : new[] { "Player" };
-		return Host.StartGame();
+		GameManager gm = Host.StartGame();
+		if (!_terrain)
+		{
+			foreach (Chunk chunk in gm.World.ChunkCache.GetChunkArrayCopySync())
+			{
+				for (int i = 0; i < Chunk.cSizeXZ * Chunk.cSizeXZ; i++)
+				{
+					for (int y = 0; y < 64; y++)
+					{
+						chunk.SetBlockRaw(i, y, (y < 10) ? Block.GetBlockValue("stone") : (y == 10) ? Block.GetBlockValue("fertileDirt") : BlockValue.Air);
+					}
+				}
+				chunk.RefreshSunlight();
+				chunk.ResetStability();
+			}
+		}
+		return gm;
 	}
 
 	public static void Frames(int _count)

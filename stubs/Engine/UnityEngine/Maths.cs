@@ -46,6 +46,11 @@ namespace UnityEngine
 			get { return new Vector3(1f, 1f, 1f); }
 		}
 
+		public static float Dot(Vector3 _a, Vector3 _b)
+		{
+			return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z;
+		}
+
 		public static Vector3 Cross(Vector3 _a, Vector3 _b)
 		{
 			return new Vector3(_a.y * _b.z - _a.z * _b.y, _a.z * _b.x - _a.x * _b.z, _a.x * _b.y - _a.y * _b.x);
@@ -235,6 +240,16 @@ namespace UnityEngine
 		{
 			_t = Mathf.Clamp(_t, 0f, 1f);
 			return new Color(_a.r + (_b.r - _a.r) * _t, _a.g + (_b.g - _a.g) * _t, _a.b + (_b.b - _a.b) * _t, _a.a + (_b.a - _a.a) * _t);
+		}
+
+		public static Color operator +(Color _a, Color _b)
+		{
+			return new Color(_a.r + _b.r, _a.g + _b.g, _a.b + _b.b, _a.a + _b.a);
+		}
+
+		public static Color operator /(Color _c, float _f)
+		{
+			return new Color(_c.r / _f, _c.g / _f, _c.b / _f, _c.a / _f);
 		}
 
 		public static Color operator *(Color _c, float _f)

@@ -1,7 +1,8 @@
 // Stand-in for the engine's object model: UnityEngine.Object, GameObject, Component, Behaviour,
 // MonoBehaviour and Transform. It keeps a real object tree; AddComponent runs Awake (on an inactive object
 // when it first becomes active) and OnEnable; SetActive runs OnEnable and OnDisable; StartCoroutine's
-// routines go on in later frames (RunCoroutines).
+// routines go on in later frames (RunCoroutines). Also the scene's Camera, and the renderers,
+// materials, lights, fog and shader globals, which hold their values and draw nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,6 +46,15 @@ namespace UnityEngine
 		public static void DestroyObject(Object _o)
 		{
 			Object.Destroy(_o);
+		}
+
+		/// <summary>A copy of a transform's object, placed.</summary>
+		public static Object Instantiate(Object _original, Vector3 _position, Quaternion _rotation)
+		{
+			GameObject copy = (GameObject)Object.Instantiate(((Transform)_original).gameObject);
+			copy.transform.position = _position;
+			copy.transform.rotation = _rotation;
+			return copy.transform;
 		}
 
 		/// <summary>A copy of a game object with copies of its components and children.</summary>
@@ -168,6 +178,17 @@ namespace UnityEngine
 					child.gameObject.activeChanged(_nowActive);
 				}
 			}
+		}
+
+		public Renderer renderer
+		{
+			get { return this.GetComponent<Renderer>() ?? this.AddComponent<Renderer>(); }
+		}
+
+		/// <summary>A light holds its values; it is made when first asked for.</summary>
+		public Light light
+		{
+			get { return this.GetComponent<Light>() ?? this.AddComponent<Light>(); }
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -342,6 +363,12 @@ namespace UnityEngine
 			get { return this.GetComponent<BoxCollider>(); }
 		}
 
+		/// <summary>Every object can be drawn: its renderer is made when first asked for.</summary>
+		public Renderer renderer
+		{
+			get { return this.gameObject.renderer; }
+		}
+
 		/// <summary>Calls the named message method (public or not, declared anywhere up the hierarchy) if this component has one.</summary>
 		public bool CallMessage(string _method, params object[] _args)
 		{
@@ -496,9 +523,102 @@ namespace UnityEngine
 			get { return (Camera)Object.FindObjectOfType(typeof(Camera)); }
 		}
 
+		public Color backgroundColor;
+
+		public CameraClearFlags clearFlags;
+
 		public Ray ScreenPointToRay(Vector3 _screenPoint)
 		{
 			return new Ray(this.transform.position, this.transform.forward);
 		}
 	}
+
+	public enum CameraClearFlags
+	{
+		Skybox,
+		SolidColor
+	}
+
+	/// <summary>Draws nothing; its material holds what it is given.</summary>
+	public class Renderer : Component
+	{
+		public Material material = new Material();
+	}
+
+	/// <summary>Holds its colour, textures and values by name.</summary>
+	public class Material
+	{
+		public Color color = Color.white;
+
+		public Vector2 mainTextureScale;
+
+		public readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
+
+		public void SetTexture(string _name, Texture2D _texture)
+		{
+			this.values[_name] = _texture;
+		}
+
+		public void SetFloat(string _name, float _value)
+		{
+			this.values[_name] = _value;
+		}
+
+		public void SetColor(string _name, Color _value)
+		{
+			this.values[_name] = _value;
+		}
+	}
+
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+
+		public Color color = Color.white;
+	}
+
+	public class MeshCollider : Component
+	{
+	}
+
+	/// <summary>The scene's fog, which holds its values.</summary>
+	public static class RenderSettings
+	{
+		public static Color fogColor;
+
+		public static float fogDensity;
+
+		public static float fogStartDistance;
+
+		public static float fogEndDistance;
+	}
+
+	/// <summary>The shaders' global values, held by name.</summary>
+	public static class Shader
+	{
+		public static readonly System.Collections.Generic.Dictionary<string, object> globals = new System.Collections.Generic.Dictionary<string, object>();
+
+		public static void SetGlobalColor(string _name, Color _value)
+		{
+			Shader.globals[_name] = _value;
+		}
+
+		public static void SetGlobalVector(string _name, Vector3 _value)
+		{
+			Shader.globals[_name] = _value;
+		}
+
+		public static void SetGlobalFloat(string _name, float _value)
+		{
+			Shader.globals[_name] = _value;
+		}
+	}
+}
+
+/// <summary>The sun shafts image effect of the engine's standard assets: it holds the sun it follows and its colour.</summary>
+public class SunShafts : UnityEngine.MonoBehaviour
+{
+	public UnityEngine.Transform sunTransform;
+
+	public UnityEngine.Color sunColor;
 }

@@ -196,8 +196,15 @@ namespace UnityEngine
 			return (asset != null && _type.IsInstanceOfType(asset)) ? asset : null;
 		}
 
+		/// <summary>A prefab ("Prefabs/...") is not written: it loads as an empty, inactive object.</summary>
 		public static Object Load(string _path)
 		{
+			if (_path.StartsWith("Prefabs/"))
+			{
+				GameObject prefab = new GameObject(Path.GetFileName(_path));
+				prefab.SetActive(false);
+				return prefab;
+			}
 			string dir = Path.Combine(Resources.Root, Path.GetDirectoryName(_path) ?? string.Empty);
 			if (!Directory.Exists(dir))
 			{
