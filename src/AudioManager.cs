@@ -16,6 +16,11 @@ namespace AudioManager
 	{
 		public static bool DebugOutput;
 
+		/// <summary>The click of a button of the interface.</summary>
+		public static void PlayButtonClick()
+		{
+		}
+
 		public ServerAudio ServerAudio;
 
 		public ClientAudio ClientAudio;

@@ -59,9 +59,16 @@ public struct BlockValue
 		return itemValue;
 	}
 
+	/// <summary>The decal on one face of the block: its texture, whether it shows, and the face.</summary>
+	public byte prop0042;
+
+	public bool prop0044;
+
+	public BlockFace prop0045;
+
 	public override bool Equals(object _o)
 	{
-		return _o is BlockValue && ((BlockValue)_o).rawData == this.rawData;
+		return _o is BlockValue && ((BlockValue)_o).rawData == this.rawData && ((BlockValue)_o).prop0042 == this.prop0042 && ((BlockValue)_o).prop0044 == this.prop0044 && ((BlockValue)_o).prop0045 == this.prop0045;
 	}
 
 	public override int GetHashCode()

@@ -14,6 +14,12 @@ public class ChunkCluster
 
 	public Vector2i ChunkMaxPos;
 
+	/// <summary>The renderer's chunk objects: one for each loaded chunk.</summary>
+	public int GetDisplayedChunkGameObjectsCount()
+	{
+		return this.GetChunkArrayCopySync().Count;
+	}
+
 	/// <summary>
 	/// Follows a position, around which the cluster keeps its chunks.
 	/// </summary>

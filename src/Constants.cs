@@ -49,4 +49,13 @@ public class Constants
 		Color.red,
 		Color.yellow
 	};
+
+	/// <summary>The highest team number.</summary>
+	public static int fd007a = 2;
+
+	/// <summary>The teams' names, by team number.</summary>
+	public static string[] fd007c = new string[] { "No team", "Red", "Yellow" };
+
+	/// <summary>The least screen resolution that the options offer.</summary>
+	public static Vector2i fd003a = new Vector2i(1024, 720);
 }

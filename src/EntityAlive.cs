@@ -78,9 +78,32 @@ public class EntityAlive : Entity
 		}
 	}
 
+	/// <summary>A death is counted for a player; a player who dealt it counts the kill and scores.</summary>
 	public void DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit)
 	{
+		bool wasAlive = !this.IsDead();
 		this.DamageEntity(_strength);
+		if (!wasAlive || !this.IsDead())
+		{
+			return;
+		}
+		if (this is EntityPlayer)
+		{
+			((EntityPlayer)this).Died++;
+		}
+		EntityPlayer attacker = (_damageSource != null && this.world != null) ? this.world.GetEntity(_damageSource.attackerEntityId) as EntityPlayer : null;
+		if (attacker != null && attacker != this)
+		{
+			if (this is EntityPlayer)
+			{
+				attacker.KilledPlayers++;
+			}
+			else
+			{
+				attacker.KilledZombies++;
+			}
+			attacker.Score++;
+		}
 	}
 
 	public void Kill(DamageSource _damageSource)

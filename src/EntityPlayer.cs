@@ -27,6 +27,15 @@ public class EntityPlayer : EntityAlive
 
 	public bool IsSpectator;
 
+	/// <summary>The scoreboard's counts: zombies and players killed, the score and the deaths.</summary>
+	public int KilledZombies;
+
+	public int KilledPlayers;
+
+	public int Score;
+
+	public int Died;
+
 	public EntityPlayer()
 		: base()
 	{

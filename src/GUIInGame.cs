@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The local player's input in the game: each frame it reads the keys of CustomInputs, opens and
-/// closes the inventory and the creative menu, uses the held item and activates the block that the
-/// player looks at.
+/// closes the inventory, the creative menu, the scoreboard and the radial menu, opens the chat, uses
+/// the held item and activates the block that the player looks at.
 /// </summary>
 public class GUIInGame
 {
@@ -31,6 +31,18 @@ public class GUIInGame
 		if (inputs.isInputDown[10])
 		{
 			this.toggleWindow(GUIWindowCreativeMenu.ID);
+		}
+		if (inputs.isInputDown[13] && this.gameManager.windowManager.GetWindow(GUIWindowChat.ID) != null)
+		{
+			this.gameManager.windowManager.Open(GUIWindowChat.ID, true);
+		}
+		if (inputs.isInputDown[14])
+		{
+			this.toggleWindow(cl00cd.fd0007);
+		}
+		if (inputs.isInputDown[15])
+		{
+			this.toggleWindow(cl00ce.fd0004);
 		}
 		EntityPlayer player = this.gameManager.World.GetLocalPlayer();
 		if (inputs.isInputDown[12] && player.inventory.holdingItem != null && player.inventory.holdingItem.UseAction != null)

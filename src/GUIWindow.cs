@@ -66,6 +66,12 @@ public class GUIWindow
 		this.windowRect = new Rect(((float)Screen.width - _width) / 2f, ((float)Screen.height - _height) / 2f, _width, _height);
 	}
 
+	/// <summary>A toggle of the window's layout.</summary>
+	public bool md000d(bool _value, string _text)
+	{
+		return GUILayout.Toggle(_value, _text);
+	}
+
 	public bool GUILayoutButton(string _text)
 	{
 		return GUILayout.Button(_text);

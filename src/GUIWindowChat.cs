@@ -20,11 +20,11 @@ public class GUIWindowChat : GUIWindow
     this.chatWindow = UnityEngine.Object.FindObjectOfType(typeof (NGuiWindowChat)) as NGuiWindowChat;
   }
 
-  public virtual void OnGUI(bool _inputActive)
+  public override void OnGUI(bool _inputActive)
   {
   }
 
-  public virtual void Update()
+  public override void Update()
   {
     // Escape closes the chat only when a key event is present.
     if (Event.current == null || !Event.current.isKey || Event.current.keyCode != KeyCode.Escape)

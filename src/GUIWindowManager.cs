@@ -77,6 +77,15 @@ public class GUIWindowManager
 		return this.openWindows.Exists((GUIWindow w) => w.isModal);
 	}
 
+	/// <summary>The screen has a new size: every window is centred on it again.</summary>
+	public void RecenterAllWindows(int _width, int _height)
+	{
+		foreach (GUIWindow window in this.windows.Values)
+		{
+			window.windowRect = new UnityEngine.Rect((_width - window.windowRect.width) / 2f, (_height - window.windowRect.height) / 2f, window.windowRect.width, window.windowRect.height);
+		}
+	}
+
 	public void Update()
 	{
 		foreach (GUIWindow window in this.openWindows.ToArray())

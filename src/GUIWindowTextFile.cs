@@ -7,6 +7,7 @@ public abstract class GUIWindowTextFile : GUIWindow
 {
 	public GUIWindowTextFile() : base(typeof(GUIWindowTextFile).Name, 600, 450, true)
 	{
+		this.ID = base.GetType().Name;
 		// The virtual loader runs in the base constructor, before the subclass constructor body.
 		this.loadTextFile();
 	}

@@ -37,6 +37,9 @@ public class GameManager : MonoBehaviour
 
 	private GUIInGame guiInGame;
 
+	/// <summary>The local player has yet to choose how he comes into the world (the respawn window).</summary>
+	private bool localPlayerMustSpawn;
+
 	/// <summary>World blocks across the terrain noise's unit: its hills are tens of blocks wide.</summary>
 	private const float cTerrainScale = 256f;
 
@@ -93,6 +96,14 @@ public class GameManager : MonoBehaviour
 		this.windowManager.Add(new VisibilityWindow());
 		this.windowManager.Add(new SpawnPointPropsWindow(this));
 		this.windowManager.Add(new PlaceholderWindow(this));
+		this.windowManager.Add(new cl00c1(this));
+		this.windowManager.Add(new cl00c4());
+		this.windowManager.Add(new cl00c5(this));
+		this.windowManager.Add(new cl00cc());
+		this.windowManager.Add(new cl00cd(this));
+		this.windowManager.Add(new cl00ce(this));
+		this.windowManager.Add(new GUIWindowLicense());
+		this.windowManager.Add(new GUIWindowInfo());
 		this.addCommands();
 	}
 
@@ -119,9 +130,9 @@ public class GameManager : MonoBehaviour
 		terrain.SetSeed(_seed);
 		BlockValue stone = Block.GetBlockValue("stone");
 		BlockValue dirt = Block.GetBlockValue("fertileDirt");
-		for (int cx = -2; cx < 2; cx++)
+		for (int cx = -3; cx < 3; cx++)
 		{
-			for (int cz = -2; cz < 2; cz++)
+			for (int cz = -3; cz < 3; cz++)
 			{
 				Chunk chunk = new Chunk(cx, cz);
 				for (int x = 0; x < Chunk.cSizeXZ; x++)
@@ -185,6 +196,7 @@ public class GameManager : MonoBehaviour
 			player.EntityName = "Player";
 			this.World.AddLocalPlayer(player);
 			this.guiInGame = new GUIInGame(this);
+			this.localPlayerMustSpawn = true;
 		}
 		GameStats.Set(EnumGameStats.GameState, 1);
 		Log.Out("Game started" + (GameManager.IsDedicatedServer ? " (dedicated server)" : string.Empty));
@@ -213,6 +225,13 @@ public class GameManager : MonoBehaviour
 			this.worldEnvironment.WorldTimeChanged();
 		}
 		this.biomeIntensityTracker.SendBiomeIntensityUpdates(this.biomeProvider);
+		cl00cf respawn = (cl00cf)this.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
+		if (this.localPlayerMustSpawn && respawn != null)
+		{
+			this.localPlayerMustSpawn = false;
+			respawn.md0001(this.World.GetLocalPlayer().SpawnPoints.Count > 0);
+			this.windowManager.Open(respawn, true);
+		}
 		if (this.guiInGame != null)
 		{
 			this.guiInGame.Update();
@@ -324,7 +343,7 @@ public class GameManager : MonoBehaviour
 			{
 				if (entity is EntityAlive && Vector3.Distance(entity.GetPosition(), _worldPos) <= (float)data.EntityRadius)
 				{
-					((EntityAlive)entity).DamageEntity((int)data.EntityDamage);
+					((EntityAlive)entity).DamageEntity(new DamageSource(EnumDamageSourceType.Undef) { attackerEntityId = _entityId }, (int)data.EntityDamage, false);
 				}
 			}
 		}));
@@ -405,9 +424,15 @@ public class GameManager : MonoBehaviour
 		});
 	}
 
+	/// <summary>A chat line: logged, and shown in the chat window where there is one.</summary>
 	private void RPC_ChatMessage(string _text, int _senderId, string _playerName)
 	{
 		Log.Out("Chat: '" + _playerName + "':" + _text);
+		NGuiWindowChat chat = (NGuiWindowChat)Object.FindObjectOfType(typeof(NGuiWindowChat));
+		if (chat != null)
+		{
+			chat.AddLine(_playerName, _text);
+		}
 	}
 
 	public void Shutdown()

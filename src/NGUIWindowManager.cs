@@ -14,15 +14,24 @@ public class NGUIWindowManager : MonoBehaviour
 
 	/// <summary>
 	/// The crafting grid is set up before anything of it wakes: the bag and belt that it finds are
-	/// where picked up blocks go. The entity editor, which holds on to its window's controls, is
-	/// registered with the game's windows.
+	/// where picked up blocks go. The entity editor, the respawn window and the chat, which hold on
+	/// to their NGUI objects, are registered with the game's windows.
 	/// </summary>
 	protected void Awake()
 	{
 		NGUIWindowManager.Instance = this;
+		GameManager gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 		if (this.GetWindow(EnumNGUIWindow.EditEntity) != null)
 		{
-			((GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager))).windowManager.Add(new cl00c2());
+			gameManager.windowManager.Add(new cl00c2());
+		}
+		if (this.GetWindow(EnumNGUIWindow.Respawn) != null)
+		{
+			gameManager.windowManager.Add(new cl00cf(gameManager));
+		}
+		if (base.GetComponentsInChildren<NGuiWindowChat>(true).Length > 0)
+		{
+			gameManager.windowManager.Add(new GUIWindowChat(gameManager));
 		}
 		foreach (NGuiInvGridCrafting crafting in base.GetComponentsInChildren<NGuiInvGridCrafting>(true))
 		{

@@ -3,6 +3,12 @@
 /// </summary>
 public class cl0001
 {
+	/// <summary>How far a number moves left so that its last digit lines up with a one-digit number's: the width of a digit for each further digit.</summary>
+	public static float md0013(int _value, float _digitWidth)
+	{
+		return -(float)(System.Math.Abs(_value).ToString().Length - 1) * _digitWidth;
+	}
+
 	/// <summary>The larger of the two: a health set with the slider stays at least the floor.</summary>
 	public static float md0019(float _value, float _floor)
 	{

@@ -19,9 +19,9 @@ public class cl00c1 : cl00b6
 	
 	public static string fd0004 = typeof(cl00c1).Name;
    
-    public override void mdv0032(bool _inputActive)
+    public override void OnGUI(bool _inputActive)
     {
-        base.mdv0032(_inputActive);
+        base.OnGUI(_inputActive);
         GUILayout.Space(20f);
         GUILayout.BeginVertical(new GUILayoutOption[0]);
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -41,17 +41,19 @@ public class cl00c1 : cl00b6
 			{
 			GUILayout.Width(80f)
 			});
-        // int.Parse throws on an empty or non-numeric field, and the byte cast keeps only the low
-        // 8 bits, so 300 becomes 44.
-        block.prop0042 = (byte)(int.Parse(GUILayout.TextField(block.prop0042.ToString(), new GUILayoutOption[]
+        // An empty or non-numeric field keeps the index; the byte cast keeps only the low 8 bits,
+        // so 300 becomes 44.
+        int textureIdx;
+        if (int.TryParse(GUILayout.TextField(block.prop0042.ToString(), new GUILayoutOption[]
 			{
 				GUILayout.Width(40f)
-			})));
+			}), out textureIdx))
+            block.prop0042 = (byte)textureIdx;
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
         GUILayout.Space(20f);
-        if (md000a("Ok"))
+        if (GUILayoutButton("Ok"))
         {
             // With the decal off, the face is reset to Top rather than left at the face that was
             // clicked.
@@ -64,7 +66,7 @@ public class cl00c1 : cl00b6
                 block.prop0045 = BlockFace.Top;
             }
             gameManager.World.SetBlockRPC(blockPos, block);
-            fd001e.Close(this);
+            windowManager.Close(this);
         }
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);

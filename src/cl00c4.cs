@@ -32,21 +32,23 @@ public class cl00c4 : cl00b6
             skinIndex = 0;
         }
 
-        // An empty Skins resource folder still fails here: the index is 0 and the array has no
-        // elements.
-        skinTexture = (Texture2D)skins[skinIndex];
-		// Point filtering keeps small skin textures sharp when they are scaled up.
-		skinTexture.filterMode = FilterMode.Point;
+        // An empty Skins resource folder leaves no skin picked.
+        if (skins.Length > 0)
+        {
+            skinTexture = (Texture2D)skins[skinIndex];
+            // Point filtering keeps small skin textures sharp when they are scaled up.
+            skinTexture.filterMode = FilterMode.Point;
+        }
 	}
 	
 	public static string fd0007 = typeof(cl00c4).Name;
     
-    public override void mdv0032(bool _inputActive)
+    public override void OnGUI(bool _inputActive)
     {
-        base.mdv0032(_inputActive);
+        base.OnGUI(_inputActive);
     }
     
-    public override void mdv0033()
+    public override void Update()
     {
     }
     
@@ -55,11 +57,11 @@ public class cl00c4 : cl00b6
         return Resources.LoadAll("Skins", typeof(Texture2D));
     }
 
-    public override void mdv0030()
+    public override void OnOpen()
     {
     }
     
-    public override void mdv0031()
+    public override void OnClose()
     {
     }
 }

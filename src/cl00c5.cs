@@ -15,16 +15,16 @@ public class cl00c5 : cl00b6
 	
 	public static string fd0004 = typeof(cl00c5).Name;
 
-    public override void mdv0032(bool _inputActive)
+    public override void OnGUI(bool _inputActive)
     {
-        base.mdv0032(_inputActive);
+        base.OnGUI(_inputActive);
         GUILayout.Space(20f);
         GUILayout.BeginVertical(new GUILayoutOption[0]);
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
         GUILayout.Space(20f);
-        if (md000a("Ok"))
+        if (GUILayoutButton("Ok"))
         {
-            fd001e.Close(this);
+            windowManager.Close(this);
         }
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);

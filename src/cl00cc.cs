@@ -35,8 +35,8 @@ public class cl00cc : cl00b6 {
     this.resolutions = resolutionList.ToArray();
   }
 
-  public override void mdv0032(bool _inputActive) {
-    base.mdv0032(_inputActive);
+  public override void OnGUI(bool _inputActive) {
+    base.OnGUI(_inputActive);
     GUILayout.Space(10f);
     GUILayout.BeginVertical(new GUILayoutOption[0]);
     GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -148,10 +148,10 @@ public class cl00cc : cl00b6 {
     GUILayout.Space(10f);
     GUILayout.BeginHorizontal(new GUILayoutOption[0]);
     GUILayout.Space(20f);
-    // Ok only switches to the title menu; the values held in fields are persisted by mdv0031.
-    if (this.md000a("Ok")) {
-      this.fd001e.Close((cl00b6) this);
-      this.fd001e.Open(EnumNGUIWindow.TitleMenu.ToString(), false);
+    // Ok only switches to the title menu; the values held in fields are persisted by OnClose.
+    if (this.GUILayoutButton("Ok")) {
+      this.windowManager.Close((cl00b6) this);
+      this.windowManager.Open(EnumNGUIWindow.TitleMenu.ToString(), false);
     }
     GUILayout.EndHorizontal();
     GUILayout.EndVertical();
@@ -161,8 +161,8 @@ public class cl00cc : cl00b6 {
   /// Loads stored values into the fields; each PlayerPrefs key that is absent leaves the field's
   /// initializer default in place.
   /// </summary>
-  public override void mdv0030() {
-    base.mdv0030();
+  public override void OnOpen() {
+    base.OnOpen();
     if (PlayerPrefs.HasKey("view.antialiasing"))
       this.antiAliasing = (float) PlayerPrefs.GetInt("view.antialiasing");
     this.viewDistance = GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance);
@@ -175,8 +175,9 @@ public class cl00cc : cl00b6 {
     if (PlayerPrefs.HasKey("controls.mousesensitivity"))
       this.mouseSensitivity = PlayerPrefs.GetFloat("controls.mousesensitivity");
     List<string> stringList = new List<string>();
-    // Entries are filtered a second time against cl0012.fd003a, so list positions can differ from
-    // positions in the resolutions array.
+    // Entries are filtered a second time against cl0012.fd003a; the array keeps just those, so
+    // list positions are positions in the resolutions array.
+    this.resolutions = Array.FindAll(this.resolutions, (Resolution r) => r.width >= cl0012.fd003a.x && r.height >= cl0012.fd003a.y);
     for (int index = 0; index < this.resolutions.Length; ++index) {
       Resolution resolution = this.resolutions[index];
       if (resolution.width >= cl0012.fd003a.x && resolution.height >= cl0012.fd003a.y)
@@ -196,8 +197,8 @@ public class cl00cc : cl00b6 {
   /// Persists the fields; the fullscreen flag is saved only after the resolution step, so an
   /// out-of-range selection skips both.
   /// </summary>
-  public override void mdv0031() {
-    base.mdv0031();
+  public override void OnClose() {
+    base.OnClose();
     PlayerPrefs.SetInt("controls.invertmouse", this.invertMouse ? 1 : 0);
     PlayerPrefs.SetFloat("controls.mousesensitivity", this.mouseSensitivity);
     PlayerPrefs.SetInt("view.vertexdistortion", this.vertexDistortion ? 1 : 0);
@@ -207,8 +208,7 @@ public class cl00cc : cl00b6 {
     PlayerPrefs.SetInt("view.antialiasing", (int) this.antiAliasing);
     // Overall volume is capped at 1 before it reaches the audio listener.
     AudioListener.volume = Math.Min(GamePrefs.GetFloat(EnumGamePrefs.OptionsOverallAudioVolumeLevel), 1f);
-    // The selected index comes from the filtered list but is used to index the unfiltered array,
-    // so this guard only prevents an out-of-range read.
+    // The selected index is a position in the listed resolutions; the guard skips an empty list.
     if (this.resolutionList.SelectedItemIndex >= this.resolutions.Length)
       return;
     Resolution resolution = this.resolutions[this.resolutionList.SelectedItemIndex];
@@ -218,7 +218,7 @@ public class cl00cc : cl00b6 {
     // recentered only after a real change.
     if (Screen.currentResolution.width != resolution.width || Screen.currentResolution.height != resolution.height || Screen.fullScreen != this.fullscreen) {
       Screen.SetResolution(resolution.width, resolution.height, this.fullscreen);
-      this.fd001e.RecenterAllWindows(resolution.width, resolution.height);
+      this.windowManager.RecenterAllWindows(resolution.width, resolution.height);
     }
     PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", this.fullscreen ? 1 : 0);
   }

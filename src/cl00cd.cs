@@ -23,8 +23,8 @@ public class cl00cd : cl00b6 {
     this.labelStyle.font = this.font;
   }
 
-  public override void mdv0032(bool _inputActive) {
-    base.mdv0032(_inputActive);
+  public override void OnGUI(bool _inputActive) {
+    base.OnGUI(_inputActive);
     int num1 = 0;
     int num2 = 10;
     int width1 = 100;
@@ -91,7 +91,7 @@ public class cl00cd : cl00b6 {
       this.labelStyle.fontStyle = FontStyle.Normal;
       // The team index stored in slot 0 selects both the colour and the name, so it must stay
       // below the length of the cl0012 tables.
-      this.labelStyle.normal.textColor = cl0012.fd007b[numArray[0]];
+      this.labelStyle.normal.textColor = cl0012.cTeamColors[numArray[0]];
       int num12 = num11 + 20;
       GUI.Label(new Rect((float) num12, (float) num14, 220f, 22f), cl0012.fd007c[numArray[0]], this.labelStyle);
       int x1 = num12 + 220;
@@ -153,7 +153,7 @@ public class cl00cd : cl00b6 {
     }));
   }
 
-  public override void mdv0030() {
+  public override void OnOpen() {
     this.UpdateStats();
   }
 }

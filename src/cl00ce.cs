@@ -12,11 +12,11 @@ public class cl00ce : cl00b6 {
     this.gameManager = _gm;
   }
 
-  public override void mdv0030() {
+  public override void OnOpen() {
     NGUIWindowManager.Instance.Open(EnumNGUIWindow.RadialMenu);
   }
 
-  public override void mdv0031() {
+  public override void OnClose() {
     NGUIWindowManager.Instance.Close(EnumNGUIWindow.RadialMenu);
   }
 }

@@ -31,14 +31,14 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
     this.bedrollChoiceActive = _bActive;
   }
 
-  public override void mdv0033() {
-    base.mdv0033();
+  public override void Update() {
+    base.Update();
     // Nothing happens until the game has started; if game state becomes 2, the screen closes at
     // once.
     if (!this.gameManager.gameStatsManager.IsGameStarted())
       return;
     if (GameStats.GetInt(EnumGameStats.GameState) == 2) {
-      this.fd001e.Close(this);
+      this.windowManager.Close(this);
     } else {
       if ((double) this.delay > 0.0) {
         this.delay -= Time.deltaTime;
@@ -62,19 +62,19 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
         this.infoLabel.text = "Press <ENTER> to join the world!";
         this.canJoin = true;
       }
-      // Once canJoin is set it stays true for the rest of this opening, because mdv0030 does not
-      // reset it.
+      // Once canJoin is set it stays true for the rest of this opening; OnOpen resets it.
       if (!this.canJoin || !Input.GetKeyDown(KeyCode.Return))
         return;
       AudioManager.AudioManager.PlayButtonClick();
-      this.fd001e.Close(this);
+      this.windowManager.Close(this);
     }
   }
 
-  public override void mdv0030() {
-    base.mdv0030();
+  public override void OnOpen() {
+    base.OnOpen();
     // Resets the view to the loading message and defaults to spawning on the bedroll.
     this.delay = 1f;
+    this.canJoin = false;
     this.IsSpawnOnBedroll = true;
     this.infoLabel.gameObject.SetActive(true);
     this.infoLabel.text = "Building the environment...";
@@ -86,6 +86,6 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
   public void NGuiButtonOnClick(Transform _t) {
     // Any click other than the on-bedroll button selects spawning near the bedroll.
     this.IsSpawnOnBedroll = (Object) _t == (Object) this.onBedrollButton.transform;
-    this.fd001e.Close(this);
+    this.windowManager.Close(this);
   }
 }

@@ -5,6 +5,10 @@ public static class Localization
 {
 	public static Dictionary<string, string> dictionary = new Dictionary<string, string>();
 
+	public static string[] knownLanguages = new string[] { "English" };
+
+	public static string language = "English";
+
 	public static string Get(string _key)
 	{
 		string text;

@@ -10,6 +10,10 @@ public class UIInput : MonoBehaviour
 
 	public bool selected;
 
+	public string defaultText;
+
+	public UILabel label;
+
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
@@ -26,6 +30,14 @@ public class UIInput : MonoBehaviour
 			EventDelegate.Execute(this.onChange);
 			UIInput.current = null;
 		}
+	}
+
+	/// <summary>The host presses Enter in the field: its onSubmit callbacks run.</summary>
+	public void Submit()
+	{
+		UIInput.current = this;
+		EventDelegate.Execute(this.onSubmit);
+		UIInput.current = null;
 	}
 
 	public string text

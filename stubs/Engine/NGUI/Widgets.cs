@@ -171,3 +171,55 @@ public class UISlider : UIProgressBar
 		set { this.value = value; }
 	}
 }
+
+/// <summary>A list of text lines (the chat); the newest last, at most paragraphHistory kept.</summary>
+public class UITextList : MonoBehaviour
+{
+	public int paragraphHistory = 50;
+
+	public List<string> lines = new List<string>();
+
+	public void Add(string _text)
+	{
+		this.lines.Add(_text);
+		if (this.lines.Count > this.paragraphHistory)
+		{
+			this.lines.RemoveAt(0);
+		}
+	}
+}
+
+public class UIButton : MonoBehaviour
+{
+	public bool isEnabled = true;
+}
+
+/// <summary>A drop-down list; setting its value (selection) runs onChange with current set to it.</summary>
+public class UIPopupList : MonoBehaviour
+{
+	public static UIPopupList current;
+
+	public List<string> items = new List<string>();
+
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	private string mSelection;
+
+	public string value
+	{
+		get { return this.mSelection; }
+		set
+		{
+			this.mSelection = value;
+			UIPopupList.current = this;
+			EventDelegate.Execute(this.onChange);
+			UIPopupList.current = null;
+		}
+	}
+
+	public string selection
+	{
+		get { return this.value; }
+		set { this.value = value; }
+	}
+}

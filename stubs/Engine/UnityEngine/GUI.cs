@@ -25,7 +25,34 @@ namespace UnityEngine
 		S,
 		D,
 		C,
-		Space
+		Space,
+		T,
+		P,
+		Q
+	}
+
+	/// <summary>How a label is drawn: its font, size, style and colour.</summary>
+	public class GUIStyle
+	{
+		public Font font;
+
+		public int fontSize;
+
+		public FontStyle fontStyle;
+
+		public bool wordWrap;
+
+		public GUIStyleState normal = new GUIStyleState();
+	}
+
+	public class GUIStyleState
+	{
+		public Color textColor;
+	}
+
+	public class GUISkin
+	{
+		public GUIStyle textArea = new GUIStyle();
 	}
 
 	public class GUIContent
@@ -56,6 +83,16 @@ namespace UnityEngine
 		private static readonly HashSet<string> pressed = new HashSet<string>();
 
 		public static Color color = Color.white;
+
+		public static GUISkin skin = new GUISkin();
+
+		/// <summary>The labels drawn since the host last cleared the list: what the windows show.</summary>
+		public static readonly List<string> labels = new List<string>();
+
+		public static void Label(Rect _rect, string _text, GUIStyle _style)
+		{
+			GUI.labels.Add(_text);
+		}
 
 		public static bool enabled = true;
 
@@ -153,6 +190,24 @@ namespace UnityEngine
 			return GUI.TakePress(_text) ? !_value : _value;
 		}
 
+		private static readonly Queue<string> textFieldValues = new Queue<string>();
+
+		/// <summary>The host types into the next text field drawn.</summary>
+		public static void SetTextField(string _text)
+		{
+			GUILayout.textFieldValues.Enqueue(_text);
+		}
+
+		public static string TextField(string _text, params GUILayoutOption[] _options)
+		{
+			return GUILayout.textFieldValues.Count > 0 ? GUILayout.textFieldValues.Dequeue() : _text;
+		}
+
+		public static GUILayoutOption ExpandHeight(bool _expand)
+		{
+			return new GUILayoutOption();
+		}
+
 		public static float HorizontalSlider(float _value, float _min, float _max, params GUILayoutOption[] _options)
 		{
 			return GUILayout.sliderValues.Count > 0 ? System.Math.Max(_min, System.Math.Min(_max, GUILayout.sliderValues.Dequeue())) : _value;
@@ -179,6 +234,7 @@ namespace UnityEngine
 
 		public static void Label(string _text, params GUILayoutOption[] _options)
 		{
+			GUI.labels.Add(_text);
 		}
 
 		public static void Space(float _pixels)

@@ -383,6 +383,11 @@ namespace UnityEngine
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 
+		public static float Round(float _f)
+		{
+			return (float)Math.Round(_f);
+		}
+
 		public static float Sin(float _f)
 		{
 			return (float)Math.Sin(_f);

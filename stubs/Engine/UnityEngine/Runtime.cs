@@ -28,11 +28,64 @@ namespace UnityEngine
 		public static int frameCount;
 	}
 
+	public struct Resolution
+	{
+		public int width;
+
+		public int height;
+
+		public int refreshRate;
+	}
+
+	/// <summary>The screen: its size, the resolutions it offers and whether it is full screen; SetResolution changes them.</summary>
 	public static class Screen
 	{
 		public static int width = 1280;
 
 		public static int height = 720;
+
+		public static bool fullScreen;
+
+		public static Resolution[] resolutions = new Resolution[]
+		{
+			new Resolution { width = 800, height = 600, refreshRate = 60 },
+			new Resolution { width = 1280, height = 720, refreshRate = 60 },
+			new Resolution { width = 1920, height = 1080, refreshRate = 60 }
+		};
+
+		public static Resolution currentResolution
+		{
+			get { return new Resolution { width = Screen.width, height = Screen.height, refreshRate = 60 }; }
+		}
+
+		public static void SetResolution(int _width, int _height, bool _fullScreen)
+		{
+			Screen.width = _width;
+			Screen.height = _height;
+			Screen.fullScreen = _fullScreen;
+		}
+	}
+
+	/// <summary>The volume of all sound; sound itself is not played.</summary>
+	public static class AudioListener
+	{
+		public static float volume = 1f;
+	}
+
+	public enum FilterMode
+	{
+		Point,
+		Bilinear
+	}
+
+	public enum FontStyle
+	{
+		Normal,
+		Bold
+	}
+
+	public class Font : Object
+	{
 	}
 
 	public static class Application
@@ -148,6 +201,8 @@ namespace UnityEngine
 
 	public class Texture2D : Object
 	{
+		public FilterMode filterMode;
+
 		public int width;
 
 		public int height;
@@ -226,6 +281,21 @@ namespace UnityEngine
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Every image file in the folder.</summary>
+		public static Object[] LoadAll(string _path, Type _type)
+		{
+			string dir = Path.Combine(Resources.Root, _path);
+			List<Object> assets = new List<Object>();
+			if (Directory.Exists(dir))
+			{
+				foreach (string file in Directory.GetFiles(dir, "*.png"))
+				{
+					assets.Add(Resources.Load(Path.Combine(_path, Path.GetFileNameWithoutExtension(file))));
+				}
+			}
+			return assets.ToArray();
 		}
 
 		public static void UnloadAsset(Object _asset)
