@@ -37,6 +37,9 @@ public class GameManager : MonoBehaviour
 
 	private GUIInGame guiInGame;
 
+	/// <summary>The frame rate, counted over half seconds.</summary>
+	public FPS fps = new FPS(0.5f);
+
 	/// <summary>The local player has yet to choose how he comes into the world (the respawn window).</summary>
 	private bool localPlayerMustSpawn;
 
@@ -87,6 +90,7 @@ public class GameManager : MonoBehaviour
 		this.windowManager.Add(new GUIWindowCrafting(this));
 		this.windowManager.Add(new cl00c7(this));
 		this.windowManager.Add(new cl00c3(EnumNGUIWindow.Bag));
+		this.windowManager.Add(new cl00c3(EnumNGUIWindow.TitleMenu));
 		this.windowManager.Add(new GUIWindowCreativeMenu(this));
 		this.windowManager.Add(new GUIWindowLoot(this));
 		this.windowManager.Add(new GUIWindowCampfire(this));
@@ -213,6 +217,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		GameTimer.Instance.ticks++;
+		this.fps.Update();
 		this.World.Tick();
 		if (!GameManager.IsDedicatedServer && this.worldEnvironment == null && GameObject.Find("WorldEnvironment") != null)
 		{

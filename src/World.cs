@@ -194,7 +194,7 @@ public class World : WorldBase, IBlockAccess
 			return;
 		}
 		BlockValue old = chunk.GetBlock(World.toBlockXZ(_pos.x), _pos.y, World.toBlockXZ(_pos.z));
-		if (old.rawData == _blockValue.rawData)
+		if (old.Equals(_blockValue))
 		{
 			return;
 		}

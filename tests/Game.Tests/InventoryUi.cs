@@ -67,6 +67,8 @@ public class InventoryUi
 
 	public GameObject editMove;
 
+	public NGuiWindowChat chat;
+
 	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
 	public static InventoryUi Build()
 	{
@@ -205,6 +207,24 @@ public class InventoryUi
 		ui.editMove = InventoryUi.Child(editor, "chkMove");
 		ui.editMove.AddComponent<UICheckbox>();
 		ui.editMove.AddComponent<NGuiEditEntityMove>();
+
+		GameObject chat = InventoryUi.Child(root, "Chat");
+		ui.chat = chat.AddComponent<NGuiWindowChat>();
+		ui.chat.chatOutput = InventoryUi.Child(chat, "Output").AddComponent<UITextList>();
+		ui.chat.chatOutputLabel = ui.chat.chatOutput.gameObject.AddComponent<UILabel>();
+		ui.chat.chatInput = InventoryUi.Child(chat, "Input").AddComponent<UIInput>();
+		ui.chat.chatInput.label = InventoryUi.Child(ui.chat.chatInput.gameObject, "Label").AddComponent<UILabel>();
+		EventDelegate.Add(ui.chat.chatInput.onSubmit, ui.chat.OnChatInput);
+		ui.chat.chatOutputBG = InventoryUi.Child(chat, "Background").transform;
+		ui.chat.chatChannel = InventoryUi.Child(chat, "Channel").transform;
+		ui.chat.chatOutputScrollbar = InventoryUi.Child(chat, "Scrollbar").transform;
+		ui.chat.chatOutputScrollbar.gameObject.AddComponent<UIScrollBar>();
+		GameObject respawn = InventoryUi.Child(root, "Respawn");
+		InventoryUi.Labels(respawn, "lblTitle", "lblInfo");
+		InventoryUi.Button(respawn, "btnSpawnNearBedroll").gameObject.AddComponent<UIButton>();
+		InventoryUi.Button(respawn, "btnSpawnOnBedroll").gameObject.AddComponent<UIButton>();
+		InventoryUi.Child(root, "RadialMenu");
+		InventoryUi.Child(root, "TitleMenu");
 
 		root.SetActive(true);
 		Scene.Frames(1);

@@ -49,6 +49,7 @@ namespace UnityEngine
 		public static Resolution[] resolutions = new Resolution[]
 		{
 			new Resolution { width = 800, height = 600, refreshRate = 60 },
+			new Resolution { width = 900, height = 600, refreshRate = 60 },
 			new Resolution { width = 1280, height = 720, refreshRate = 60 },
 			new Resolution { width = 1920, height = 1080, refreshRate = 60 }
 		};

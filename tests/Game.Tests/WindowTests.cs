@@ -1,0 +1,199 @@
+using UnityEngine;
+using Xunit;
+
+public class WindowTests
+{
+	private static bool ngui(EnumNGUIWindow _window)
+	{
+		return NGUIWindowManager.Instance.GetWindow(_window).gameObject.activeSelf;
+	}
+
+	[Fact]
+	public void AChatLineReachesEveryPlayerAndTheChatListWhileEscapeAndAnEmptyLineSendNothing()
+	{
+		GameManager gm = Scene.Start(false);
+		Peer bob = new Peer("Bob", "222222");
+		InventoryUi ui = InventoryUi.Build();
+		gm.windowManager.Close(EnumNGUIWindow.Respawn.ToString());
+		InventoryUi.Key(KeyCode.T);
+		Assert.True(gm.windowManager.IsWindowOpen(GUIWindowChat.ID));
+		Assert.True(ui.chat.chatInput.gameObject.activeSelf);
+		ui.chat.chatInput.text = "hello all";
+		ui.chat.chatInput.Submit();
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowChat.ID));
+		Assert.Equal(new[] { "Player:hello all" }, bob.chatLines);
+		Assert.Equal(new[] { "[ffffff]Player: [-] [ffffff]hello all[-]" }, ui.chat.chatOutput.lines);
+		InventoryUi.Key(KeyCode.T);
+		ui.chat.chatInput.text = string.Empty;
+		ui.chat.chatInput.Submit();
+		Assert.Single(bob.chatLines);
+		InventoryUi.Key(KeyCode.T);
+		Event.current.isKey = true;
+		Event.current.keyCode = KeyCode.Escape;
+		try
+		{
+			Scene.Frames(1);
+		}
+		finally
+		{
+			Event.current.isKey = false;
+		}
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowChat.ID));
+		Scene.Frames(200);
+		Assert.True(ui.chat.chatOutputLabel.color.a < 0.5f);
+	}
+
+	[Fact]
+	public void TheOptionsAreSavedOnOkAndReadBackAtTheNextOpening()
+	{
+		GameManager gm = Scene.Start(false);
+		InventoryUi.Build();
+		gm.windowManager.Open(cl00cc.fd0005, true);
+		GUILayout.SetSlider(10f);
+		GUI.Press(" Invert mouse");
+		GUI.Press("1920 x 1080");
+		Scene.Frames(1);
+		GUI.Press("Ok");
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(cl00cc.fd0005));
+		Assert.True(WindowTests.ngui(EnumNGUIWindow.TitleMenu));
+		Assert.Equal(10, GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance));
+		Assert.Equal(1, PlayerPrefs.GetInt("controls.invertmouse"));
+		Assert.Equal(1920, PlayerPrefs.GetInt("Screenmanager Resolution Width"));
+		Assert.Equal(1920, Screen.width);
+		gm.windowManager.Open(cl00cc.fd0005, true);
+		GUI.labels.Clear();
+		Scene.Frames(1);
+		Assert.Contains("Chunks view distance: (10)", GUI.labels);
+		Screen.SetResolution(1280, 720, false);
+	}
+
+	[Fact]
+	public void TheScoreboardListsThePlayersKillsDeathsAndScoreAndTheTeams()
+	{
+		GameManager gm = Scene.Start(false);
+		EntityPlayer player = gm.World.GetLocalPlayer();
+		EntityZombie zombie = (EntityZombie)EntityFactory.CreateEntity(EntityClass.FromString("zombie"), new Vector3(3f, 11f, 3f));
+		gm.World.SpawnEntityInWorld(zombie, false);
+		zombie.DamageEntity(new DamageSource(EnumDamageSourceType.Undef) { attackerEntityId = player.entityId }, 500, false);
+		player.DamageEntity(new DamageSource(EnumDamageSourceType.Undef), 500, false);
+		InventoryUi.Key(KeyCode.P);
+		GUI.labels.Clear();
+		Scene.Frames(1);
+		Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { player.KilledZombies, player.KilledPlayers, player.Score, player.Died });
+		int row = GUI.labels.IndexOf("Player", 5);
+		Assert.Equal(new[] { "Player", "1", "0", "1", "1" }, GUI.labels.GetRange(row, 5).ToArray());
+		Assert.Contains("No team", GUI.labels);
+	}
+
+	[Fact]
+	public void TheRespawnWindowWaitsThenJoinsOnEnterOrOffersTheBedrollAndGameOverClosesIt()
+	{
+		GameManager gm = Scene.Start(false);
+		InventoryUi.Build();
+		Assert.True(gm.windowManager.IsWindowOpen(EnumNGUIWindow.Respawn.ToString()));
+		Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Respawn);
+		Assert.Equal("Building the environment...", window.Find("lblInfo").GetComponent<UILabel>().text);
+		Scene.Frames(25);
+		Assert.Equal("Press <ENTER> to join the world!", window.Find("lblInfo").GetComponent<UILabel>().text);
+		InventoryUi.Key(KeyCode.Return);
+		Assert.False(gm.windowManager.IsWindowOpen(EnumNGUIWindow.Respawn.ToString()));
+
+		cl00cf respawn = (cl00cf)gm.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
+		gm.World.GetLocalPlayer().SpawnPoints.Add(new Vector3i(2, 11, 2));
+		respawn.md0001(true);
+		gm.windowManager.Open(respawn, true);
+		Scene.Frames(25);
+		Assert.True(window.Find("btnSpawnOnBedroll").gameObject.activeSelf);
+		InventoryUi.Click(window.Find("btnSpawnNearBedroll"));
+		Assert.False(respawn.IsSpawnOnBedroll);
+		Assert.False(gm.windowManager.IsWindowOpen(respawn.ID));
+		gm.windowManager.Open(respawn, true);
+		GameStats.Set(EnumGameStats.GameState, 2);
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(respawn.ID));
+	}
+
+	[Fact]
+	public void TheDecalEditorPutsADecalOnTheBlocksFaceAndTheSignEditorOpensForItsTileEntity()
+	{
+		GameManager gm = Scene.Start(false);
+		Vector3i pos = new Vector3i(4, 10, 4);
+		cl00c1 decals = (cl00c1)gm.windowManager.GetWindow(cl00c1.fd0004);
+		decals.md0003(pos, BlockFace.North);
+		gm.windowManager.Open(decals, true);
+		GUI.Press(" Decal on");
+		GUILayout.SetTextField("7");
+		Scene.Frames(1);
+		GUILayout.SetTextField(string.Empty);
+		GUI.Press("Ok");
+		Scene.Frames(1);
+		BlockValue block = gm.World.GetBlock(pos);
+		Assert.True(block.prop0044);
+		Assert.Equal(7, block.prop0042);
+		Assert.Equal(BlockFace.North, block.prop0045);
+		Assert.False(gm.windowManager.IsWindowOpen(cl00c1.fd0004));
+		gm.World.SetBlockRPC(new Vector3i(5, 11, 5), Block.GetBlockValue("storageChest"));
+		cl00c5 sign = (cl00c5)gm.windowManager.GetWindow(cl00c5.fd0004);
+		sign.md0003(gm.World.GetTileEntity(new Vector3i(5, 11, 5)));
+		gm.windowManager.Open(sign, true);
+		GUI.Press("Ok");
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(cl00c5.fd0004));
+	}
+
+	[Fact]
+	public void TheRadialMenuLicenceAndInfoOpenAndClose()
+	{
+		GameManager gm = Scene.Start(false);
+		InventoryUi.Build();
+		InventoryUi.Key(KeyCode.Q);
+		Assert.True(WindowTests.ngui(EnumNGUIWindow.RadialMenu));
+		InventoryUi.Key(KeyCode.Q);
+		Assert.False(WindowTests.ngui(EnumNGUIWindow.RadialMenu));
+		gm.windowManager.Open(GUIWindowLicense.ID, true);
+		GUI.labels.Clear();
+		Scene.Frames(1);
+		Assert.Contains("The licence text is not part of this repository.\n", GUI.labels);
+		GUI.Press("Ok");
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowLicense.ID));
+		Assert.True(WindowTests.ngui(EnumNGUIWindow.TitleMenu));
+		gm.windowManager.Open(GUIWindowInfo.ID, true);
+		GUI.Press("Done");
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowInfo.ID));
+	}
+
+	[Fact]
+	public void AGamePrefFieldLanguageListFadeAndFrameRateDoTheirPart()
+	{
+		GameManager gm = Scene.Start(false);
+		GameObject field = new GameObject("GameName");
+		UIInput input = field.AddComponent<UIInput>();
+		field.AddComponent<NGuiEdtGamePref>().gamePrefEnumStr = "GameName";
+		GameObject password = new GameObject("Password");
+		UIInput passwordInput = password.AddComponent<UIInput>();
+		password.AddComponent<NGuiEdtGamePref>().gamePrefEnumStr = "PlayerPassword";
+		GameObject languages = new GameObject("Languages");
+		UIPopupList list = languages.AddComponent<UIPopupList>();
+		languages.AddComponent<NGuiLanguageSelection>();
+		GameObject faded = new GameObject("Widget");
+		faded.SetActive(false);
+		UIWidget widget = faded.AddComponent<UIWidget>();
+		faded.AddComponent<NGuiFade>().Widget = widget;
+		faded.SetActive(true);
+		Scene.Frames(1);
+		input.text = "Other World";
+		passwordInput.text = "secret";
+		Assert.Equal("Other World", GamePrefs.GetString(EnumGamePrefs.GameName));
+		Assert.NotEqual("secret", GamePrefs.GetString(EnumGamePrefs.PlayerPassword));
+		Assert.Equal(new[] { "English" }, list.items);
+		list.value = "German";
+		Assert.Equal("German", Localization.language);
+		Localization.language = "English";
+		Scene.Frames(120);
+		Assert.False(widget.gameObject.activeSelf);
+		Assert.Equal(20f, gm.fps.Counter, 1);
+	}
+}
