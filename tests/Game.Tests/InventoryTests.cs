@@ -199,8 +199,9 @@ public class InventoryTests
 	[Fact]
 	public void HoveringAStackShowsItsTooltipWhileTheInventoryIsOpen()
 	{
-		Scene.Start(false);
+		GameManager gm = Scene.Start(false);
 		InventoryUi ui = InventoryUi.Build();
+		gm.windowManager.Close(EnumNGUIWindow.Respawn.ToString());
 		InventoryUi.Key(KeyCode.Tab);
 		ui.bag.SetContent(new ItemStack[] { InventoryUi.Stack("leatherHelmet", 1) });
 		GameObject item = NGuiDragAndDropContainer.GetDragAndDropItem(InventoryUi.Slot(ui.bag, 0).transform).gameObject;
