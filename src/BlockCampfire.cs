@@ -1,39 +1,14 @@
 /// <summary>
-/// The block of a campfire: its tile entity keeps the fuel, the food and the utensil; activating it asks the server to
-/// open it for the player.
+/// The block of a campfire: its tile entity keeps the fuel, the food and the utensil.
 /// </summary>
-public class BlockCampfire : Block
+public class BlockCampfire : BlockWorkstation
 {
-	private BlockActivationCommand[] activationCommands = new BlockActivationCommand[]
+	public BlockCampfire() : base("Cook", "campfire")
 	{
-		new BlockActivationCommand("Cook", "campfire", true)
-	};
-
-	public override void OnBlockAdded(WorldBase _world, Chunk _chunk, int _x, int _y, int _z, BlockValue _blockValue)
-	{
-		base.OnBlockAdded(_world, _chunk, _x, _y, _z, _blockValue);
-		if (_world.GetTileEntity(new Vector3i(_x, _y, _z)) != null)
-		{
-			return;
-		}
-		TileEntityCampfire te = new TileEntityCampfire(_chunk);
-		te.localChunkPos = new Vector3i(World.toBlockXZ(_x), _y, World.toBlockXZ(_z));
-		_chunk.AddTileEntity(te);
 	}
 
-	public override BlockActivationCommand[] GetBlockActivationCommands(WorldBase _world, BlockValue _blockValue, Vector3i _blockPos, EntityAlive _entityFocusing)
+	protected override TileEntity createTileEntity(Chunk _chunk)
 	{
-		return this.activationCommands;
-	}
-
-	public override bool OnBlockActivated(WorldBase _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, EntityAlive _player)
-	{
-		TileEntity te = _world.GetTileEntity(_blockPos);
-		if (te == null)
-		{
-			return false;
-		}
-		_world.GetGameManager().TELockServer(_blockPos.x, _blockPos.y, _blockPos.z, te.entityId, _player.entityId);
-		return true;
+		return new TileEntityCampfire(_chunk);
 	}
 }

@@ -1,75 +1,24 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The tile entity of a campfire: fuel, the cooking input, the utensil, the output and the recipe
-/// being cooked. Each second of cooking burns a second of fuel (a new fuel item when the burning one
-/// is spent) and takes a second off the recipe's time; a finished item moves from input to output.
+/// being cooked. Each second of cooking burns a second of fuel and takes a second off the recipe's
+/// time; a finished item moves from input to output.
 /// </summary>
-public class TileEntityCampfire : TileEntity
+public class TileEntityCampfire : TileEntityFueled
 {
-	/// <summary>World ticks in a second.</summary>
-	private const int cTicksPerSecond = 20;
-
-	public List<ITileEntityChangedListener> listeners = new List<ITileEntityChangedListener>();
-
 	public bool isCooking;
 
 	public bool isOpeningUI;
 
 	public bool isClosingUI;
 
-	private ItemStack[] fuel = TileEntityCampfire.emptyStacks(3);
-
-	private ItemStack[] input = TileEntityCampfire.emptyStacks(4);
-
 	private ItemStack utensil = ItemStack.Empty;
-
-	private ItemStack output = ItemStack.Empty;
 
 	private Recipe currentRecipe;
 
 	private float cookingTimeLeft;
 
-	private int fuelLeft;
-
-	private ItemValue burningItemValue = ItemValue.None;
-
-	private ulong lastTickTime;
-
-	public TileEntityCampfire(Chunk _chunk) : base(_chunk)
+	public TileEntityCampfire(Chunk _chunk) : base(_chunk, 4)
 	{
-	}
-
-	public static ItemStack[] emptyStacks(int _count)
-	{
-		ItemStack[] stacks = new ItemStack[_count];
-		for (int i = 0; i < _count; i++)
-		{
-			stacks[i] = ItemStack.Empty.Clone();
-		}
-		return stacks;
-	}
-
-	public ItemStack[] GetFuel()
-	{
-		return this.fuel;
-	}
-
-	public void SetFuel(ItemStack[] _fuel)
-	{
-		this.fuel = ItemStack.Clone(_fuel);
-		this.setModified(0);
-	}
-
-	public ItemStack[] GetInput()
-	{
-		return this.input;
-	}
-
-	public void SetInput(ItemStack[] _input)
-	{
-		this.input = ItemStack.Clone(_input);
-		this.setModified(0);
 	}
 
 	public bool IsInputEmpty()
@@ -85,17 +34,6 @@ public class TileEntityCampfire : TileEntity
 	public void SetUtensil(ItemStack _utensil)
 	{
 		this.utensil = _utensil;
-		this.setModified(0);
-	}
-
-	public ItemStack GetOutput()
-	{
-		return this.output;
-	}
-
-	public void SetOutput(ItemStack _output)
-	{
-		this.output = _output;
 		this.setModified(0);
 	}
 
@@ -120,31 +58,6 @@ public class TileEntityCampfire : TileEntity
 		return this.cookingTimeLeft;
 	}
 
-	/// <summary>Seconds left of the fuel item that burns; the same for every player.</summary>
-	public int GetFuelLeft(ulong _playerId)
-	{
-		return this.fuelLeft;
-	}
-
-	/// <summary>Seconds of fuel in the fuel slots.</summary>
-	public int GetFuelInStorage()
-	{
-		int seconds = 0;
-		foreach (ItemStack stack in this.fuel)
-		{
-			if (!stack.IsEmpty())
-			{
-				seconds += ItemClass.GetFuelValue(stack.itemValue) * stack.count;
-			}
-		}
-		return seconds;
-	}
-
-	public ItemValue GetBurningItemValue()
-	{
-		return this.burningItemValue;
-	}
-
 	public bool CanOperate(ulong _playerId)
 	{
 		return this.GetFuelLeft(_playerId) + this.GetFuelInStorage() > 0;
@@ -157,58 +70,26 @@ public class TileEntityCampfire : TileEntity
 		this.setModified(0);
 	}
 
-	/// <summary>Works off the whole seconds of world time since the last tick, whoever calls it.</summary>
-	public override void UpdateTick(World _world)
+	/// <summary>A second of cooking burns a second of fuel; without fuel the cooking stops.</summary>
+	protected override void workSecond(ref int _flags)
 	{
-		if (this.lastTickTime == 0)
+		if (!this.isCooking || this.currentRecipe == null)
 		{
-			this.lastTickTime = _world.gameTime;
+			return;
 		}
-		int flags = 0;
-		for (; _world.gameTime - this.lastTickTime >= TileEntityCampfire.cTicksPerSecond; this.lastTickTime += TileEntityCampfire.cTicksPerSecond)
+		if (!this.burnSecond(ref _flags))
 		{
-			if (!this.isCooking || this.currentRecipe == null)
-			{
-				continue;
-			}
-			if (this.fuelLeft == 0)
-			{
-				int slot = System.Array.FindIndex(this.fuel, (ItemStack s) => !s.IsEmpty());
-				if (slot < 0)
-				{
-					this.isCooking = false;
-					continue;
-				}
-				this.burningItemValue = this.fuel[slot].itemValue;
-				this.fuelLeft = ItemClass.GetFuelValue(this.burningItemValue);
-				if (--this.fuel[slot].count == 0)
-				{
-					this.fuel[slot] = ItemStack.Empty.Clone();
-				}
-				flags |= 1;
-			}
-			this.fuelLeft--;
-			this.cookingTimeLeft -= 1f;
-			if (this.cookingTimeLeft <= 0f)
-			{
-				this.currentRecipe.RemoveRecipeFromItemStack(this.input, 1);
-				this.output = new ItemStack(this.currentRecipe.itemValue, (this.output.IsEmpty() ? 0 : this.output.count) + this.currentRecipe.count);
-				this.cookingTimeLeft = this.currentRecipe.craftingTime;
-				this.isCooking = this.currentRecipe.CanCraft(this.input) > 0;
-				flags |= 4;
-			}
+			this.isCooking = false;
+			return;
 		}
-		if (flags != 0)
+		this.cookingTimeLeft -= 1f;
+		if (this.cookingTimeLeft <= 0f)
 		{
-			this.setModified(flags);
-		}
-	}
-
-	private void setModified(int _flags)
-	{
-		foreach (ITileEntityChangedListener listener in this.listeners.ToArray())
-		{
-			listener.OnTileEntityChanged(this, _flags);
+			this.currentRecipe.RemoveRecipeFromItemStack(this.input, 1);
+			this.output = new ItemStack(this.currentRecipe.itemValue, (this.output.IsEmpty() ? 0 : this.output.count) + this.currentRecipe.count);
+			this.cookingTimeLeft = this.currentRecipe.craftingTime;
+			this.isCooking = this.currentRecipe.CanCraft(this.input) > 0;
+			_flags |= 4;
 		}
 	}
 }
