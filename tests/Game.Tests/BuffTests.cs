@@ -77,6 +77,10 @@ public class BuffTests
 	public void FoodWithABuffThatDoesNotExistIsEatenWithoutIt()
 	{
 		GameManager gm = Scene.Start(false);
+		string items = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(items, "<items><item id=\"4200\" name=\"oddSoup\"><eat food=\"5\" buffs=\"noSuchBuff\" /></item></items>");
+		ItemClasses.LoadItems(items);
+		System.IO.File.Delete(items);
 		EntityPlayer player = gm.World.GetLocalPlayer();
 		player.inventory.SetItem(0, ItemClass.GetItem("oddSoup"), 1);
 		player.Stomach.LifeLevel = 10;
