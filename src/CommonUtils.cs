@@ -20,7 +20,7 @@ public class CommonUtils
 	/// <summary>The block that a world coordinate lies in.</summary>
 	public static int toBlockXZ(float _v)
 	{
-		return (int)System.Math.Floor(_v);
+		return CommonUtils.Fastfloor(_v);
 	}
 
 	public static int Fastfloor(double _v)

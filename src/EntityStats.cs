@@ -26,9 +26,12 @@ public class EntityStats
 	/// <summary>The buff categories that do the entity no harm.</summary>
 	public EnumBuffCategoryFlags Immunity;
 
-	private Stat[] stats
+	/// <summary>The four stats, in the order of EntityStatMessage.StatKind.</summary>
+	private readonly Stat[] stats;
+
+	public EntityStats()
 	{
-		get { return new Stat[] { this.Health, this.Stamina, this.Sickness, this.Gassiness }; }
+		this.stats = new Stat[] { this.Health, this.Stamina, this.Sickness, this.Gassiness };
 	}
 
 	public void AddImmunity(EnumBuffCategoryFlags _categories)

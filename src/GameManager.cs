@@ -219,9 +219,9 @@ public class GameManager : MonoBehaviour
 		GameTimer.Instance.ticks++;
 		this.fps.Update();
 		this.World.Tick();
-		if (!GameManager.IsDedicatedServer && this.worldEnvironment == null && GameObject.Find("WorldEnvironment") != null)
+		GameObject environment = (GameManager.IsDedicatedServer || this.worldEnvironment != null) ? null : GameObject.Find("WorldEnvironment");
+		if (environment != null)
 		{
-			GameObject environment = GameObject.Find("WorldEnvironment");
 			this.worldEnvironment = environment.GetComponent<WorldEnvironment>() ?? environment.AddComponent<WorldEnvironment>();
 			this.worldEnvironment.Init(new WorldCreationData(), this.World, this.biomeProvider);
 		}

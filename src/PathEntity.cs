@@ -26,9 +26,4 @@ public class PathEntity
 	{
 		this.currentIndex++;
 	}
-
-	public PathPoint getFinalPathPoint()
-	{
-		return this.points[this.points.Length - 1];
-	}
 }
