@@ -1,5 +1,6 @@
 /// <summary>
-/// A number of one item, as a value: a copy is a new stack, and two stacks are equal when their item and count are.
+/// A number of one item, as a value: a copy is a new stack, two stacks are equal when their item and
+/// count are, and a new array of them holds empty stacks.
 /// </summary>
 public struct ItemStack
 {

@@ -39,10 +39,6 @@ public class NGuiInvGrid : MonoBehaviour
 	protected virtual void Awake()
 	{
 		this.items = new ItemStack[this.col * this.row * this.numPages];
-		for (int i = 0; i < this.items.Length; i++)
-		{
-			this.items[i] = ItemStack.Empty.Clone();
-		}
 		this.createSlots();
 	}
 
@@ -163,10 +159,7 @@ public class NGuiInvGrid : MonoBehaviour
 	/// <summary>Empties every slot and shows it.</summary>
 	public void ClearItemStack()
 	{
-		for (int i = 0; i < this.items.Length; i++)
-		{
-			this.items[i] = ItemStack.Empty.Clone();
-		}
+		System.Array.Clear(this.items, 0, this.items.Length);
 		this.UpdateContent();
 	}
 

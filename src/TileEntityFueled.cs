@@ -14,7 +14,7 @@ public abstract class TileEntityFueled : TileEntity
 
 	public List<ITileEntityChangedListener> listeners = new List<ITileEntityChangedListener>();
 
-	protected ItemStack[] fuel = TileEntityFueled.emptyStacks(3);
+	protected ItemStack[] fuel = new ItemStack[3];
 
 	protected ItemStack[] input;
 
@@ -28,17 +28,7 @@ public abstract class TileEntityFueled : TileEntity
 
 	public TileEntityFueled(Chunk _chunk, int _inputSlots) : base(_chunk)
 	{
-		this.input = TileEntityFueled.emptyStacks(_inputSlots);
-	}
-
-	public static ItemStack[] emptyStacks(int _count)
-	{
-		ItemStack[] stacks = new ItemStack[_count];
-		for (int i = 0; i < _count; i++)
-		{
-			stacks[i] = ItemStack.Empty.Clone();
-		}
-		return stacks;
+		this.input = new ItemStack[_inputSlots];
 	}
 
 	public ItemStack[] GetFuel()

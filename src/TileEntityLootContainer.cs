@@ -29,10 +29,6 @@ public class TileEntityLootContainer : TileEntity
 	{
 		this.containerSize = _size;
 		this.items = new ItemStack[_size.x * _size.y];
-		for (int i = 0; i < this.items.Length; i++)
-		{
-			this.items[i] = ItemStack.Empty.Clone();
-		}
 	}
 
 	public Vector2i GetContainerSize()
