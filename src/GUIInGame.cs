@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The local player's input in the game: each frame it reads the keys of CustomInputs, opens and
 /// closes the inventory, the creative menu, the scoreboard and the radial menu, opens the chat, uses
-/// the held item and activates the block that the player looks at.
+/// the held item or places the held block and activates the block that the player looks at.
 /// </summary>
 public class GUIInGame
 {
@@ -45,6 +45,10 @@ public class GUIInGame
 			this.toggleWindow(cl00ce.fd0004);
 		}
 		EntityPlayer player = this.gameManager.World.GetLocalPlayer();
+		if (inputs.isInputDown[12] && player.inventory.holdingItem != null && player.inventory.holdingItem.IsBlock())
+		{
+			this.placeHeldBlock(player);
+		}
 		if (inputs.isInputDown[12] && player.inventory.holdingItem != null && player.inventory.holdingItem.UseAction != null)
 		{
 			player.inventory.holdingItem.UseAction.ExecuteAction(player);
@@ -73,14 +77,25 @@ public class GUIInGame
 		this.gameManager.World.GetLocalPlayer().OnHUD(this);
 	}
 
-	/// <summary>Runs the first enabled activation command of the block in the player's line of sight.</summary>
-	private void activateBlockLookedAt(EntityPlayer _player)
+	/// <summary>Where the player looks: along its yaw and pitch.</summary>
+	private static Vector3 lookDirection(EntityPlayer _player)
 	{
 		float pitch = _player.rotation.x * Mathf.Deg2Rad;
 		float yaw = _player.rotation.y * Mathf.Deg2Rad;
-		Vector3 look = new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
+		return new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
+	}
+
+	/// <summary>Whether a block is in the player's line of sight, within reach; Voxel.voxelRayHitInfo tells which and where.</summary>
+	public static bool IsLookingAtBlock(World _world, EntityPlayer _player)
+	{
+		return Voxel.Raycast(_world, new Ray(_player.getHeadPosition(), GUIInGame.lookDirection(_player)), GUIInGame.cActivationDistance, 255, 0f);
+	}
+
+	/// <summary>Runs the first enabled activation command of the block in the player's line of sight.</summary>
+	private void activateBlockLookedAt(EntityPlayer _player)
+	{
 		World world = this.gameManager.World;
-		if (!Voxel.Raycast(world, new Ray(_player.getHeadPosition(), look), GUIInGame.cActivationDistance, 255, 0f))
+		if (!GUIInGame.IsLookingAtBlock(world, _player))
 		{
 			return;
 		}
@@ -95,5 +110,32 @@ public class GUIInGame
 				return;
 			}
 		}
+	}
+
+	/// <summary>
+	/// The held block goes against the face of the block that the player looks at, where it may be
+	/// placed; the value that the block gives on placing is set, the block learns who placed it, and
+	/// one of the held stack is used.
+	/// </summary>
+	private void placeHeldBlock(EntityPlayer _player)
+	{
+		World world = this.gameManager.World;
+		if (!GUIInGame.IsLookingAtBlock(world, _player))
+		{
+			return;
+		}
+		WorldRayHitInfo.HitInfoDetails hit = Voxel.voxelRayHitInfo.hit;
+		Vector3i pos = World.worldToBlockPos(hit.pos - GUIInGame.lookDirection(_player) * 0.01f);
+		int slot = _player.inventory.holdingItemIdx;
+		ItemStack held = _player.inventory.CloneItemStack()[slot];
+		BlockValue blockValue = held.itemValue.ToBlockValue();
+		if (!Block.list[blockValue.type].CanPlaceBlockOnSide(world, pos, hit.blockFace, blockValue))
+		{
+			return;
+		}
+		blockValue = Block.list[blockValue.type].OnBlockPlaced(world, pos, blockValue, _player);
+		world.SetBlockRPC(pos, blockValue);
+		Block.list[blockValue.type].PlaceBlock(world, pos, blockValue, _player);
+		_player.inventory.SetItem(slot, held.itemValue, held.count - 1);
 	}
 }

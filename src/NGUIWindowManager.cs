@@ -15,7 +15,7 @@ public class NGUIWindowManager : MonoBehaviour
 	/// <summary>
 	/// The crafting grid is set up before anything of it wakes: the bag and belt that it finds are
 	/// where picked up blocks go. The entity editor, the respawn window and the chat, which hold on
-	/// to their NGUI objects, are registered with the game's windows.
+	/// to their NGUI objects, and the keypad are registered with the game's windows.
 	/// </summary>
 	protected void Awake()
 	{
@@ -32,6 +32,10 @@ public class NGUIWindowManager : MonoBehaviour
 		if (base.GetComponentsInChildren<NGuiWindowChat>(true).Length > 0)
 		{
 			gameManager.windowManager.Add(new GUIWindowChat(gameManager));
+		}
+		if (this.GetWindow(EnumNGUIWindow.Keypad) != null)
+		{
+			gameManager.windowManager.Add(new cl00c3(EnumNGUIWindow.Keypad));
 		}
 		foreach (NGuiInvGridCrafting crafting in base.GetComponentsInChildren<NGuiInvGridCrafting>(true))
 		{

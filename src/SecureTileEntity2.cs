@@ -64,6 +64,22 @@ public class SecureTileEntity2 : TileEntityLootContainer
 		return this.password.Length > 0;
 	}
 
+	public void SetPassword(string _password)
+	{
+		this.password = _password;
+	}
+
+	/// <summary>The right password lets the user in from now on.</summary>
+	public bool CheckPassword(string _password, string _playerId)
+	{
+		if (!this.HasPassword() || _password != this.password)
+		{
+			return false;
+		}
+		this.allowedUsers.Add(_playerId);
+		return true;
+	}
+
 	/// <summary>The owner and the users who gave the password are let in.</summary>
 	public bool IsUserAllowed(string _playerId)
 	{

@@ -69,6 +69,10 @@ public class InventoryUi
 
 	public NGuiWindowChat chat;
 
+	public NGuiRadialMenu radial;
+
+	public UIInput keypad;
+
 	/// <summary>Builds the UI of a client start and runs its first frame.</summary>
 	public static InventoryUi Build()
 	{
@@ -223,7 +227,12 @@ public class InventoryUi
 		InventoryUi.Labels(respawn, "lblTitle", "lblInfo");
 		InventoryUi.Button(respawn, "btnSpawnNearBedroll").gameObject.AddComponent<UIButton>();
 		InventoryUi.Button(respawn, "btnSpawnOnBedroll").gameObject.AddComponent<UIButton>();
-		InventoryUi.Child(root, "RadialMenu");
+		GameObject radial = InventoryUi.Child(root, "RadialMenu");
+		ui.radial = radial.AddComponent<NGuiRadialMenu>();
+		ui.radial.Buttons = new Transform[] { InventoryUi.Button(radial, "Button0"), InventoryUi.Button(radial, "Button1"), InventoryUi.Button(radial, "Button2"), InventoryUi.Button(radial, "Button3") };
+		GameObject keypad = InventoryUi.Child(root, "Keypad");
+		ui.keypad = InventoryUi.Child(keypad, "Input").AddComponent<UIInput>();
+		EventDelegate.Add(ui.keypad.onSubmit, keypad.AddComponent<NGuiKeypad>().OnCodeInput);
 		InventoryUi.Child(root, "TitleMenu");
 
 		root.SetActive(true);
