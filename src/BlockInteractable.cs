@@ -4,6 +4,17 @@
 /// </summary>
 public class BlockInteractable : Block
 {
+	private BlockActivationCommand[] activationCommands = new BlockActivationCommand[]
+	{
+		new BlockActivationCommand("use", "use", true)
+	};
+
+	/// <summary>The block's one command: using it (index 0 reaches OnBlockActivated).</summary>
+	public override BlockActivationCommand[] GetBlockActivationCommands(WorldBase _world, BlockValue _blockValue, Vector3i _blockPos, EntityAlive _entityFocusing)
+	{
+		return this.activationCommands;
+	}
+
 	public override bool OnBlockActivated(WorldBase _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, EntityAlive _player)
 	{
 		if (!this.CanInteract(_world, _blockPos, _cIdx, _blockValue, _player))

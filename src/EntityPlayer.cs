@@ -362,8 +362,44 @@ public class EntityPlayer : EntityAlive
 		}
 	}
 
+	/// <summary>
+	/// The player comes back alive with full health: on its selected spawn point, or beside it when
+	/// it chose near, where it has one; else where a new player starts, on the top block of the
+	/// world's centre column.
+	/// </summary>
 	public virtual void Respawn(RespawnType _reason)
 	{
+		this.Health = this.GetMaxHealth();
+		int selected = -1;
+		for (int i = 0; i < this.SpawnPoints.Count; i++)
+		{
+			if (this.SpawnPoints.GetKey(i) == this.selectedSpawnPointKey)
+			{
+				selected = i;
+			}
+		}
+		Vector3i pos = new Vector3i(0, Chunk.cSizeY - 1, 0);
+		if (_reason != RespawnType.NewGame && selected >= 0)
+		{
+			pos = this.SpawnPoints[selected];
+			foreach (Vector3i side in new Vector3i[] { new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 0, 1), new Vector3i(0, 0, -1) })
+			{
+				if (_reason == RespawnType.NearBedroll && this.world.GetBlock(pos + side).type == 0)
+				{
+					pos += side;
+					break;
+				}
+			}
+		}
+		else
+		{
+			while (pos.y > 0 && this.world.GetBlock(pos).type == 0)
+			{
+				pos.y--;
+			}
+			pos.y++;
+		}
+		this.position = new Vector3(pos.x + 0.5f, pos.y, pos.z + 0.5f);
 	}
 
 	public virtual void SetControllable(bool _b)

@@ -43,6 +43,9 @@ public class GameManager : MonoBehaviour
 	/// <summary>The local player has yet to choose how he comes into the world (the respawn window).</summary>
 	private bool localPlayerMustSpawn;
 
+	/// <summary>The respawn window is open for the local player, who spawns as it chose when it closes.</summary>
+	private bool localPlayerSpawning;
+
 	/// <summary>World blocks across the terrain noise's unit: its hills are tens of blocks wide.</summary>
 	private const float cTerrainScale = 256f;
 
@@ -199,6 +202,7 @@ public class GameManager : MonoBehaviour
 			EntityPlayer player = new GameObject("Player").AddComponent<EntityPlayer>();
 			player.EntityName = "Player";
 			this.World.AddLocalPlayer(player);
+			player.Respawn(RespawnType.NewGame);
 			this.guiInGame = new GUIInGame(this);
 			this.localPlayerMustSpawn = true;
 		}
@@ -231,11 +235,22 @@ public class GameManager : MonoBehaviour
 		}
 		this.biomeIntensityTracker.SendBiomeIntensityUpdates(this.biomeProvider);
 		cl00cf respawn = (cl00cf)this.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
+		EntityPlayer localPlayer = this.World.GetLocalPlayer();
+		if (localPlayer != null && localPlayer.IsDead() && !this.localPlayerSpawning)
+		{
+			this.localPlayerMustSpawn = true;
+		}
 		if (this.localPlayerMustSpawn && respawn != null)
 		{
 			this.localPlayerMustSpawn = false;
-			respawn.md0001(this.World.GetLocalPlayer().SpawnPoints.Count > 0);
+			this.localPlayerSpawning = true;
+			respawn.md0001(localPlayer.SpawnPoints.Count > 0);
 			this.windowManager.Open(respawn, true);
+		}
+		else if (this.localPlayerSpawning && !this.windowManager.IsWindowOpen(respawn.ID))
+		{
+			this.localPlayerSpawning = false;
+			localPlayer.Respawn(respawn.IsSpawnOnBedroll ? RespawnType.OnBedroll : RespawnType.NearBedroll);
 		}
 		if (this.guiInGame != null)
 		{

@@ -51,12 +51,20 @@ public static class Host
 		return gm;
 	}
 
-	/// <summary>One frame: Start of newly active behaviours, then Update, LateUpdate and OnGUI of all active ones; the coroutines go on after LateUpdate; the keys pressed for this frame are let go at its end.</summary>
+	/// <summary>One frame: Start of newly active behaviours, then Update, LateUpdate and OnGUI of all active ones (one that becomes active meanwhile starts before its first call); the coroutines go on after LateUpdate; the keys pressed for this frame are let go at its end.</summary>
 	public static void Frame()
 	{
 		Time.deltaTime = FrameSeconds;
 		Time.time += FrameSeconds;
 		Time.frameCount++;
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		{
+			MonoBehaviour mb = (MonoBehaviour)o;
+			if (mb && mb.enabled && mb.gameObject.activeInHierarchy && Host.started.Add(mb))
+			{
+				Host.Call(mb, "Start");
+			}
+		}
 		foreach (string message in new[] { "Update", "LateUpdate", "OnGUI" })
 		{
 			if (message == "OnGUI")

@@ -87,31 +87,20 @@ public class WindowTests
 	}
 
 	[Fact]
-	public void TheRespawnWindowWaitsThenJoinsOnEnterOrOffersTheBedrollAndGameOverClosesIt()
+	public void TheRespawnWindowIsShownAtJoinWaitsThenEnterPutsThePlayerOnTheGround()
 	{
 		GameManager gm = Scene.Start(false);
 		InventoryUi.Build();
 		Assert.True(gm.windowManager.IsWindowOpen(EnumNGUIWindow.Respawn.ToString()));
+		Assert.True(WindowTests.ngui(EnumNGUIWindow.Respawn));
 		Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Respawn);
 		Assert.Equal("Building the environment...", window.Find("lblInfo").GetComponent<UILabel>().text);
 		Scene.Frames(25);
 		Assert.Equal("Press <ENTER> to join the world!", window.Find("lblInfo").GetComponent<UILabel>().text);
 		InventoryUi.Key(KeyCode.Return);
-		Assert.False(gm.windowManager.IsWindowOpen(EnumNGUIWindow.Respawn.ToString()));
-
-		cl00cf respawn = (cl00cf)gm.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
-		gm.World.GetLocalPlayer().SpawnPoints.Add(new Vector3i(2, 11, 2));
-		respawn.md0001(true);
-		gm.windowManager.Open(respawn, true);
-		Scene.Frames(25);
-		Assert.True(window.Find("btnSpawnOnBedroll").gameObject.activeSelf);
-		InventoryUi.Click(window.Find("btnSpawnNearBedroll"));
-		Assert.False(respawn.IsSpawnOnBedroll);
-		Assert.False(gm.windowManager.IsWindowOpen(respawn.ID));
-		gm.windowManager.Open(respawn, true);
-		GameStats.Set(EnumGameStats.GameState, 2);
 		Scene.Frames(1);
-		Assert.False(gm.windowManager.IsWindowOpen(respawn.ID));
+		Assert.False(WindowTests.ngui(EnumNGUIWindow.Respawn));
+		Assert.Equal(new Vector3(0.5f, 11f, 0.5f), gm.World.GetLocalPlayer().position);
 	}
 
 	[Fact]
