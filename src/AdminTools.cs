@@ -63,6 +63,12 @@ public class AdminTools
 		this.whitelist.Remove(_playerId);
 	}
 
+	/// <summary>While the whitelist holds anyone, only its players, the admins and the moderators may join.</summary>
+	public bool IsAllowedToJoin(string _playerId)
+	{
+		return this.whitelist.Count == 0 || (_playerId != null && (this.whitelist.ContainsKey(_playerId) || this.admins.ContainsKey(_playerId) || this.moderators.ContainsKey(_playerId)));
+	}
+
 	public void AddBan(string _playerId, DateTime _until)
 	{
 		this.bans[_playerId] = _until;
@@ -90,7 +96,7 @@ public class AdminTools
 		this.commandPermissions.Remove(_command);
 	}
 
-	/// <summary>The best (lowest) of the player's admin and moderator levels.</summary>
+	/// <summary>The best (lowest) of the player's admin, moderator and whitelist levels.</summary>
 	public int GetPlayerLevel(string _playerId)
 	{
 		int level = AdminTools.cDefaultPlayerLevel;
@@ -100,6 +106,10 @@ public class AdminTools
 			level = Math.Min(level, value);
 		}
 		if (_playerId != null && this.moderators.TryGetValue(_playerId, out value))
+		{
+			level = Math.Min(level, value);
+		}
+		if (_playerId != null && this.whitelist.TryGetValue(_playerId, out value))
 		{
 			level = Math.Min(level, value);
 		}

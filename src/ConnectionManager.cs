@@ -82,7 +82,7 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		}
 	}
 
-	/// <summary>A client presents its player's name and id; a banned id is refused.</summary>
+	/// <summary>A client presents its player's name and id; a banned id, or one that the whitelist leaves out, is refused.</summary>
 	private void RPC_PlayerLogin(string _playerName, string _playerId, NetworkMessageInfo _info)
 	{
 		ClientInfo client = this.clients.Find((ClientInfo c) => c.networkPlayer == _info.sender);
@@ -90,10 +90,12 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>, INet
 		{
 			return;
 		}
-		if (Entity.gameManager.adminTools.IsBanned(_playerId))
+		bool banned = Entity.gameManager.adminTools.IsBanned(_playerId);
+		if (banned || !Entity.gameManager.adminTools.IsAllowedToJoin(_playerId))
 		{
-			Log.Out("Refused banned player " + _playerName + " (" + _playerId + ")");
-			this.sendPackage(client.networkPlayer, new BanNoticeMessage("Banned"));
+			string reason = banned ? "Banned" : "Not on the whitelist";
+			Log.Out("Refused player " + _playerName + " (" + _playerId + "): " + reason);
+			this.sendPackage(client.networkPlayer, new BanNoticeMessage(reason));
 			this.sendPackage(client.networkPlayer, new DisconnectMessage());
 			Network.CloseConnection(client.networkPlayer, true);
 			return;

@@ -126,9 +126,7 @@ public class GUIInGame
 		}
 		WorldRayHitInfo.HitInfoDetails hit = Voxel.voxelRayHitInfo.hit;
 		Vector3i pos = World.worldToBlockPos(hit.pos - GUIInGame.lookDirection(_player) * 0.01f);
-		int slot = _player.inventory.holdingItemIdx;
-		ItemStack held = _player.inventory.CloneItemStack()[slot];
-		BlockValue blockValue = held.itemValue.ToBlockValue();
+		BlockValue blockValue = _player.inventory.CloneItemStack()[_player.inventory.holdingItemIdx].itemValue.ToBlockValue();
 		if (!Block.list[blockValue.type].CanPlaceBlockOnSide(world, pos, hit.blockFace, blockValue))
 		{
 			return;
@@ -136,6 +134,6 @@ public class GUIInGame
 		blockValue = Block.list[blockValue.type].OnBlockPlaced(world, pos, blockValue, _player);
 		world.SetBlockRPC(pos, blockValue);
 		Block.list[blockValue.type].PlaceBlock(world, pos, blockValue, _player);
-		_player.inventory.SetItem(slot, held.itemValue, held.count - 1);
+		_player.inventory.DecHoldingItem();
 	}
 }

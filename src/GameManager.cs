@@ -270,7 +270,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>The debug windows are open while the debug menu is on.</summary>
+	/// <summary>The debug windows are open while the debug menu is on; the start point's window, opened from one of them, closes with them.</summary>
 	private void showDebugWindows(bool _show)
 	{
 		foreach (string id in new string[] { SpawnDebugWindow.WindowId, PropertiesSelectionWindow.WindowId, VisibilityWindow.WindowId, PlaceholderWindow.WindowId })
@@ -283,6 +283,10 @@ public class GameManager : MonoBehaviour
 			{
 				this.windowManager.Close(id);
 			}
+		}
+		if (!_show)
+		{
+			this.windowManager.Close(SpawnPointPropsWindow.WindowId);
 		}
 	}
 
@@ -325,9 +329,10 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After the delay, every block within the explosion's block radius takes its block damage (a
-	/// block that this destroys is destroyed by the explosion), and every living entity within its
-	/// entity radius takes its entity damage.
+	/// After the delay, the block at the explosion's position goes first when asked, then every block
+	/// within the explosion's block radius takes its block damage (a block that this destroys is
+	/// destroyed by the explosion), and every living entity within its entity radius takes its entity
+	/// damage.
 	/// </summary>
 	public void ExplosionServer(Vector3 _worldPos, Quaternion _rotation, byte[] _explosionData, int _entityId, float _delay, bool _bRemoveBlockAtExplPosition)
 	{
@@ -335,6 +340,10 @@ public class GameManager : MonoBehaviour
 		this.pendingExplosions.Add(new KeyValuePair<float, System.Action>(Time.time + _delay, () =>
 		{
 			Vector3i center = World.worldToBlockPos(_worldPos);
+			if (_bRemoveBlockAtExplPosition)
+			{
+				this.World.SetBlockRPC(center, BlockValue.Air);
+			}
 			for (int x = -data.BlockRadius; x <= data.BlockRadius; x++)
 			{
 				for (int y = -data.BlockRadius; y <= data.BlockRadius; y++)

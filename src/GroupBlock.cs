@@ -3,8 +3,8 @@ using System.IO;
 using System.Xml;
 
 /// <summary>
-/// A group of the creative menu: its name and the items in its slots, read from and written to its
-/// file (group*.xml in DataLoader.PreferredDataPath("Data/Config/Groups")).
+/// A group of the creative menu: its name and the items in its slots, read from its file (group*.xml
+/// in Data/Config/Groups, the user's copy where there is one) and written to the user's copy.
 /// </summary>
 public class GroupBlock
 {
@@ -45,7 +45,9 @@ public class GroupBlock
 				group.AppendChild(item);
 			}
 		}
-		doc.Save(System.IO.Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), this.fileName));
+		string folder = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "Data/Config/Groups");
+		Directory.CreateDirectory(folder);
+		doc.Save(System.IO.Path.Combine(folder, this.fileName));
 		this.bDirty = false;
 	}
 
@@ -53,7 +55,7 @@ public class GroupBlock
 	public static GroupBlock FromXml(string _fileName, int _cols, int _rows)
 	{
 		XmlDocument doc = new XmlDocument();
-		doc.Load(System.IO.Path.Combine(DataLoader.PreferredDataPath("Data/Config/Groups"), _fileName));
+		doc.Load(DataLoader.PreferredDataPath(System.IO.Path.Combine("Data/Config/Groups", _fileName)));
 		GroupBlock group = new GroupBlock();
 		group.fileName = _fileName;
 		group.name = doc.DocumentElement.GetAttribute("name");

@@ -42,6 +42,13 @@ public class Inventory
 		}
 	}
 
+	/// <summary>One of the held stack is used up.</summary>
+	public void DecHoldingItem()
+	{
+		ItemStack held = this.slots[this.holdingItemIdx];
+		this.SetItem(this.holdingItemIdx, held.itemValue, held.count - 1);
+	}
+
 	public ItemStack[] CloneItemStack()
 	{
 		return ItemStack.Clone(this.slots);

@@ -19,9 +19,7 @@ public class ItemActionEat : ItemAction
 		_holder.Stats.Stamina.Value += this.GainStamina;
 		_holder.Stats.Sickness.Value += this.GainSickness;
 		_holder.Stats.Gassiness.Value += this.GainGas;
-		int slot = _holder.inventory.holdingItemIdx;
-		ItemStack eaten = _holder.inventory.CloneItemStack()[slot];
-		_holder.inventory.SetItem(slot, eaten.itemValue, eaten.count - 1);
+		_holder.inventory.DecHoldingItem();
 		if (this.BuffActions != null)
 		{
 			foreach (MultiBuffClassAction action in this.BuffActions)

@@ -22,7 +22,7 @@ public class ItemClasses
 	/// Weight, Material (whose ForgeCategory it melts into) and MoldTarget (the item a mold casts), and the
 	/// &lt;armor name="Protection.&lt;kind&gt;" value=""/&gt; of a piece of gear, and the &lt;eat health=""
 	/// stamina="" food="" water="" sickness="" gas="" buffs=""/&gt; of food (a buff that does not
-	/// exist is left out). Ids that nothing uses
+	/// exist is left out), and the &lt;learn recipe="" title="" description=""/&gt; of a book. Ids that nothing uses
 	/// then hold an ItemUnknown.
 	/// </summary>
 	public static void LoadItems(string _path)
@@ -76,6 +76,14 @@ public class ItemClasses
 					}
 					action.BuffActions.Add(MultiBuffClassAction.ParseXmlString(buff.Trim()));
 				}
+				itemClass.UseAction = action;
+			}
+			foreach (XmlElement learn in e.SelectNodes("learn"))
+			{
+				ItemActionLearnRecipe action = new ItemActionLearnRecipe();
+				action.RecipeToLearn = learn.GetAttribute("recipe");
+				action.Title = learn.GetAttribute("title");
+				action.Description = learn.GetAttribute("description");
 				itemClass.UseAction = action;
 			}
 			foreach (XmlElement armor in e.SelectNodes("armor"))

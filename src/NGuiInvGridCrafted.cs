@@ -17,6 +17,16 @@ public class NGuiInvGridCrafted : NGuiInvGrid
 		this.itemPlacedByUser = false;
 	}
 
+	/// <summary>Emptied, the slot forgets that the player's item was in it.</summary>
+	public override void SetContent(ItemStack[] _items, bool _bResetPage)
+	{
+		base.SetContent(_items, _bResetPage);
+		if (this.items[0].IsEmpty())
+		{
+			this.itemPlacedByUser = false;
+		}
+	}
+
 	public override void OnItemAdded(int _idx, ItemStack _itemStack)
 	{
 		this.itemPlacedByUser = true;

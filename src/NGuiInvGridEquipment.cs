@@ -82,7 +82,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 	private void MoveCurrentItemToBag()
 	{
 		cl0011 item = items[0];
-		// md0003 true means nothing remains, so the slot is simply reset to the default stack.
+		// IsEmpty true means nothing remains, so the slot is simply reset to the default stack.
 		if (item.IsEmpty())
 		{
 			items[0] = default(cl0011);

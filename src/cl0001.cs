@@ -1,5 +1,5 @@
 /// <summary>
-/// Small number helpers of the entity editor.
+/// Small number helpers of the windows: the scoreboard's column offsets and the entity editor's floor.
 /// </summary>
 public class cl0001
 {

@@ -63,6 +63,21 @@ public class AdminTests
 	}
 
 	[Fact]
+	public void AWhitelistLetsInOnlyItsPlayersAdminsAndModeratorsAndGivesItsLevel()
+	{
+		GameManager gm = Scene.Start();
+		Peer alice = new Peer("Alice", "111111");
+		new Peer("Carl", "333333");
+		Scene.Type(gm, "whitelist add alice 2", "mod add carl 3");
+		Assert.Equal(2, gm.adminTools.GetPlayerLevel("111111"));
+		Peer bob = new Peer("Bob", "222222");
+		Assert.False(Network.IsConnected(bob.player));
+		Assert.Equal(new[] { NetPackageType.BanNotice, NetPackageType.Disconnect }, bob.packages);
+		Assert.True(Network.IsConnected(new Peer("Carl", "333333").player));
+		Assert.True(Network.IsConnected(new Peer("Alice", "111111").player));
+	}
+
+	[Fact]
 	public void KickClosesThatPlayersConnection()
 	{
 		GameManager gm = Scene.Start();

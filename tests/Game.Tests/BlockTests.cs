@@ -143,7 +143,8 @@ public class BlockTests
 		Scene.Frames(3);
 		Assert.Equal("timedCharge", Scene.BlockAt(world, 10, 11, 0));
 		charge.DamageBlock(world, new Vector3i(10, 11, 0), world.GetBlock(10, 11, 0), 1f, player.entityId);
-		Scene.Frames(3);
+		Scene.Frames(10);
+		Assert.Equal("air", Scene.BlockAt(world, 10, 11, 0));
 		Assert.Equal(100, world.GetBlock(10, 10, 0).damage);
 		Assert.Equal(0, world.GetBlock(10, 10, 2).damage);
 	}

@@ -137,6 +137,32 @@ public class CraftingTests
 	}
 
 	[Fact]
+	public void TakingAPartOfAScrappedItemLeavesTheGridOpenToDrops()
+	{
+		InventoryUi ui = CraftingTests.OpenCrafting(() => new[] { InventoryUi.Stack("stoneAxe", 1), InventoryUi.Stack("treeTrunk", 1) });
+		InventoryUi.Move(ui.bag, 0, ui.crafted, 0);
+		InventoryUi.Move(ui.crafting, CraftingTests.At(0, 1), ui.bag, 2);
+		Assert.True(ui.crafted.GetItemStack()[0].IsEmpty());
+		InventoryUi.Move(ui.bag, 1, ui.crafting, CraftingTests.At(0, 0));
+		Assert.Equal("woodColumn", CraftingTests.Label(ui.crafting.lblOutput));
+	}
+
+	[Fact]
+	public void ReadingABookFromTheBeltTeachesItsRecipeWhichTheRecipeListShows()
+	{
+		Scene.Start(false);
+		InventoryUi ui = InventoryUi.Build();
+		EntityPlayer player = ((GameManager)Object.FindObjectOfType(typeof(GameManager))).World.GetLocalPlayer();
+		player.inventory.SetItem(0, ItemClass.GetItem("stoneAxeBook"), 2);
+		InventoryUi.Key(KeyCode.Mouse1);
+		Assert.Equal(1, player.inventory.CloneItemStack()[0].count);
+		InventoryUi.Key(KeyCode.Tab);
+		InventoryUi.Click(ui.btnCrafting);
+		InventoryUi.Click(InventoryUi.Row(ui.recipes, "+Tools"));
+		Assert.Equal(new Color(0f, 0.6f, 0f, 1f), InventoryUi.Row(ui.recipes, "   stoneAxe").Find("Label").GetComponent<UILabel>().color);
+	}
+
+	[Fact]
 	public void AToolIsRepairedWithItsMaterialTakenFromEachOfItsStacks()
 	{
 		InventoryUi ui = CraftingTests.OpenCrafting(() => new[] { InventoryUi.Stack("stoneAxe", 1), InventoryUi.Stack("rock", 1), InventoryUi.Stack("rock", 2) });
@@ -155,11 +181,10 @@ public class CraftingTests
 	}
 
 	[Fact]
-	public void TheCreativeMenuPagesAndSearchesTheItemsAndAGroupEditedInItIsSaved()
+	public void TheCreativeMenuPagesAndSearchesTheItemsAndAGroupEditedInItIsSavedForTheUser()
 	{
 		string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid());
-		Directory.CreateDirectory(System.IO.Path.Combine(dataPath, "Data/Config/Groups"));
-		File.Copy(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/Config/Groups/groupBuilding.xml"), System.IO.Path.Combine(dataPath, "Data/Config/Groups/groupBuilding.xml"));
+		string shipped = File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/Config/Groups/groupBuilding.xml"));
 		string before = Application.persistentDataPath;
 		Application.persistentDataPath = dataPath;
 		try
@@ -184,12 +209,15 @@ public class CraftingTests
 			InventoryUi.Move(ui.creative, 0, ui.creative, 2);
 			InventoryUi.Key(KeyCode.B);
 			Assert.False(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.CreativeMenu).gameObject.activeSelf);
+			Assert.True(File.Exists(System.IO.Path.Combine(dataPath, "Data/Config/Groups/groupBuilding.xml")));
+			Assert.Equal(shipped, File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data/Config/Groups/groupBuilding.xml")));
 
 			Scene.Start(false);
 			ui = InventoryUi.Build();
 			GroupBlock group = ui.groups.groups.Find((GroupBlock g) => g.name == "Building");
 			Assert.Equal("woodColumn", ItemClass.list[group.items[1].type].name);
 			Assert.Equal("stone", ItemClass.list[group.items[2].type].name);
+			Assert.NotNull(ui.groups.groups.Find((GroupBlock g) => g.name == "Resources"));
 		}
 		finally
 		{

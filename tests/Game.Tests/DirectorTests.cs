@@ -98,6 +98,7 @@ public class DirectorTests
 		Scene.Type(gm, "dm");
 		Scene.Frames(1);
 		Assert.False(gm.windowManager.IsWindowOpen(SpawnDebugWindow.WindowId));
+		Assert.False(gm.windowManager.IsWindowOpen(SpawnPointPropsWindow.WindowId));
 	}
 
 	[Fact]

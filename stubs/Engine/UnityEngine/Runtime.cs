@@ -275,6 +275,10 @@ namespace UnityEngine
 					tex.name = Path.GetFileName(_path);
 					return tex;
 				}
+				if (ext == ".ttf")
+				{
+					return new Font { name = Path.GetFileName(_path) };
+				}
 				if (Array.IndexOf(Resources.textExtensions, ext) >= 0)
 				{
 					byte[] bytes = File.ReadAllBytes(file);
