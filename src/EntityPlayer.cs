@@ -382,9 +382,10 @@ public class EntityPlayer : EntityAlive
 		if (_reason != RespawnType.NewGame && selected >= 0)
 		{
 			pos = this.SpawnPoints[selected];
-			foreach (Vector3i side in new Vector3i[] { new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 0, 1), new Vector3i(0, 0, -1) })
+			Vector3i[] sides = (_reason == RespawnType.NearBedroll) ? new Vector3i[] { new Vector3i(1, 0, 0), new Vector3i(-1, 0, 0), new Vector3i(0, 0, 1), new Vector3i(0, 0, -1) } : new Vector3i[0];
+			foreach (Vector3i side in sides)
 			{
-				if (_reason == RespawnType.NearBedroll && this.world.GetBlock(pos + side).type == 0)
+				if (this.world.GetBlock(pos + side).type == 0)
 				{
 					pos += side;
 					break;
