@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -34,13 +33,8 @@ public class PlacingTests
 	/// <summary>The code typed into the keypad and submitted; what the game printed.</summary>
 	private static string TypeCode(InventoryUi _ui, string _code)
 	{
-		TextWriter stdout = System.Console.Out;
-		StringWriter output = new StringWriter();
-		System.Console.SetOut(output);
 		_ui.keypad.text = _code;
-		_ui.keypad.Submit();
-		System.Console.SetOut(stdout);
-		return output.ToString();
+		return Scene.Output(_ui.keypad.Submit);
 	}
 
 	[Fact]

@@ -61,16 +61,25 @@ public static class Scene
 	/// <summary>Types each line into the console, one a frame, and returns what the program printed.</summary>
 	public static string Type(GameManager _gm, params string[] _lines)
 	{
-		TextWriter stdout = System.Console.Out;
-		StringWriter output = new StringWriter();
-		System.Console.SetOut(output);
-		try
+		return Scene.Output(() =>
 		{
 			foreach (string line in _lines)
 			{
 				Scene.Console(_gm).QueueCommand(line);
 				Host.Frame();
 			}
+		});
+	}
+
+	/// <summary>What the program printed while the action ran.</summary>
+	public static string Output(System.Action _action)
+	{
+		TextWriter stdout = System.Console.Out;
+		StringWriter output = new StringWriter();
+		System.Console.SetOut(output);
+		try
+		{
+			_action();
 		}
 		finally
 		{
