@@ -116,10 +116,13 @@ public class ConsoleSdtd : ConsoleWindow
 
 	private void AddEntry(ConsoleSdtd.LogEntry entry)
 	{
-		this.logEntries.Add(entry);
-		if (this.logEntries.Count > 300)
+		lock (this.logEntries)
 		{
-			this.logEntries.RemoveAt(0);
+			this.logEntries.Add(entry);
+			if (this.logEntries.Count > 300)
+			{
+				this.logEntries.RemoveAt(0);
+			}
 		}
 		if (this.telnetServer != null)
 		{
@@ -143,24 +146,27 @@ public class ConsoleSdtd : ConsoleWindow
 			GUILayout.Width((float)width),
 			GUILayout.Height((float)height)
 		});
-		foreach (ConsoleSdtd.LogEntry current in this.logEntries)
+		lock (this.logEntries)
 		{
-			switch (current.Type)
+			foreach (ConsoleSdtd.LogEntry current in this.logEntries)
 			{
-			case LogType.Log:
-				GUI.color = Color.white;
-				break;
-			case LogType.Warning:
-				GUI.color = Color.yellow;
-				break;
-			case LogType.Error:
-			case LogType.Assert:
-			case LogType.Exception:
-				GUI.color = Color.red;
-				break;
+				switch (current.Type)
+				{
+				case LogType.Log:
+					GUI.color = Color.white;
+					break;
+				case LogType.Warning:
+					GUI.color = Color.yellow;
+					break;
+				case LogType.Error:
+				case LogType.Assert:
+				case LogType.Exception:
+					GUI.color = Color.red;
+					break;
+				}
+				GUILayout.Label(current.Text, new GUILayoutOption[0]);
+				GUILayout.Space(-10f);
 			}
-			GUILayout.Label(current.Text, new GUILayoutOption[0]);
-			GUILayout.Space(-10f);
 		}
 		GUILayout.Space(10f);
 		GUILayout.EndScrollView();
@@ -176,9 +182,10 @@ public class ConsoleSdtd : ConsoleWindow
 		if (GUI.Button(new Rect((float)(x + width - 50), (float)height, 50f, 23f), "Close"))
 		{
 			this.isClosable = false;
+			this.windowManager.Close(this);
 			return;
 		}
-		if (Event.current.isKey)
+		if (Event.current.isKey && Event.current.type == EventType.KeyDown)
 		{
 			if (Event.current.keyCode == KeyCode.Escape)
 			{
@@ -225,8 +232,9 @@ public class ConsoleSdtd : ConsoleWindow
 		{
 			lock (this.commandQueue)
 			{
-				this.ExecuteCommand(this.commandQueue[0], false);
+				string command = this.commandQueue[0];
 				this.commandQueue.RemoveAt(0);
+				this.ExecuteCommand(command, false);
 			}
 		}
 	}
@@ -249,7 +257,10 @@ public class ConsoleSdtd : ConsoleWindow
 
 	public void ClearLog()
 	{
-		this.logEntries.Clear();
+		lock (this.logEntries)
+		{
+			this.logEntries.Clear();
+		}
 	}
 
 	public void PrintHelp()

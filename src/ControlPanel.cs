@@ -21,7 +21,7 @@ public static class ControlPanel
 
 	private static List<string> prefixes = new List<string>();
 
-	private static string prefixFormat = "http://*:{0}/";
+	private static string prefixFormat = "http://localhost:{0}/";
 
 	private static WebServer webServer;
 
@@ -92,7 +92,7 @@ public static class ControlPanel
 
 	public static string SendResponse(HttpListenerRequest request)
 	{
-		int hashCode = request.RemoteEndPoint.ToString().GetHashCode();
+		int hashCode = request.RemoteEndPoint.Address.ToString().GetHashCode();
 		string str = string.Empty;
 		return str + ControlPanel.HandleRequest(request.Url.ToString(), hashCode, request);
 	}
@@ -166,8 +166,8 @@ public static class ControlPanel
 				{
 					ControlPanel.sessions.Add(uid, ControlPanel.GenerateToken());
 				}
+				return ControlPanel.sessions[uid].Token + "^Logged In";
 			}
-			return ControlPanel.sessions[uid].Token + "^Logged In";
 		}
 		lock (ControlPanel.sessions)
 		{
@@ -199,7 +199,7 @@ public static class ControlPanel
 		{
 			if (commParms["command"] == "serverCommand")
 			{
-				ControlPanel.console.QueueCommand(commParms["serverCommand"].Replace('+', ' '));
+				ControlPanel.console.QueueCommand(commParms["serverCommand"]);
 				return string.Empty;
 			}
 			if (commParms["command"] == "consoleOutput")
@@ -231,10 +231,10 @@ public static class ControlPanel
 			{
 				'='
 			})[0];
-			string value = text.Split(new char[]
+			string value = (text.IndexOf('=') < 0) ? string.Empty : WebUtility.UrlDecode(text.Split(new char[]
 			{
 				'='
-			})[1];
+			})[1]);
 			dictionary.Add(key, value);
 		}
 		return dictionary;

@@ -58,10 +58,11 @@ public class WhitelistCommand : ConsoleCommand
             {
                 if (_params.Length >= 3)
                 {
-                    // Update is done as a remove followed by an add. If int.Parse throws on the
-                    // level, the entry has already been removed.
+                    // Update is done as a remove followed by an add. The level is parsed first, so
+                    // one that int.Parse refuses leaves the entry as it was.
+                    int level = int.Parse(_params[2]);
                     this.gameManager.adminTools.RemoveWhitelist(playerId);
-                    this.gameManager.adminTools.AddWhitelist(playerId, int.Parse(_params[2]));
+                    this.gameManager.adminTools.AddWhitelist(playerId, level);
                     this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", text2, _params[2]));
                 }
                 else

@@ -70,6 +70,8 @@ public class AdminTests
 		new Peer("Carl", "333333");
 		Scene.Type(gm, "whitelist add alice 2", "mod add carl 3");
 		Assert.Equal(2, gm.adminTools.GetPlayerLevel("111111"));
+		Assert.Contains("Chat: 'Server': after", Scene.Type(gm, "whitelist update alice two", "say after"));
+		Assert.Equal(2, gm.adminTools.GetPlayerLevel("111111"));
 		Peer bob = new Peer("Bob", "222222");
 		Assert.False(Network.IsConnected(bob.player));
 		Assert.Equal(new[] { NetPackageType.BanNotice, NetPackageType.Disconnect }, bob.packages);
@@ -94,18 +96,23 @@ public class AdminTests
 	public void ControlPanelLogsInRunsACommandAndShowsTheOutput()
 	{
 		GameManager gm = Scene.Start();
-		using (HttpClient http = new HttpClient(new SocketsHttpHandler { MaxConnectionsPerServer = 1 }))
+		GamePrefs.Set(EnumGamePrefs.ControlPanelPassword, "p&ss=w rd+");
+		string url = "http://localhost:" + GamePrefs.GetInt(EnumGamePrefs.ControlPanelPort) + "/command";
+		// Each request comes on a new connection, from another port, as a browser may send it.
+		System.Func<string, string> post = (string _body) =>
 		{
-			string url = "http://127.0.0.1:" + GamePrefs.GetInt(EnumGamePrefs.ControlPanelPort) + "/command";
-			System.Func<string, string> post = (string _body) => http.PostAsync(url, new StringContent(_body)).Result.Content.ReadAsStringAsync().Result;
-			Assert.Equal("null^Login Failed", post("command=login&password=wrong"));
-			string[] login = post("command=login&password=" + GamePrefs.GetString(EnumGamePrefs.ControlPanelPassword)).Split('^');
-			Assert.Equal("Logged In", login[1]);
-			string token = post("command=serverCommand&serverCommand=say+hi+there&token=" + login[0]).Split('^')[0];
-			Scene.Frames(2);
-			string[] output = post("command=consoleOutput&token=" + token).Split('^');
-			Assert.Contains("Chat: &apos;Server&apos;: hi there<br>", output[1]);
-			Assert.StartsWith("null^", post("command=consoleOutput&token=" + token));
-		}
+			using (HttpClient http = new HttpClient())
+			{
+				return http.PostAsync(url, new StringContent(_body)).Result.Content.ReadAsStringAsync().Result;
+			}
+		};
+		Assert.Equal("null^Login Failed", post("command=login&password=wrong"));
+		string[] login = post("command=login&password=" + System.Uri.EscapeDataString("p&ss=w rd+")).Split('^');
+		Assert.Equal("Logged In", login[1]);
+		string token = post("command=serverCommand&serverCommand=" + System.Uri.EscapeDataString("say \"a/b+c\" hi") + "&token=" + login[0]).Split('^')[0];
+		Scene.Frames(2);
+		string[] output = post("command=consoleOutput&token=" + token).Split('^');
+		Assert.Contains("Chat: &apos;Server&apos;: &quot;a/b+c&quot; hi<br>", output[1]);
+		Assert.StartsWith("null^", post("command=consoleOutput&token=" + token));
 	}
 }

@@ -17,6 +17,77 @@ public class ConsoleTests
 		Assert.Contains("*** ERROR: unknown command 'nosuchword'", output);
 	}
 
+	/// <summary>A key goes down in one frame and up in the next, as the engine sends it; the text is typed into the field first.</summary>
+	private static void Key(KeyCode _key, string _typed)
+	{
+		if (_typed != null)
+		{
+			GUILayout.SetTextField(_typed);
+		}
+		Event.current.isKey = true;
+		Event.current.keyCode = _key;
+		try
+		{
+			Event.current.type = EventType.KeyDown;
+			Scene.Frames(1);
+			Event.current.type = EventType.KeyUp;
+			Scene.Frames(1);
+		}
+		finally
+		{
+			Event.current.isKey = false;
+			Event.current.type = EventType.KeyDown;
+		}
+	}
+
+	[Fact]
+	public void TheConsoleWindowRunsATypedLineRecallsTheLastWithOneUpArrowAndClosesOnItsButton()
+	{
+		GameManager gm = Scene.Start();
+		gm.windowManager.Open(Scene.Console(gm), true);
+		string output = Scene.Output(() =>
+		{
+			ConsoleTests.Key(KeyCode.Return, "say one");
+			ConsoleTests.Key(KeyCode.Return, "say two");
+			ConsoleTests.Key(KeyCode.UpArrow, null);
+			ConsoleTests.Key(KeyCode.Return, null);
+		});
+		Assert.Equal(new[] { "> say one", "> say two", "> say two" }, System.Array.FindAll(output.Split(System.Environment.NewLine), (string l) => l.StartsWith("> ")));
+		Assert.Contains("Chat: 'Server': one", output);
+		GUI.Press("Close");
+		Scene.Frames(1);
+		Assert.False(gm.windowManager.IsWindowOpen(ConsoleSdtd.WindowName));
+	}
+
+	[Fact]
+	public void TheConsoleWindowDrawsWhileAnotherThreadLogs()
+	{
+		GameManager gm = Scene.Start();
+		bool done = false;
+		System.Exception drawn = null;
+		Scene.Output(() =>
+		{
+			Thread logger = new Thread(() =>
+			{
+				while (!Volatile.Read(ref done))
+				{
+					Debug.Log("from another thread");
+				}
+			});
+			logger.Start();
+			drawn = Record.Exception(() =>
+			{
+				for (int i = 0; i < 300; i++)
+				{
+					Scene.Console(gm).DrawWindow(true);
+				}
+			});
+			Volatile.Write(ref done, true);
+			logger.Join();
+		});
+		Assert.Null(drawn);
+	}
+
 	[Fact]
 	public void LoopRepeatsACommandUntilTheNextOne()
 	{

@@ -1,7 +1,8 @@
 // Stand-in for the engine's immediate-mode GUI (GUI, GUILayout, Event, KeyCode). It draws nothing: a
 // control returns its current value, a button returns true (a toggle turns over) only once after the
-// host pressed a control with that text (GUI.Press), and a slider takes the value the host set
-// (GUILayout.SetSlider). Layout groups must close in order.
+// host pressed a control with that text (GUI.Press), a slider takes the value the host set
+// (GUILayout.SetSlider) and a text field what the host typed (GUILayout.SetTextField). Layout groups
+// must close in order.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -65,11 +66,20 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType
+	{
+		KeyDown,
+		KeyUp
+	}
+
+	/// <summary>The event being handled: a key goes down in one event and up in another.</summary>
 	public class Event
 	{
 		public static Event current = new Event();
 
 		public bool isKey;
+
+		public EventType type;
 
 		public KeyCode keyCode;
 	}
@@ -124,7 +134,7 @@ namespace UnityEngine
 
 		public static string TextField(Rect _rect, string _text)
 		{
-			return _text;
+			return GUILayout.TextField(_text);
 		}
 
 		public static void SetNextControlName(string _name)
@@ -192,7 +202,7 @@ namespace UnityEngine
 
 		private static readonly Queue<string> textFieldValues = new Queue<string>();
 
-		/// <summary>The host types into the next text field drawn.</summary>
+		/// <summary>The host types into the next text field drawn (GUI's or GUILayout's).</summary>
 		public static void SetTextField(string _text)
 		{
 			GUILayout.textFieldValues.Enqueue(_text);
