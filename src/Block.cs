@@ -526,7 +526,7 @@ public class Block {
 
 	public virtual Rect getUVRectFromRotation(int _meshIndex, BlockFace _side, int _rotation, Vector3 _vertex, BlockValue _blockValue) {
 		int index = this.GetSideTextureId(_blockValue, _side);
-		if (index == -1) {
+		if (index == -1 || index >= MeshDescription.meshes[_meshIndex].textureAtlas.uvMapping.Length) {
 			return UVRectTiling.Empty.uv;
 		}
 
@@ -912,7 +912,7 @@ public class Block {
 	public Color GetColorForSide(BlockValue _blockValue, BlockFace _side) {
 		Block blockForBlockValue = list[_blockValue.type];
 		TextureAtlas atlas = MeshDescription.meshes[blockForBlockValue.shape.MeshIndex].textureAtlas;
-		int textureId = blockForBlockValue.GetSideTextureId(_blockValue, Voxel.voxelRayHitInfo.hit.blockFace);
+		int textureId = blockForBlockValue.GetSideTextureId(_blockValue, _side);
 		if (textureId != -1 && atlas.uvMapping.Length > textureId) {
 			return atlas.uvMapping[textureId].color;
 		}

@@ -43,7 +43,7 @@ public class BlockExplosive : Block
 	private void Explode(GameWorld world, UnityEngine.Vector3 position, int entityId)
 	{
 		// The 0.5 offset centres the blast on the block. The blast goes off after a 0.1 delay.
-		world.GetGameManager().ExplosionServer(position + new UnityEngine.Vector3(0.5f, 0.5f, 0.5f), UnityEngine.Quaternion.identity, this.explosion.ToByteArray(), Entity2.InvalidEntityId, 0.1f, true);
+		world.GetGameManager().ExplosionServer(position + new UnityEngine.Vector3(0.5f, 0.5f, 0.5f), UnityEngine.Quaternion.identity, this.explosion.ToByteArray(), entityId, 0.1f, true);
 	}
 
 	public override bool IsSideSolid(BlockValue blockDef, BlockFace face)

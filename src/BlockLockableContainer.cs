@@ -40,7 +40,6 @@ public class BlockLockableContainer : Block
     BlockValue _blockValue,
     Entity3 _ea)
   {
-    string playerId = SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(_ea.EntityName);
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
       return;
@@ -50,6 +49,7 @@ public class BlockLockableContainer : Block
     if ((Object) _ea == (Object) null || _ea.entityType != EntityType.Player)
       return;
     tileEntity.bPlayerStorage = true;
+    string playerId = SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(_ea.EntityName);
     tileEntity.SetOwner(playerId);
   }
 

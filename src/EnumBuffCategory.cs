@@ -7,5 +7,6 @@ public enum EnumBuffCategory
 	StaminaDown,
 	ArmorUp,
 	ArmorDown,
-	Sickness
+	Sickness,
+	Disease
 }

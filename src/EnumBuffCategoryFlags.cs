@@ -10,5 +10,6 @@ public enum EnumBuffCategoryFlags
 	StaminaDown = 8,
 	ArmorUp = 16,
 	ArmorDown = 32,
-	Sickness = 64
+	Sickness = 64,
+	Disease = 128
 }

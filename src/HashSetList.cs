@@ -17,7 +17,10 @@ public class HashSetList<T>
     public void Remove(T _value)
     {
         list.Remove(_value);
-        hashSet.Remove(_value);
+        if (!list.Contains(_value))
+        {
+            hashSet.Remove(_value);
+        }
     }
 
     public void Clear()

@@ -303,7 +303,7 @@ public class MultiBuffAction
                     flags |= EnumBuffCategoryFlags.Sickness;
                     continue;
                 case "disease":
-                    flags |= EnumBuffCategoryFlags.StaminaDown;
+                    flags |= EnumBuffCategoryFlags.Disease;
                     continue;
                 case "armorup":
                     flags |= EnumBuffCategoryFlags.ArmorUp;

@@ -176,6 +176,10 @@ public class BlockTests
 		Assert.Equal(owner.entityId, gm.lockedTileEntities[pos]);
 		Assert.True(chest.OnBlockActivated(2, world, pos, 0, bv("storageChest"), owner));
 		Assert.False(te.IsLocked());
+		Vector3i placed = new Vector3i(2, 11, 0);
+		world.SetBlockRPC(placed, bv("storageChest"));
+		chest.PlaceBlock(world, placed, bv("storageChest"), null);
+		Assert.False(((SecureTileEntity2)world.GetTileEntity(placed)).bPlayerStorage);
 	}
 
 	[Fact]

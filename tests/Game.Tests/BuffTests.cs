@@ -65,6 +65,7 @@ public class BuffTests
 		Assert.Null(BuffTests.Buff(player, "Bleeding"));
 		BuffTests.Give(player, "Bleeding");
 		Assert.Null(BuffTests.Buff(player, "Bleeding"));
+		Assert.Equal(EnumBuffCategoryFlags.None, MultiBuffAction.ParseCategories("disease") & MultiBuffAction.ParseCategories("staminaDown,sickness"));
 		BuffTests.Give(player, "poisoned");
 		Scene.Frames(100);
 		Assert.InRange(player.Health, 73, 81);
