@@ -260,8 +260,11 @@ public class NGuiInvGrid : MonoBehaviour
 	public static bool TransferItemStackToBagAndBeltNoUpdate(NGuiInvGrid _bag, NGuiInvGrid _belt, ref ItemStack _itemStack, NGuiInvGrid _bagTakeTarget = null, NGuiInvGrid _beltTakeTarget = null)
 	{
 		int before = _itemStack.count;
-		_bag.addItemStackNoUpdate(ref _itemStack, true);
-		if (_itemStack.count > 0)
+		if (_bag != null)
+		{
+			_bag.addItemStackNoUpdate(ref _itemStack, true);
+		}
+		if (_itemStack.count > 0 && _belt != null)
 		{
 			_belt.addItemStackNoUpdate(ref _itemStack, true);
 		}

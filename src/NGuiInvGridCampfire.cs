@@ -108,10 +108,10 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
     if (this.GridType == EnumCampfireGridType.Output)
     {
       this.updateOutputPreview(this.items[0].itemValue);
-      // Fill is time left over crafting time; the guard keeps a zero crafting time from dividing
-      // by zero.
+      // Fill is the progress, one minus time left over crafting time; the guard keeps a zero
+      // crafting time from dividing by zero.
       if (this.tileEntity.GetCurrentRecipe() != null && (double) this.tileEntity.GetCurrentRecipe().craftingTime > 0.0)
-        this.sprPreviewFilled.fillAmount = this.tileEntity.GetCookingTimeLeft() / this.tileEntity.GetCurrentRecipe().craftingTime;
+        this.sprPreviewFilled.fillAmount = 1f - this.tileEntity.GetCookingTimeLeft() / this.tileEntity.GetCurrentRecipe().craftingTime;
     }
     if (this.GridType == EnumCampfireGridType.Fuel)
       this.litTexture.gameObject.SetActive(false);

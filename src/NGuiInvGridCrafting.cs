@@ -233,10 +233,10 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
                 tool.usetimes = 0;
             else
                 tool.usetimes -= ItemClass.list[repairMaterial.type].RepairAmount * usedMaterial;
-            // When the total repair exceeds the tool's full durability, only enough material to
-            // cover the current wear is consumed, capped at what is present. Example: 70 / 20
+            // When the total repair exceeds the tool's current wear, only enough material to
+            // cover that wear is consumed, capped at what is present. Example: 70 / 20
             // gives 3 units.
-            if (totalRepair > ItemClass.list[tool.type].MaxUseTimes) {
+            if (totalRepair > toolUseTimes) {
                 if (repairAmount > 0)
                     usedMaterial = toolUseTimes / repairAmount;
                 else
@@ -456,7 +456,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             }
         }
         if (this.isCrafting) {
-            this.previewPercentageSprite.fillAmount = 1 - (this.craftTimeLeft / this.GetModifiedRecipeTime());
+            this.previewPercentageSprite.fillAmount = (this.GetModifiedRecipeTime() > 0f) ? 1 - (this.craftTimeLeft / this.GetModifiedRecipeTime()) : 1f;
             this.previewFilledSprite.fillAmount = this.previewPercentageSprite.fillAmount;
         }
         else {
@@ -620,7 +620,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             if (this.craftableRecipe.wildcardForgeCategory) {
                  
                 ItemValue itemValue = this.craftableRecipe.itemValue;
-                float timePerWC = this.GetModifiedRecipeTime() * 0.2f;
+                float timePerWC = this.craftableRecipe.craftingTime * 0.2f;
                 bool bad = false;
                 this.craftableRecipe = new Recipe();
                 this.craftableRecipe.scrapable = false;
@@ -653,6 +653,8 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
                     craftTime += (int)craftCount * timePerWC;
                     this.craftableRecipe.count = (int)craftCount;
                     this.craftableRecipe.craftingTime = (int)craftTime;
+                    // The recipe keeps the base time; the label shows it as the setting modifies it.
+                    craftTime = this.GetModifiedRecipeTime();
                     isForgeRecipe = true;
                 }
                 else {

@@ -98,8 +98,14 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 			}
 		}
 		UpdateContent();
-		bagGrid.UpdateContent();
-		quickAccessGrid.UpdateContent();
+		if (bagGrid != null)
+		{
+			bagGrid.UpdateContent();
+		}
+		if (quickAccessGrid != null)
+		{
+			quickAccessGrid.UpdateContent();
+		}
 	}
 
 	private void DropCurrentItem()

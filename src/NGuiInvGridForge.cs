@@ -405,9 +405,8 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         cl0011 mold = this.forge.GetMold();
         if (!mold.itemValue.Equals(ItemValue.None) && !cl0007.list[mold.itemValue.type].MoldTarget.Equals(ItemValue.None))
         {
-            // A mold whose target has no MadeOfMaterial would throw here, while
-            // GetMoldMaterialCategory checks for that case.
-            this.forgeCategory = cl0007.list[cl0007.list[mold.itemValue.type].MoldTarget.type].MadeOfMaterial.ForgeCategory;
+            // A mold whose target has no MadeOfMaterial gives no category.
+            this.forgeCategory = this.GetMoldMaterialCategory();
         }
         else
         {

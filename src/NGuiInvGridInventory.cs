@@ -19,7 +19,9 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 		base.OnItemAdded(_idx, _itemStack);
 		if (attachedInventory != null)
 		{
+			isUpdatingInventory = true;
 			attachedInventory.SetItem(_idx, _itemStack);
+			isUpdatingInventory = false;
 		}
 	}
 
@@ -28,7 +30,9 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 		base.OnItemRemoved(_idx);
 		if (attachedInventory != null)
 		{
+			isUpdatingInventory = true;
 			attachedInventory.SetItem(_idx, ItemValue.None, 0);
+			isUpdatingInventory = false;
 		}
 	}
 

@@ -133,6 +133,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		Dictionary<ItemValue, int> sumOfItems = GetSumOfItems();
 		string[] categories = Groups.GetGroupNameArray(true, false);
 		List<NGuiListItem> list = new List<NGuiListItem>();
+		listRecipeNames.Clear();
 		for (int i = 0; i < categories.Length; i++)
 		{
 			ListItemData categoryData = categoryStates[categories[i]];

@@ -175,6 +175,19 @@ public class InventoryTests
 		InventoryUi.Press(InventoryUi.Slot(ui.head, 0), -1);
 		EntityItem dropped = (EntityItem)Object.FindObjectOfType(typeof(EntityItem));
 		Assert.Equal(helmet, dropped.itemStack);
+
+		// A slot with no bag or belt beside it takes a piece, and drops the one that it replaces.
+		GameObject slot = new GameObject("Bare");
+		slot.SetActive(false);
+		slot.transform.parent = ui.head.transform.parent;
+		NGuiInvGridEquipment bare = slot.AddComponent<NGuiInvGridEquipment>();
+		bare.col = 1;
+		bare.row = 1;
+		bare.Slot = EnumEquipmentSlot.Chest;
+		slot.SetActive(true);
+		bare.OnItemAdded(0, helmet);
+		bare.OnItemAdded(0, helmet);
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(EntityItem)).Length);
 	}
 
 	[Fact]
