@@ -45,9 +45,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		if (entity is cl0006)
 		{
 			cl0006 entityAlive = (cl0006)_e;
-			// One slider step per health point, so the slider snaps to whole values; entities that
-			// are not cl0006 get no steps and show 0 health.
-			healthSlider.numberOfSteps = entityAlive.GetMaxHealth();
+			// One slider step per health point from 0 to the maximum, so the slider snaps to whole
+			// values; entities that are not cl0006 get no steps and show 0 health.
+			healthSlider.numberOfSteps = entityAlive.GetMaxHealth() + 1;
 			healthSlider.sliderValue = (float)entityAlive.Health / (float)entityAlive.GetMaxHealth();
 		}
 		else

@@ -216,7 +216,7 @@ public class cl00cc : cl00b6 {
     PlayerPrefs.SetInt("Screenmanager Resolution Height", resolution.height);
     // The resolution is changed only when size or fullscreen mode actually differs, so windows are
     // recentered only after a real change.
-    if (Screen.currentResolution.width != resolution.width || Screen.currentResolution.height != resolution.height || Screen.fullScreen != this.fullscreen) {
+    if (Screen.width != resolution.width || Screen.height != resolution.height || Screen.fullScreen != this.fullscreen) {
       Screen.SetResolution(resolution.width, resolution.height, this.fullscreen);
       this.windowManager.RecenterAllWindows(resolution.width, resolution.height);
     }

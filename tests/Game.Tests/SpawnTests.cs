@@ -48,6 +48,8 @@ public class SpawnTests
 		Assert.True(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Respawn).gameObject.activeSelf);
 		Scene.Frames(25);
 		Assert.True(SpawnTests.Respawn("btnSpawnOnBedroll").gameObject.activeSelf);
+		InventoryUi.Key(KeyCode.Return);
+		Assert.True(gm.windowManager.IsWindowOpen(EnumNGUIWindow.Respawn.ToString()));
 		InventoryUi.Click(SpawnTests.Respawn("btnSpawnOnBedroll"));
 		Scene.Frames(1);
 		Assert.Equal(new Vector3(0.5f, 11f, 2.5f), player.position);

@@ -54,11 +54,6 @@ namespace UnityEngine
 			new Resolution { width = 1920, height = 1080, refreshRate = 60 }
 		};
 
-		public static Resolution currentResolution
-		{
-			get { return new Resolution { width = Screen.width, height = Screen.height, refreshRate = 60 }; }
-		}
-
 		public static void SetResolution(int _width, int _height, bool _fullScreen)
 		{
 			Screen.width = _width;
