@@ -318,8 +318,14 @@ public class ConsoleSdtd : ConsoleWindow
 		{
 			this.isRemoteExecution = true;
 			this.remotePlayer = _networkPlayer;
-			this.ExecuteRemoteCommand(_playerID, _command);
-			this.isRemoteExecution = false;
+			try
+			{
+				this.ExecuteRemoteCommand(_playerID, _command);
+			}
+			finally
+			{
+				this.isRemoteExecution = false;
+			}
 		}
 	}
 

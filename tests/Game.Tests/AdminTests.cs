@@ -39,6 +39,11 @@ public class AdminTests
 		Scene.Type(gm, "cp update lt 2");
 		alice.Command("Alice", "lt nothing");
 		Assert.Equal("*** ERROR: you are not allowed to run 'listthreads'", alice.consoleLines[alice.consoleLines.Count - 1]);
+		Scene.Type(gm, "cp add cp 3");
+		Record.Exception(() => alice.Command("Alice", "cp add say x"));
+		int lines = alice.consoleLines.Count;
+		Assert.Contains("Threads:", Scene.Type(gm, "lt"));
+		Assert.Equal(lines, alice.consoleLines.Count);
 	}
 
 	[Fact]
