@@ -456,7 +456,8 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
             }
         }
         if (this.isCrafting) {
-            this.previewPercentageSprite.fillAmount = (this.GetModifiedRecipeTime() > 0f) ? 1 - (this.craftTimeLeft / this.GetModifiedRecipeTime()) : 1f;
+            float recipeTime = this.GetModifiedRecipeTime();
+            this.previewPercentageSprite.fillAmount = (recipeTime > 0f) ? 1 - (this.craftTimeLeft / recipeTime) : 1f;
             this.previewFilledSprite.fillAmount = this.previewPercentageSprite.fillAmount;
         }
         else {
