@@ -17,29 +17,6 @@ public class ConsoleTests
 		Assert.Contains("*** ERROR: unknown command 'nosuchword'", output);
 	}
 
-	/// <summary>A key goes down in one frame and up in the next, as the engine sends it; the text is typed into the field first.</summary>
-	private static void Key(KeyCode _key, string _typed)
-	{
-		if (_typed != null)
-		{
-			GUILayout.SetTextField(_typed);
-		}
-		Event.current.isKey = true;
-		Event.current.keyCode = _key;
-		try
-		{
-			Event.current.type = EventType.KeyDown;
-			Scene.Frames(1);
-			Event.current.type = EventType.KeyUp;
-			Scene.Frames(1);
-		}
-		finally
-		{
-			Event.current.isKey = false;
-			Event.current.type = EventType.KeyDown;
-		}
-	}
-
 	[Fact]
 	public void TheConsoleWindowRunsATypedLineRecallsTheLastWithOneUpArrowAndClosesOnItsButton()
 	{
@@ -47,10 +24,10 @@ public class ConsoleTests
 		gm.windowManager.Open(Scene.Console(gm), true);
 		string output = Scene.Output(() =>
 		{
-			ConsoleTests.Key(KeyCode.Return, "say one");
-			ConsoleTests.Key(KeyCode.Return, "say two");
-			ConsoleTests.Key(KeyCode.UpArrow, null);
-			ConsoleTests.Key(KeyCode.Return, null);
+			Scene.KeyEvent(KeyCode.Return, "say one");
+			Scene.KeyEvent(KeyCode.Return, "say two");
+			Scene.KeyEvent(KeyCode.UpArrow, null);
+			Scene.KeyEvent(KeyCode.Return, null);
 		});
 		Assert.Equal(new[] { "> say one", "> say two", "> say two" }, System.Array.FindAll(output.Split(System.Environment.NewLine), (string l) => l.StartsWith("> ")));
 		Assert.Contains("Chat: 'Server': one", output);

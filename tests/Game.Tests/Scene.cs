@@ -71,6 +71,29 @@ public static class Scene
 		});
 	}
 
+	/// <summary>A key event goes down in one frame and up in the next, as the engine sends it; text, where given, is typed into the next field first.</summary>
+	public static void KeyEvent(KeyCode _key, string _typed)
+	{
+		if (_typed != null)
+		{
+			GUILayout.SetTextField(_typed);
+		}
+		Event.current.isKey = true;
+		Event.current.keyCode = _key;
+		try
+		{
+			Event.current.type = EventType.KeyDown;
+			Scene.Frames(1);
+			Event.current.type = EventType.KeyUp;
+			Scene.Frames(1);
+		}
+		finally
+		{
+			Event.current.isKey = false;
+			Event.current.type = EventType.KeyDown;
+		}
+	}
+
 	/// <summary>What the program printed while the action ran.</summary>
 	public static string Output(System.Action _action)
 	{

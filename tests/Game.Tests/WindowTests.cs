@@ -28,16 +28,7 @@ public class WindowTests
 		ui.chat.chatInput.Submit();
 		Assert.Single(bob.chatLines);
 		InventoryUi.Key(KeyCode.T);
-		Event.current.isKey = true;
-		Event.current.keyCode = KeyCode.Escape;
-		try
-		{
-			Scene.Frames(1);
-		}
-		finally
-		{
-			Event.current.isKey = false;
-		}
+		Scene.KeyEvent(KeyCode.Escape, null);
 		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowChat.ID));
 		Scene.Frames(200);
 		Assert.True(ui.chat.chatOutputLabel.color.a < 0.5f);
