@@ -22,14 +22,14 @@ public class BlockDamagingStage : BlockDamaging
 		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && Block.list[(int)_world.GetBlock(_blockPos - Vector3i.up).type].shape.IsSolidCube;
 	}
 
-	public override BlockValue OnBlockPlaced(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, Entity3 _ea)
+	public override BlockValue OnBlockPlaced(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _ea)
 	{
 		// The stage is how far this block's id lies past the base id, so base+3 is stage 3.
 		_blockValue.damage = (byte)((int)_blockValue.type - (int)this.baseBlockValue.type);
 		return _blockValue;
 	}
 
-	public override bool OnHitByEntity(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity2 _targetEntity)
+	public override bool OnHitByEntity(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity _targetEntity)
 	{
 		// Later stages hurt less: stage 0 deals 35, stage 6 deals 5.
 		this.damage = (6 - (int)_blockValue.damage + 1) * 5;
@@ -48,7 +48,7 @@ public class BlockDamagingStage : BlockDamaging
 			}
 			_damagePoints = 1;
 		}
-		this.DamageBlock(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity2.InvalidEntityId);
+		this.DamageBlock(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity.InvalidEntityId);
 		return true;
 	}
 }

@@ -15,7 +15,7 @@ public class BlockExplosive : Block
 		this.explosion = new ExplosionData(this.Properties);
 	}
 
-	public override bool OnEntityCollidedWithBlock(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity2 entity)
+	public override bool OnEntityCollidedWithBlock(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity entity)
 	{
 		this.Explode(_world, (new UnityEngine.Vector3((float)_x, (float)_y, (float)_z)), entity.entityId);
 		return true;

@@ -39,7 +39,7 @@ public class BlockGroundPlant : Block
 		if (!this.IsSupported(_world, _x, _y, _z, _blockValue))
 		{
 			// The plant drops itself as an item before its cell is cleared to air.
-			_world.GetGameManager().DropEntityItemServer((int)_blockValue.ToItemValue().rawData, 1, new UnityEngine.Vector3((float)_x, (float)_y, (float)_z), UnityEngine.Vector3.zero, UnityEngine.Vector3.zero, Constants.ItemDropLifetime, Entity2.InvalidEntityId);
+			_world.GetGameManager().DropEntityItemServer((int)_blockValue.ToItemValue().rawData, 1, new UnityEngine.Vector3((float)_x, (float)_y, (float)_z), UnityEngine.Vector3.zero, UnityEngine.Vector3.zero, Constants.ItemDropLifetime, Entity.InvalidEntityId);
 			_world.SetBlockRPC(new Vector3i(_x, _y, _z), BlockValue.Air);
 		}
 	}

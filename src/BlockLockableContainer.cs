@@ -38,7 +38,7 @@ public class BlockLockableContainer : Block
     GameWorld _world,
     Vector3i _blockPos,
     BlockValue _blockValue,
-    Entity3 _ea)
+    EntityAlive _ea)
   {
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
@@ -57,7 +57,7 @@ public class BlockLockableContainer : Block
     GameWorld _world,
     BlockValue _blockValue,
     Vector3i _blockPos,
-    Entity3 _entityFocusing)
+    EntityAlive _entityFocusing)
   {
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
     string _str = Localization.Get(Block.list[(int) _blockValue.type].GetLocalizationKey((int) _blockValue.meta2));
@@ -70,7 +70,7 @@ public class BlockLockableContainer : Block
     GameWorld _world,
     BlockValue _blockValue,
     Vector3i _blockPos,
-    Entity3 _entityFocusing)
+    EntityAlive _entityFocusing)
   {
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
@@ -141,7 +141,7 @@ public class BlockLockableContainer : Block
     Vector3i _blockPos,
     int _cIdx,
     BlockValue _blockValue,
-    Entity3 _player)
+    EntityAlive _player)
   {
     BlockValue blockBelow = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
     // A door below sends the activation to the cell below. This repeats down through stacked
@@ -188,7 +188,7 @@ public class BlockLockableContainer : Block
     Vector3i _blockPos,
     int _cIdx,
     BlockValue _blockValue,
-    Entity3 _player)
+    EntityAlive _player)
   {
     BlockValue blockBelow = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
     if (Block.list[(int) blockBelow.type].HasTag(BlockTags.Door))

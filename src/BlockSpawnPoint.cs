@@ -36,7 +36,7 @@ public class BlockSpawnPoint : BlockInteractable
 		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && _world.GetBlock(_blockPos + this.GetOffsetForRotation((int)_blockValue.rotation)).Equals(BlockValue.Air);
 	}
 
-	public override BlockValue OnBlockActivated(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, Entity3 _ea)
+	public override BlockValue OnBlockActivated(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _ea)
 	{
 		if (_ea is EntityPlayer)
 		{
@@ -64,7 +64,7 @@ public class BlockSpawnPoint : BlockInteractable
 	/// block is unowned or owned by the entity asking. ownerId is InvalidEntityId when no owner is
 	/// found.
 	/// </summary>
-	private bool IsOwnedByOtherPlayer(GameWorld world, BlockValue blockValue, Vector3i blockPos, Entity3 entity, out int ownerId)
+	private bool IsOwnedByOtherPlayer(GameWorld world, BlockValue blockValue, Vector3i blockPos, EntityAlive entity, out int ownerId)
 	{
 		List<EntityPlayer> players = world.GetPlayers();
 		for (int i = 0; i < players.Count; i++)
@@ -78,24 +78,24 @@ public class BlockSpawnPoint : BlockInteractable
 				}
 			}
 		}
-		ownerId = Entity2.InvalidEntityId;
+		ownerId = Entity.InvalidEntityId;
 		return false;
 	}
 
-	public override string GetOwnerDescription(GameWorld _world, BlockValue _blockValue, Vector3i _blockPos, Entity3 _entityFocusing)
+	public override string GetOwnerDescription(GameWorld _world, BlockValue _blockValue, Vector3i _blockPos, EntityAlive _entityFocusing)
 	{
 		int ownerId;
 		if (!this.IsOwnedByOtherPlayer(_world, _blockValue, _blockPos, _entityFocusing, out ownerId))
 		{
 			return base.GetOwnerDescription(_world, _blockValue, _blockPos, _entityFocusing);
 		}
-		Entity3 owner = _world.GetEntity(ownerId) as Entity3;
+		EntityAlive owner = _world.GetEntity(ownerId) as EntityAlive;
 		// Fallback text when the owner entity is not loaded.
 		string ownerName = (!(owner != null)) ? "an unknown player" : owner.EntityName;
 		return string.Format("{0} is owned by {1}", Localization.Get("useSpawn"), ownerName);
 	}
 
-	public override bool CanInteract(GameWorld _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, Entity3 _player)
+	public override bool CanInteract(GameWorld _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, EntityAlive _player)
 	{
 		int ownerId;
 		return !this.IsOwnedByOtherPlayer(_world, _blockValue, _blockPos, _player, out ownerId) && base.CanInteract(_world, _blockPos, _cIdx, _blockValue, _player);

@@ -116,7 +116,7 @@ public class BlockTreeTrunk : BlockShapeBase
     int _z,
     BlockValue _blockValue)
   {
-    this.RemoveTrunk(_world, _chunk, _x, _y, _z, _blockValue, Entity2.InvalidEntityId, false);
+    this.RemoveTrunk(_world, _chunk, _x, _y, _z, _blockValue, Entity.InvalidEntityId, false);
   }
 
   private void RemoveTrunk(
@@ -196,8 +196,8 @@ public class BlockTreeTrunk : BlockShapeBase
   public override void OnBlockDestroyed(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
   {
     float _brightness = _world.GetLightBrightness(_blockPos);
-    this.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, _brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity2.InvalidEntityId);
-    this.DropItems(_world, _blockPos, _blockValue, Entity2.InvalidEntityId);
+    this.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, _brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity.InvalidEntityId);
+    this.DropItems(_world, _blockPos, _blockValue, Entity.InvalidEntityId);
   }
 
   public override void SpawnDestroyParticleEffect(

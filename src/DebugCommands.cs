@@ -149,7 +149,7 @@ public class SpawnDebugWindow : ConsoleWindow
         for (int i = 0; i < 25; i++)
         {
             // Every entity spawns one unit above the hit point, so all 25 share the same position.
-            Entity2 entity = EntityFactory.CreateEntity(_entityClassId, lookAt + Vector3.up);
+            Entity entity = EntityFactory.CreateEntity(_entityClassId, lookAt + Vector3.up);
             // For example, a camera yaw of 30 gives 210 when facing the camera, and 30 otherwise.
             float playerDir = m_LookAtMe ? Camera.main.transform.eulerAngles.y + 180f : Camera.main.transform.eulerAngles.y;
             entity.SetRotation(new Vector3(0, playerDir, 0));

@@ -35,19 +35,19 @@ public class DebugInterface
 		return false;
 	}
 
-	public virtual void MoveGodMode(MovementInput movementInput, Entity3 _entity)
+	public virtual void MoveGodMode(MovementInput movementInput, EntityAlive _entity)
 	{
 	}
 
-	public virtual void GodModeMoveEntity(Entity3 _entity, float _moveForward, float _moveStrafe)
+	public virtual void GodModeMoveEntity(EntityAlive _entity, float _moveForward, float _moveStrafe)
 	{
 	}
 
-	public virtual void GodModeMoveEntityFree(Entity2 _entity, float _mForward, float _mStrafe)
+	public virtual void GodModeMoveEntityFree(Entity _entity, float _mForward, float _mStrafe)
 	{
 	}
 
-	public virtual bool IsGodMode(Entity3 _entity)
+	public virtual bool IsGodMode(EntityAlive _entity)
 	{
 		return false;
 	}

@@ -13,7 +13,7 @@ public class EntityBuffMessage : NetPackage
     {
     }
 
-    public EntityBuffMessage(Entity3 entity, int instigatorId, Buff buff, BuffCommand cmd)
+    public EntityBuffMessage(EntityAlive entity, int instigatorId, Buff buff, BuffCommand cmd)
     {
         entityId = entity.entityId;
         buffNetId = buff.NetId;
@@ -22,9 +22,9 @@ public class EntityBuffMessage : NetPackage
         command = cmd;
     }
 
-    public override MultiBuffActionType GetMessageType()
+    public override NetPackageType GetMessageType()
     {
-        return MultiBuffActionType.EntityStatBuff;
+        return NetPackageType.EntityStatBuff;
     }
 
     public override void Read(BinaryReader _reader)
@@ -64,7 +64,7 @@ public class EntityBuffMessage : NetPackage
         {
             return;
         }
-        Entity3 entity = _world.GetEntity(entityId) as Entity3;
+        EntityAlive entity = _world.GetEntity(entityId) as EntityAlive;
         if (entity != null)
         {
             Buff target = null;

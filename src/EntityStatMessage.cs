@@ -13,7 +13,7 @@ public class EntityStatMessage : NetPackage
     {
     }
 
-    public EntityStatMessage(Entity3 entity, int instigatorId, StatKind Estat)
+    public EntityStatMessage(EntityAlive entity, int instigatorId, StatKind Estat)
     {
         entityId = entity.entityId;
         this.instigatorId = instigatorId;
@@ -24,7 +24,7 @@ public class EntityStatMessage : NetPackage
         maxModifier = stat.MaxModifier;
     }
 
-    private static Stat GetStat(Entity3 entity, StatKind kind)
+    private static Stat GetStat(EntityAlive entity, StatKind kind)
     {
         switch (kind)
         {
@@ -39,9 +39,9 @@ public class EntityStatMessage : NetPackage
         }
     }
 
-    public override MultiBuffActionType GetMessageType()
+    public override NetPackageType GetMessageType()
     {
-        return MultiBuffActionType.EntityStatChanged;
+        return NetPackageType.EntityStatChanged;
     }
 
     public override void Read(BinaryReader _reader)
@@ -71,7 +71,7 @@ public class EntityStatMessage : NetPackage
         {
             return;
         }
-        Entity3 entity = _world.GetEntity(entityId) as Entity3;
+        EntityAlive entity = _world.GetEntity(entityId) as EntityAlive;
         if (entity != null)
         {
             Stat stat = GetStat(entity, statKind);

@@ -74,7 +74,7 @@ public class EntityTracker
         }
     }
 
-    public void RefreshTrackedEntity(Entity2 _e)
+    public void RefreshTrackedEntity(Entity _e)
     {
         foreach (TrackingRule rule in trackingRules)
         {
@@ -97,12 +97,12 @@ public class EntityTracker
         }
     }
 
-    public void AddEntity(Entity2 _e, int _d, int _t)
+    public void AddEntity(Entity _e, int _d, int _t)
     {
         AddTrackedEntity(_e, _d, _t, false);
     }
 
-    public void AddTrackedEntity(Entity2 _e, int _distance, int _t, bool _upd)
+    public void AddTrackedEntity(Entity _e, int _distance, int _t, bool _upd)
     {
         if (trackedEntityMap.ContainsKey(_e.entityId))
         {
@@ -117,7 +117,7 @@ public class EntityTracker
         }
     }
 
-    public void RemoveEntity(Entity2 _e)
+    public void RemoveEntity(Entity _e)
     {
         if (_e is EntityPlayer)
         {
@@ -135,7 +135,7 @@ public class EntityTracker
         }
     }
 
-    public void UpdateEntityPosition(Entity2 _e, Vector3 _pos, Vector3 _rot)
+    public void UpdateEntityPosition(Entity _e, Vector3 _pos, Vector3 _rot)
     {
         TrackedEntity tracked = (TrackedEntity)trackedEntityMap.Get(_e.entityId);
         if (tracked != null)

@@ -32,7 +32,7 @@ public sealed class MultiBuff : Buff
     {
     }
 
-    public MultiBuff(MultiBuffClass buffClass, Entity3 entity)
+    public MultiBuff(MultiBuffClass buffClass, EntityAlive entity)
         : base(entity, null, buffClass.CategoryFlags, EnumBuffClassId.MultiBuff)
     {
         m_stackCount = 1;

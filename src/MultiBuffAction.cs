@@ -124,7 +124,7 @@ public class MultiBuffAction
         }
     }
 
-    public void OnBuffRemoved(Entity3 entity)
+    public void OnBuffRemoved(EntityAlive entity)
     {
         if (command == EnumCommand.AddImmunity)
         {

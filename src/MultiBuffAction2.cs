@@ -16,7 +16,7 @@ public class MultiBuffAction2 : NetPackage
 	{
 	}
 
-	public MultiBuffAction2(int insitgatorId, Entity3 target, string buffClassId, float chance, bool debuff) : this(insitgatorId, target.entityId, buffClassId, chance, debuff)
+	public MultiBuffAction2(int insitgatorId, EntityAlive target, string buffClassId, float chance, bool debuff) : this(insitgatorId, target.entityId, buffClassId, chance, debuff)
 	{
 	}
 
@@ -29,9 +29,9 @@ public class MultiBuffAction2 : NetPackage
 		this.chance = chance;
 	}
 
-	public override MultiBuffActionType GetMessageType()
+	public override NetPackageType GetMessageType()
 	{
-		return MultiBuffActionType.MultiBuffClassActionExecute;
+		return NetPackageType.MultiBuffClassActionExecute;
 	}
 
 	public override void Read(BinaryReader _reader)
@@ -60,7 +60,7 @@ public class MultiBuffAction2 : NetPackage
 			return;
 		}
 
-		Entity3 entityAlive = _world.GetEntity(this.entityId) as Entity3;
+		EntityAlive entityAlive = _world.GetEntity(this.entityId) as EntityAlive;
 
 		if (entityAlive != null)
 		{
@@ -82,7 +82,7 @@ public class MultiBuffAction2 : NetPackage
 		}
 	}
 
-	private void ExecuteOnTarget(Entity3 target)
+	private void ExecuteOnTarget(EntityAlive target)
 	{
 		MultiBuffClass multiBuffClass = MultiBuffClass.FindClass(this.buffClassId);
 

@@ -10,7 +10,7 @@ public class MultiBuffClassAction
     {
     }
 
-    public static void Execute(int instigatorId, MultiBuffClass Class, Entity3 entity, float chance, bool debuff)
+    public static void Execute(int instigatorId, MultiBuffClass Class, EntityAlive entity, float chance, bool debuff)
     {
         if (entity.isEntityRemote)
         {
@@ -68,7 +68,7 @@ public class MultiBuffClassAction
         entity.Stats.AddBuff(buff);
     }
 
-    public void Execute(int instigatorId, Entity3 entity)
+    public void Execute(int instigatorId, EntityAlive entity)
     {
         Execute(instigatorId, Class, entity, Chance, IsDebuffAction);
     }

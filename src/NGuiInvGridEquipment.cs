@@ -27,7 +27,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 		base.Awake();
 		gameManager = (GameManager)FindObjectOfType(typeof(GameManager));
 		world = gameManager.World;
-		SetItemInSlot(0, new cl0011(gameManager.World.GetLocalPlayer().equipment.GetSlotItem(Slot), 1));
+		SetItemInSlot(0, new ItemStack(gameManager.World.GetLocalPlayer().equipment.GetSlotItem(Slot), 1));
 		UpdateContent();
 		if (InvGridBag != null)
 		{
@@ -45,7 +45,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 
 	protected void OnEnable()
 	{
-		SetItemInSlot(0, new cl0011(gameManager.World.GetLocalPlayer().equipment.GetSlotItem(Slot), 1));
+		SetItemInSlot(0, new ItemStack(gameManager.World.GetLocalPlayer().equipment.GetSlotItem(Slot), 1));
 		UpdateContent();
 	}
 
@@ -63,7 +63,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 		return ItemClass.list[NGuiDragAndDropItemRoot.item.itemStack.itemValue.type].EquipSlot.Equals(Slot);
 	}
 
-	public override void OnItemAdded(int _idx, cl0011 _itemStack)
+	public override void OnItemAdded(int _idx, ItemStack _itemStack)
 	{
 		// The previous item is moved out first so equipping never silently overwrites it.
 		MoveCurrentItemToBag();
@@ -81,11 +81,11 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 
 	private void MoveCurrentItemToBag()
 	{
-		cl0011 item = items[0];
+		ItemStack item = items[0];
 		// IsEmpty true means nothing remains, so the slot is simply reset to the default stack.
 		if (item.IsEmpty())
 		{
-			items[0] = default(cl0011);
+			items[0] = default(ItemStack);
 		}
 		else
 		{
@@ -110,7 +110,7 @@ public class NGuiInvGridEquipment : NGuiInvGrid
 
 	private void DropCurrentItem()
 	{
-		gameManager.DropEntityItemServer((int)items[0].itemValue.rawData, items[0].count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), cl0012.ItemDropLifetime, gameManager.World.GetLocalPlayer().entityId);
+		gameManager.DropEntityItemServer((int)items[0].itemValue.rawData, items[0].count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, gameManager.World.GetLocalPlayer().entityId);
 		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().entityId, "itemdropped");
 	}
 

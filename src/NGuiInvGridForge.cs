@@ -11,7 +11,7 @@ using UnityEngine;
 public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
 {
     public EnumForgeGridType GridType;
-    private cl003f forge;
+    private TileEntityForge forge;
     private Transform litTexture;
     private Transform notLitTexture;
     private UILabel fuelLabel;
@@ -106,17 +106,17 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         switch (GridType)
         {
             case EnumForgeGridType.Fuel:
-                result = (cl0007.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.itemValue) > 0);
+                result = (ItemClass.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.itemValue) > 0);
                 break;
             case EnumForgeGridType.Mold:
-                result = (!cl0007.list[NGuiDragAndDropItemRoot.item.itemStack.itemValue.type].MoldTarget.Equals(ItemValue.None));
+                result = (!ItemClass.list[NGuiDragAndDropItemRoot.item.itemStack.itemValue.type].MoldTarget.Equals(ItemValue.None));
                 break;
             case EnumForgeGridType.Input:
                 ItemValue itemValue = NGuiDragAndDropItemRoot.item.itemStack.itemValue;
                 // Metal is accepted only when it has weight and its material category matches what
                 // the current mold makes. With no mold, forgeCategory is null and every input is
                 // refused.
-                result = (cl0007.GetWeight(itemValue) > 0 && this.forgeCategory != null && this.forgeCategory.Equals(cl0007.list[itemValue.type].MadeOfMaterial.ForgeCategory));
+                result = (ItemClass.GetWeight(itemValue) > 0 && this.forgeCategory != null && this.forgeCategory.Equals(ItemClass.list[itemValue.type].MadeOfMaterial.ForgeCategory));
                 break;
         }
         return result;
@@ -151,7 +151,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                         this.updateTimer.Reset();
                         this.forge.UpdateTick(this.world);
                     }
-                    int num = this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) + this.forge.GetFuelInStorage();
+                    int num = this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) + this.forge.GetFuelInStorage();
                     // Fuel is counted in seconds, so 125 is formatted as 2 minutes and "05".
                     this.fuelLabel.text = string.Format(Localization.Get("forgeFuelBurnTime"), num / 60, (num % 60).ToString("D2"));
                     break;
@@ -159,7 +159,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
             case EnumForgeGridType.Input:
                 {
                     string text = this.GetMoldMaterialCategory();
-                    float num2 = (float)(this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(cl004c.Instance.LocalPlayerId)) / 16f;
+                    float num2 = (float)(this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(ConnectionManager.Instance.LocalPlayerId)) / 16f;
                     this.inputLabel.text = string.Format(Localization.Get("forgeInputWeight"), num2.ToString("0.0"));
                     this.metalTypeLabel.text = string.Format(Localization.Get("forgeInputType"), text != null ? text : string.Empty);
                     break;
@@ -168,32 +168,32 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                 {
                     // When fuel left goes up, a new item has started burning, so the burn bar
                     // jumps back to full before it eases down.
-                    if (this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) > this.lastFuelLeft)
+                    if (this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) > this.lastFuelLeft)
                     {
                         this.burningItemSprite.fillAmount = 1f;
                     }
-                    if (this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) == 0)
+                    if (this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) == 0)
                     {
                         this.burningItemSprite.fillAmount = 0f;
                     }
-                    this.lastFuelLeft = this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId);
+                    this.lastFuelLeft = this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId);
                     // Lerp with Time.deltaTime eases the bar toward the real ratio over several
                     // frames. burningFuelValue is set when the burning item is refreshed; the bar
                     // stays empty until something burns.
-                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (this.burningFuelValue > 0) ? ((float)this.forge.GetFuelLeft(cl004c.Instance.LocalPlayerId) / (float)this.burningFuelValue) : 0f, Time.deltaTime);
+                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (this.burningFuelValue > 0) ? ((float)this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / (float)this.burningFuelValue) : 0f, Time.deltaTime);
                     float num3 = 0f;
                     if (this.forge.GetOutputWeight() != 0)
                     {
                         // If the forged amount went down, a new casting has started, so the fill
                         // starts again from empty instead of easing back down.
-                        if (this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId) < this.lastMetalForged)
+                        if (this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId) < this.lastMetalForged)
                         {
                             this.previewFilledSprite.fillAmount = num3;
                         }
-                        this.lastMetalForged = this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId);
+                        this.lastMetalForged = this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId);
                         // For example, 24 forged out of an output weight of 48 gives a preview
                         // that is half filled.
-                        num3 = (float)this.forge.GetMetalForgedSoFar(cl004c.Instance.LocalPlayerId) / (float)this.forge.GetOutputWeight();
+                        num3 = (float)this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId) / (float)this.forge.GetOutputWeight();
                         this.previewFilledSprite.fillAmount = Mathf.Lerp(this.previewFilledSprite.fillAmount, num3, Time.deltaTime);
                     }
                     else
@@ -212,9 +212,9 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
     private string GetMoldMaterialCategory()
     {
         ItemValue itemValue = this.forge.GetMold().itemValue;
-        if (!cl0007.list[itemValue.type].MoldTarget.Equals(ItemValue.None))
+        if (!ItemClass.list[itemValue.type].MoldTarget.Equals(ItemValue.None))
         {
-            cl0007 targetItem = cl0007.list[cl0007.list[itemValue.type].MoldTarget.type];
+            ItemClass targetItem = ItemClass.list[ItemClass.list[itemValue.type].MoldTarget.type];
             if (targetItem.MadeOfMaterial != null)
             {
                 return targetItem.MadeOfMaterial.ForgeCategory;
@@ -223,7 +223,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         return null;
     }
 
-    public void SetTileEntityForge(cl003f _te)
+    public void SetTileEntityForge(TileEntityForge _te)
     {
         // The grid registers only when going from unbound to bound, so binding again to another
         // forge without passing null in between keeps the old registration.
@@ -246,14 +246,14 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         // halfway between the player and the forge, and the input slots are emptied.
         if (GridType == EnumForgeGridType.Mold && this.items[0].IsEmpty() && forge.GetInputWeight() > 0)
         {
-            cl0011[] input = this.forge.GetInput();
+            ItemStack[] input = this.forge.GetInput();
             EntityPlayer localPlayer = this.gameManager.World.GetLocalPlayer();
             Vector3 position = localPlayer.GetPosition() + (this.forge.ToWorldPos().ToVector3() - localPlayer.GetPosition()) / 2f;
             for (int i = 0; i < input.Length; i++)
             {
                 if (!input[i].IsEmpty())
                 {
-                    this.gameManager.DropEntityItemServer((int)input[i].itemValue.rawData, input[i].count, position, Vector3.zero, Vector3.zero, cl0012.ItemDropLifetime, localPlayer.entityId);
+                    this.gameManager.DropEntityItemServer((int)input[i].itemValue.rawData, input[i].count, position, Vector3.zero, Vector3.zero, Constants.ItemDropLifetime, localPlayer.entityId);
                     input[i].Clear();
                 }
             }
@@ -262,22 +262,22 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         // Taking out the mold also drops any finished output the same way.
         if (GridType == EnumForgeGridType.Mold && this.items[0].IsEmpty() && !this.forge.GetOutput().IsEmpty())
         {
-            cl0011 output = this.forge.GetOutput();
+            ItemStack output = this.forge.GetOutput();
             EntityPlayer localPlayer2 = this.gameManager.World.GetLocalPlayer();
             Vector3 position2 = localPlayer2.GetPosition() + (this.forge.ToWorldPos().ToVector3() - localPlayer2.GetPosition()) / 2f;
-            this.gameManager.DropEntityItemServer((int)output.itemValue.rawData, output.count, position2, Vector3.zero, Vector3.zero, cl0012.ItemDropLifetime, localPlayer2.entityId);
+            this.gameManager.DropEntityItemServer((int)output.itemValue.rawData, output.count, position2, Vector3.zero, Vector3.zero, Constants.ItemDropLifetime, localPlayer2.entityId);
             output.Clear();
             this.forge.SetOutput(output);
         }
     }
 
-    public override void OnItemAdded(int _idx, cl0011 _itemStack)
+    public override void OnItemAdded(int _idx, ItemStack _itemStack)
     {
         base.OnItemAdded(_idx, _itemStack);
         switch (GridType)
         {
             case EnumForgeGridType.Fuel:
-                if (forge.GetMold().Equals(cl0011.Empty))
+                if (forge.GetMold().Equals(ItemStack.Empty))
                 {
                     this.gameManager.ShowTooltip("ttForgeMoldRequired");
                 }
@@ -292,7 +292,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                 {
                     this.gameManager.ShowTooltip("ttForgeFuelRequired");
                 }
-                else if (forge.GetMold().Equals(cl0011.Empty))
+                else if (forge.GetMold().Equals(ItemStack.Empty))
                 {
                     this.gameManager.ShowTooltip("ttForgeMoldRequired");
                 }
@@ -324,10 +324,10 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
     {
         if (!_moldValue.Equals(ItemValue.None))
         {
-            cl0007 b = cl0007.list[cl0007.list[_moldValue.type].MoldTarget.type];
-            this.previewSprite.spriteName = b.GetIconName(cl0007.list[_moldValue.type].MoldTarget);
+            ItemClass b = ItemClass.list[ItemClass.list[_moldValue.type].MoldTarget.type];
+            this.previewSprite.spriteName = b.GetIconName(ItemClass.list[_moldValue.type].MoldTarget);
             this.previewSprite.alpha = 0.5f;
-            this.previewFilledSprite.spriteName = b.GetIconName(cl0007.list[_moldValue.type].MoldTarget);
+            this.previewFilledSprite.spriteName = b.GetIconName(ItemClass.list[_moldValue.type].MoldTarget);
             this.previewFilledSprite.alpha = 1f;
             return;
         }
@@ -370,8 +370,8 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                 return;
             case EnumForgeGridType.Mold:
                 {
-                    cl0011 mold = this.forge.GetMold();
-                    base.SetContent(new cl0011[]
+                    ItemStack mold = this.forge.GetMold();
+                    base.SetContent(new ItemStack[]
                     {
                         mold
                     });
@@ -381,16 +381,16 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                     ItemValue burningItemValue = this.forge.GetBurningItemValue();
                     if (!burningItemValue.Equals(ItemValue.None))
                     {
-                        this.burningItemSprite.spriteName = cl0007.list[burningItemValue.type].GetIconName(burningItemValue);
+                        this.burningItemSprite.spriteName = ItemClass.list[burningItemValue.type].GetIconName(burningItemValue);
                         this.burningItemSprite.gameObject.SetActive(true);
-                        this.burningFuelValue = cl0007.GetFuelValue(burningItemValue);
+                        this.burningFuelValue = ItemClass.GetFuelValue(burningItemValue);
                         return;
                     }
                     this.burningItemSprite.gameObject.SetActive(false);
                     break;
                 }
             case EnumForgeGridType.Output:
-                base.SetContent(new cl0011[]
+                base.SetContent(new ItemStack[]
                 {
                     this.forge.GetOutput()
                 });
@@ -402,8 +402,8 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
     
     private void UpdateForgeCategory()
     {
-        cl0011 mold = this.forge.GetMold();
-        if (!mold.itemValue.Equals(ItemValue.None) && !cl0007.list[mold.itemValue.type].MoldTarget.Equals(ItemValue.None))
+        ItemStack mold = this.forge.GetMold();
+        if (!mold.itemValue.Equals(ItemValue.None) && !ItemClass.list[mold.itemValue.type].MoldTarget.Equals(ItemValue.None))
         {
             // A mold whose target has no MadeOfMaterial gives no category.
             this.forgeCategory = this.GetMoldMaterialCategory();
@@ -452,7 +452,7 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         }
     }
     
-    public void OnTileEntityChanged(cl001b _te, System.Object _dataObject)
+    public void OnTileEntityChanged(TileEntity _te, System.Object _dataObject)
     {
         // The grid ignores changes that it caused itself and only redraws when the change came
         // from outside.

@@ -14,7 +14,7 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 		attachedInventory.AddChangeListener(this);
 	}
 
-	public override void OnItemAdded(int _idx, cl0011 _itemStack)
+	public override void OnItemAdded(int _idx, ItemStack _itemStack)
 	{
 		base.OnItemAdded(_idx, _itemStack);
 		if (attachedInventory != null)
@@ -50,7 +50,7 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 		base.UpdateContent();
 	}
 
-	public override void SetContent(cl0011[] _items, bool _bResetPage)
+	public override void SetContent(ItemStack[] _items, bool _bResetPage)
 	{
 		if (attachedInventory != null)
 		{
@@ -73,7 +73,7 @@ public class NGuiInvGridInventory : NGuiInvGrid, IInventoryChangedListener
 	{
 		if (!isUpdatingInventory)
 		{
-			base.SetContent(cl0011.Clone(_inventory.CloneItemStack()), _bResetPage: false);
+			base.SetContent(ItemStack.Clone(_inventory.CloneItemStack()), _bResetPage: false);
 		}
 	}
 }

@@ -251,10 +251,10 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 	private Dictionary<ItemValue, int> GetSumOfItems()
 	{
 		Dictionary<ItemValue, int> dictionary = new Dictionary<ItemValue, int>();
-		cl0011[] itemStack = bagGrid.GetItemStack();
+		ItemStack[] itemStack = bagGrid.GetItemStack();
 		for (int i = 0; i < itemStack.Length; i++)
 		{
-			cl0011 stack = itemStack[i];
+			ItemStack stack = itemStack[i];
 			if (dictionary.ContainsKey(stack.itemValue))
 			{
 				dictionary[stack.itemValue] += stack.count;
@@ -264,10 +264,10 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 				dictionary[stack.itemValue] = stack.count;
 			}
 		}
-		cl0011[] itemStack2 = quickAccessGrid.GetItemStack();
+		ItemStack[] itemStack2 = quickAccessGrid.GetItemStack();
 		for (int i = 0; i < itemStack2.Length; i++)
 		{
-			cl0011 stack2 = itemStack2[i];
+			ItemStack stack2 = itemStack2[i];
 			if (dictionary.ContainsKey(stack2.itemValue))
 			{
 				dictionary[stack2.itemValue] += stack2.count;
@@ -279,7 +279,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		}
 		if (NGuiDragAndDropItemRoot.item != null)
 		{
-			cl0011 itemStack3 = NGuiDragAndDropItemRoot.item.itemStack;
+			ItemStack itemStack3 = NGuiDragAndDropItemRoot.item.itemStack;
 			if (dictionary.ContainsKey(itemStack3.itemValue))
 			{
 				dictionary[itemStack3.itemValue] += itemStack3.count;
@@ -325,7 +325,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 	{
 		for (int i = 0; i < craftingGrid.GetItemStack().Length; i++)
 		{
-			cl0011 item = craftingGrid.GetItemStack()[i];
+			ItemStack item = craftingGrid.GetItemStack()[i];
 			if (craftingGrid.uiInvGridCraftedItem.IsItemPlacedByUser())
 			{
 				continue;
@@ -344,7 +344,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		quickAccessGrid.UpdateContent();
 	}
 
-	private void DropItemStack(cl0011 _itemStack)
+	private void DropItemStack(ItemStack _itemStack)
 	{
 		gameManager.DropEntityItemServer((int)_itemStack.itemValue.rawData, _itemStack.count, gameManager.World.GetLocalPlayer().GetPosition(), Vector3.zero, new Vector3(0.5f, 0f, 0.5f), Constants.ItemDropLifetime, gameManager.World.GetLocalPlayer().entityId);
 		gameManager.World.audioManager.PlayOneShot(gameManager.World.GetLocalPlayer().entityId, "itemdropped");
@@ -405,9 +405,9 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			return;
 		}
 		craftingGrid.OutlineRecipe(itemData.Recipe);
-		cl0011[] itemStack = bagGrid.GetItemStack();
-		cl0011[] itemStack2 = quickAccessGrid.GetItemStack();
-		cl0011[] array = new cl0011[itemStack.Length + itemStack2.Length];
+		ItemStack[] itemStack = bagGrid.GetItemStack();
+		ItemStack[] itemStack2 = quickAccessGrid.GetItemStack();
+		ItemStack[] array = new ItemStack[itemStack.Length + itemStack2.Length];
 		for (int i = 0; i < array.Length; i++)
 		{
 			array[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
@@ -443,22 +443,22 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		int num = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(array, 1) : recipe.RemoveRecipeFromItemStack(array, -1));
 		// The combined array is split back: the first itemStack.Length entries go to the bag, the
 		// rest to the belt.
-		bagGrid.SetContent(cl0011.GetSlice(array, 0, itemStack.Length));
-		quickAccessGrid.SetContent(cl0011.GetSlice(array, itemStack.Length, itemStack2.Length));
+		bagGrid.SetContent(ItemStack.GetSlice(array, 0, itemStack.Length));
+		quickAccessGrid.SetContent(ItemStack.GetSlice(array, itemStack.Length, itemStack2.Length));
 		foreach (Vector2i key in recipe.ingredients.Keys)
 		{
-			craftingGrid.AddItemStackNoUpdate(key, new cl0011(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * num));
+			craftingGrid.AddItemStackNoUpdate(key, new ItemStack(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * num));
 		}
 		craftingGrid.UpdateContent();
 		craftingGrid.UpdateCraftedItem();
 	}
 
-	public void OnInvGridItemRemoved(NGuiInvGrid _invGrid, int _idx, cl0011 _itemStack)
+	public void OnInvGridItemRemoved(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
 	{
 		OnInvGridChanged();
 	}
 
-	public void OnInvGridItemAdded(NGuiInvGrid _invGrid, int _idx, cl0011 _itemStack)
+	public void OnInvGridItemAdded(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
 	{
 		OnInvGridChanged();
 	}

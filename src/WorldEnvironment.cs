@@ -207,7 +207,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
     /// </summary>
     private Color calcSkyBlockColor(float _t, bool _useCameraLook)
     {
-        if (m_World.GetLocalPlayer() == null || m_World.GetLocalPlayer().entityId == Entity2.InvalidEntityId)
+        if (m_World.GetLocalPlayer() == null || m_World.GetLocalPlayer().entityId == Entity.InvalidEntityId)
             return Color.white;
 
         float f2 = GetDayPhase(m_World.gameTime, _t) * 3.1415927f * 2.0f;

@@ -1,12 +1,12 @@
 using UnityEngine;
 
  
-public class cl00c1 : cl00b6
+public class cl00c1 : GUIWindow
 {
 	
 	private Vector3i blockPos;
 	
-	private cl0009 block;
+	private BlockValue block;
 	
 	private BlockFace blockFace;
 	

@@ -9,7 +9,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 {
 
 	
-	private cl0002 entity;
+	private Entity entity;
 	
 	private UISlider yawSlider;
 	
@@ -37,16 +37,16 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		this.closeButton.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
 	}
 	
-	public void md0001(cl0002 _e)
+	public void md0001(Entity _e)
 	{
 		entity = _e;
 		// A yaw of 90 degrees puts the slider at 0.25.
 		yawSlider.sliderValue = entity.rotation.y / 360f;
-		if (entity is cl0006)
+		if (entity is EntityAlive)
 		{
-			cl0006 entityAlive = (cl0006)_e;
+			EntityAlive entityAlive = (EntityAlive)_e;
 			// One slider step per health point from 0 to the maximum, so the slider snaps to whole
-			// values; entities that are not cl0006 get no steps and show 0 health.
+			// values; entities that are not EntityAlive get no steps and show 0 health.
 			healthSlider.numberOfSteps = entityAlive.GetMaxHealth() + 1;
 			healthSlider.sliderValue = (float)entityAlive.Health / (float)entityAlive.GetMaxHealth();
 		}
@@ -59,7 +59,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		UpdateHealthLabel();
 	}
 	
-	public cl0002 getEntity()
+	public Entity getEntity()
 	{
 		return entity;
 	}
@@ -72,9 +72,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 	private void UpdateHealthLabel()
 	{
 		int num = 0;
-		if (entity is cl0006)
+		if (entity is EntityAlive)
 		{
-			num = ((cl0006)entity).Health;
+			num = ((EntityAlive)entity).Health;
 		}
 		healthLabel.text = string.Format("{0}", num);
 	}
@@ -97,9 +97,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 	public void md0007()
 	{
 		float num = UIProgressBar.current.value;
-		if (entity is cl0006)
+		if (entity is EntityAlive)
 		{
-			((cl0006)entity).Health = (int)cl0001.md0019(num * (float)((cl0006)entity).GetMaxHealth(), 1f);
+			((EntityAlive)entity).Health = (int)cl0001.md0019(num * (float)((EntityAlive)entity).GetMaxHealth(), 1f);
 			UpdateHealthLabel();
 		}
 	}
@@ -116,9 +116,9 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
             // The entity is marked for unloading first, then living entities also get md00d4
             // called with int.MaxValue, before the window closes.
             entity.MarkToUnload();
-            if (entity is cl0006)
+            if (entity is EntityAlive)
             {
-                ((cl0006)entity).DamageEntity(2147483647);
+                ((EntityAlive)entity).DamageEntity(2147483647);
             }
             windowManager.Close(this);
             return;

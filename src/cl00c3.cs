@@ -5,7 +5,7 @@ using UnityEngine;
 /// Base for windows whose content is an NGUI prefab: opening and closing only forward to
 /// NGUIWindowManager with the stored enum, and the window name is the enum's name.
 /// </summary>
-public class cl00c3 : cl00b6
+public class cl00c3 : GUIWindow
 {
 	
 	protected EnumNGUIWindow nguiEnum;

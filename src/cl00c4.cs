@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
  
-public class cl00c4 : cl00b6
+public class cl00c4 : GUIWindow
 {
 
 	

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Window with only an Ok button that closes it. The GameManager and the tile entity passed to
 /// md0003 are not used.
 /// </summary>
-public class cl00c5 : cl00b6
+public class cl00c5 : GUIWindow
 {
 
 	public cl00c5(GameManager _gm) : base(fd0004, 240, 180, true)
@@ -31,7 +31,7 @@ public class cl00c5 : cl00b6
         GUILayout.EndVertical();
     }
 
-    public void md0003(cl001b _te)
+    public void md0003(TileEntity _te)
     {
     }
     

@@ -1,11 +1,11 @@
 using UnityEngine;
 
 
-public class cl00c6 : cl00b6
+public class cl00c6 : GUIWindow
 {
 
 	
-	private cl003f tileEntityForge;
+	private TileEntityForge tileEntityForge;
 	
 	private GameManager gameManager;
 	
@@ -20,7 +20,7 @@ public class cl00c6 : cl00b6
 	/// Call this before opening: both opening and closing use tileEntityForge, and closing also
 	/// unlocks it on the server.
 	/// </summary>
-	public void md0002(cl003f _te)
+	public void md0002(TileEntityForge _te)
 	{
 		tileEntityForge = _te;
 	}
@@ -40,7 +40,7 @@ public class cl00c6 : cl00b6
         }
     }
 	
-	private void SetForgeOnGrids(cl003f _te)
+	private void SetForgeOnGrids(TileEntityForge _te)
 	{
 		Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Forge);
 		if (window == null)

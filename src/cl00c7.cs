@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Friends panel that always opens the bag together with it and closes the bag together with it.
 /// </summary>
-public class cl00c7 : cl00b6
+public class cl00c7 : GUIWindow
 {
 	
 	private GameManager gameManager;

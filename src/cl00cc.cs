@@ -4,7 +4,7 @@ using UnityEngine;
 
 /////////////////////////
 // cl00cc
-public class cl00cc : cl00b6 {
+public class cl00cc : GUIWindow {
   public static string fd0005 = typeof(cl00cc).Name;
 
   private bool invertMouse;
@@ -150,7 +150,7 @@ public class cl00cc : cl00b6 {
     GUILayout.Space(20f);
     // Ok only switches to the title menu; the values held in fields are persisted by OnClose.
     if (this.GUILayoutButton("Ok")) {
-      this.windowManager.Close((cl00b6) this);
+      this.windowManager.Close((GUIWindow) this);
       this.windowManager.Open(EnumNGUIWindow.TitleMenu.ToString(), false);
     }
     GUILayout.EndHorizontal();
@@ -175,18 +175,18 @@ public class cl00cc : cl00b6 {
     if (PlayerPrefs.HasKey("controls.mousesensitivity"))
       this.mouseSensitivity = PlayerPrefs.GetFloat("controls.mousesensitivity");
     List<string> stringList = new List<string>();
-    // Entries are filtered a second time against cl0012.fd003a; the array keeps just those, so
+    // Entries are filtered a second time against Constants.fd003a; the array keeps just those, so
     // list positions are positions in the resolutions array.
-    this.resolutions = Array.FindAll(this.resolutions, (Resolution r) => r.width >= cl0012.fd003a.x && r.height >= cl0012.fd003a.y);
+    this.resolutions = Array.FindAll(this.resolutions, (Resolution r) => r.width >= Constants.fd003a.x && r.height >= Constants.fd003a.y);
     for (int index = 0; index < this.resolutions.Length; ++index) {
       Resolution resolution = this.resolutions[index];
-      if (resolution.width >= cl0012.fd003a.x && resolution.height >= cl0012.fd003a.y)
+      if (resolution.width >= Constants.fd003a.x && resolution.height >= Constants.fd003a.y)
         stringList.Add(resolution.width.ToString() + " x " + (object) resolution.height);
     }
     this.resolutionList = new GUICompList(new Rect(0.0f, 0.0f, 150f, 80f), stringList.ToArray());
-    // The stored screen size, or cl0012.fd003a when none is stored, is formatted like the list
+    // The stored screen size, or Constants.fd003a when none is stored, is formatted like the list
     // entries so it can be matched by text.
-    string entryText = (!PlayerPrefs.HasKey("Screenmanager Resolution Width") ? (object) cl0012.fd003a.x : (object) PlayerPrefs.GetInt("Screenmanager Resolution Width")).ToString() + " x " + (object) (!PlayerPrefs.HasKey("Screenmanager Resolution Height") ? (object) cl0012.fd003a.y : (object) PlayerPrefs.GetInt("Screenmanager Resolution Height"));
+    string entryText = (!PlayerPrefs.HasKey("Screenmanager Resolution Width") ? (object) Constants.fd003a.x : (object) PlayerPrefs.GetInt("Screenmanager Resolution Width")).ToString() + " x " + (object) (!PlayerPrefs.HasKey("Screenmanager Resolution Height") ? (object) Constants.fd003a.y : (object) PlayerPrefs.GetInt("Screenmanager Resolution Height"));
     // Falls back to the first entry when the saved size is not in the list.
     if (!this.resolutionList.SelectEntry(entryText))
       this.resolutionList.SelectedItemIndex = 0;

@@ -1,6 +1,6 @@
 //////////////////////////////
 // cl00ce
-public class cl00ce : cl00b6 {
+public class cl00ce : GUIWindow {
   public static string fd0004 = typeof(cl00ce).Name;
 
   private GameManager gameManager;

@@ -43,13 +43,13 @@ namespace Legacy
             this.m_CanClimbLadders = _canClimbLadders;
         }
 
-        public PathEntity Calculate(Entity3 _fromEntity, Entity3 _toEntity, float _distance, bool _shouldBreakWalls)
+        public PathEntity Calculate(EntityAlive _fromEntity, EntityAlive _toEntity, float _distance, bool _shouldBreakWalls)
         {
             // Aims at the target's feet: its x/z position and the bottom of its bounding box.
             return this.Calculate(_fromEntity, _toEntity.position.x, _toEntity.boundingBox.min.y, _toEntity.position.z, _distance, _shouldBreakWalls);
         }
 
-        public PathEntity Calculate(Entity3 _entity, int _x, int _y, int _z, float _distance, bool _shouldBreakWalls)
+        public PathEntity Calculate(EntityAlive _entity, int _x, int _y, int _z, float _distance, bool _shouldBreakWalls)
         {
             // Adds 0.5 so the target is the centre of the given block.
             return this.Calculate(_entity, (float)_x + 0.5f, (float)_y + 0.5f, (float)_z + 0.5f, _distance, _shouldBreakWalls);
@@ -67,7 +67,7 @@ namespace Legacy
             this.m_Points.map(releaseAction);
         }
 
-        private PathEntity Calculate(Entity3 par0001, double par0002, double par0003, double par0004, float par0005, bool par0006)
+        private PathEntity Calculate(EntityAlive par0001, double par0002, double par0003, double par0004, float par0005, bool par0006)
         {
             // Results of a previous search are dropped before starting.
             this.m_Path.clearPath();
@@ -110,7 +110,7 @@ namespace Legacy
             return var11;
         }
 
-        private PathEntity addToPath(Entity3 par0001, PathPoint par0002, PathPoint par0003, PathPoint par0004, float par0005, bool par0006)
+        private PathEntity addToPath(EntityAlive par0001, PathPoint par0002, PathPoint par0003, PathPoint par0004, float par0005, bool par0006)
         {
             // The start costs nothing; its estimate is the straight distance to the target.
             par0002.totalPathDistance = 0.0f;
@@ -223,7 +223,7 @@ namespace Legacy
         /// Appends moves in a fixed order: horizontal, then ladders, then walls. Each step gets the
         /// running count and returns the new one.
         /// </summary>
-        private int getNeighbors(Entity3 par0001, PathPoint par0002, PathPoint par0003, PathPoint par0004, float par0005)
+        private int getNeighbors(EntityAlive par0001, PathPoint par0002, PathPoint par0003, PathPoint par0004, float par0005)
         {
             int var6 = 0;
             var6 = this.getHorizontalNeighbors(var6, par0001, par0002, par0003, par0004, par0005);
@@ -241,7 +241,7 @@ namespace Legacy
             return var6;
         }
 
-        private int getHorizontalNeighbors(int par0001, Entity3 par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
+        private int getHorizontalNeighbors(int par0001, EntityAlive par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
         {
             int var7 = 0;
 
@@ -307,7 +307,7 @@ namespace Legacy
             return par0001;
         }
 
-        private int makeMove(int par0001, Entity3 par0002, PathPoint par0003, Block par0004, BlockValue par0005, int x, int y, int z, PathPoint par0010, int par0011, PathPoint par0012, float par0013, BlockFace face)
+        private int makeMove(int par0001, EntityAlive par0002, PathPoint par0003, Block par0004, BlockValue par0005, int x, int y, int z, PathPoint par0010, int par0011, PathPoint par0012, float par0013, BlockFace face)
         {
            
             PathPoint var15 = this.getBlockPath(par0002, par0003, par0004, par0005, x, y, z, par0010, par0011, face, par0012, par0013);
@@ -324,13 +324,13 @@ namespace Legacy
         /// <summary>
         /// try to climb up or down ladders
         /// </summary>
-        private int getLadderNeighbors(int par0001, Entity3 par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
+        private int getLadderNeighbors(int par0001, EntityAlive par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
         {
             par0001 = this.getLadderSideMoves(par0001, par0002, par0003, par0004, par0005, par0006);
             return par0001;
         }
 
-        private int getLadderSideMoves(int par0001, Entity3 par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
+        private int getLadderSideMoves(int par0001, EntityAlive par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
         {
             // Counts ladder blocks stacked upward from the current cell, each with room for the
             // entity. A single ladder block gives no climb.
@@ -382,7 +382,7 @@ namespace Legacy
         /// True if any of the four horizontal neighbours at the given height is free (isFree result
         /// 1), tried north, south, east, west.
         /// </summary>
-        private bool validFaceForPos(Entity3 par0001, PathPoint par0002, int par0003, int par0004, int par0005, PathPoint par0006)
+        private bool validFaceForPos(EntityAlive par0001, PathPoint par0002, int par0003, int par0004, int par0005, PathPoint par0006)
         {
             if (this.isFree(par0001, par0002, par0003, par0004, par0005 + 1, par0006, BlockFace.North) == 1) {
                 return true;
@@ -404,7 +404,7 @@ namespace Legacy
         /// the first miss or after 1000. With par0008 a match is a ladder with room for the entity;
         /// otherwise a non-liquid multi-block. Air always ends the count.
         /// </summary>
-        private int getNumberOfOpenSpaces(Entity3 par0001, PathPoint par0002, int par0003, int par0004, int par0005, int par0006, PathPoint par0007, bool par0008)
+        private int getNumberOfOpenSpaces(EntityAlive par0001, PathPoint par0002, int par0003, int par0004, int par0005, int par0006, PathPoint par0007, bool par0008)
         {
             int var9 = 0;
 
@@ -448,7 +448,7 @@ namespace Legacy
             return var9;
         }
 
-        private int getWallNeighbors(int par0001, Entity3 par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
+        private int getWallNeighbors(int par0001, EntityAlive par0002, PathPoint par0003, PathPoint par0004, PathPoint par0005, float par0006)
         {
             par0001 = this.getWallMoves(par0001, par0002, par0003, par0003.xCoord, par0003.yCoord, par0003.zCoord + 1, par0004, par0005, par0006, BlockFace.North);
             par0001 = this.getWallMoves(par0001, par0002, par0003, par0003.xCoord, par0003.yCoord, par0003.zCoord - 1, par0004, par0005, par0006, BlockFace.South);
@@ -457,7 +457,7 @@ namespace Legacy
             return par0001;
         }
 
-        private int getWallMoves(int par0001, Entity3 par0002, PathPoint par0003, int par0004, int par0005, int par0006, PathPoint par0007, PathPoint par0008, float par0009, BlockFace face)
+        private int getWallMoves(int par0001, EntityAlive par0002, PathPoint par0003, int par0004, int par0005, int par0006, PathPoint par0007, PathPoint par0008, float par0009, BlockFace face)
         {
             // The neighbouring column needs at least 2 matching wall blocks.
             int var10 = this.getNumberOfOpenSpaces(par0002, par0003, par0004, par0005, par0006, 1, par0007, false);
@@ -495,7 +495,7 @@ namespace Legacy
         /// isFree results used here: 1 free, 2 free with liquid, 0 blocked, -1 liquid while liquid
         /// counts as land.
         /// </summary>
-        private PathPoint getBlockPath(Entity3 par0001, PathPoint par0002, Block meBlockType, BlockValue par0005, int par0006, int par0007, int par0008, PathPoint par0009, int par0010, BlockFace stepOverFace, PathPoint par0011, float par0012)
+        private PathPoint getBlockPath(EntityAlive par0001, PathPoint par0002, Block meBlockType, BlockValue par0005, int par0006, int par0007, int par0008, PathPoint par0009, int par0010, BlockFace stepOverFace, PathPoint par0011, float par0012)
         {
             PathPoint var13 = null;
             int var14 = this.isFree(par0001, par0002, par0006, par0007, par0008, par0009, stepOverFace);
@@ -610,7 +610,7 @@ namespace Legacy
         /// that block, crossing from that face to its opposite; otherwise from the target cell
         /// entered through the opposite face.
         /// </summary>
-        private PathPoint getDoorBlockPath(Entity3 par0001, PathPoint par0002, Block par0003, BlockValue par0004, int par0005, int par0006, int par0007, PathPoint par0008, BlockFace par0009, PathPoint par0010, float par0011)
+        private PathPoint getDoorBlockPath(EntityAlive par0001, PathPoint par0002, Block par0003, BlockValue par0004, int par0005, int par0006, int par0007, PathPoint par0008, BlockFace par0009, PathPoint par0010, float par0011)
         {
             BlockFaceFlag bfFlags = par0003.JumpFaces(par0004, par0001.yaw);
 
@@ -682,7 +682,7 @@ namespace Legacy
         /// free, 2 free with liquid, -1 liquid while liquid counts as land, 0 blocked; a blocking
         /// block gives 0 even after liquid was seen.
         /// </summary>
-        private int isFree(Entity3 par0001, PathPoint par0002, int par0003, int par0004, int par0005, PathPoint par0006, BlockFace excludeFace)
+        private int isFree(EntityAlive par0001, PathPoint par0002, int par0003, int par0004, int par0005, PathPoint par0006, BlockFace excludeFace)
         {
             bool var7 = false;
             BlockFace stepOverFace = BlockFaceFlags.OppositeFace(excludeFace);
