@@ -95,7 +95,7 @@ public class UIGrid : MonoBehaviour
 		{
 			int x = (this.maxPerLine > 0) ? (i % this.maxPerLine) : i;
 			int y = (this.maxPerLine > 0) ? (i / this.maxPerLine) : 0;
-			base.transform.GetChild(i).localPosition = new Vector3((float)x * this.cellWidth, (float)(-y) * this.cellHeight, 0f);
+			base.transform.GetChild(i).localPosition = new Vector3(x * this.cellWidth, -y * this.cellHeight, 0f);
 		}
 	}
 }
