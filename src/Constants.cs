@@ -26,7 +26,7 @@ public class Constants
 	public const int randomDisplayTickRange = 16;
 
 	/// <summary>The block that convertdtm fills the terrain with.</summary>
-	public static BlockValue fd008c
+	public static BlockValue DtmFillBlock
 	{
 		get { return Block.GetBlockValue("stone"); }
 	}
@@ -51,11 +51,11 @@ public class Constants
 	};
 
 	/// <summary>The highest team number.</summary>
-	public static int fd007a = 2;
+	public static int cMaxTeamNumber = 2;
 
 	/// <summary>The teams' names, by team number.</summary>
-	public static string[] fd007c = new string[] { "No team", "Red", "Yellow" };
+	public static string[] cTeamNames = new string[] { "No team", "Red", "Yellow" };
 
 	/// <summary>The least screen resolution that the options offer.</summary>
-	public static Vector2i fd003a = new Vector2i(1024, 720);
+	public static Vector2i cMinScreenResolution = new Vector2i(1024, 720);
 }

@@ -52,7 +52,7 @@ public class ConvertDtmCommand : ConsoleCommand
                     Chunk chunk = new Chunk();
                     chunk.prop0121 = k >> 4;
                     chunk.prop0123 = l >> 4;
-                    this.ConvertChunkFromDTM(chunk, arrayWithOffset, GameConstants.fd008c);
+                    this.ConvertChunkFromDTM(chunk, arrayWithOffset, GameConstants.DtmFillBlock);
                     chunk.ResetStability();
                     chunk.RefreshSunlight();
                     chunk.NeedsDecoration = false;
@@ -82,32 +82,28 @@ public class ConvertDtmCommand : ConsoleCommand
     /// </summary>
     private void ConvertChunkFromDTM(Chunk chunk, ArrayWithOffset<byte> heights, BlockValue blockValue)
     {
-        PerlinNoise perlinNoise = new PerlinNoise(0);
-        PerlinNoise perlinNoise2 = new PerlinNoise(100);
-        int num = chunk.prop0121 << 4;
-        int num2 = chunk.prop0123 << 4;
+        int originX = chunk.prop0121 << 4;
+        int originZ = chunk.prop0123 << 4;
         for (int i = 0; i < 16; i++)
         {
             for (int j = 0; j < 16; j++)
             {
-                int num3 = i + num;
-                int num4 = j + num2;
-                byte b = heights[num3, num4];
+                byte height = heights[i + originX, j + originZ];
                 int index = BlockColumnIndex.md000b(i, j);
                 int index2 = ChunkDensityLayer.CalcOffset(i, j);
-                for (int k = 0; k <= (int)b; k++)
+                for (int k = 0; k <= height; k++)
                 {
                     chunk.SetBlockRaw(index, k, blockValue);
                     chunk.SetDensity(index2, k, MarchingCubes.DensityTerrain);
                 }
-                // b+1 is computed as an int, so height 255 starts at 256 and the air loop does not
+                // height+1 is computed as an int, so height 255 starts at 256 and the air loop does not
                 // run; it does not wrap to 0.
-                for (int l = (int)(b + 1); l < 256; l++)
+                for (int l = height + 1; l < 256; l++)
                 {
                     chunk.SetDensity(index2, l, MarchingCubes.DensityAir);
                 }
-                chunk.SetHeight(i, j, b);
-                chunk.SetTerrainHeight(i, j, b);
+                chunk.SetHeight(i, j, height);
+                chunk.SetTerrainHeight(i, j, height);
             }
         }
         // These run once, after every column has been written.

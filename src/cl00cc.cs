@@ -175,18 +175,18 @@ public class cl00cc : GUIWindow {
     if (PlayerPrefs.HasKey("controls.mousesensitivity"))
       this.mouseSensitivity = PlayerPrefs.GetFloat("controls.mousesensitivity");
     List<string> stringList = new List<string>();
-    // Entries are filtered a second time against Constants.fd003a; the array keeps just those, so
+    // Entries are filtered a second time against Constants.cMinScreenResolution; the array keeps just those, so
     // list positions are positions in the resolutions array.
-    this.resolutions = Array.FindAll(this.resolutions, (Resolution r) => r.width >= Constants.fd003a.x && r.height >= Constants.fd003a.y);
+    this.resolutions = Array.FindAll(this.resolutions, (Resolution r) => r.width >= Constants.cMinScreenResolution.x && r.height >= Constants.cMinScreenResolution.y);
     for (int index = 0; index < this.resolutions.Length; ++index) {
       Resolution resolution = this.resolutions[index];
-      if (resolution.width >= Constants.fd003a.x && resolution.height >= Constants.fd003a.y)
+      if (resolution.width >= Constants.cMinScreenResolution.x && resolution.height >= Constants.cMinScreenResolution.y)
         stringList.Add(resolution.width.ToString() + " x " + (object) resolution.height);
     }
     this.resolutionList = new GUICompList(new Rect(0.0f, 0.0f, 150f, 80f), stringList.ToArray());
-    // The stored screen size, or Constants.fd003a when none is stored, is formatted like the list
+    // The stored screen size, or Constants.cMinScreenResolution when none is stored, is formatted like the list
     // entries so it can be matched by text.
-    string entryText = (!PlayerPrefs.HasKey("Screenmanager Resolution Width") ? (object) Constants.fd003a.x : (object) PlayerPrefs.GetInt("Screenmanager Resolution Width")).ToString() + " x " + (object) (!PlayerPrefs.HasKey("Screenmanager Resolution Height") ? (object) Constants.fd003a.y : (object) PlayerPrefs.GetInt("Screenmanager Resolution Height"));
+    string entryText = (!PlayerPrefs.HasKey("Screenmanager Resolution Width") ? (object) Constants.cMinScreenResolution.x : (object) PlayerPrefs.GetInt("Screenmanager Resolution Width")).ToString() + " x " + (object) (!PlayerPrefs.HasKey("Screenmanager Resolution Height") ? (object) Constants.cMinScreenResolution.y : (object) PlayerPrefs.GetInt("Screenmanager Resolution Height"));
     // Falls back to the first entry when the saved size is not in the list.
     if (!this.resolutionList.SelectEntry(entryText))
       this.resolutionList.SelectedItemIndex = 0;

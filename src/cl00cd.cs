@@ -93,7 +93,7 @@ public class cl00cd : GUIWindow {
       // below the length of the Constants tables.
       this.labelStyle.normal.textColor = Constants.cTeamColors[numArray[0]];
       int num12 = num11 + 20;
-      GUI.Label(new Rect((float) num12, (float) num14, 220f, 22f), Constants.fd007c[numArray[0]], this.labelStyle);
+      GUI.Label(new Rect((float) num12, (float) num14, 220f, 22f), Constants.cTeamNames[numArray[0]], this.labelStyle);
       int x1 = num12 + 220;
       int x2 = x1 - 40;
       GUI.Label(new Rect((float) (x2 + cl0001.md0013(numArray[1], 10f)), (float) num14, 60f, 22f), string.Empty + (object) numArray[1], this.labelStyle);
@@ -110,11 +110,11 @@ public class cl00cd : GUIWindow {
 
   /// <summary>
   /// Each team row holds {team index, zombie kills, player kills, score, deaths}; rows are built
-  /// for indices 0 through Constants.fd007a inclusive.
+  /// for indices 0 through Constants.cMaxTeamNumber inclusive.
   /// </summary>
   private void UpdateStats() {
     this.teamStats.Clear();
-    for (int index = 0; index < Constants.fd007a + 1; ++index)
+    for (int index = 0; index < Constants.cMaxTeamNumber + 1; ++index)
       this.teamStats.Add(new int[5] {
         index,
         0,
@@ -125,7 +125,7 @@ public class cl00cd : GUIWindow {
     this.players.Clear();
     foreach (KeyValuePair<int, EntityPlayer> current in this.gameManager.World.playerEntities.dict) {
       this.players.Add(current.Value);
-      // A player's TeamNumber indexes the rows directly, so a number above Constants.fd007a would
+      // A player's TeamNumber indexes the rows directly, so a number above Constants.cMaxTeamNumber would
       // throw.
       this.teamStats[current.Value.TeamNumber][1] += current.Value.KilledZombies;
       this.teamStats[current.Value.TeamNumber][2] += current.Value.KilledPlayers;
