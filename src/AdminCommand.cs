@@ -27,22 +27,22 @@ public class AdminCommand : ConsoleCommand
         // unknown action does nothing and prints nothing.
         if (_params.Length >= 2)
         {
-            string text = _params[0];
-            string text2 = _params[1];
-            string playerId = this.GetPlayerIdFromParameters(text2);
+            string action = _params[0];
+            string nameOrId = _params[1];
+            string playerId = this.GetPlayerIdFromParameters(nameOrId);
             // An empty id means zero or several players matched. The lookup has already printed
             // why, and the usage text follows.
             if (playerId.Length == 0)
             {
                 this.m_Console.PrintLine("Invalid syntax. " + this.Description());
             }
-            else if (text == "add")
+            else if (action == "add")
             {
                 if (_params.Length >= 3)
                 {
                     // int.Parse throws on a non-numeric level before the admin list is touched.
                     this.gameManager.adminTools.AddAdmin(playerId, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("{0} added to admins with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} added to admins with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {
@@ -50,17 +50,17 @@ public class AdminCommand : ConsoleCommand
                     this.m_Console.PrintLine("example: \"admin add someplayer 0\"");
                 }
             }
-            else if (text == "remove")
+            else if (action == "remove")
             {
                 this.gameManager.adminTools.RemoveAdmin(playerId);
-                this.m_Console.PrintLine(string.Format("{0} removed from admins", text2));
+                this.m_Console.PrintLine(string.Format("{0} removed from admins", nameOrId));
             }
-            else if (text == "update")
+            else if (action == "update")
             {
                 if (_params.Length >= 3)
                 {
                     this.gameManager.adminTools.UpdateAdmin(playerId, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {

@@ -27,7 +27,7 @@ public class BanCommand : ConsoleCommand{
     {
         if (_params.Length == 3)
         {
-            string text = _params[0];
+            string nameOrId = _params[0];
             double days = Convert.ToDouble(_params[1]);
             string resolution = _params[2];
             List<EntityPlayer> list = new List<EntityPlayer>();
@@ -36,11 +36,11 @@ public class BanCommand : ConsoleCommand{
                 // The name test ignores spaces and case and only needs the fragment to be
                 // contained, so "bo" matches both "Bob" and "Robot". The else keeps a player from
                 // being listed twice.
-                if (entityPlayer.EntityName.Replace(" ", string.Empty).ToLower().Contains(text.Replace(" ", string.Empty).ToLower()))
+                if (entityPlayer.EntityName.Replace(" ", string.Empty).ToLower().Contains(nameOrId.Replace(" ", string.Empty).ToLower()))
                 {
                     list.Add(entityPlayer);
                 }
-                else if (entityPlayer.entityId.ToString().Equals(text.Trim()))
+                else if (entityPlayer.entityId.ToString().Equals(nameOrId.Trim()))
                 {
                     list.Add(entityPlayer);
                 }
@@ -50,18 +50,17 @@ public class BanCommand : ConsoleCommand{
             // rejected.
             if (list.Count == 0)
             {
-                ulong num = 0uL;
-                string stats = text.Trim();
-                if (stats.Length > 5 && ulong.TryParse(stats, out num))
+                string playerId = nameOrId.Trim();
+                if (playerId.Length > 5 && ulong.TryParse(playerId, out _))
                 {
                     DateTime date = GetDateTimeFromResolutionAndDays(days, resolution);
-                    this.m_Console.PrintLine(string.Format("Banning Steam ID {0} until {1}", stats, date.ToString()));
-                    this.gameManager.adminTools.AddBan(stats, date);
+                    this.m_Console.PrintLine(string.Format("Banning Steam ID {0} until {1}", playerId, date));
+                    this.gameManager.adminTools.AddBan(playerId, date);
                     // Only the first player whose Authenticator id equals the target is kicked;
                     // the break stops the search there.
                     foreach (EntityPlayer entityPlayer2 in this.gameManager.World.GetPlayers())
                     {
-                        if (stats == SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(entityPlayer2.EntityName).ToString())
+                        if (playerId == SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(entityPlayer2.EntityName))
                         {
                             // Both messages go out before the connection is closed, because
                             // afterwards they could no longer be delivered.
@@ -81,7 +80,7 @@ public class BanCommand : ConsoleCommand{
                 }
                 else
                 {
-                    this.m_Console.PrintLine("No players found with name containing or player id or steam id of '" + text + "'");
+                    this.m_Console.PrintLine("No players found with name containing or player id or steam id of '" + nameOrId + "'");
                 }
             }
             else if (list.Count == 1)
@@ -107,7 +106,7 @@ public class BanCommand : ConsoleCommand{
             {
                 // Nothing is banned here. The printed entity ids can be passed back as the target
                 // to pick exactly one player.
-                this.m_Console.PrintLine(string.Format("{0} players found with name containing or id of '{1}' please refine search:", list.Count, text));
+                this.m_Console.PrintLine(string.Format("{0} players found with name containing or id of '{1}' please refine search:", list.Count, nameOrId));
                 for (int i = 0; i < list.Count; i++)
                 {
                     this.m_Console.PrintLine(string.Format("{0}. name: {1} id: {2}", i + 1, list[i].EntityName, list[i].entityId));

@@ -26,17 +26,17 @@ public class CommandPermissionCommand : ConsoleCommand
         // Unknown actions are ignored silently.
         if (_params.Length >= 2)
         {
-            string text = _params[0];
-            string text2 = _params[1];
+            string action = _params[0];
+            string commandName = _params[1];
             // The name is passed through without checking it against the registered commands, so
             // any text is stored.
-            if (text == "add")
+            if (action == "add")
             {
                 if (_params.Length >= 3)
                 {
                     // int.Parse throws on a non-numeric level before the permission is stored.
-                    this.gameManager.adminTools.AddCommandPermission(text2, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("command {0} added to command permissions with permission level of {1}.", text2, _params[2]));
+                    this.gameManager.adminTools.AddCommandPermission(commandName, int.Parse(_params[2]));
+                    this.m_Console.PrintLine(string.Format("command {0} added to command permissions with permission level of {1}.", commandName, _params[2]));
                 }
                 else
                 {
@@ -44,17 +44,17 @@ public class CommandPermissionCommand : ConsoleCommand
                     this.m_Console.PrintLine("example: \"cp add dm 0\"");
                 }
             }
-            else if (text == "remove")
+            else if (action == "remove")
             {
-                this.gameManager.adminTools.RemoveCommandPermission(text2);
-                this.m_Console.PrintLine(string.Format("{0} removed from command permissions", text2));
+                this.gameManager.adminTools.RemoveCommandPermission(commandName);
+                this.m_Console.PrintLine(string.Format("{0} removed from command permissions", commandName));
             }
-            else if (text == "update")
+            else if (action == "update")
             {
                 if (_params.Length >= 3)
                 {
-                    this.gameManager.adminTools.UpdateCommandPermission(text2, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("command {0} updated with permission level of {1}.", text2, _params[2]));
+                    this.gameManager.adminTools.UpdateCommandPermission(commandName, int.Parse(_params[2]));
+                    this.m_Console.PrintLine(string.Format("command {0} updated with permission level of {1}.", commandName, _params[2]));
                 }
                 else
                 {

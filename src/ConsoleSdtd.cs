@@ -55,7 +55,7 @@ public class ConsoleSdtd : ConsoleWindow
 
 	private List<string> commandQueue = new List<string>();
 
-	public ConsoleSdtd(GameManager _gameManager) : base(ConsoleSdtd.WindowName, new Rect(0f, 0f, (float)Screen.width, (float)(Screen.height / 3)))
+	public ConsoleSdtd(GameManager _gameManager) : base(ConsoleSdtd.WindowName, new Rect(0f, 0f, Screen.width, Screen.height / 3))
 	{
 		this.sw.Start();
 		this.gameManager = _gameManager;
@@ -140,12 +140,8 @@ public class ConsoleSdtd : ConsoleWindow
 		int y = 0;
 		int width = Screen.width;
 		int height = Screen.height / 3;
-		GUI.Box(new Rect((float)x, (float)y, (float)width, (float)height), string.Empty);
-		this.scrollPosition = GUILayout.BeginScrollView(this.scrollPosition, new GUILayoutOption[]
-		{
-			GUILayout.Width((float)width),
-			GUILayout.Height((float)height)
-		});
+		GUI.Box(new Rect(x, y, width, height), string.Empty);
+		this.scrollPosition = GUILayout.BeginScrollView(this.scrollPosition, GUILayout.Width(width), GUILayout.Height(height));
 		lock (this.logEntries)
 		{
 			foreach (ConsoleSdtd.LogEntry current in this.logEntries)
@@ -164,7 +160,7 @@ public class ConsoleSdtd : ConsoleWindow
 					GUI.color = Color.red;
 					break;
 				}
-				GUILayout.Label(current.Text, new GUILayoutOption[0]);
+				GUILayout.Label(current.Text);
 				GUILayout.Space(-10f);
 			}
 		}
@@ -172,14 +168,14 @@ public class ConsoleSdtd : ConsoleWindow
 		GUILayout.EndScrollView();
 		GUI.color = Color.white;
 		GUI.SetNextControlName("CommandField");
-		this.commandInput = GUI.TextField(new Rect((float)x, (float)height, (float)(width - 50), 23f), this.commandInput);
+		this.commandInput = GUI.TextField(new Rect(x, height, width - 50, 23f), this.commandInput);
 
 		if (this.focusCommandField)
 		{
 			this.focusCommandField = false;
 			GUI.FocusControl("CommandField");
 		}
-		if (GUI.Button(new Rect((float)(x + width - 50), (float)height, 50f, 23f), "Close"))
+		if (GUI.Button(new Rect(x + width - 50, height, 50f, 23f), "Close"))
 		{
 			this.isClosable = false;
 			this.windowManager.Close(this);
@@ -243,11 +239,7 @@ public class ConsoleSdtd : ConsoleWindow
 	{
 		if (this.isRemoteExecution)
 		{
-			this.gameManager.GetRPCNetworkView().RPC("RPC_Console", this.remotePlayer, new object[]
-			{
-				_line,
-				false
-			});
+			this.gameManager.GetRPCNetworkView().RPC("RPC_Console", this.remotePlayer, _line, false);
 			return;
 		}
 		System.Console.WriteLine(_line);
@@ -279,17 +271,14 @@ public class ConsoleSdtd : ConsoleWindow
 
 	public ConsoleCommand getCommand(string _command)
 	{
-		string[] array = _command.Split(new char[]
-		{
-			' '
-		});
+		string[] words = _command.Split(' ');
 		foreach (ConsoleCommand current in this.commands)
 		{
 			string[] names = current.Names();
 			for (int i = 0; i < names.Length; i++)
 			{
-				string text = names[i];
-				if (text.Length > 0 && text.Equals(array[0]))
+				string name = names[i];
+				if (name.Length > 0 && name.Equals(words[0]))
 				{
 					return current;
 				}
@@ -331,11 +320,8 @@ public class ConsoleSdtd : ConsoleWindow
 
 	private void ExecuteRemoteCommand(string playerName, string command)
 	{
-		string[] array = command.Split(new char[]
-		{
-			' '
-		});
-		if (array.Length == 0)
+		string[] words = command.Split(' ');
+		if (words.Length == 0)
 		{
 			this.PrintLine("*** ERROR: empty command '" + command + "'");
 			return;
@@ -343,15 +329,15 @@ public class ConsoleSdtd : ConsoleWindow
 		ConsoleCommand consoleCommand = this.getCommand(command);
 		if (consoleCommand != null)
 		{
-			string[] args = new string[array.Length - 1];
-			for (int i = 1; i < array.Length; i++)
+			string[] args = new string[words.Length - 1];
+			for (int i = 1; i < words.Length; i++)
 			{
-				args[i - 1] = array[i];
+				args[i - 1] = words[i];
 			}
 			consoleCommand.ExecuteRemote(this.GetPlayerId(playerName), args);
 			return;
 		}
-		this.PrintLine("*** ERROR: unknown command '" + array[0] + "'");
+		this.PrintLine("*** ERROR: unknown command '" + words[0] + "'");
 	}
 
 	private void ExecuteCommand(string command, bool forceLocal)
@@ -368,28 +354,25 @@ public class ConsoleSdtd : ConsoleWindow
 			isLoop = true;
 			command = command.Substring(5);
 		}
-		string[] array = command.Split(new char[]
-		{
-			' '
-		});
-		if (array.Length == 0)
+		string[] words = command.Split(' ');
+		if (words.Length == 0)
 		{
 			return;
 		}
-		if (array[0].Equals("clear"))
+		if (words[0].Equals("clear"))
 		{
 			this.ClearLog();
 			return;
 		}
-		if (array[0].Equals("help"))
+		if (words[0].Equals("help"))
 		{
 			this.PrintHelp();
 			return;
 		}
-		ConsoleCommand consoleCommand = this.getCommand(array[0]);
+		ConsoleCommand consoleCommand = this.getCommand(words[0]);
 		if (consoleCommand == null && Network.isServer)
 		{
-			this.PrintLine("*** ERROR: unknown command '" + array[0] + "'");
+			this.PrintLine("*** ERROR: unknown command '" + words[0] + "'");
 			return;
 		}
 		if (consoleCommand != null && (forceLocal || Network.isServer || consoleCommand.IsExecuteOnClient))
@@ -400,19 +383,16 @@ public class ConsoleSdtd : ConsoleWindow
 			}
 			else
 			{
-				string[] args = new string[array.Length - 1];
-				for (int i = 1; i < array.Length; i++)
+				string[] args = new string[words.Length - 1];
+				for (int i = 1; i < words.Length; i++)
 				{
-					args[i - 1] = array[i];
+					args[i - 1] = words[i];
 				}
 				consoleCommand.Run(args);
 			}
 			return;
 		}
-		this.gameManager.GetRPCNetworkView().RPC("RPC_ServerCommand", RPCMode.Server, new object[]
-		{
-			this.gameManager.World.GetLocalPlayer().EntityName, command
-		});
+		this.gameManager.GetRPCNetworkView().RPC("RPC_ServerCommand", RPCMode.Server, this.gameManager.World.GetLocalPlayer().EntityName, command);
 	}
 
 	private string GetPlayerId(string playerName)

@@ -67,7 +67,7 @@ public static class ControlPanel
 			ControlPanel.prefixes.Add(string.Format(ControlPanel.prefixFormat, port));
 		}
 		ControlPanel.outputBuffer = new List<string>();
-		ControlPanel.webServer = new WebServer(ControlPanel.prefixes.ToArray(), new Func<HttpListenerRequest, string>(ControlPanel.SendResponse));
+		ControlPanel.webServer = new WebServer(ControlPanel.prefixes.ToArray(), ControlPanel.SendResponse);
 		ControlPanel.webServer.Run();
 	}
 
@@ -78,7 +78,7 @@ public static class ControlPanel
 
 	public static bool IsStarted()
 	{
-		return !(ControlPanel.webServer == null);
+		return ControlPanel.webServer != null;
 	}
 
 	public static void End()
@@ -93,8 +93,7 @@ public static class ControlPanel
 	public static string SendResponse(HttpListenerRequest request)
 	{
 		int hashCode = request.RemoteEndPoint.Address.ToString().GetHashCode();
-		string str = string.Empty;
-		return str + ControlPanel.HandleRequest(request.Url.ToString(), hashCode, request);
+		return ControlPanel.HandleRequest(request.Url.ToString(), hashCode, request);
 	}
 
 	public static void AddTextToOutputBuffer(string text)
@@ -111,16 +110,13 @@ public static class ControlPanel
 
 	private static string HandleRequest(string url, int uid, HttpListenerRequest request)
 	{
-		string[] array = url.Split(new char[]
-		{
-			'/'
-		});
-		string text = array[array.Length - 1];
-		if (text.Contains(".ico"))
+		string[] parts = url.Split('/');
+		string page = parts[parts.Length - 1];
+		if (page.Contains(".ico"))
 		{
 			return string.Empty;
 		}
-		if (text.Contains("command"))
+		if (page.Contains("command"))
 		{
 			string body = new StreamReader(request.InputStream, request.ContentEncoding).ReadToEnd();
 			Dictionary<string, string> dictionary = ControlPanel.ParseCommands(body);
@@ -204,15 +200,15 @@ public static class ControlPanel
 			}
 			if (commParms["command"] == "consoleOutput")
 			{
-				string text = string.Empty;
+				string output = string.Empty;
 				lock (ControlPanel.outputBuffer)
 				{
-					foreach (string arg in ControlPanel.outputBuffer)
+					foreach (string line in ControlPanel.outputBuffer)
 					{
-						text = text + SecurityElement.Escape(arg ?? string.Empty) + "<br>";
+						output = output + SecurityElement.Escape(line ?? string.Empty) + "<br>";
 					}
 				}
-				return text;
+				return output;
 			}
 			return ControlPanel.RenderDialog("Command not found", "Command, " + SecurityElement.Escape(commParms["command"] ?? string.Empty) + ", not found");
 		}
@@ -221,20 +217,11 @@ public static class ControlPanel
 	private static Dictionary<string, string> ParseCommands(string commandString)
 	{
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		string[] array = commandString.Split(new char[]
+		string[] pairs = commandString.Split('&');
+		foreach (string pair in pairs)
 		{
-			'&'
-		});
-		foreach (string text in array)
-		{
-			string key = text.Split(new char[]
-			{
-				'='
-			})[0];
-			string value = (text.IndexOf('=') < 0) ? string.Empty : WebUtility.UrlDecode(text.Split(new char[]
-			{
-				'='
-			})[1]);
+			string key = pair.Split('=')[0];
+			string value = (pair.IndexOf('=') < 0) ? string.Empty : WebUtility.UrlDecode(pair.Split('=')[1]);
 			dictionary.Add(key, value);
 		}
 		return dictionary;
@@ -242,8 +229,8 @@ public static class ControlPanel
 
 	private static string RenderTemplate(string name, int uid)
 	{
-		string text = ControlPanel.templates[name].Replace("{GameName}", GamePrefs.GetString(EnumGamePrefs.GameName));
-		return text.Replace("{GameHost}", GamePrefs.GetString(EnumGamePrefs.ServerName)).Replace("{UID}", uid.ToString());
+		string html = ControlPanel.templates[name].Replace("{GameName}", GamePrefs.GetString(EnumGamePrefs.GameName));
+		return html.Replace("{GameHost}", GamePrefs.GetString(EnumGamePrefs.ServerName)).Replace("{UID}", uid.ToString());
 	}
 
 	private static string RenderDialog(string title, string content)

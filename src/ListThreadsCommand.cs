@@ -19,11 +19,11 @@ public class ListThreadsCommand : ConsoleCommand
         string[] _params)
     {
         m_Console.PrintLine("Threads:");
-        int num = 0;
+        int number = 0;
         foreach (string threadName in ThreadMaster.ThreadNames)
         {
-            // Numbering starts at 1 because num is incremented before it is printed.
-            m_Console.PrintLine((num += 1) + ". " + threadName);
+            // Numbering starts at 1 because number is incremented before it is printed.
+            m_Console.PrintLine((number += 1) + ". " + threadName);
         }
     }
 

@@ -27,23 +27,23 @@ public class ModCommand : ConsoleCommand
         // other action is silently ignored.
         if (_params.Length >= 2)
         {
-            string text = _params[0];
-            string text2 = _params[1];
-            string playerId = this.GetPlayerIdFromParameters(text2);
+            string action = _params[0];
+            string nameOrId = _params[1];
+            string playerId = this.GetPlayerIdFromParameters(nameOrId);
             // An empty id means the lookup found no player or several players and has already
             // printed the reason.
             if (playerId.Length == 0)
             {
                 this.m_Console.PrintLine("Invalid syntax. " + this.Description());
             }
-            else if (text == "add")
+            else if (action == "add")
             {
                 if (_params.Length >= 3)
                 {
                     // int.Parse throws on a non-numeric level, so the moderator list is left
                     // unchanged.
                     this.gameManager.adminTools.AddModerator(playerId, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("{0} added to moderators with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} added to moderators with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {
@@ -51,17 +51,17 @@ public class ModCommand : ConsoleCommand
                     this.m_Console.PrintLine("example: \"mod add someplayer 0\"");
                 }
             }
-            else if (text == "remove")
+            else if (action == "remove")
             {
                 this.gameManager.adminTools.RemoveModerator(playerId);
-                this.m_Console.PrintLine(string.Format("{0} removed from moderators", text2));
+                this.m_Console.PrintLine(string.Format("{0} removed from moderators", nameOrId));
             }
-            else if (text == "update")
+            else if (action == "update")
             {
                 if (_params.Length >= 3)
                 {
                     this.gameManager.adminTools.UpdateModerator(playerId, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {

@@ -20,15 +20,15 @@ public class SayCommand : ConsoleCommand
 
     public override void Run(string[] _params)
     {
-        string text = string.Empty;
-        // Every word is prefixed with a space, so the text starts with one. With no parameters, an
+        string message = string.Empty;
+        // Every word is prefixed with a space, so the message starts with one. With no parameters, an
         // empty message is still sent.
         for (int i = 0; i < _params.Length; i++)
         {
-            text = text + " " + _params[i];
+            message = message + " " + _params[i];
         }
 
-        this.gameManager.SendChatMessage(text, -1, "Server");
+        this.gameManager.SendChatMessage(message, -1, "Server");
     }
 
     public override string Description() {

@@ -33,7 +33,7 @@ public class WebServer
 					try
 					{
 						byte[] bytes = Encoding.UTF8.GetBytes(this.handler(context.Request));
-						context.Response.ContentLength64 = (long)bytes.Length;
+						context.Response.ContentLength64 = bytes.Length;
 						context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 					}
 					catch (Exception e)

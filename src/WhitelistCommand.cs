@@ -27,21 +27,21 @@ public class WhitelistCommand : ConsoleCommand
         // actions fall through without output.
         if (_params.Length >= 2)
         {
-            string text = _params[0];
-            string text2 = _params[1];
-            string playerId = this.GetPlayerIdFromParameters(text2);
+            string action = _params[0];
+            string nameOrId = _params[1];
+            string playerId = this.GetPlayerIdFromParameters(nameOrId);
             // An empty id means the lookup matched nobody or more than one player; it has already
             // printed the details.
             if (playerId.Length == 0)
             {
                 this.m_Console.PrintLine("Invalid syntax. " + this.Description());
             }
-            else if (text == "add")
+            else if (action == "add")
             {
                 if (_params.Length >= 3)
                 {
                     this.gameManager.adminTools.AddWhitelist(playerId, int.Parse(_params[2]));
-                    this.m_Console.PrintLine(string.Format("{0} added to whitelist with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} added to whitelist with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {
@@ -49,12 +49,12 @@ public class WhitelistCommand : ConsoleCommand
                     this.m_Console.PrintLine("example: \"whitelist add someplayer 999\"");
                 }
             }
-            else if (text == "remove")
+            else if (action == "remove")
             {
                 this.gameManager.adminTools.RemoveWhitelist(playerId);
-                this.m_Console.PrintLine(string.Format("{0} removed from whitelist", text2));
+                this.m_Console.PrintLine(string.Format("{0} removed from whitelist", nameOrId));
             }
-            else if (text == "update")
+            else if (action == "update")
             {
                 if (_params.Length >= 3)
                 {
@@ -63,7 +63,7 @@ public class WhitelistCommand : ConsoleCommand
                     int level = int.Parse(_params[2]);
                     this.gameManager.adminTools.RemoveWhitelist(playerId);
                     this.gameManager.adminTools.AddWhitelist(playerId, level);
-                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", text2, _params[2]));
+                    this.m_Console.PrintLine(string.Format("{0} updated with permission level of {1}.", nameOrId, _params[2]));
                 }
                 else
                 {
