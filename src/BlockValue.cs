@@ -60,15 +60,15 @@ public struct BlockValue
 	}
 
 	/// <summary>The decal on one face of the block: its texture, whether it shows, and the face.</summary>
-	public byte prop0042;
+	public byte decalTex;
 
-	public bool prop0044;
+	public bool hasDecal;
 
-	public BlockFace prop0045;
+	public BlockFace decalFace;
 
 	public override bool Equals(object _o)
 	{
-		return _o is BlockValue && ((BlockValue)_o).rawData == this.rawData && ((BlockValue)_o).prop0042 == this.prop0042 && ((BlockValue)_o).prop0044 == this.prop0044 && ((BlockValue)_o).prop0045 == this.prop0045;
+		return _o is BlockValue && ((BlockValue)_o).rawData == this.rawData && ((BlockValue)_o).decalTex == this.decalTex && ((BlockValue)_o).hasDecal == this.hasDecal && ((BlockValue)_o).decalFace == this.decalFace;
 	}
 
 	public override int GetHashCode()

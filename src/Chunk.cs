@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
-/// 16 x 256 x 16 blocks at chunk position (prop0121, prop0123), with their densities, the height of
+/// 16 x 256 x 16 blocks at chunk position (X, Z), with their densities, the height of
 /// each column, the blocks' tile entities and, per layer, how many blocks there tick randomly.
 /// </summary>
 public class Chunk : IChunk
@@ -11,9 +11,9 @@ public class Chunk : IChunk
 
 	public const int cSizeY = 256;
 
-	public int prop0121;
+	public int X;
 
-	public int prop0123;
+	public int Z;
 
 	public bool NeedsLightCalculation;
 
@@ -44,8 +44,8 @@ public class Chunk : IChunk
 
 	public Chunk(int _x, int _z)
 	{
-		this.prop0121 = _x;
-		this.prop0123 = _z;
+		this.X = _x;
+		this.Z = _z;
 	}
 
 	public static long MakeChunkKey(int _x, int _z)
@@ -55,22 +55,22 @@ public class Chunk : IChunk
 
 	public long Key
 	{
-		get { return Chunk.MakeChunkKey(this.prop0121, this.prop0123); }
+		get { return Chunk.MakeChunkKey(this.X, this.Z); }
 	}
 
 	public Vector3i GetWorldPos()
 	{
-		return new Vector3i(this.prop0121 << 4, 0, this.prop0123 << 4);
+		return new Vector3i(this.X << 4, 0, this.Z << 4);
 	}
 
 	public BlockValue GetBlock(int _x, int _y, int _z)
 	{
-		return this.blocks[BlockColumnIndex.md000b(_x, _z) + (_y << 8)];
+		return this.blocks[BlockColumnIndex.GetIndex(_x, _z) + (_y << 8)];
 	}
 
 	public void SetBlockRaw(int _x, int _y, int _z, BlockValue _blockValue)
 	{
-		this.SetBlockRaw(BlockColumnIndex.md000b(_x, _z), _y, _blockValue);
+		this.SetBlockRaw(BlockColumnIndex.GetIndex(_x, _z), _y, _blockValue);
 	}
 
 	/// <summary>Sets the block of column _index at height _y, keeping the layer's count of randomly ticking blocks.</summary>
@@ -102,22 +102,22 @@ public class Chunk : IChunk
 
 	public void SetHeight(int _x, int _z, byte _height)
 	{
-		this.heights[BlockColumnIndex.md000b(_x, _z)] = _height;
+		this.heights[BlockColumnIndex.GetIndex(_x, _z)] = _height;
 	}
 
 	public byte GetHeight(int _x, int _z)
 	{
-		return this.heights[BlockColumnIndex.md000b(_x, _z)];
+		return this.heights[BlockColumnIndex.GetIndex(_x, _z)];
 	}
 
 	public void SetTerrainHeight(int _x, int _z, byte _height)
 	{
-		this.terrainHeights[BlockColumnIndex.md000b(_x, _z)] = _height;
+		this.terrainHeights[BlockColumnIndex.GetIndex(_x, _z)] = _height;
 	}
 
 	public byte GetStability(int _x, int _y, int _z)
 	{
-		return this.stability[BlockColumnIndex.md000b(_x, _z) + (_y << 8)];
+		return this.stability[BlockColumnIndex.GetIndex(_x, _z) + (_y << 8)];
 	}
 
 	/// <summary>A solid block standing on an unbroken solid column down to the bottom is fully stable (15); any other block has 0.</summary>
@@ -192,8 +192,8 @@ public class Chunk : IChunk
 	/// <summary>Position, blocks, densities and heights.</summary>
 	public void Write(BinaryWriter _writer)
 	{
-		_writer.Write(this.prop0121);
-		_writer.Write(this.prop0123);
+		_writer.Write(this.X);
+		_writer.Write(this.Z);
 		foreach (BlockValue blockValue in this.blocks)
 		{
 			_writer.Write(blockValue.rawData);
@@ -208,8 +208,8 @@ public class Chunk : IChunk
 
 	public void Read(BinaryReader _reader)
 	{
-		this.prop0121 = _reader.ReadInt32();
-		this.prop0123 = _reader.ReadInt32();
+		this.X = _reader.ReadInt32();
+		this.Z = _reader.ReadInt32();
 		for (int i = 0; i < this.blocks.Length; i++)
 		{
 			this.SetBlockRaw(i & 0xFF, i >> 8, new BlockValue(_reader.ReadUInt32()));

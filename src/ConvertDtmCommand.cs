@@ -50,8 +50,8 @@ public class ConvertDtmCommand : ConsoleCommand
                 for (int l = arrayWithOffset.MinPos.y; l < arrayWithOffset.MaxPos.y; l += 16)
                 {
                     Chunk chunk = new Chunk();
-                    chunk.prop0121 = k >> 4;
-                    chunk.prop0123 = l >> 4;
+                    chunk.X = k >> 4;
+                    chunk.Z = l >> 4;
                     this.ConvertChunkFromDTM(chunk, arrayWithOffset, GameConstants.DtmFillBlock);
                     chunk.ResetStability();
                     chunk.RefreshSunlight();
@@ -82,14 +82,14 @@ public class ConvertDtmCommand : ConsoleCommand
     /// </summary>
     private void ConvertChunkFromDTM(Chunk chunk, ArrayWithOffset<byte> heights, BlockValue blockValue)
     {
-        int originX = chunk.prop0121 << 4;
-        int originZ = chunk.prop0123 << 4;
+        int originX = chunk.X << 4;
+        int originZ = chunk.Z << 4;
         for (int i = 0; i < 16; i++)
         {
             for (int j = 0; j < 16; j++)
             {
                 byte height = heights[i + originX, j + originZ];
-                int index = BlockColumnIndex.md000b(i, j);
+                int index = BlockColumnIndex.GetIndex(i, j);
                 int index2 = ChunkDensityLayer.CalcOffset(i, j);
                 for (int k = 0; k <= height; k++)
                 {

@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
 						int height = (int)(terrain.GetBaseHeight() + terrain.GetValue((float)wx / GameManager.cTerrainScale, (float)wz / GameManager.cTerrainScale, intensity));
 						for (int y = 0; y <= height; y++)
 						{
-							chunk.SetBlockRaw(BlockColumnIndex.md000b(x, z), y, (y < height) ? stone : dirt);
+							chunk.SetBlockRaw(BlockColumnIndex.GetIndex(x, z), y, (y < height) ? stone : dirt);
 						}
 					}
 				}

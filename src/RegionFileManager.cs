@@ -40,7 +40,7 @@ public class RegionFileManager
 		Dictionary<string, List<Chunk>> regions = new Dictionary<string, List<Chunk>>();
 		foreach (Chunk chunk in this.chunks.Values)
 		{
-			string file = RegionFileManager.GetRegionFileName(this.saveDir, chunk.prop0121, chunk.prop0123);
+			string file = RegionFileManager.GetRegionFileName(this.saveDir, chunk.X, chunk.Z);
 			if (!regions.ContainsKey(file))
 			{
 				regions[file] = RegionFileManager.ReadRegion(file);
@@ -64,7 +64,7 @@ public class RegionFileManager
 	/// <summary>The chunk from the load folder's region files, or null.</summary>
 	public Chunk GetChunkSync(int _chunkX, int _chunkZ)
 	{
-		return RegionFileManager.ReadRegion(RegionFileManager.GetRegionFileName(this.loadDir, _chunkX, _chunkZ)).Find((Chunk c) => c.prop0121 == _chunkX && c.prop0123 == _chunkZ);
+		return RegionFileManager.ReadRegion(RegionFileManager.GetRegionFileName(this.loadDir, _chunkX, _chunkZ)).Find((Chunk c) => c.X == _chunkX && c.Z == _chunkZ);
 	}
 
 	private static List<Chunk> ReadRegion(string _file)

@@ -29,7 +29,7 @@ public class cl00c1 : GUIWindow
         // Unity immediate-mode GUI calls this method every frame, so the decal flag and texture
         // index are written into the cached block on each draw, but nothing reaches the world
         // until Ok is pressed.
-        block.prop0044 = GUILayout.Toggle(block.prop0044, " Decal on", new GUILayoutOption[]
+        block.hasDecal = GUILayout.Toggle(block.hasDecal, " Decal on", new GUILayoutOption[]
 			{
 				GUILayout.Width(80f)
 			});
@@ -44,11 +44,11 @@ public class cl00c1 : GUIWindow
         // An empty or non-numeric field keeps the index; the byte cast keeps only the low 8 bits,
         // so 300 becomes 44.
         int textureIdx;
-        if (int.TryParse(GUILayout.TextField(block.prop0042.ToString(), new GUILayoutOption[]
+        if (int.TryParse(GUILayout.TextField(block.decalTex.ToString(), new GUILayoutOption[]
 			{
 				GUILayout.Width(40f)
 			}), out textureIdx))
-            block.prop0042 = (byte)textureIdx;
+            block.decalTex = (byte)textureIdx;
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -57,13 +57,13 @@ public class cl00c1 : GUIWindow
         {
             // With the decal off, the face is reset to Top rather than left at the face that was
             // clicked.
-            if (block.prop0044)
+            if (block.hasDecal)
             {
-                block.prop0045 = blockFace;
+                block.decalFace = blockFace;
             }
             else
             {
-                block.prop0045 = BlockFace.Top;
+                block.decalFace = BlockFace.Top;
             }
             gameManager.World.SetBlockRPC(blockPos, block);
             windowManager.Close(this);

@@ -109,9 +109,9 @@ public class WindowTests
 		GUI.Press("Ok");
 		Scene.Frames(1);
 		BlockValue block = gm.World.GetBlock(pos);
-		Assert.True(block.prop0044);
-		Assert.Equal(7, block.prop0042);
-		Assert.Equal(BlockFace.North, block.prop0045);
+		Assert.True(block.hasDecal);
+		Assert.Equal(7, block.decalTex);
+		Assert.Equal(BlockFace.North, block.decalFace);
 		Assert.False(gm.windowManager.IsWindowOpen(cl00c1.fd0004));
 		gm.World.SetBlockRPC(new Vector3i(5, 11, 5), Block.GetBlockValue("storageChest"));
 		cl00c5 sign = (cl00c5)gm.windowManager.GetWindow(cl00c5.fd0004);
