@@ -5,7 +5,7 @@ public class TGMHillsAndFlat : TGMAbstract
 {
 	public TGMHillsAndFlat()
 	{
-		int num = 0;
+		int seed = 0;
 		ScaleBiasOutput flat = new ScaleBiasOutput(new FastBillow
 		{
 			Frequency = 4.0
@@ -14,7 +14,7 @@ public class TGMHillsAndFlat : TGMAbstract
 			Scale = 0.4,
 			Bias = 1.0
 		};
-		ScaleBiasOutput ridged = new ScaleBiasOutput(new FastRidgedMultifractal(num)
+		ScaleBiasOutput ridged = new ScaleBiasOutput(new FastRidgedMultifractal(seed)
 		{
 			Frequency = 5.0
 		})
@@ -34,7 +34,7 @@ public class TGMHillsAndFlat : TGMAbstract
 		};
 		// Control noise chooses between flat and hills against bounds 0 to 0.5. The 0.5 falloff
 		// blends them across the bound edges.
-		Select select = new Select(new FastNoise(num + 1)
+		Select select = new Select(new FastNoise(seed + 1)
 		{
 			Frequency = 3.0
 		}, flat, hills);
@@ -53,7 +53,7 @@ public class TGMHillsAndFlat : TGMAbstract
 	public override float GetValue(float _x, float _z, float _biomeIntens)
 	{
 		// The result equals (1 + noise) × intensity, so zero intensity yields height 0.
-		return 1f * _biomeIntens + (float)this.final.GetValue((double)_x, 0.0, (double)_z) * _biomeIntens;
+		return 1f * _biomeIntens + (float)this.final.GetValue(_x, 0.0, _z) * _biomeIntens;
 	}
 
 	private IModule final;

@@ -8,51 +8,51 @@ public class TS_PerlinNoise
 		// The permutation is stored twice, so lookups like p[p[x]+y+1] reach at most index 511
 		// without wrapping.
 		this.p = new int[512];
-		int[] array = new int[256];
+		int[] permutation = new int[256];
 		for (int i = 0; i < 256; i++)
 		{
-			array[i] = i;
+			permutation[i] = i;
 		}
 		for (int j = 0; j < 256; j++)
 		{
 			// The upper bound is exclusive, so swap partners range from 0 to 254.
-			int num = random.Next(0, 255);
-			num = ((num < 0) ? (-num) : num);
-			int num2 = array[j];
-			array[j] = array[num];
-			array[num] = num2;
+			int other = random.Next(0, 255);
+			other = ((other < 0) ? (-other) : other);
+			int swap = permutation[j];
+			permutation[j] = permutation[other];
+			permutation[other] = swap;
 		}
 		for (int k = 0; k < 256; k++)
 		{
-			this.p[k] = (this.p[k + 256] = array[k]);
+			this.p[k] = (this.p[k + 256] = permutation[k]);
 		}
 	}
 
 	public float noise(float x, float y, float z)
 	{
 		// Lattice cells are masked to 0–255, so the noise repeats every 256 units on each axis.
-		int num = (int)TeraMath.fastFloor((float)x) & 255;
-		int num2 = (int)TeraMath.fastFloor((float)y) & 255;
-		int num3 = (int)TeraMath.fastFloor((float)z) & 255;
+		int cellX = TeraMath.fastFloor(x) & 255;
+		int cellY = TeraMath.fastFloor(y) & 255;
+		int cellZ = TeraMath.fastFloor(z) & 255;
 		// This leaves the position within the cell, in [0, 1).
-		x -= TeraMath.fastFloor((float)x);
-		y -= TeraMath.fastFloor((float)y);
-		z -= TeraMath.fastFloor((float)z);
+		x -= TeraMath.fastFloor(x);
+		y -= TeraMath.fastFloor(y);
+		z -= TeraMath.fastFloor(z);
 		float t = this.fade(x);
 		float t2 = this.fade(y);
 		float t3 = this.fade(z);
-		int num4 = this.p[num] + num2;
-		int num5 = this.p[num4] + num3;
-		int num6 = this.p[num4 + 1] + num3;
-		int num7 = this.p[num + 1] + num2;
-		int num8 = this.p[num7] + num3;
-		int num9 = this.p[num7 + 1] + num3;
-		return this.lerp(t3, this.lerp(t2, this.lerp(t, this.grad(this.p[num5], x, y, z), this.grad(this.p[num8], x - 1f, y, z)), this.lerp(t, this.grad(this.p[num6], x, y - 1f, z), this.grad(this.p[num9], x - 1f, y - 1f, z))), this.lerp(t2, this.lerp(t, this.grad(this.p[num5 + 1], x, y, z - 1f), this.grad(this.p[num8 + 1], x - 1f, y, z - 1f)), this.lerp(t, this.grad(this.p[num6 + 1], x, y - 1f, z - 1f), this.grad(this.p[num9 + 1], x - 1f, y - 1f, z - 1f))));
+		int a = this.p[cellX] + cellY;
+		int aa = this.p[a] + cellZ;
+		int ab = this.p[a + 1] + cellZ;
+		int b = this.p[cellX + 1] + cellY;
+		int ba = this.p[b] + cellZ;
+		int bb = this.p[b + 1] + cellZ;
+		return this.lerp(t3, this.lerp(t2, this.lerp(t, this.grad(this.p[aa], x, y, z), this.grad(this.p[ba], x - 1f, y, z)), this.lerp(t, this.grad(this.p[ab], x, y - 1f, z), this.grad(this.p[bb], x - 1f, y - 1f, z))), this.lerp(t2, this.lerp(t, this.grad(this.p[aa + 1], x, y, z - 1f), this.grad(this.p[ba + 1], x - 1f, y, z - 1f)), this.lerp(t, this.grad(this.p[ab + 1], x, y - 1f, z - 1f), this.grad(this.p[bb + 1], x - 1f, y - 1f, z - 1f))));
 	}
 
 	public float fBm(float x, float y, float z)
 	{
-		float num = 0f;
+		float sum = 0f;
 		// Amplitudes are cached per octave count, and setOctaves forces a rebuild.
 		if (this.recalcFractalAmp)
 		{
@@ -60,21 +60,21 @@ public class TS_PerlinNoise
 			for (int i = 0; i < this.Octaves; i++)
 			{
 				// Octave i has amplitude 2.1379201^(-0.836281·i). Example: octave 1 ≈ 0.53.
-				this.fractalAmp[i] = (float)Math.Pow((double)2.1379201f, (double)(-0.836281f * (float)i));
+				this.fractalAmp[i] = (float)Math.Pow(TS_PerlinNoise.lacunarity, -TS_PerlinNoise.persistence * i);
 			}
 			this.recalcFractalAmp = false;
 		}
 		for (int i = 0; i < this.Octaves; i++)
 		{
-			num += this.noise(x, y, z) * this.fractalAmp[i];
+			sum += this.noise(x, y, z) * this.fractalAmp[i];
 			// Each octave multiplies frequency by the lacunarity.
-			x *= 2.1379201f;
-			y *= 2.1379201f;
-			z *= 2.1379201f;
+			x *= TS_PerlinNoise.lacunarity;
+			y *= TS_PerlinNoise.lacunarity;
+			z *= TS_PerlinNoise.lacunarity;
 		}
 		// The sum is not normalised, so its range widens as octaves are added. Zero octaves return
 		// 0.
-		return num;
+		return sum;
 	}
 
 	private float fade(float t)
@@ -93,10 +93,10 @@ public class TS_PerlinNoise
 	{
 		// The low four bits pick one of the signed pairings of x, y and z as the gradient dot
 		// product.
-		int num = hash & 15;
-		float num2 = (num < 8) ? x : y;
-		float num3 = (num < 4) ? y : ((num == 12 || num == 14) ? x : z);
-		return (((num & 1) == 0) ? num2 : (-num2)) + (((num & 2) == 0) ? num3 : (-num3));
+		int h = hash & 15;
+		float u = (h < 8) ? x : y;
+		float v = (h < 4) ? y : ((h == 12 || h == 14) ? x : z);
+		return (((h & 1) == 0) ? u : (-u)) + (((h & 2) == 0) ? v : (-v));
 	}
 
 	public void setOctaves(int octaves)

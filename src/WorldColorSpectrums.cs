@@ -52,32 +52,32 @@ public class WorldColorSpectrums
 	{
 		// A spectrum name N gives "Textures/Environment/Spectrums/N/". A null name gives the base
 		// folder used for the default row.
-		string text = "Textures/Environment/Spectrums/" + ((_spectrumName != null) ? (_spectrumName + "/") : string.Empty);
+		string folder = "Textures/Environment/Spectrums/" + ((_spectrumName != null) ? (_spectrumName + "/") : string.Empty);
 		// Only the "sun" ramp is checked. Without it, all four ramps and the clouds reuse row 0's
 		// objects.
-		if (!ColorSpectrum.Exists(text + "sun"))
+		if (!ColorSpectrum.Exists(folder + "sun"))
 		{
-			this.spectrums[(int)_biomeId][0] = this.spectrums[0][0];
-			this.spectrums[(int)_biomeId][1] = this.spectrums[0][1];
-			this.spectrums[(int)_biomeId][2] = this.spectrums[0][2];
-			this.spectrums[(int)_biomeId][3] = this.spectrums[0][3];
-			this.clouds[(int)_biomeId] = this.clouds[0];
+			this.spectrums[_biomeId][0] = this.spectrums[0][0];
+			this.spectrums[_biomeId][1] = this.spectrums[0][1];
+			this.spectrums[_biomeId][2] = this.spectrums[0][2];
+			this.spectrums[_biomeId][3] = this.spectrums[0][3];
+			this.clouds[_biomeId] = this.clouds[0];
 			return;
 		}
 		// Clouds fall back to the default on their own, even when the biome has its own ramps.
-		Texture2D texture2D = Resources.Load(text + "clouds", typeof(Texture2D)) as Texture2D;
+		Texture2D texture2D = Resources.Load(folder + "clouds", typeof(Texture2D)) as Texture2D;
 		if (texture2D != null)
 		{
-			this.clouds[(int)_biomeId] = texture2D;
+			this.clouds[_biomeId] = texture2D;
 		}
 		else
 		{
-			this.clouds[(int)_biomeId] = this.clouds[0];
+			this.clouds[_biomeId] = this.clouds[0];
 		}
-		this.spectrums[(int)_biomeId][0] = new ColorSpectrum(text + "sun");
-		this.spectrums[(int)_biomeId][1] = new ColorSpectrum(text + "sunlight");
-		this.spectrums[(int)_biomeId][2] = new ColorSpectrum(text + "sky");
-		this.spectrums[(int)_biomeId][3] = new ColorSpectrum(text + "fog");
+		this.spectrums[_biomeId][0] = new ColorSpectrum(folder + "sun");
+		this.spectrums[_biomeId][1] = new ColorSpectrum(folder + "sunlight");
+		this.spectrums[_biomeId][2] = new ColorSpectrum(folder + "sky");
+		this.spectrums[_biomeId][3] = new ColorSpectrum(folder + "fog");
 	}
 
 	/// <summary>
@@ -87,9 +87,9 @@ public class WorldColorSpectrums
 	{
 		if (_idx == 0)
 		{
-			return this.clouds[(int)this.biomeIntensityCur.biome1];
+			return this.clouds[this.biomeIntensityCur.biome1];
 		}
-		return this.clouds[(int)this.biomeIntensityCur.biome2];
+		return this.clouds[this.biomeIntensityCur.biome2];
 	}
 
 	public float GetCloudsFadeIntensity()
@@ -100,7 +100,7 @@ public class WorldColorSpectrums
 			return 0f;
 		}
 		// Example: biome1 192 and biome2 64 give 64/256 = 0.25.
-		return (float)this.biomeIntensityCur.biome2Intensity / (float)(this.biomeIntensityCur.biome2Intensity + this.biomeIntensityCur.biome1Intensity);
+		return (float)this.biomeIntensityCur.biome2Intensity / (this.biomeIntensityCur.biome2Intensity + this.biomeIntensityCur.biome1Intensity);
 	}
 
 	/// <summary>
@@ -109,14 +109,14 @@ public class WorldColorSpectrums
 	/// </summary>
 	public Color GetFogColor(float _idx)
 	{
-		float num = (float)this.biomeIntensityCur.biome1Intensity / 255f;
-		float num2 = (float)this.biomeIntensityCur.biome2Intensity / 255f;
-		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
-		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
-		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][3].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][3].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][3].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][3].GetValue(_idx) * num4;
+		float biome1Weight = this.biomeIntensityCur.biome1Intensity / 255f;
+		float biome2Weight = this.biomeIntensityCur.biome2Intensity / 255f;
+		float dustWeight = this.biomeIntensityCur.riverIntensity / 255f;
+		float winterWeight = this.biomeIntensityCur.roadIntensity / 255f;
+		Color blend = this.spectrums[this.biomeIntensityCur.biome1][3].GetValue(_idx) * biome1Weight + this.spectrums[this.biomeIntensityCur.biome2][3].GetValue(_idx) * biome2Weight + this.spectrums[this.biomeIntensityCur.biomeForDust][3].GetValue(_idx) * dustWeight + this.spectrums[this.biomeIntensityCur.biomeIsWinter][3].GetValue(_idx) * winterWeight;
 		// Dividing by the weight sum normalises the blend; with no weight at all the default
 		// row's colour is used. Example: 200 and 55 give weights of about 0.78 and 0.22.
-		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][3].GetValue(_idx);
+		return (biome1Weight + biome2Weight + dustWeight + winterWeight > 0f) ? blend / (biome1Weight + biome2Weight + dustWeight + winterWeight) : this.spectrums[0][3].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -124,12 +124,12 @@ public class WorldColorSpectrums
 	/// </summary>
 	public Color GetSunlightColor(float _idx)
 	{
-		float num = (float)this.biomeIntensityCur.biome1Intensity / 255f;
-		float num2 = (float)this.biomeIntensityCur.biome2Intensity / 255f;
-		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
-		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
-		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][1].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][1].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][1].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][1].GetValue(_idx) * num4;
-		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][1].GetValue(_idx);
+		float biome1Weight = this.biomeIntensityCur.biome1Intensity / 255f;
+		float biome2Weight = this.biomeIntensityCur.biome2Intensity / 255f;
+		float dustWeight = this.biomeIntensityCur.riverIntensity / 255f;
+		float winterWeight = this.biomeIntensityCur.roadIntensity / 255f;
+		Color blend = this.spectrums[this.biomeIntensityCur.biome1][1].GetValue(_idx) * biome1Weight + this.spectrums[this.biomeIntensityCur.biome2][1].GetValue(_idx) * biome2Weight + this.spectrums[this.biomeIntensityCur.biomeForDust][1].GetValue(_idx) * dustWeight + this.spectrums[this.biomeIntensityCur.biomeIsWinter][1].GetValue(_idx) * winterWeight;
+		return (biome1Weight + biome2Weight + dustWeight + winterWeight > 0f) ? blend / (biome1Weight + biome2Weight + dustWeight + winterWeight) : this.spectrums[0][1].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -137,12 +137,12 @@ public class WorldColorSpectrums
 	/// </summary>
 	public Color GetSunColor(float _idx)
 	{
-		float num = (float)this.biomeIntensityCur.biome1Intensity / 255f;
-		float num2 = (float)this.biomeIntensityCur.biome2Intensity / 255f;
-		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
-		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
-		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][0].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][0].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][0].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][0].GetValue(_idx) * num4;
-		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][0].GetValue(_idx);
+		float biome1Weight = this.biomeIntensityCur.biome1Intensity / 255f;
+		float biome2Weight = this.biomeIntensityCur.biome2Intensity / 255f;
+		float dustWeight = this.biomeIntensityCur.riverIntensity / 255f;
+		float winterWeight = this.biomeIntensityCur.roadIntensity / 255f;
+		Color blend = this.spectrums[this.biomeIntensityCur.biome1][0].GetValue(_idx) * biome1Weight + this.spectrums[this.biomeIntensityCur.biome2][0].GetValue(_idx) * biome2Weight + this.spectrums[this.biomeIntensityCur.biomeForDust][0].GetValue(_idx) * dustWeight + this.spectrums[this.biomeIntensityCur.biomeIsWinter][0].GetValue(_idx) * winterWeight;
+		return (biome1Weight + biome2Weight + dustWeight + winterWeight > 0f) ? blend / (biome1Weight + biome2Weight + dustWeight + winterWeight) : this.spectrums[0][0].GetValue(_idx);
 	}
 
 	/// <summary>
@@ -150,12 +150,12 @@ public class WorldColorSpectrums
 	/// </summary>
 	public Color GetSkyColor(float _idx)
 	{
-		float num = (float)this.biomeIntensityCur.biome1Intensity / 255f;
-		float num2 = (float)this.biomeIntensityCur.biome2Intensity / 255f;
-		float num3 = (float)this.biomeIntensityCur.riverIntensity / 255f;
-		float num4 = (float)this.biomeIntensityCur.roadIntensity / 255f;
-		Color value = this.spectrums[(int)this.biomeIntensityCur.biome1][2].GetValue(_idx) * num + this.spectrums[(int)this.biomeIntensityCur.biome2][2].GetValue(_idx) * num2 + this.spectrums[(int)this.biomeIntensityCur.biomeForDust][2].GetValue(_idx) * num3 + this.spectrums[(int)this.biomeIntensityCur.biomeIsWinter][2].GetValue(_idx) * num4;
-		return (num + num2 + num3 + num4 > 0f) ? value / (num + num2 + num3 + num4) : this.spectrums[0][2].GetValue(_idx);
+		float biome1Weight = this.biomeIntensityCur.biome1Intensity / 255f;
+		float biome2Weight = this.biomeIntensityCur.biome2Intensity / 255f;
+		float dustWeight = this.biomeIntensityCur.riverIntensity / 255f;
+		float winterWeight = this.biomeIntensityCur.roadIntensity / 255f;
+		Color blend = this.spectrums[this.biomeIntensityCur.biome1][2].GetValue(_idx) * biome1Weight + this.spectrums[this.biomeIntensityCur.biome2][2].GetValue(_idx) * biome2Weight + this.spectrums[this.biomeIntensityCur.biomeForDust][2].GetValue(_idx) * dustWeight + this.spectrums[this.biomeIntensityCur.biomeIsWinter][2].GetValue(_idx) * winterWeight;
+		return (biome1Weight + biome2Weight + dustWeight + winterWeight > 0f) ? blend / (biome1Weight + biome2Weight + dustWeight + winterWeight) : this.spectrums[0][2].GetValue(_idx);
 	}
 
 	private ColorSpectrum[][] spectrums;
