@@ -118,7 +118,7 @@ public class Block {
 		get {
 			if (placeAltBlockNames != null && placeAltBlockNames.Length > 0) {
 				// Next excludes the upper bound, so every index is reachable.
-				return placeAltBlockNames[new System.Random((int)DateTime.UtcNow.GetHashCode()).Next(0, placeAltBlockNames.Length)];
+				return placeAltBlockNames[new System.Random(DateTime.UtcNow.GetHashCode()).Next(0, placeAltBlockNames.Length)];
 			}
 			return string.Empty;
 		}
@@ -164,13 +164,13 @@ public class Block {
 	/// </summary>
 	public virtual void Init() {
 		if (list[blockID] != null && !(list[blockID] is BlockPlaceholder)) {
-			Debug.LogWarning(string.Concat("Block ", list[blockID].blockNames[0], " is overridden"));
+			Debug.LogWarning("Block " + list[blockID].blockNames[0] + " is overridden");
 		}
 
 		StabilityScale = 0.6f;
 		// Opacity takes the larger of the material and shape values.
 		list[blockID] = this;
-		lightOpacity[blockID] = Math.Max(this.blockMaterial.LightOpacity, (int)this.shape.LightOpacity);
+		lightOpacity[blockID] = Math.Max(this.blockMaterial.LightOpacity, this.shape.LightOpacity);
 
 		// TryParse leaves CanPickup false when the text is not a bool.
 		bool.TryParse(Properties.Values[PropCanPickup], out CanPickup);
@@ -200,10 +200,7 @@ public class Block {
 
 		if (this.Properties.Values.ContainsKey(PropPlaceAltBlockValue)) {
 			// The comma list is not trimmed, so spaces become part of the names.
-			this.placeAltBlockNames = this.Properties.Values[PropPlaceAltBlockValue].Split(new char[1]
-			{
-				','
-			});
+			this.placeAltBlockNames = this.Properties.Values[PropPlaceAltBlockValue].Split(',');
 		}
 
 		if (this.Properties.Values.ContainsKey(PropIndexName)) {
@@ -425,38 +422,38 @@ public class Block {
 	/// Sides of height 0.5 and 1 give 0.5.
 	/// </summary>
 	public float MinStepHeight(BlockValue blockDef, BlockFaceFlag stepSides) {
-		float num = -1f;
+		float height = -1f;
 		for (int i = 2; i <= 5; i++) {
 			BlockFaceFlag blockFaceFlag = (BlockFaceFlag)(1 << i);
 			if ((blockFaceFlag & stepSides) != BlockFaceFlag.None) {
-				if ((double)num < 0.0) {
-					num = this.GetStepHeight(blockDef, (BlockFace)i);
+				if (height < 0f) {
+					height = this.GetStepHeight(blockDef, (BlockFace)i);
 				}
 				else {
-					num = Math.Min(num, this.GetStepHeight(blockDef, (BlockFace)i));
+					height = Math.Min(height, this.GetStepHeight(blockDef, (BlockFace)i));
 				}
 			}
 		}
-		return Math.Max(num, 0f);
+		return Math.Max(height, 0f);
 	}
 
 	/// <summary>
 	/// Same sentinel scheme as MinStepHeight. Sides of height 0.5 and 1 give 1, and none gives 0.
 	/// </summary>
 	public float MaxStepHeight(BlockValue blockDef, BlockFaceFlag stepSides) {
-		float num = -1f;
+		float height = -1f;
 		for (int i = 2; i <= 5; i++) {
 			BlockFaceFlag blockFaceFlag = (BlockFaceFlag)(1 << i);
 			if ((blockFaceFlag & stepSides) != BlockFaceFlag.None) {
-				if ((double)num < 0.0) {
-					num = this.GetStepHeight(blockDef, (BlockFace)i);
+				if (height < 0f) {
+					height = this.GetStepHeight(blockDef, (BlockFace)i);
 				}
 				else {
-					num = Math.Max(num, this.GetStepHeight(blockDef, (BlockFace)i));
+					height = Math.Max(height, this.GetStepHeight(blockDef, (BlockFace)i));
 				}
 			}
 		}
-		return Math.Max(num, 0f);
+		return Math.Max(height, 0f);
 	}
 
 	public float MinStepHeight(Vector3i blockPos, BlockValue blockDef, Vector3 entityPos) {
@@ -509,17 +506,17 @@ public class Block {
 				// North, West and Bottom count tiles from the right so the pattern is not mirrored
 				// on opposite faces. With blockW 2, x of 0 takes the right tile and x of 1 the
 				// left.
-				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (float)(uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
+				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case BlockFace.South:
 				return new Rect(uvrectTiling.uv.x + CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case BlockFace.West:
-				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (float)(uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
+				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case BlockFace.East:
 				return new Rect(uvrectTiling.uv.x + CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case BlockFace.Top:
 				return new Rect(uvrectTiling.uv.x + CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(z, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case BlockFace.Bottom:
-				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (float)(uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(z, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
+				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(z, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 		}
 		return new Rect(0f, 0f, 0f, 0f);
 	}
@@ -545,11 +542,11 @@ public class Block {
 			case 7:
 			case 9:
 			case 11:
-				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (float)(uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
+				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(x, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			case 2:
 			case 6:
 			case 10:
-				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (float)(uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
+				return new Rect(uvrectTiling.uv.x + uvrectTiling.uv.width * (uvrectTiling.blockW - 1) - CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 			default:
 				return new Rect(uvrectTiling.uv.x + CommonUtils.PositiveMod(z, uvrectTiling.blockW) * uvrectTiling.uv.width, uvrectTiling.uv.y + CommonUtils.PositiveMod(y, uvrectTiling.blockH) * uvrectTiling.uv.height, uvrectTiling.uv.width, uvrectTiling.uv.height);
 		}
@@ -576,12 +573,12 @@ public class Block {
 	/// Bounds is a struct, so the shape's array is not changed.
 	/// </summary>
 	public virtual void GetCollisionAABB(BlockValue _blockValue, int _x, int _y, int _z, float _distortedAddY, List<Bounds> _result) {
-		Vector3 vector = new Vector3(0f, _distortedAddY, 0f);
+		Vector3 raise = new Vector3(0f, _distortedAddY, 0f);
 		Bounds[] bounds = this.shape.GetBounds(_blockValue);
 		for (int i = 0; i < bounds.Length; i++) {
 			Bounds item = bounds[i];
-			item.center += new Vector3((float)_x, (float)_y, (float)_z);
-			item.max += vector;
+			item.center += new Vector3(_x, _y, _z);
+			item.max += raise;
 			_result.Add(item);
 		}
 	}
@@ -636,19 +633,19 @@ public class Block {
 	/// </summary>
 	public virtual int DamageBlock(WorldBase _world, Vector3i _blockPos, BlockValue _blockValue, float _damagePoints, int _entityId) {
 		if (_damagePoints <= 0f) {
-			return (int)_blockValue.damage;
+			return _blockValue.damage;
 		}
 
-		float num = (float)_blockValue.damage;
-		num += _damagePoints;
-		if (num < Constants.MaxBlockDamage) {
+		float damage = _blockValue.damage;
+		damage += _damagePoints;
+		if (damage < Constants.MaxBlockDamage) {
 			// A network update is sent only when the stored byte changes. A hit of 0.4 on damage
 			// 10 gives 10.4, which casts back to 10, so nothing is sent.
-			if ((int)_blockValue.damage != (int)((byte)num)) {
-				_blockValue.damage = (byte)num;
+			if (_blockValue.damage != (byte)damage) {
+				_blockValue.damage = (byte)damage;
 				_world.SetBlockRPC(_blockPos, _blockValue);
 			}
-			return (int)_blockValue.damage;
+			return _blockValue.damage;
 		}
 
 		// The destroy hook runs before the block is replaced, so it still sees the old value at
@@ -759,7 +756,7 @@ public class Block {
 		if (!_world.IsRemote()) {
 			if (GameManager.bPhysicsActive) {
 				byte stability = _world.GetStability(_x, _y, _z);
-				if ((float)stability < (float)entity.GetWeight() / 10f) {
+				if (stability < entity.GetWeight() / 10f) {
 					if (CanFallBelow(_world, _x, _y, _z)) {
 						_world.AddFallingBlock(_x, _y, _z, true);
 					}
@@ -823,7 +820,7 @@ public class Block {
 	/// Only the low three bits choose the slot, so metadata 9 writes slot 1.
 	/// </summary>
 	public Block SetBlockName(byte _metadata, string _blockName) {
-		this.blockNames[(int)(_metadata & 7)] = _blockName;
+		this.blockNames[_metadata & 7] = _blockName;
 		return this;
 	}
 
@@ -832,7 +829,7 @@ public class Block {
 	}
 
 	public virtual string GetBlockName(byte _textureInstance) {
-		return this.blockNames[(int)(_textureInstance & 7)];
+		return this.blockNames[_textureInstance & 7];
 	}
 
 	public void SetColorForInstance(int _instance, Color _color) {
@@ -859,7 +856,7 @@ public class Block {
 
 	public int GetSideTextureId(BlockValue _blockValue, BlockFace _side) {
 		// meta selects the texture instance. Unset instances give -1.
-		TextureInstance textureInstance = this.textureInstances[(int)_blockValue.meta];
+		TextureInstance textureInstance = this.textureInstances[_blockValue.meta];
 		if (textureInstance != null) {
 			return textureInstance.GetTextureId(_blockValue, _side);
 		}
@@ -871,12 +868,12 @@ public class Block {
 	/// </summary>
 	public MaterialBlock GetMaterialForSide(BlockValue _blockValue, BlockFace _side) {
 		MaterialBlock result = null;
-		int num = this.GetSideTextureId(_blockValue, _side);
-		if (num != -1 && MeshDescription.meshes[this.shape.MeshIndex].textureAtlas.uvMapping.Length > num) {
-			result = MeshDescription.meshes[this.shape.MeshIndex].textureAtlas.uvMapping[num].material;
+		int textureId = this.GetSideTextureId(_blockValue, _side);
+		if (textureId != -1 && MeshDescription.meshes[this.shape.MeshIndex].textureAtlas.uvMapping.Length > textureId) {
+			result = MeshDescription.meshes[this.shape.MeshIndex].textureAtlas.uvMapping[textureId].material;
 		}
 		if (result == null) {
-			result = list[(int)_blockValue.type].blockMaterial;
+			result = list[_blockValue.type].blockMaterial;
 		}
 
 		return result;
@@ -916,8 +913,8 @@ public class Block {
 		if (textureId != -1 && atlas.uvMapping.Length > textureId) {
 			return atlas.uvMapping[textureId].color;
 		}
-		if (this.instanceColors[(int)_blockValue.meta] != Color.black) {
-			return this.instanceColors[(int)_blockValue.meta];
+		if (this.instanceColors[_blockValue.meta] != Color.black) {
+			return this.instanceColors[_blockValue.meta];
 		}
 		return Color.gray;
 	}
@@ -958,22 +955,21 @@ public class Block {
 	/// The first pass counts the named slots, and the second fills them in ascending order.
 	/// </summary>
 	public virtual byte[] GetUsedInstanceIndices() {
-		int num = 0;
-		string[] array = this.blockNames;
-		foreach (string text in array) {
-			if (text != null) {
-				num++;
+		int count = 0;
+		foreach (string name in this.blockNames) {
+			if (name != null) {
+				count++;
 			}
 		}
-		byte[] array2 = new byte[num];
-		num = 0;
+		byte[] indices = new byte[count];
+		count = 0;
 		for (byte instance = 0; instance < this.blockNames.Length; instance += 1) {
-			if (this.blockNames[(int)instance] != null) {
-				array2[num++] = instance;
+			if (this.blockNames[instance] != null) {
+				indices[count++] = instance;
 			}
 		}
 
-		return array2;
+		return indices;
 	}
 
 	public bool HasInstance(int _texInst) {
@@ -1032,13 +1028,7 @@ public class Block {
 	public BlockValue GetBlockValueFromProperty(string _propValue) {
 		BlockValue blockValue = BlockValue.Air;
 		if (!this.Properties.Values.ContainsKey(_propValue)) {
-			throw new Exception(string.Concat(new object[]
-			{
-				"You need to specify a property with name '",
-				_propValue,
-				"' for the block id ",
-				this.blockID
-			}));
+			throw new Exception("You need to specify a property with name '" + _propValue + "' for the block id " + this.blockID);
 		}
 		blockValue = GetBlockValue(this.Properties.Values[_propValue]);
 		if (blockValue.Equals(BlockValue.Air)) {

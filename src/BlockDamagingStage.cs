@@ -19,20 +19,20 @@ public class BlockDamagingStage : BlockDamaging
 
 	public override bool CanPlaceBlockAt(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
 	{
-		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && Block.list[(int)_world.GetBlock(_blockPos - Vector3i.up).type].shape.IsSolidCube;
+		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && Block.list[_world.GetBlock(_blockPos - Vector3i.up).type].shape.IsSolidCube;
 	}
 
 	public override BlockValue OnBlockPlaced(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _ea)
 	{
 		// The stage is how far this block's id lies past the base id, so base+3 is stage 3.
-		_blockValue.damage = (byte)((int)_blockValue.type - (int)this.baseBlockValue.type);
+		_blockValue.damage = (byte)(_blockValue.type - this.baseBlockValue.type);
 		return _blockValue;
 	}
 
 	public override bool OnHitByEntity(GameWorld _world, int _x, int _y, int _z, BlockValue _blockValue, Entity _targetEntity)
 	{
 		// Later stages hurt less: stage 0 deals 35, stage 6 deals 5.
-		this.damage = (6 - (int)_blockValue.damage + 1) * 5;
+		this.damage = (6 - _blockValue.damage + 1) * 5;
 		if (!base.OnHitByEntity(_world, _x, _y, _z, _blockValue, _targetEntity))
 		{
 			return false;
@@ -42,7 +42,7 @@ public class BlockDamagingStage : BlockDamaging
 		// point. From stage 5 on it applies full destroy damage.
 		if (_blockValue.damage < 5)
 		{
-			if ((int)Block.list[(int)_blockValue.type + 1].baseBlockValue.type == (int)this.baseBlockValue.type)
+			if (Block.list[_blockValue.type + 1].baseBlockValue.type == this.baseBlockValue.type)
 			{
 				_blockValue.type += 1;
 			}

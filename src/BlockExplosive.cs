@@ -28,7 +28,7 @@ public class BlockExplosive : Block
 		{
 			this.Explode(_world, _blockPos.ToVector3(), _entityId);
 		}
-		return (int)_blockValue.damage;
+		return _blockValue.damage;
 	}
 
 	public override void OnBlockDestroyedBy(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)

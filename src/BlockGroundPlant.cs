@@ -13,7 +13,7 @@ public class BlockGroundPlant : Block
 
 	public override bool CanPlaceBlockAt(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
 	{
-		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && this.CanGrowOn(_blockValue, (int)_world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z).type);
+		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && this.CanGrowOn(_blockValue, _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z).type);
 	}
 
 	public virtual bool CanGrowOn(BlockValue _blockValue, int _dirtBlockId)
@@ -48,6 +48,6 @@ public class BlockGroundPlant : Block
 	{
 		// Needs either light of 8 or more or a view of the sky, and also fertile ground directly
 		// below.
-		return (_world.GetBlockLightValue(new Vector3i(_x, _y, _z)) >= 8 || _world.CanBlockSeeTheSky(_x, _y, _z)) && this.CanGrowOn(_blockValue, (int)_world.GetBlock(_x, _y - 1, _z).type);
+		return (_world.GetBlockLightValue(new Vector3i(_x, _y, _z)) >= 8 || _world.CanBlockSeeTheSky(_x, _y, _z)) && this.CanGrowOn(_blockValue, _world.GetBlock(_x, _y - 1, _z).type);
 	}
 }

@@ -104,11 +104,11 @@ public class BlockLiquidMoving : LiquidBlock
 			// water make this block a new source.
 			if (this.adjacentSourceCount >= 2 && this.blockMaterial == BlockMaterial.Water)
 			{
-				if (Block.list[(int)blockBelow.type].shape.IsSolidCube)
+				if (Block.list[blockBelow.type].shape.IsSolidCube)
 				{
 					newLevel = 0;
 				}
-				else if (Block.list[(int)blockBelow.type].blockMaterial == this.blockMaterial && blockBelow.meta == 0)
+				else if (Block.list[blockBelow.type].blockMaterial == this.blockMaterial && blockBelow.meta == 0)
 				{
 					newLevel = 0;
 				}
@@ -224,7 +224,7 @@ public class BlockLiquidMoving : LiquidBlock
 				{
 					nz++;
 				}
-				if (!this.IsBlocked(world, nx, ny, nz) && !(Block.list[(int)world.GetBlock(nx, ny, nz).type].blockMaterial == this.blockMaterial && world.GetBlock(nx, ny, nz).meta == 0))
+				if (!this.IsBlocked(world, nx, ny, nz) && !(Block.list[world.GetBlock(nx, ny, nz).type].blockMaterial == this.blockMaterial && world.GetBlock(nx, ny, nz).meta == 0))
 				{
 					if (!this.IsBlocked(world, nx, ny - 1, nz))
 					{
@@ -273,7 +273,7 @@ public class BlockLiquidMoving : LiquidBlock
 			{
 				nz++;
 			}
-			if (!this.IsBlocked(world, nx, ny, nz) && !(Block.list[(int)world.GetBlock(nx, ny, nz).type].blockMaterial == this.blockMaterial && world.GetBlock(nx, ny, nz).meta == 0))
+			if (!this.IsBlocked(world, nx, ny, nz) && !(Block.list[world.GetBlock(nx, ny, nz).type].blockMaterial == this.blockMaterial && world.GetBlock(nx, ny, nz).meta == 0))
 			{
 				if (!this.IsBlocked(world, nx, ny - 1, nz))
 				{
@@ -338,7 +338,7 @@ public class BlockLiquidMoving : LiquidBlock
 
 	private bool CanFlowInto(GameWorld world, int x, int y, int z, BlockValue blockValue)
 	{
-		BlockMaterial material = Block.list[(int)blockValue.type].blockMaterial;
+		BlockMaterial material = Block.list[blockValue.type].blockMaterial;
 		// Never flows into its own material, into lava, or into a block that blocks movement.
 		return material != this.blockMaterial && material != BlockMaterial.Lava && !this.IsBlocked(world, x, y, z);
 	}

@@ -60,7 +60,7 @@ public class BlockLockableContainer : Block
     EntityAlive _entityFocusing)
   {
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
-    string _str = Localization.Get(Block.list[(int) _blockValue.type].GetLocalizationKey((int) _blockValue.meta2));
+    string _str = Localization.Get(Block.list[_blockValue.type].GetLocalizationKey(_blockValue.meta2));
     // No tile entity gives an empty string. Otherwise it shows the locked or unlocked tooltip with
     // the key binding and the block's localized name.
     return tileEntity != null ? (!tileEntity.IsLocked() ? string.Format(Localization.Get("tooltipUnlocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str) : string.Format(Localization.Get("tooltipLocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str)) : string.Empty;
@@ -78,10 +78,10 @@ public class BlockLockableContainer : Block
     string playerId = SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(_entityFocusing.EntityName);
     PersistentPlayerData playerData = _world.GetGameManager().GetPersistentPlayerList().GetPlayerData(tileEntity.GetOwner());
     // True only for someone other than the owner who is on the owner's access list.
-    bool flag = !tileEntity.IsOwner(playerId) && playerData != null && playerData.ACL != null && playerData.ACL.Contains(playerId);
+    bool isFriend = !tileEntity.IsOwner(playerId) && playerData != null && playerData.ACL != null && playerData.ACL.Contains(playerId);
     this.activationCommands[0].enabled = true;
     // Owner or friend can lock an unlocked container. Only the owner can unlock.
-    this.activationCommands[1].enabled = !tileEntity.IsLocked() && (tileEntity.IsOwner(playerId) || flag);
+    this.activationCommands[1].enabled = !tileEntity.IsLocked() && (tileEntity.IsOwner(playerId) || isFriend);
     this.activationCommands[2].enabled = tileEntity.IsLocked() && tileEntity.IsOwner(playerId);
     // && binds tighter than ||. The owner always gets the keypad. Anyone else gets it only on a
     // locked, password-protected container they are not yet allowed to open.
@@ -146,7 +146,7 @@ public class BlockLockableContainer : Block
     BlockValue blockBelow = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
     // A door below sends the activation to the cell below. This repeats down through stacked
     // doors.
-    if (Block.list[(int) blockBelow.type].HasTag(BlockTags.Door))
+    if (Block.list[blockBelow.type].HasTag(BlockTags.Door))
     {
       _blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
       return this.OnBlockActivated(_indexInBlockActivationCommands, _world, _blockPos, _cIdx, _blockValue, _player);
@@ -191,7 +191,7 @@ public class BlockLockableContainer : Block
     EntityAlive _player)
   {
     BlockValue blockBelow = _world.GetBlock(_blockPos.x, _blockPos.y - 1, _blockPos.z);
-    if (Block.list[(int) blockBelow.type].HasTag(BlockTags.Door))
+    if (Block.list[blockBelow.type].HasTag(BlockTags.Door))
     {
       _blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
       return this.OnBlockActivated(_world, _blockPos, _cIdx, _blockValue, _player);

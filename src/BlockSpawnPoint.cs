@@ -33,7 +33,7 @@ public class BlockSpawnPoint : BlockInteractable
 	public override bool CanPlaceBlockAt(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
 	{
 		// The cell in front must be air, because activation places a second block there.
-		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && _world.GetBlock(_blockPos + this.GetOffsetForRotation((int)_blockValue.rotation)).Equals(BlockValue.Air);
+		return base.CanPlaceBlockAt(_world, _blockPos, _blockValue) && _world.GetBlock(_blockPos + this.GetOffsetForRotation(_blockValue.rotation)).Equals(BlockValue.Air);
 	}
 
 	public override BlockValue OnBlockActivated(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue, EntityAlive _ea)
@@ -48,7 +48,7 @@ public class BlockSpawnPoint : BlockInteractable
 			// Places a copy of the base block, with the same rotation, in front.
 			BlockValue blockValue = this.baseBlockValue;
 			blockValue.rotation = _blockValue.rotation;
-			_world.SetBlockRPC(_blockPos + this.GetOffsetForRotation((int)_blockValue.rotation), blockValue);
+			_world.SetBlockRPC(_blockPos + this.GetOffsetForRotation(_blockValue.rotation), blockValue);
 		}
 		return _blockValue;
 	}

@@ -73,19 +73,19 @@ public class BlockTickScheduler
 
 	private bool ProcessScheduledTicks(bool _force)
 	{
-		int num = scheduledTicks.Count;
+		int count = scheduledTicks.Count;
 		// The sorted list and the set must always hold the same entries; a count mismatch means
 		// they have drifted apart.
-		if (num != scheduledTicksSet.Count)
+		if (count != scheduledTicksSet.Count)
 		{
 			throw new Exception("Err");
 		}
 		// At most 1000 ticks run per call; the rest wait for later calls.
-		if (num > 1000)
+		if (count > 1000)
 		{
-			num = 1000;
+			count = 1000;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < count; i++)
 		{
 			ScheduledBlockTick scheduledTick = (ScheduledBlockTick)scheduledTicks.GetKey(0);
 			// The list is ordered by scheduled time, so the first entry not yet due ends the scan.
@@ -99,8 +99,8 @@ public class BlockTickScheduler
 			// duplicate.
 			scheduledTicks.Remove(scheduledTick);
 			scheduledTicksSet.Remove(scheduledTick);
-			byte i2 = 8;
-			if (world.IsChunkAreaLoaded(scheduledTick.position.x - i2, scheduledTick.position.y - i2, scheduledTick.position.z - i2, scheduledTick.position.x + i2, scheduledTick.position.y + i2, scheduledTick.position.z + i2))
+			byte range = 8;
+			if (world.IsChunkAreaLoaded(scheduledTick.position.x - range, scheduledTick.position.y - range, scheduledTick.position.z - range, scheduledTick.position.x + range, scheduledTick.position.y + range, scheduledTick.position.z + range))
 			{
 				BlockValue vox = world.GetBlock(scheduledTick.position);
 				// The block may have changed since scheduling, so only a matching, non-empty block
@@ -111,12 +111,12 @@ public class BlockTickScheduler
 				}
 			}
 		}
-		return !(scheduledTicks.Count == 0);
+		return scheduledTicks.Count != 0;
 	}
 
 	private void RandomDisplayTicks(int _x, int _y, int _z)
 	{
-		int fd = GameConstants.randomDisplayTickRange;
+		int range = GameConstants.randomDisplayTickRange;
 		for (int i = 0; i < 1000; i++)
 		{
 			for (int j = 0; j < world.ChunkClusters.Count; j++)
@@ -125,18 +125,18 @@ public class BlockTickScheduler
 				{
 					ChunkCluster chunkCluster = world.ChunkClusters[j];
 					Vector3 position = (new Vector3(_x, _y, _z) - chunkCluster.Position) / chunkCluster.GetScale();
-					Vector3i vector3i = World.worldToBlockPos(position);
-					// Subtracting two draws gives offsets from -(fd-1) to fd-1 that cluster near
+					Vector3i blockPos = World.worldToBlockPos(position);
+					// Subtracting two draws gives offsets from -(range-1) to range-1 that cluster near
 					// zero.
-					int num = vector3i.x + world.GetRand().Next(fd) - world.GetRand().Next(fd);
-					int num2 = vector3i.y + world.GetRand().Next(fd) - world.GetRand().Next(fd);
-					int num3 = vector3i.z + world.GetRand().Next(fd) - world.GetRand().Next(fd);
-					if (num2 > 0 && num2 < 256)
+					int x = blockPos.x + world.GetRand().Next(range) - world.GetRand().Next(range);
+					int y = blockPos.y + world.GetRand().Next(range) - world.GetRand().Next(range);
+					int z = blockPos.z + world.GetRand().Next(range) - world.GetRand().Next(range);
+					if (y > 0 && y < 256)
 					{
-						BlockValue vox = chunkCluster.GetBlock(num, num2, num3);
+						BlockValue vox = chunkCluster.GetBlock(x, y, z);
 						if (vox.type > 0)
 						{
-							Block.list[vox.type].RandomDisplayTick(world, num, num2, num3, vox);
+							Block.list[vox.type].RandomDisplayTick(world, x, y, z, vox);
 						}
 					}
 				}
@@ -180,17 +180,17 @@ public class BlockTickScheduler
 				}
 				for (int j = 0; j < 3; j++)
 				{
-					// The int arithmetic wraps on overflow. Bits 0-3 of num give x and bits 8-11
-					// give z, each 0..15, e.g. num 0x0A3 gives x 3, z 0.
+					// The int arithmetic wraps on overflow. Bits 0-3 of the draw give x and bits 8-11
+					// give z, each 0..15, e.g. 0x0A3 gives x 3, z 0.
 					randomSeed = randomSeed * 3 + 1013904223;
-					int num = randomSeed >> 2;
-					int num2 = num & 0xF;
-					int num3 = (num >> 8) & 0xF;
-					BlockValue vox = _chunk.GetBlock(num2, i, num3);
+					int bits = randomSeed >> 2;
+					int x = bits & 0xF;
+					int z = (bits >> 8) & 0xF;
+					BlockValue vox = _chunk.GetBlock(x, i, z);
 					Block block = Block.list[vox.type];
 					if (block != null && block.IsRandomlyTick())
 					{
-						block.UpdateTick(world, num2 + worldPos.x, i, num3 + worldPos.z, vox);
+						block.UpdateTick(world, x + worldPos.x, i, z + worldPos.z, vox);
 					}
 				}
 			}

@@ -22,7 +22,7 @@ public class BlockTimedExplosive : Block
 		{
 			this.Explode(_world, _blockPos, _entityId, 0.1f);
 		}
-		return (int)_blockValue.damage;
+		return _blockValue.damage;
 	}
 
 	public override void OnBlockDestroyedBy(GameWorld _world, Vector3i _pos, BlockValue _blockValue, int _playerIdx)

@@ -32,7 +32,7 @@ public class BlockTreeTrunk : BlockShapeBase
     BlockValue _blockValue)
   {
     // Filler cells (bit 1 set) skip ticking so the trunk's logic runs once, from its base.
-    if (((int) _blockValue.meta & 1) != 0)
+    if ((_blockValue.meta & 1) != 0)
       return;
     base.OnTickUnlessFlagged(_world, _blockPos, _blockValue);
   }
@@ -46,7 +46,7 @@ public class BlockTreeTrunk : BlockShapeBase
   {
     // Reads the stored block because this callback gets no value for this cell. Filler cells
     // ignore neighbour changes.
-    if (((int) _world.GetBlock(_myBlockPos).meta & 1) != 0)
+    if ((_world.GetBlock(_myBlockPos).meta & 1) != 0)
       return;
     base.OnNeighborBlockChange(_world, _myBlockPos, _newNeighborBlockValue, _oldNeighborBlockValue, _blockPosThatChanged);
   }
@@ -59,7 +59,7 @@ public class BlockTreeTrunk : BlockShapeBase
     BlockValue _oldBlockValue,
     BlockValue _newBlockValue)
   {
-    if (((int) _newBlockValue.meta & 1) != 0)
+    if ((_newBlockValue.meta & 1) != 0)
       return;
     base.OnBlockValueChanged(_world, _x, _y, _z, _oldBlockValue, _newBlockValue);
   }
@@ -81,7 +81,7 @@ public class BlockTreeTrunk : BlockShapeBase
     {
       for (int z = _blockPos.z - 3; z <= _blockPos.z + 3; ++z)
       {
-        if (Block.list[(int) _world.GetBlock(new Vector3i(x, _blockPos.y, z)).type] is BlockTreeTrunk)
+        if (Block.list[_world.GetBlock(new Vector3i(x, _blockPos.y, z)).type] is BlockTreeTrunk)
           return false;
       }
     }
@@ -98,12 +98,12 @@ public class BlockTreeTrunk : BlockShapeBase
   {
     // The filler copies placed below re-enter here. The bit check stops them from building a
     // column of their own.
-    if (((int) _blockValue.meta & 1) != 0)
+    if ((_blockValue.meta & 1) != 0)
       return;
     this.shape.OnBlockAdded(world, _chunk, _x, _y, _z, _blockValue);
     // The copies carry bit 1, so they are known as fillers. With UpwardsCount 3 and the base at y
     // 10, cells 11 to 13 are filled.
-    _blockValue.meta |= (byte) 1;
+    _blockValue.meta |= 1;
     for (int y = _y + 1; y < _y + this.upwardsCount + 1; ++y)
       _chunk.SetBlockRaw(World.toBlockXZ(_x), y, World.toBlockXZ(_z), _blockValue);
   }
@@ -143,7 +143,7 @@ public class BlockTreeTrunk : BlockShapeBase
       this.SpawnDestroyParticleEffect(world, blockValue, _blockPos, _brightness, GetColorForSide(blockValue, BlockFace.Top), entityIdThatCaused);
     }
     // Removing the base clears every filler above it.
-    if (((int) blockValue.meta & 1) == 0)
+    if ((blockValue.meta & 1) == 0)
     {
       this.shape.OnBlockRemoved(world, chunk, x, y, z, blockValue);
       for (int index = y + 1; index < y + this.upwardsCount + 1; ++index)
@@ -160,9 +160,9 @@ public class BlockTreeTrunk : BlockShapeBase
       for (int belowY = y - 1; belowY >= y - this.upwardsCount && y >= 1; --belowY)
       {
         BlockValue block = world.GetBlock(x, belowY, z);
-        if ((int) block.type == (int) blockValue.type)
+        if (block.type == blockValue.type)
         {
-          if (((int) block.meta & 1) == 0)
+          if ((block.meta & 1) == 0)
           {
             world.SetBlockRPC(new Vector3i(x, belowY, z), BlockValue.Air);
             break;
@@ -181,7 +181,7 @@ public class BlockTreeTrunk : BlockShapeBase
     int entityIdThatCaused)
   {
     // The offset puts the drop in the middle of the cell across X and Z.
-    Block.list[(int) blockValue.type].DropItemsOnEvent(world, blockValue, EnumDropEvent.Destroy, 1f, World.blockToTransformPos(blockPos), new Vector3(0.5f, 0.0f, 0.5f), 0.0f, entityIdThatCaused, true);
+    Block.list[blockValue.type].DropItemsOnEvent(world, blockValue, EnumDropEvent.Destroy, 1f, World.blockToTransformPos(blockPos), new Vector3(0.5f, 0.0f, 0.5f), 0.0f, entityIdThatCaused, true);
   }
 
   public override void OnBlockDestroyedByExplosion(

@@ -32,10 +32,10 @@ public class BlockUpwardColumn : Block
     BlockValue _blockValue)
   {
     // Filler copies placed below re-enter here. The bit check keeps them from filling further.
-    if (((int) _blockValue.meta & 1) != 0)
+    if ((_blockValue.meta & 1) != 0)
       return;
     this.shape.OnBlockAdded(world, _chunk, _x, _y, _z, _blockValue);
-    _blockValue.meta |= (byte) 1;
+    _blockValue.meta |= 1;
     for (int y = _y + 1; y < _y + this.upwardsCount + 1; ++y)
       _chunk.SetBlockRaw(World.toBlockXZ(_x), y, World.toBlockXZ(_z), _blockValue);
   }
@@ -52,7 +52,7 @@ public class BlockUpwardColumn : Block
       _chunk = (Chunk) _world.GetChunkFromWorldPos(_x, _y, _z);
     if (_chunk == null)
       return;
-    if (((int) _blockValue.meta & 1) == 0)
+    if ((_blockValue.meta & 1) == 0)
     {
       this.shape.OnBlockRemoved(_world, _chunk, _x, _y, _z, _blockValue);
       for (int index = _y + 1; index < _y + this.upwardsCount + 1; ++index)
@@ -67,9 +67,9 @@ public class BlockUpwardColumn : Block
       for (int index2 = _y - 1; index2 >= _y - this.upwardsCount && _y >= 1; --index2)
       {
         BlockValue block = _world.GetBlock(_x, index2, _z);
-        if ((int) block.type == (int) _blockValue.type)
+        if (block.type == _blockValue.type)
         {
-          if (((int) block.meta & 1) == 0)
+          if ((block.meta & 1) == 0)
           {
             _world.SetBlockRPC(new Vector3i(_x, index2, _z), BlockValue.Air);
             break;
@@ -89,7 +89,7 @@ public class BlockUpwardColumn : Block
     BlockMesh[] _meshes)
   {
     // Filler cells draw nothing. The base draws the decorations for the whole column.
-    if (((int) _blockValue.meta & 1) != 0)
+    if ((_blockValue.meta & 1) != 0)
       return;
     this.shape.renderDecorations(_blockValue, _drawPos, _vertices, _lightingAround, _meshes);
   }

@@ -10,6 +10,6 @@ public class LiquidBlock : Block
 		{
 			return -1;
 		}
-		return (int)_blockValue.meta;
+		return _blockValue.meta;
 	}
 }
