@@ -37,7 +37,7 @@ public class BlockDamagingStage : BlockDamaging
 		{
 			return false;
 		}
-		int _damagePoints = GameConstants.BlockDestroyDamage;
+		int damagePoints = GameConstants.BlockDestroyDamage;
 		// Below stage 5, a hit moves to the next id if that id shares this base, and applies 1
 		// point. From stage 5 on it applies full destroy damage.
 		if (_blockValue.damage < 5)
@@ -46,9 +46,9 @@ public class BlockDamagingStage : BlockDamaging
 			{
 				_blockValue.type += 1;
 			}
-			_damagePoints = 1;
+			damagePoints = 1;
 		}
-		this.DamageBlock(_world, new Vector3i(_x, _y, _z), _blockValue, _damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity.InvalidEntityId);
+		this.DamageBlock(_world, new Vector3i(_x, _y, _z), _blockValue, damagePoints, _targetEntity != null ? _targetEntity.entityId : Entity.InvalidEntityId);
 		return true;
 	}
 }

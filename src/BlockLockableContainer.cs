@@ -60,10 +60,10 @@ public class BlockLockableContainer : Block
     EntityAlive _entityFocusing)
   {
     SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
-    string _str = Localization.Get(Block.list[_blockValue.type].GetLocalizationKey(_blockValue.meta2));
+    string blockName = Localization.Get(Block.list[_blockValue.type].GetLocalizationKey(_blockValue.meta2));
     // No tile entity gives an empty string. Otherwise it shows the locked or unlocked tooltip with
     // the key binding and the block's localized name.
-    return tileEntity != null ? (!tileEntity.IsLocked() ? string.Format(Localization.Get("tooltipUnlocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str) : string.Format(Localization.Get("tooltipLocked"), (object) CustomInputs.Instance.inputKey[8], (object) _str)) : string.Empty;
+    return tileEntity != null ? (!tileEntity.IsLocked() ? string.Format(Localization.Get("tooltipUnlocked"), CustomInputs.Instance.inputKey[8], blockName) : string.Format(Localization.Get("tooltipLocked"), CustomInputs.Instance.inputKey[8], blockName)) : string.Empty;
   }
 
   public override BlockActivationCommand[] GetBlockActivationCommands(

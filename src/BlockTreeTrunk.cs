@@ -137,10 +137,10 @@ public class BlockTreeTrunk : BlockShapeBase
     // was hit.
     if (isExploded)
     {
-      Vector3i _blockPos = new Vector3i(x, y, z);
-      this.DropItems(world, _blockPos, blockValue, entityIdThatCaused);
-      float _brightness = world.GetLightBrightness(_blockPos);
-      this.SpawnDestroyParticleEffect(world, blockValue, _blockPos, _brightness, GetColorForSide(blockValue, BlockFace.Top), entityIdThatCaused);
+      Vector3i blockPos = new Vector3i(x, y, z);
+      this.DropItems(world, blockPos, blockValue, entityIdThatCaused);
+      float brightness = world.GetLightBrightness(blockPos);
+      this.SpawnDestroyParticleEffect(world, blockValue, blockPos, brightness, GetColorForSide(blockValue, BlockFace.Top), entityIdThatCaused);
     }
     // Removing the base clears every filler above it.
     if ((blockValue.meta & 1) == 0)
@@ -195,8 +195,8 @@ public class BlockTreeTrunk : BlockShapeBase
 
   public override void OnBlockDestroyed(GameWorld _world, Vector3i _blockPos, BlockValue _blockValue)
   {
-    float _brightness = _world.GetLightBrightness(_blockPos);
-    this.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, _brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity.InvalidEntityId);
+    float brightness = _world.GetLightBrightness(_blockPos);
+    this.SpawnDestroyParticleEffect(_world, _blockValue, _blockPos, brightness, GetColorForSide(_blockValue, BlockFace.Top), Entity.InvalidEntityId);
     this.DropItems(_world, _blockPos, _blockValue, Entity.InvalidEntityId);
   }
 

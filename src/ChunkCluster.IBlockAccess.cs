@@ -26,17 +26,17 @@ public class ChunkBlockAccess : IBlockAccess {
         this.m_World = world;
         this.m_ChunkX = x >> 4;
         this.m_ChunkZ = z >> 4;
-        int _chunkXSize = sx >> 4;
-        int _chunkZSize = sz >> 4;
+        int chunkXSize = sx >> 4;
+        int chunkZSize = sz >> 4;
 
-        for (int _chunkX = this.m_ChunkX; _chunkX <= _chunkXSize; _chunkX++) {
-            for (int _chunkZ = this.m_ChunkZ; _chunkZ <= _chunkZSize; _chunkZ++) {
-                var _chunk = world.ChunkCache.GetChunkSync(_chunkX, _chunkZ);
-                if (_chunk == null) {
+        for (int chunkX = this.m_ChunkX; chunkX <= chunkXSize; chunkX++) {
+            for (int chunkZ = this.m_ChunkZ; chunkZ <= chunkZSize; chunkZ++) {
+                var chunk = world.ChunkCache.GetChunkSync(chunkX, chunkZ);
+                if (chunk == null) {
                     continue;
                 }
 
-                this.m_Chunks[_chunkX - this.m_ChunkX, _chunkZ - this.m_ChunkZ] = _chunk;
+                this.m_Chunks[chunkX - this.m_ChunkX, chunkZ - this.m_ChunkZ] = chunk;
             }
         }
     }
@@ -61,21 +61,21 @@ public class ChunkBlockAccess : IBlockAccess {
             return BlockValue.whiteStone;
         }
 
-        int _chunkX = (_x >> 4) - this.m_ChunkX;
-        int _chunkZ = (_z >> 4) - this.m_ChunkZ;
+        int chunkX = (_x >> 4) - this.m_ChunkX;
+        int chunkZ = (_z >> 4) - this.m_ChunkZ;
 
         // Not in cache, query world
-        if (_chunkX < 0 || _chunkX >= this.m_Chunks.GetLength(0) || _chunkZ < 0 || _chunkZ >= this.m_Chunks.GetLength(1)) {
+        if (chunkX < 0 || chunkX >= this.m_Chunks.GetLength(0) || chunkZ < 0 || chunkZ >= this.m_Chunks.GetLength(1)) {
             return this.m_World.GetBlock(_x, _y, _z);
         }
 
-        var _chunk = this.m_Chunks[_chunkX, _chunkZ];
+        var chunk = this.m_Chunks[chunkX, chunkZ];
         // A slot inside the range with no chunk reads as whiteStone instead of querying the world.
-        if (_chunk == null) {
+        if (chunk == null) {
             return BlockValue.whiteStone;
         }
 
         // Shifts round down, so x -1 is chunk -1 with local x 15.
-        return _chunk.GetBlock(_x & 15, _y, _z & 15);
+        return chunk.GetBlock(_x & 15, _y, _z & 15);
     }
 }

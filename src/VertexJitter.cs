@@ -57,9 +57,9 @@ public class VertexJitter
         if (strength < 0.01f)
             return Vector3.zero;
 
-        float nx = (float)noiseX.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
-        float ny = (float)noiseY.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
-        float nz = (float)noiseZ.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
+        float nx = noiseX.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
+        float ny = noiseY.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
+        float nz = noiseZ.noise(worldX * 0.5f, worldY * 0.5f, worldZ * 0.5f);
         // The noise is not scaled by strength, so every vertex that reaches this point gets it.
         Vector3 noise = 0.2f * new Vector3(nx, ny, nz);
 
@@ -77,7 +77,7 @@ public class VertexJitter
 
         // The average corner direction is scaled by strength. For example, one enabled corner
         // gives its direction times 0.3.
-        return offset / (float)count * strength + noise;
+        return offset / count * strength + noise;
     }
 
     /// <summary>

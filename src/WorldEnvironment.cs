@@ -106,7 +106,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
         mainCamera.backgroundColor = color;
 
         // Fraction of the 24000-tick day. For example, gameTime 30000 gives 6000, which is 0.25.
-        float gameTimePct = (float)(m_World.gameTime % (ulong)(24000)) / 24000.0f;
+        float gameTimePct = (float)(m_World.gameTime % 24000) / 24000.0f;
         // Fog alpha drives the blend: t = 0 gives density 0.0001 and range 50 to 200; t = 1 gives
         // density 0.005 and range 0 to 50.
         float t = m_ColorSpectrums.GetFogColor(gameTimePct).a;
@@ -180,7 +180,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
 
             if (m_ImageEffectSunShaft != null)
             {
-                m_ImageEffectSunShaft.sunColor = m_ColorSpectrums.GetSunlightColor((float)(m_World.gameTime % (ulong)(24000)) / 24000.0f);
+                m_ImageEffectSunShaft.sunColor = m_ColorSpectrums.GetSunlightColor((float)(m_World.gameTime % 24000) / 24000.0f);
                 // The spectrum's alpha is used elsewhere as an intensity, so it is set to opaque
                 // here.
                 m_ImageEffectSunShaft.sunColor.a = 1f;
@@ -223,7 +223,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
             f3 = 0.0F;
         }
 
-        float gameTimePct = (float)(m_World.gameTime % (ulong)(24000)) / 24000.0f;
+        float gameTimePct = (float)(m_World.gameTime % 24000) / 24000.0f;
         Color vec34 = m_ColorSpectrums.GetFogColor(gameTimePct);
 
         if (f3 > 0.0f)
@@ -245,7 +245,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
         Color ret = GameConstants.CloudColor;
         if (m_World.IsDaytime())
         {
-            ret = m_ColorSpectrums.GetSunlightColor((float)(m_World.gameTime % (ulong)24000) / 24000.0f);
+            ret = m_ColorSpectrums.GetSunlightColor((float)(m_World.gameTime % 24000) / 24000.0f);
         }
         return ret;
     }
@@ -321,7 +321,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
             lightMoon.SetActive(!m_World.IsDaytime());
 
         // The alpha now encodes moon phase for shaders: phase 0 gives 1, phase 8 gives 0.5.
-        colorSL.a = 1f - ((float)m_World.m_iMoonPhase / 16f);
+        colorSL.a = 1f - (m_World.m_iMoonPhase / 16f);
         Shader.SetGlobalColor("_SunMoonlight", colorSL);
         if (m_World.IsDaytime())
         {
@@ -346,7 +346,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
 
         m_World.m_iMoonPhase = m_World.calcMoonPhase(TimeSettings.Instance.interpolation);
 
-        float gameTimePct = (float)(m_World.gameTime % (ulong)24000) / 24000.0f;
+        float gameTimePct = (float)(m_World.gameTime % 24000) / 24000.0f;
         float dl = GetDaylight(1f);
 
         Color colorSK = m_ColorSpectrums.GetSkyColor(gameTimePct);
@@ -399,7 +399,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
 
         if (m_PlaneSun != null)
         {
-            Color colorSu = m_ColorSpectrums.GetSunColor((float)(m_World.gameTime % (ulong)(24000)) / 24000.0f);
+            Color colorSu = m_ColorSpectrums.GetSunColor((float)(m_World.gameTime % 24000) / 24000.0f);
             m_PlaneSun.gameObject.renderer.material.SetColor("_MainColor", colorSu);
         }
 
@@ -419,27 +419,27 @@ public class WorldEnvironment : WorldEnvironmentAbstract
     /// </summary>
     public static float GetDayPhase(ulong _worldTime, float _t)
     {
-        int timeOfDay = (int)(_worldTime % (ulong)24000);
+        int timeOfDay = (int)(_worldTime % 24000);
         // _t is added in ticks.
-        float f1 = (float)(timeOfDay + _t) / 24000.0f - 0.25f;
+        float phase = (timeOfDay + _t) / 24000.0f - 0.25f;
 
-        if (f1 < 0.0f)
+        if (phase < 0.0f)
         {
-            f1 += 1.0f;
+            phase += 1.0f;
         }
 
-        if (f1 > 1.0f)
+        if (phase > 1.0f)
         {
-            f1 -= 1.0f;
+            phase -= 1.0f;
         }
 
-        float f2 = f1;
+        float linear = phase;
         {
-            f1 = 1.0F - (float)((System.Math.Cos((double)f1 * Math.PI) + 1.0d) / 2.0d);
-            f1 = f2 + (f1 - f2) / 3.0F;
+            phase = 1.0F - (float)((System.Math.Cos(phase * Math.PI) + 1.0d) / 2.0d);
+            phase = linear + (phase - linear) / 3.0F;
         }
 
-        return f1;
+        return phase;
     }
 
     public override void CreateLevelBorderBox(World _world)
@@ -555,7 +555,7 @@ public class WorldEnvironment : WorldEnvironmentAbstract
         float celestialAngle = GetDayPhase(lastWorldTimeDaylightCalculated, _t);
         // cos(2π phase) * 2 + 0.5, clamped to 0 to 1. Phase 0 gives 1; phase 0.5 gives 0. Full
         // daylight while the cosine is at least 0.25.
-        daylight = (float)System.Math.Cos((double)(celestialAngle * 3.1415927f * 2.0f)) * 2.0f + 0.5f;
+        daylight = (float)System.Math.Cos(celestialAngle * Mathf.PI * 2.0f) * 2.0f + 0.5f;
 
         if (daylight < 0f)
         {

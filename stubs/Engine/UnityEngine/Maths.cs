@@ -383,6 +383,8 @@ namespace UnityEngine
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 
+		public const float PI = 3.1415927f;
+
 		public static float Round(float _f)
 		{
 			return (float)Math.Round(_f);
