@@ -234,7 +234,7 @@ public class MultiBuffAction
             throw new FormatException("Buff action 'damage' missing closing ')'");
         }
         action = action.Substring(7, action.Length - 8);
-        string[] args = action.Split(new char[] { ',' });
+        string[] args = action.Split(',');
         if (args.Length < 1)
         {
             throw new FormatException("Buff action 'damage' is missing amount argument!");
@@ -293,7 +293,7 @@ public class MultiBuffAction
     public static EnumBuffCategoryFlags ParseCategories(string types)
     {
         EnumBuffCategoryFlags flags = EnumBuffCategoryFlags.None;
-        string[] names = types.Split(new char[] { ',' });
+        string[] names = types.Split(',');
         foreach (string entry in names)
         {
             string name = entry.Trim();

@@ -16,11 +16,11 @@ public class MultiBuffClassAction
         {
             if (entity.world.IsRemote())
             {
-                SingletonMonoBehaviour<ConnectionManager>.Instance.ServerConnection.SendPackage(new MultiBuffAction2(instigatorId, entity, Class.Id, chance, debuff));
+                SingletonMonoBehaviour<ConnectionManager>.Instance.ServerConnection.SendPackage(new MultiBuffClassActionMessage(instigatorId, entity, Class.Id, chance, debuff));
             }
             else
             {
-                entity.world.entityTracker.BroadcastToEntityTrackers(entity.entityId, instigatorId, new MultiBuffAction2(instigatorId, entity, Class.Id, chance, debuff));
+                entity.world.entityTracker.BroadcastToEntityTrackers(entity.entityId, instigatorId, new MultiBuffClassActionMessage(instigatorId, entity, Class.Id, chance, debuff));
             }
             return;
         }

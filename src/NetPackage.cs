@@ -38,7 +38,7 @@ public abstract class NetPackage
 		case NetPackageType.Disconnect:
 			return new DisconnectMessage();
 		case NetPackageType.MultiBuffClassActionExecute:
-			return new MultiBuffAction2();
+			return new MultiBuffClassActionMessage();
 		case NetPackageType.EntityStatBuff:
 			return new EntityBuffMessage();
 		case NetPackageType.BiomeIntensity:

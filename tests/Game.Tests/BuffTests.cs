@@ -88,7 +88,7 @@ public class BuffTests
 		InventoryUi.Key(KeyCode.Mouse1);
 		Assert.Equal(15, player.Stomach.LifeLevel);
 		Assert.Empty(player.Stats.Buffs);
-		new MultiBuffAction2(player.entityId, player, "noSuchBuff", 1f, false).Process(gm.World, null);
+		new MultiBuffClassActionMessage(player.entityId, player, "noSuchBuff", 1f, false).Process(gm.World, null);
 		Assert.Empty(player.Stats.Buffs);
 	}
 

@@ -1,6 +1,6 @@
 using System.IO;
 
-public class MultiBuffAction2 : NetPackage
+public class MultiBuffClassActionMessage : NetPackage
 {
 	private int instigatorId;
 
@@ -12,17 +12,17 @@ public class MultiBuffAction2 : NetPackage
 
 	private float chance;
 
-	public MultiBuffAction2()
+	public MultiBuffClassActionMessage()
 	{
 	}
 
-	public MultiBuffAction2(int insitgatorId, EntityAlive target, string buffClassId, float chance, bool debuff) : this(insitgatorId, target.entityId, buffClassId, chance, debuff)
+	public MultiBuffClassActionMessage(int instigatorId, EntityAlive target, string buffClassId, float chance, bool debuff) : this(instigatorId, target.entityId, buffClassId, chance, debuff)
 	{
 	}
 
-	public MultiBuffAction2(int insitgatorId, int entityId, string buffClassId, float chance, bool debuff)
+	public MultiBuffClassActionMessage(int instigatorId, int entityId, string buffClassId, float chance, bool debuff)
 	{
-		this.instigatorId = insitgatorId;
+		this.instigatorId = instigatorId;
 		this.entityId = entityId;
 		this.buffClassId = buffClassId;
 		this.debuff = debuff;
@@ -94,7 +94,7 @@ public class MultiBuffAction2 : NetPackage
 
 	private void SendToEntityOwner(World world)
 	{
-		world.gameNetwork.SendPackageToEntity(this.entityId, this.instigatorId, new MultiBuffAction2(this.instigatorId, this.entityId, this.buffClassId, this.chance, this.debuff));
+		world.gameNetwork.SendPackageToEntity(this.entityId, this.instigatorId, new MultiBuffClassActionMessage(this.instigatorId, this.entityId, this.buffClassId, this.chance, this.debuff));
 	}
 
 	public override int GetPriority()
