@@ -28,7 +28,7 @@ public class BanCommand : ConsoleCommand{
         if (_params.Length == 3)
         {
             string nameOrId = _params[0];
-            double days = Convert.ToDouble(_params[1]);
+            double amount = Convert.ToDouble(_params[1]);
             string resolution = _params[2];
             List<EntityPlayer> list = new List<EntityPlayer>();
             foreach (EntityPlayer entityPlayer in this.gameManager.World.playerEntities.dict.Values)
@@ -53,7 +53,7 @@ public class BanCommand : ConsoleCommand{
                 string playerId = nameOrId.Trim();
                 if (playerId.Length > 5 && ulong.TryParse(playerId, out _))
                 {
-                    DateTime date = GetDateTimeFromResolutionAndDays(days, resolution);
+                    DateTime date = GetDateTimeFromResolutionAndDays(amount, resolution);
                     this.m_Console.PrintLine(string.Format("Banning Steam ID {0} until {1}", playerId, date));
                     this.gameManager.adminTools.AddBan(playerId, date);
                     // Only the first player whose Authenticator id equals the target is kicked;
@@ -86,7 +86,7 @@ public class BanCommand : ConsoleCommand{
             else if (list.Count == 1)
             {
                 var entityPlayer = list[0];
-                DateTime date2 = GetDateTimeFromResolutionAndDays(days, resolution);
+                DateTime date2 = GetDateTimeFromResolutionAndDays(amount, resolution);
                 this.m_Console.PrintLine(string.Format("Banning Player {0}, SteamID {1}", entityPlayer.EntityName, SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(entityPlayer.EntityName)));
                 SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.entityId, 1, new BanNoticeMessage("Banned"));
                 SingletonMonoBehaviour<ConnectionManager>.Instance.SendToConnectedClients(entityPlayer.entityId, 1, new DisconnectMessage());
