@@ -46,7 +46,7 @@ public class BlockLockableContainer : Block
     // Clears any state already stored in the tile entity. Only a player placing the block becomes
     // its owner and marks it as player storage.
     tileEntity.SetEmpty();
-    if ((Object) _ea == (Object) null || _ea.entityType != EntityType.Player)
+    if (_ea == null || _ea.entityType != EntityType.Player)
       return;
     tileEntity.bPlayerStorage = true;
     string playerId = SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(_ea.EntityName);

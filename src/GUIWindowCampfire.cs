@@ -49,27 +49,27 @@ public class GUIWindowCampfire : GUIWindow
   protected void setTEToGrids(TileEntityCampfire _te)
   {
     Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Campfire);
-    if ((Object) window == (Object) null)
+    if (window == null)
       return;
-    Transform transform1 = window.Find("InvFuel");
-    if ((Object) transform1 != (Object) null && (Object) transform1.GetComponent<NGuiInvGridCampfire>() != (Object) null)
-      transform1.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
-    Transform transform2 = window.Find("InvInput");
-    if ((Object) transform2 != (Object) null && (Object) transform2.GetComponent<NGuiInvGridCampfire>() != (Object) null)
-      transform2.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
-    Transform transform3 = window.Find("InvUtensil");
-    if ((Object) transform3 != (Object) null && (Object) transform3.GetComponent<NGuiInvGridCampfire>() != (Object) null)
+    Transform fuel = window.Find("InvFuel");
+    if (fuel != null && fuel.GetComponent<NGuiInvGridCampfire>() != null)
+      fuel.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
+    Transform input = window.Find("InvInput");
+    if (input != null && input.GetComponent<NGuiInvGridCampfire>() != null)
+      input.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
+    Transform utensil = window.Find("InvUtensil");
+    if (utensil != null && utensil.GetComponent<NGuiInvGridCampfire>() != null)
     {
-      transform3.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
+      utensil.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
       // The utensil grid needs the input grid's layout to show or hide ingredient slots; this
       // assumes InvInput was found, or it throws.
-      transform3.GetComponent<NGuiInvGridCampfire>().SetInputGrid(transform2.GetComponent<NGuiInvGridCampfire>());
+      utensil.GetComponent<NGuiInvGridCampfire>().SetInputGrid(input.GetComponent<NGuiInvGridCampfire>());
     }
-    Transform transform4 = window.Find("InvOutput");
+    Transform output = window.Find("InvOutput");
     // Returns early when the output child or its grid component is absent.
-    if (!((Object) transform4 != (Object) null) || !((Object) transform4.GetComponent<NGuiInvGridCampfire>() != (Object) null))
+    if (output == null || output.GetComponent<NGuiInvGridCampfire>() == null)
       return;
-    transform4.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
+    output.GetComponent<NGuiInvGridCampfire>().SetTileEntityCampfire(_te);
   }
 
   public override void OnClose()
@@ -77,7 +77,7 @@ public class GUIWindowCampfire : GUIWindow
     this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayerId(), "Campfire/campfire_close");
     this.tileEntity.isClosingUI = true;
     // Grids are detached before closing so they stop listening to the tile entity.
-    this.setTEToGrids((TileEntityCampfire) null);
+    this.setTEToGrids(null);
     if (!this.gameManager.IsEditMode())
       NGUIWindowManager.Instance.Close(EnumNGUIWindow.Campfire);
     else

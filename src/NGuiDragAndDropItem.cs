@@ -87,11 +87,11 @@ public class NGuiDragAndDropItem : MonoBehaviour
 		}
 		if (this.uilabelId)
 		{
-			string text = (this.itemStack.itemValue.blockinst == 0) ? string.Empty : (", " + this.itemStack.itemValue.blockinst);
+			string instance = (this.itemStack.itemValue.blockinst == 0) ? string.Empty : (", " + this.itemStack.itemValue.blockinst);
 			// Ids at or above Block.MaxBlocks are shown with Block.MaxBlocks subtracted, so item
 			// ids appear in their own range.
-			int num = (this.itemStack.itemValue.type < Block.MaxBlocks) ? this.itemStack.itemValue.type : (this.itemStack.itemValue.type - Block.MaxBlocks);
-			this.uilabelId.text = string.Format("{0}{1}", num, text);
+			int id = (this.itemStack.itemValue.type < Block.MaxBlocks) ? this.itemStack.itemValue.type : (this.itemStack.itemValue.type - Block.MaxBlocks);
+			this.uilabelId.text = string.Format("{0}{1}", id, instance);
 			this.uilabelId.depth = 6;
 		}
 		if (this.uilabelCount)
@@ -114,10 +114,10 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			{
 				// Remaining durability as a percentage, e.g. MaxUseTimes 200 with usetimes 150
 				// gives 25, shown yellow; at or below 15 it turns red, above 40 green.
-				float num2 = (float)(itemClass.MaxUseTimes - this.itemStack.itemValue.usetimes) * 100f / (float)itemClass.MaxUseTimes;
+				float durability = (itemClass.MaxUseTimes - this.itemStack.itemValue.usetimes) * 100f / itemClass.MaxUseTimes;
 				// The clamp keeps the bar at least 1 pixel wide even when durability reaches 0.
-				this.uihealth.width = (int)StaticFunction.Clamp(1f, num2);
-				this.uihealth.color = ((num2 <= 40f) ? ((num2 <= 15f) ? Color.red : Color.yellow) : Color.green);
+				this.uihealth.width = (int)StaticFunction.Clamp(1f, durability);
+				this.uihealth.color = ((durability <= 40f) ? ((durability <= 15f) ? Color.red : Color.yellow) : Color.green);
 			}
 		}
 		UIPanel component = base.GetComponent<UIPanel>();
@@ -214,9 +214,9 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			NGuiDragAndDropContainer container = this.getContainer();
 			int stackNumber = ItemClass.list[this.itemStack.itemValue.type].StackNumber;
 			// E.g. 150 requested with StackNumber 100 moves 100 and leaves 50 behind.
-			int num = (_itemCount <= stackNumber) ? _itemCount : stackNumber;
-			int num2 = this.itemStack.count - num;
-			this.itemStack.count = num;
+			int moved = (_itemCount <= stackNumber) ? _itemCount : stackNumber;
+			int left = this.itemStack.count - moved;
+			this.itemStack.count = moved;
 			this.UpdateDataAndTextures();
 			// The first pass (false) is tried on both target grids before the second pass (true),
 			// so each grid gets the same chance before falling back.
@@ -240,15 +240,15 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			else
 			{
 				// Anything the targets refused stays in this slot, with what was left behind.
-				num2 += this.itemStack.count;
+				left += this.itemStack.count;
 			}
 			// Nothing is left to keep, so the slot object is removed.
-			if (num2 == 0)
+			if (left == 0)
 			{
 				UnityEngine.Object.Destroy(base.transform.gameObject);
 				return true;
 			}
-			ItemStack itemStack = new ItemStack(this.itemStack.itemValue, num2);
+			ItemStack itemStack = new ItemStack(this.itemStack.itemValue, left);
 			// A fresh stack object is written back so the slot does not share the value passed by
 			// ref to the grids.
 			NGuiInvGrid.SetItemInSlot(container.grid, container.gameObject, itemStack);
@@ -267,7 +267,7 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			return;
 		}
 		NGuiDragAndDropContainer container = this.getContainer();
-		int num = 0;
+		int lifted = 0;
 		if (this.wasDragging)
 		{
 			return;
@@ -291,28 +291,28 @@ public class NGuiDragAndDropItem : MonoBehaviour
 		}
 		else
 		{
-			int num2 = 0;
+			int left = 0;
 			if (UICamera.currentTouchID == -1)
 			{
 				int itemCount = ItemClass.list[this.itemStack.itemValue.type].StackNumber;
 				// With -1 at most one full stack is picked up; e.g. 130 with StackNumber 100 lifts
 				// 100 and leaves 30.
-				num = ((this.itemStack.count <= itemCount) ? this.itemStack.count : itemCount);
-				num2 = ((this.itemStack.count <= itemCount) ? 0 : (this.itemStack.count - itemCount));
+				lifted = ((this.itemStack.count <= itemCount) ? this.itemStack.count : itemCount);
+				left = ((this.itemStack.count <= itemCount) ? 0 : (this.itemStack.count - itemCount));
 			}
 			else if (UICamera.currentTouchID == -2)
 			{
 				if (container.grid.IsRMBPickupSingleItem())
 				{
-					num++;
-					num2 = this.itemStack.count - num;
+					lifted++;
+					left = this.itemStack.count - lifted;
 				}
 				else
 				{
 					// Halving rounds down but never lifts fewer than one, e.g. 5 lifts 2 and
 					// leaves 3, 1 lifts 1 and leaves 0.
-					num = Math.Max(1, this.itemStack.count / 2);
-					num2 = this.itemStack.count - num;
+					lifted = Math.Max(1, this.itemStack.count / 2);
+					left = this.itemStack.count - lifted;
 				}
 			}
 			// The old parent is saved before reparenting, since getContainer relies on it while
@@ -322,15 +322,15 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			this.myLastParent = base.transform.parent;
 			base.transform.parent = NGuiDragAndDropItemRoot.root;
 			base.transform.BroadcastMessage("CheckParent", SendMessageOptions.DontRequireReceiver);
-			this.itemStack.count = num;
+			this.itemStack.count = lifted;
 			this.UpdateDataAndTextures();
 			if (container != null)
 			{
 				container.grid.OnItemRemoved(container.Index);
 			}
-			if (num2 > 0)
+			if (left > 0)
 			{
-				ItemStack itemStack = new ItemStack(this.itemStack.itemValue, num2);
+				ItemStack itemStack = new ItemStack(this.itemStack.itemValue, left);
 				NGuiInvGrid.SetItemInSlot(container.grid, container.gameObject, itemStack);
 				container.grid.OnItemAdded(container.Index, itemStack);
 			}
@@ -377,64 +377,64 @@ public class NGuiDragAndDropItem : MonoBehaviour
 
 	protected void CalculateStats()
 	{
-		string text = string.Empty;
+		string content = string.Empty;
 		ItemClass itemClass = ItemClass.list[this.itemStack.itemValue.type];
 		if (itemClass == null)
 		{
-			SingletonMonoBehaviour<NGuiWdwInfoPopup>.Instance.Content = text;
+			SingletonMonoBehaviour<NGuiWdwInfoPopup>.Instance.Content = content;
 			return;
 		}
 		if (itemClass.IsBlock())
 		{
 			Block block = Block.list[this.itemStack.itemValue.ToBlockValue().type];
-			text += string.Format("Group: {0}\n", block.GroupName);
+			content += string.Format("Group: {0}\n", block.GroupName);
 		}
 		else
 		{
-			text += string.Format("Group: {0}\n", itemClass.GroupName);
+			content += string.Format("Group: {0}\n", itemClass.GroupName);
 		}
 		int maxUseTimes = itemClass.MaxUseTimes;
-		float num = 1f;
+		float condition = 1f;
 		if (maxUseTimes > 0)
 		{
 			// Fraction of durability left, e.g. 30 of 120 uses spent gives 0.75; damage figures
 			// below are scaled by it, and items without durability use 1.
-			num = (float)(maxUseTimes - this.itemStack.itemValue.usetimes) / (float)maxUseTimes;
-			text += string.Format("Durability: [e9db68]{0}/{1}[-]\n", maxUseTimes - this.itemStack.itemValue.usetimes, maxUseTimes);
+			condition = (float)(maxUseTimes - this.itemStack.itemValue.usetimes) / maxUseTimes;
+			content += string.Format("Durability: [e9db68]{0}/{1}[-]\n", maxUseTimes - this.itemStack.itemValue.usetimes, maxUseTimes);
 		}
 		if (itemClass.AttackAction != null)
 		{
 			ItemActionAttack itemActionAttack = itemClass.AttackAction as ItemActionAttack;
 			if (itemActionAttack != null)
 			{
-				float num2 = 0f;
-				int @int = GameStats.GetInt(EnumGameStats.PlayerDamageGiven);
+				float damageScale = 0f;
+				int damageGiven = GameStats.GetInt(EnumGameStats.PlayerDamageGiven);
 				// Maps the PlayerDamageGiven game setting to a multiplier; values outside 0 to 4
 				// count as 1.
-				switch (@int)
+				switch (damageGiven)
 				{
 				case 0:
-					num2 = 0.5f;
+					damageScale = 0.5f;
 					break;
 				case 1:
-					num2 = 0.75f;
+					damageScale = 0.75f;
 					break;
 				case 2:
-					num2 = 1f;
+					damageScale = 1f;
 					break;
 				case 3:
-					num2 = 1.5f;
+					damageScale = 1.5f;
 					break;
 				case 4:
-					num2 = 2f;
+					damageScale = 2f;
 					break;
 				default:
-					num2 = 1f;
+					damageScale = 1f;
 					break;
 				}
-				text += string.Format("Entity Damage: [e9db68]{0}[-]\n", itemActionAttack.GetEntityDamage() * num2 * num);
-				text += string.Format("Block Damage: [e9db68]{0}[-]\n", itemActionAttack.GetBlockDamage() * num);
-				text += this.EffectsToTooltips(itemActionAttack);
+				content += string.Format("Entity Damage: [e9db68]{0}[-]\n", itemActionAttack.GetEntityDamage() * damageScale * condition);
+				content += string.Format("Block Damage: [e9db68]{0}[-]\n", itemActionAttack.GetBlockDamage() * condition);
+				content += this.EffectsToTooltips(itemActionAttack);
 			}
 		}
 		if (itemClass.UseAction != null)
@@ -442,56 +442,56 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			ItemActionEat itemActionEat = itemClass.UseAction as ItemActionEat;
 			if (itemActionEat != null)
 			{
-				text += this.getColoredItemStat("Health", itemActionEat.GainHealth);
-				text += this.getColoredItemStat("Stamina", itemActionEat.GainStamina);
-				text += this.getColoredItemStat("Fullness", itemActionEat.GainFood);
-				text += this.getColoredItemStat("Hydration", itemActionEat.GainWater);
-				text += this.getColoredItemStat("Wellness", -itemActionEat.GainSickness);
-				text += this.getColoredItemStat("Gassiness", -itemActionEat.GainGas);
+				content += this.getColoredItemStat("Health", itemActionEat.GainHealth);
+				content += this.getColoredItemStat("Stamina", itemActionEat.GainStamina);
+				content += this.getColoredItemStat("Fullness", itemActionEat.GainFood);
+				content += this.getColoredItemStat("Hydration", itemActionEat.GainWater);
+				content += this.getColoredItemStat("Wellness", -itemActionEat.GainSickness);
+				content += this.getColoredItemStat("Gassiness", -itemActionEat.GainGas);
 				if (itemClass.Smell != null)
 				{
-					text += string.Format("Bag Smell Range: [e9db68]{0} m[-]\n", itemClass.Smell.range);
-					text += string.Format("Bag Smell Str.: [e9db68]{0} m[-]\n", itemClass.Smell.strength);
-					text += string.Format("Belt Smell Range: [e9db68]{0} m[-]\n", itemClass.Smell.beltRange);
-					text += string.Format("Belt Smell Str.: [e9db68]{0} m[-]\n", itemClass.Smell.beltStrength);
+					content += string.Format("Bag Smell Range: [e9db68]{0} m[-]\n", itemClass.Smell.range);
+					content += string.Format("Bag Smell Str.: [e9db68]{0} m[-]\n", itemClass.Smell.strength);
+					content += string.Format("Belt Smell Range: [e9db68]{0} m[-]\n", itemClass.Smell.beltRange);
+					content += string.Format("Belt Smell Str.: [e9db68]{0} m[-]\n", itemClass.Smell.beltStrength);
 				}
-				text += this.EffectsToTooltips(itemActionEat);
+				content += this.EffectsToTooltips(itemActionEat);
 			}
 			ItemActionRepair itemActionRepair = itemClass.UseAction as ItemActionRepair;
 			if (itemActionRepair != null)
 			{
-				text += string.Format("Block Repair: [e9db68]{0}[-]\n", itemActionRepair.GetRepairAmount());
+				content += string.Format("Block Repair: [e9db68]{0}[-]\n", itemActionRepair.GetRepairAmount());
 			}
 			ItemActionLearnRecipe itemActionLearnRecipe = itemClass.UseAction as ItemActionLearnRecipe;
 			if (itemActionLearnRecipe != null)
 			{
-				text += string.Format("Title: [e9db68]{0}[-]\n", itemActionLearnRecipe.Title);
-				text += string.Format("Description: [e9db68]{0}[-]\n", itemActionLearnRecipe.Description);
+				content += string.Format("Title: [e9db68]{0}[-]\n", itemActionLearnRecipe.Title);
+				content += string.Format("Description: [e9db68]{0}[-]\n", itemActionLearnRecipe.Description);
 			}
 		}
 		if (itemClass.Armor != null)
 		{
-			text += string.Format("Gear Slot: [e9db68]{0}[-]\n", itemClass.EquipSlot.ToString());
+			content += string.Format("Gear Slot: [e9db68]{0}[-]\n", itemClass.EquipSlot.ToString());
 			// Loops through armor type values 0 to 4, one protection line each.
 			for (int i = 0; i < 5; i++)
 			{
-				text += string.Format("{0} Protection: [e9db68]{1}%[-]\n", ((EnumArmorTypes)i).ToString(), Equipment.CalcAbsorbtion(this.itemStack.itemValue, Equipment.GetDamageSourceFromArmorType((EnumArmorTypes)i), EnumArmorDamageModifier.ItemDegradation) * 100f);
+				content += string.Format("{0} Protection: [e9db68]{1}%[-]\n", ((EnumArmorTypes)i).ToString(), Equipment.CalcAbsorbtion(this.itemStack.itemValue, Equipment.GetDamageSourceFromArmorType((EnumArmorTypes)i), EnumArmorDamageModifier.ItemDegradation) * 100f);
 			}
 		}
 		if (itemClass.FuelValue > 0)
 		{
 			// FuelValue is seconds, e.g. 150 shows as 2m 30s.
-			text += string.Format("Burn Time: [e9db68]{0}m {1}s[-]\n", itemClass.FuelValue / 60, itemClass.FuelValue % 60f);
+			content += string.Format("Burn Time: [e9db68]{0}m {1}s[-]\n", itemClass.FuelValue / 60, itemClass.FuelValue % 60f);
 		}
 		if (itemClass.MadeOfMaterial.ForgeCategory != null)
 		{
-			string text2 = itemClass.MadeOfMaterial.ForgeCategory;
-			text2 = text2.Replace("_", " ");
+			string forgeCategory = itemClass.MadeOfMaterial.ForgeCategory;
+			forgeCategory = forgeCategory.Replace("_", " ");
 			// Underscores become spaces and the first letter is upper-cased.
-			text += string.Format("Forge Material: [e9db68]{0}{1}[-]\n", text2.Substring(0, 1).ToUpper(), text2.Substring(1));
+			content += string.Format("Forge Material: [e9db68]{0}{1}[-]\n", forgeCategory.Substring(0, 1).ToUpper(), forgeCategory.Substring(1));
 			if (itemClass.Weight > 0)
 			{
-				text += string.Format("Forge Weight: [e9db68]{0}[-]\n", itemClass.Weight);
+				content += string.Format("Forge Weight: [e9db68]{0}[-]\n", itemClass.Weight);
 			}
 		}
 		if (itemClass.IsBlock())
@@ -499,20 +499,20 @@ public class NGuiDragAndDropItem : MonoBehaviour
 			Block block2 = Block.list[this.itemStack.itemValue.ToBlockValue().type];
 			if (block2.GetHardness() > 0f)
 			{
-				text += string.Format("Hardness: [e9db68]{0}[-]\n", block2.GetHardness() * GameStats.GetFloat(EnumGameStats.BlockDurabilityModifier));
+				content += string.Format("Hardness: [e9db68]{0}[-]\n", block2.GetHardness() * GameStats.GetFloat(EnumGameStats.BlockDurabilityModifier));
 			}
-			text += string.Format("Max Load: [e9db68]{0}[-]\n", block2.blockMaterial.MaxAllowedWeight);
-			text += string.Format("Mass: [e9db68]{0}[-]\n", block2.blockMaterial.Mass);
+			content += string.Format("Max Load: [e9db68]{0}[-]\n", block2.blockMaterial.MaxAllowedWeight);
+			content += string.Format("Mass: [e9db68]{0}[-]\n", block2.blockMaterial.Mass);
 			if (block2.FuelValue > 0)
 			{
-				text += string.Format("Burn Time: [e9db68]{0}m {1}s[-]\n", block2.FuelValue / 60, block2.FuelValue % 60f);
+				content += string.Format("Burn Time: [e9db68]{0}m {1}s[-]\n", block2.FuelValue / 60, block2.FuelValue % 60f);
 			}
 			if (block2.blockMaterial.ForgeCategory != null)
 			{
-				text += string.Format("Forge Material: [e9db68]{0}{1}[-]\n", block2.blockMaterial.ForgeCategory.Substring(0, 1).ToUpper(), block2.blockMaterial.ForgeCategory.Substring(1));
+				content += string.Format("Forge Material: [e9db68]{0}{1}[-]\n", block2.blockMaterial.ForgeCategory.Substring(0, 1).ToUpper(), block2.blockMaterial.ForgeCategory.Substring(1));
 				if (block2.Weight > 0)
 				{
-					text += string.Format("Forge Weight: [e9db68]{0}[-]\n", block2.Weight);
+					content += string.Format("Forge Weight: [e9db68]{0}[-]\n", block2.Weight);
 				}
 			}
 		}
@@ -520,22 +520,22 @@ public class NGuiDragAndDropItem : MonoBehaviour
 		{
 			if (itemClass.RepairTools.Length > 1)
 			{
-				text += "Repair items:\n";
+				content += "Repair items:\n";
 			}
 			else
 			{
-				text += "Repair item: ";
+				content += "Repair item: ";
 			}
 			for (int j = 0; j < itemClass.RepairTools.Length; j++)
 			{
-				text += string.Format("[00ff00]{0}[-]\n", Localization.Get(itemClass.RepairTools[j]));
+				content += string.Format("[00ff00]{0}[-]\n", Localization.Get(itemClass.RepairTools[j]));
 			}
 		}
 		if (itemClass.RepairAmount > 0)
 		{
-			text += string.Format("[00ff00]Repair Amount: {0}[-]\n", itemClass.RepairAmount.ToString());
+			content += string.Format("[00ff00]Repair Amount: {0}[-]\n", itemClass.RepairAmount.ToString());
 		}
-		SingletonMonoBehaviour<NGuiWdwInfoPopup>.Instance.Content = text;
+		SingletonMonoBehaviour<NGuiWdwInfoPopup>.Instance.Content = content;
 	}
 
 	private string EffectsToTooltips(ItemAction _action)
@@ -544,15 +544,15 @@ public class NGuiDragAndDropItem : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		string text = string.Empty;
+		string tooltips = string.Empty;
 		foreach (MultiBuffClassAction multiBuffClassAction in _action.BuffActions)
 		{
-			text += string.Format("Effect: [e9db68]{0}[-]\n", multiBuffClassAction.Class.Name);
+			tooltips += string.Format("Effect: [e9db68]{0}[-]\n", multiBuffClassAction.Class.Name);
 			// Chance is stored as a fraction and shown as a rounded percent, e.g. 0.125 shows 13%.
-			text += string.Format("Effect Chance: [e9db68]{0}%[-]\n", (int)Mathf.Floor(multiBuffClassAction.Chance * 100f + 0.5f));
-			text += string.Format("Effect Description: [e9db68]{0}[-]\n", multiBuffClassAction.Class.Description);
+			tooltips += string.Format("Effect Chance: [e9db68]{0}%[-]\n", (int)Mathf.Floor(multiBuffClassAction.Chance * 100f + 0.5f));
+			tooltips += string.Format("Effect Description: [e9db68]{0}[-]\n", multiBuffClassAction.Class.Description);
 		}
-		return text;
+		return tooltips;
 	}
 
 	/// <summary>

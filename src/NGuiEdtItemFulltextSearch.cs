@@ -33,21 +33,21 @@ public class NGuiEdtItemFulltextSearch : MonoBehaviour
 			this.allItems.AddRange(allBlocks);
 			this.allItems.AddRange(allItemStacks);
 		}
-		string text = this.input.text.ToLower();
-		List<ItemStack> list = new List<ItemStack>();
+		string search = this.input.text.ToLower();
+		List<ItemStack> found = new List<ItemStack>();
 		foreach (ItemStack itemStack in this.allItems)
 		{
 			string name = ItemClass.list[itemStack.itemValue.type].GetItemName(itemStack.itemValue);
 			// Unlocalised names are compared as they stand, and also lower-cased on the next line.
-			string text2 = (!Localization.Exists(name)) ? name : Localization.Get(name).ToLower();
-			if (name.ToLower().Contains(text) || text2.Contains(text))
+			string localizedName = (!Localization.Exists(name)) ? name : Localization.Get(name).ToLower();
+			if (name.ToLower().Contains(search) || localizedName.Contains(search))
 			{
-				list.Add(itemStack);
+				found.Add(itemStack);
 			}
 		}
 		if (this.creativeMenuGrid)
 		{
-			this.creativeMenuGrid.SetContent(list.ToArray(), true);
+			this.creativeMenuGrid.SetContent(found.ToArray(), true);
 		}
 		// Filtered results fit no group, so the group selection is cleared.
 		if (this.groupList)

@@ -63,8 +63,8 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
     this.cookingGridSynced = false;
     Transform parent = this.transform.parent;
     this.btnCook = parent.Find("btnCook");
-    if ((Object) this.btnCook != (Object) null)
-      this.btnCook.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = (INGuiButtonOnClick) this;
+    if (this.btnCook != null)
+      this.btnCook.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
     // Only the fuel grid owns the lit textures and burning sprite; the other types leave them
     // null.
     if (this.GridType == EnumCampfireGridType.Fuel)
@@ -90,13 +90,13 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
     this.sprPreview = parent.Find("sprPreview").GetComponent<UISprite>();
     this.sprPreviewFilled = parent.Find("sprPreviewFilled").GetComponent<UISprite>();
     this.sprPreviewPercentage = parent.Find("sprPreviewPercentage").GetComponent<UISprite>();
-    if ((bool) this.lblCountValue)
+    if (this.lblCountValue)
       this.lblCount = this.lblCountValue.GetComponent<UILabel>();
-    if ((bool) this.lblTimeValue)
+    if (this.lblTimeValue)
       this.lblTime = this.lblTimeValue.GetComponent<UILabel>();
-    if ((Object) this.listCookable.InvGridBag != (Object) null)
+    if (this.listCookable.InvGridBag != null)
       this.bagGrid = this.listCookable.InvGridBag.GetComponent<NGuiInvGrid>();
-    if ((Object) this.listCookable.InvGridQuickAccess != (Object) null)
+    if (this.listCookable.InvGridQuickAccess != null)
       this.quickAccessGrid = this.listCookable.InvGridQuickAccess.GetComponent<NGuiInvGrid>();
   }
 
@@ -104,13 +104,13 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
   {
     // Zero carries no sound flags, so reopening refreshes contents without playing fuel or
     // completion sounds.
-    this.syncTEToUI((object) 0);
+    this.syncTEToUI(0);
     if (this.GridType == EnumCampfireGridType.Output)
     {
       this.updateOutputPreview(this.items[0].itemValue);
       // Fill is the progress, one minus time left over crafting time; the guard keeps a zero
       // crafting time from dividing by zero.
-      if (this.tileEntity.GetCurrentRecipe() != null && (double) this.tileEntity.GetCurrentRecipe().craftingTime > 0.0)
+      if (this.tileEntity.GetCurrentRecipe() != null && this.tileEntity.GetCurrentRecipe().craftingTime > 0f)
         this.sprPreviewFilled.fillAmount = 1f - this.tileEntity.GetCookingTimeLeft() / this.tileEntity.GetCurrentRecipe().craftingTime;
     }
     if (this.GridType == EnumCampfireGridType.Fuel)
@@ -131,7 +131,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
 
   public void NGuiButtonOnClick(Transform _t)
   {
-    if (!_t.Equals((object) this.btnCook))
+    if (!_t.Equals(this.btnCook))
       return;
     this.Cook();
   }
@@ -162,28 +162,28 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
   {
     if (!base.IsDropEnabled())
       return false;
-    if ((Object) NGuiDragAndDropItemRoot.item == (Object) null)
+    if (NGuiDragAndDropItemRoot.item == null)
       return false;
-    bool flag = false;
+    bool accepted = false;
     switch (this.GridType)
     {
       case EnumCampfireGridType.Fuel:
-        flag = ItemClass.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.itemValue) > 0;
+        accepted = ItemClass.GetFuelValue(NGuiDragAndDropItemRoot.item.itemStack.itemValue) > 0;
         break;
       case EnumCampfireGridType.Input:
-        flag = true;
+        accepted = true;
         break;
       case EnumCampfireGridType.Utensil:
         ItemValue itemValue = NGuiDragAndDropItemRoot.item.itemStack.itemValue;
-        string name = ItemClass.list[(int) itemValue.type].GetItemName(itemValue);
+        string name = ItemClass.list[itemValue.type].GetItemName(itemValue);
         if (name.Equals("stick") || name.Equals("cookingPot") || (name.Equals("cookingGrill") || name.Equals("beaker")))
         {
-          flag = true;
+          accepted = true;
           break;
         }
         break;
     }
-    return flag;
+    return accepted;
   }
 
   protected void Update()
@@ -199,9 +199,9 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
           this.tileEntity.UpdateTick(this.world);
         }
         // Total burn time in seconds, e.g. 125 shows as 2:05.
-        int num1 = this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) + this.tileEntity.GetFuelInStorage();
-        this.lblFuel.text = string.Format(Localization.Get("forgeFuelBurnTime"), (object) (num1 / 60), (object) (num1 % 60).ToString("D2"));
-        if (num1 <= 0)
+        int burnTime = this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) + this.tileEntity.GetFuelInStorage();
+        this.lblFuel.text = string.Format(Localization.Get("forgeFuelBurnTime"), burnTime / 60, (burnTime % 60).ToString("D2"));
+        if (burnTime <= 0)
         {
           this.sprItemBurning.fillAmount = 0.0f;
           this.sprItemBurning.color = new Color(0.0f, 0.0f, 0.0f, 1f);
@@ -210,7 +210,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
         }
         // Eases toward fuel left over the burning item's fuel value at a rate tied to frame time;
         // empty until something burns.
-        this.sprItemBurning.fillAmount = Mathf.Lerp(this.sprItemBurning.fillAmount, this.burningItemFuelValue > 0 ? (float) this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / (float) this.burningItemFuelValue : 0.0f, Time.deltaTime);
+        this.sprItemBurning.fillAmount = Mathf.Lerp(this.sprItemBurning.fillAmount, this.burningItemFuelValue > 0 ? (float) this.tileEntity.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / this.burningItemFuelValue : 0.0f, Time.deltaTime);
         // Darkens the burning icon as its fuel runs down.
         this.sprItemBurning.color = new Color(this.sprItemBurning.fillAmount, this.sprItemBurning.fillAmount, this.sprItemBurning.fillAmount, 0.65f);
         this.litTexture.gameObject.SetActive(true);
@@ -252,39 +252,38 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
         {
           this.updateOutputPreview(currentRecipe.itemValue);
           // Fraction of the current item still to cook; progress is one minus that.
-          float val1 = cookingTimeLeft / currentRecipe.craftingTime;
-          float num2 = 1f - val1;
+          float leftFraction = cookingTimeLeft / currentRecipe.craftingTime;
+          float progress = 1f - leftFraction;
           if (this.tileEntity.isCooking)
           {
             // The bar eases forward while progress rises; when the bar is ahead, as after an item
             // finishes, it snaps back to zero.
-            if ((double) this.sprPreviewFilled.fillAmount <= (double) num2)
-              this.sprPreviewFilled.fillAmount = Mathf.Lerp(this.sprPreviewFilled.fillAmount, num2, Time.deltaTime * 0.5f);
+            if (this.sprPreviewFilled.fillAmount <= progress)
+              this.sprPreviewFilled.fillAmount = Mathf.Lerp(this.sprPreviewFilled.fillAmount, progress, Time.deltaTime * 0.5f);
             else
               this.sprPreviewFilled.fillAmount = 0.0f;
             this.sprPreviewPercentage.fillAmount = this.sprPreviewFilled.fillAmount;
             // How many times the recipe fits in a copy of the input, capped at 1000; the copy
             // keeps the real slots untouched.
-            float num3 = currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.tileEntity.GetInput()), 1000);
-            float num4 = num3 * currentRecipe.craftingTime;
-            float num5 = num3 * (float) currentRecipe.count;
+            float batches = currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.tileEntity.GetInput()), 1000);
+            float batchTime = batches * currentRecipe.craftingTime;
+            float batchCount = batches * currentRecipe.count;
             // Remaining time is the whole batch time minus the current item's progress, floored at
             // zero; e.g. 3 batches of 60 s at half fill leave 150 s.
-            float num6 = num4 - this.sprPreviewFilled.fillAmount * currentRecipe.craftingTime;
-            double num7 = 0.0;
-            if ((double) num6 < num7)
-              num6 = 0.0f;
-            this.lblCount.text = num5.ToString();
+            float timeLeft = batchTime - this.sprPreviewFilled.fillAmount * currentRecipe.craftingTime;
+            if (timeLeft < 0.0f)
+              timeLeft = 0.0f;
+            this.lblCount.text = batchCount.ToString();
             // Formats seconds as m:ss, e.g. 65 gives 1:05.
-            this.lblTime.text = string.Format("{0}:{1}{2}", (object) ((int) num6 / 60), (int) num6 % 60 < 10 ? (object) "0" : (object) string.Empty, (object) ((int) num6 % 60));
+            this.lblTime.text = string.Format("{0}:{1}{2}", (int) timeLeft / 60, (int) timeLeft % 60 < 10 ? "0" : string.Empty, (int) timeLeft % 60);
             break;
           }
           // When idle, shows the full batch count and time without subtracting progress.
-          float num8 = currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.tileEntity.GetInput()), 1000);
-          float num9 = num8 * currentRecipe.craftingTime;
-          float num10 = num8 * (float) currentRecipe.count;
-          this.lblCount.text = num10.ToString();
-          this.lblTime.text = string.Format("{0}:{1}{2}", (object) ((int) num9 / 60), (int) num9 % 60 < 10 ? (object) "0" : (object) string.Empty, (object) ((int) num9 % 60));
+          float idleBatches = currentRecipe.RemoveRecipeFromItemStack(ItemStack.Clone(this.tileEntity.GetInput()), 1000);
+          float idleTime = idleBatches * currentRecipe.craftingTime;
+          float idleCount = idleBatches * currentRecipe.count;
+          this.lblCount.text = idleCount.ToString();
+          this.lblTime.text = string.Format("{0}:{1}{2}", (int) idleTime / 60, (int) idleTime % 60 < 10 ? "0" : string.Empty, (int) idleTime % 60);
           break;
         }
         this.updateOutputPreview(ItemValue.None);
@@ -305,7 +304,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
     ItemStack output = this.tileEntity.GetOutput();
     if (output.IsEmpty())
       return;
-    NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.bagGrid, this.quickAccessGrid, ref output, (NGuiInvGrid) null, (NGuiInvGrid) null);
+    NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.bagGrid, this.quickAccessGrid, ref output, null, null);
     if (!output.IsEmpty())
     {
       this.DropItem(output);
@@ -375,7 +374,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
   {
     Recipe currentRecipe = this.tileEntity.GetCurrentRecipe();
     if (currentRecipe != null)
-      return ItemClass.list[(int) currentRecipe.itemValue.type].name;
+      return ItemClass.list[currentRecipe.itemValue.type].name;
     return string.Empty;
   }
 
@@ -386,9 +385,9 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
   public void SetTileEntityCampfire(TileEntityCampfire _te)
   {
     if (_te == null && this.tileEntity != null)
-      this.tileEntity.listeners.Remove((ITileEntityChangedListener) this);
+      this.tileEntity.listeners.Remove(this);
     if (_te != null && this.tileEntity == null)
-      _te.listeners.Add((ITileEntityChangedListener) this);
+      _te.listeners.Add(this);
     this.tileEntity = _te;
   }
 
@@ -429,7 +428,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
       if (input[index].IsEmpty())
         input[index] = new ItemStack();
       else
-        NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.bagGrid, this.quickAccessGrid, ref input[index], (NGuiInvGrid) null, (NGuiInvGrid) null);
+        NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.bagGrid, this.quickAccessGrid, ref input[index], null, null);
       if (input[index].IsEmpty())
         input[index] = new ItemStack();
     }
@@ -449,7 +448,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
     {
       case EnumCampfireGridType.Fuel:
         // These hints only advise; fuel is still accepted.
-        if (this.tileEntity.GetUtensil().Equals((object) ItemStack.Empty))
+        if (this.tileEntity.GetUtensil().Equals(ItemStack.Empty))
           this.gameManager.ShowTooltip("ttCampfireUtensilRequired");
         else if (this.tileEntity.IsInputEmpty())
         {
@@ -465,7 +464,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
         {
           // Food of a different kind already in output is moved out first, since output holds one
           // item type.
-          if (!this.tileEntity.GetOutput().IsEmpty() && (int) this.tileEntity.GetOutput().itemValue.type != (int) recipeFromInputGrid.itemValue.type)
+          if (!this.tileEntity.GetOutput().IsEmpty() && this.tileEntity.GetOutput().itemValue.type != recipeFromInputGrid.itemValue.type)
           {
             Log.Out("Not the same item!");
             this.putOutputInBagOrQuickAccess();
@@ -480,7 +479,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
           this.gameManager.ShowTooltip("ttCampfireFuelRequired");
           break;
         }
-        if (this.tileEntity.GetUtensil().Equals((object) ItemStack.Empty))
+        if (this.tileEntity.GetUtensil().Equals(ItemStack.Empty))
         {
           this.gameManager.ShowTooltip("ttCampfireUtensilRequired");
           break;
@@ -510,51 +509,51 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
   {
     if (this.inputUIGrid.transform.childCount == 0)
       return;
-    ItemClass itemClass = ItemClass.list[(int) _itemStack.itemValue.type];
+    ItemClass itemClass = ItemClass.list[_itemStack.itemValue.type];
     string name = itemClass.GetItemName(_itemStack.itemValue) ?? string.Empty;
     if (name.Equals("cookingPot"))
     {
       this.inputUIGrid.maxPerLine = 2;
-      ((Component) this.inputUIGrid.transform.GetChild(0)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(1)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(2)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(3)).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(0).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(1).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(2).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(3).gameObject.SetActive(true);
       this.inputUIGrid.transform.localPosition = Vector3.zero;
     }
     else if (name.Equals("stick"))
     {
       this.inputUIGrid.maxPerLine = 2;
-      ((Component) this.inputUIGrid.transform.GetChild(0)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(1)).gameObject.SetActive(false);
-      ((Component) this.inputUIGrid.transform.GetChild(2)).gameObject.SetActive(false);
-      ((Component) this.inputUIGrid.transform.GetChild(3)).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(0).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(1).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(2).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(3).gameObject.SetActive(false);
       this.inputUIGrid.transform.localPosition = new Vector3(71f, -45f, 0.0f);
     }
     else if (name.Equals("cookingGrill"))
     {
       this.inputUIGrid.maxPerLine = 2;
-      ((Component) this.inputUIGrid.transform.GetChild(0)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(1)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(2)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(3)).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(0).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(1).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(2).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(3).gameObject.SetActive(true);
       this.inputUIGrid.transform.localPosition = Vector3.zero;
     }
     else if (name.Equals("beaker"))
     {
       this.inputUIGrid.maxPerLine = 2;
-      ((Component) this.inputUIGrid.transform.GetChild(0)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(1)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(2)).gameObject.SetActive(true);
-      ((Component) this.inputUIGrid.transform.GetChild(3)).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(0).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(1).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(2).gameObject.SetActive(true);
+      this.inputUIGrid.transform.GetChild(3).gameObject.SetActive(true);
       this.inputUIGrid.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
     }
     else
     {
       this.inputUIGrid.maxPerLine = 2;
-      ((Component) this.inputUIGrid.transform.GetChild(0)).gameObject.SetActive(false);
-      ((Component) this.inputUIGrid.transform.GetChild(1)).gameObject.SetActive(false);
-      ((Component) this.inputUIGrid.transform.GetChild(2)).gameObject.SetActive(false);
-      ((Component) this.inputUIGrid.transform.GetChild(3)).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(0).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(1).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(2).gameObject.SetActive(false);
+      this.inputUIGrid.transform.GetChild(3).gameObject.SetActive(false);
       this.inputUIGrid.transform.localPosition = Vector3.zero;
     }
     // Reposition lays out the slots again after children change visibility.
@@ -565,9 +564,9 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
 
   protected void updateOutputPreview(ItemValue _output)
   {
-    if (!_output.Equals((object) ItemValue.None))
+    if (!_output.Equals(ItemValue.None))
     {
-      ItemClass itemClass = ItemClass.list[(int) _output.type];
+      ItemClass itemClass = ItemClass.list[_output.type];
       this.lblOutput.text = Localization.Get(itemClass.name);
       this.sprPreview.spriteName = itemClass.GetIconName(_output);
       this.sprPreview.alpha = 0.5f;
@@ -597,10 +596,10 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
       case EnumCampfireGridType.Fuel:
         // Reaching exactly zero fuel turns the fire off and plays the die sound once, as the
         // texture is only switched while active.
-        int fuelLeft1 = this.tileEntity.GetFuelLeft(0UL) + this.tileEntity.GetFuelInStorage();
-        if (fuelLeft1 > 0 && !this.litTexture.gameObject.activeSelf)
+        int fuelLeft = this.tileEntity.GetFuelLeft(0UL) + this.tileEntity.GetFuelInStorage();
+        if (fuelLeft > 0 && !this.litTexture.gameObject.activeSelf)
           this.litTexture.gameObject.SetActive(true);
-        else if (fuelLeft1 == 0 && this.litTexture.gameObject.activeSelf)
+        else if (fuelLeft == 0 && this.litTexture.gameObject.activeSelf)
         {
           this.litTexture.gameObject.SetActive(false);
           this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().entityId, "Forge/forge_fire_die");
@@ -609,9 +608,9 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
         if (((int) _dataObject & 1) != 0)
           this.world.audioManager.PlayLocalOneShot(this.world.GetLocalPlayer().entityId, "Forge/forge_burn_fuel");
         ItemValue burningItemValue = this.tileEntity.GetBurningItemValue();
-        if (!burningItemValue.Equals((object) ItemValue.None))
+        if (!burningItemValue.Equals(ItemValue.None))
         {
-          this.sprItemBurning.spriteName = ItemClass.list[(int) burningItemValue.type].GetIconName(burningItemValue);
+          this.sprItemBurning.spriteName = ItemClass.list[burningItemValue.type].GetIconName(burningItemValue);
           this.sprItemBurning.gameObject.SetActive(true);
           this.burningItemFuelValue = ItemClass.GetFuelValue(burningItemValue);
         }
@@ -640,7 +639,7 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
 
   public void SetInput(ItemStack[] _items)
   {
-    if (_items == null || !this.GridType.Equals((object) EnumCampfireGridType.Input))
+    if (_items == null || !this.GridType.Equals(EnumCampfireGridType.Input))
       return;
     this.tileEntity.SetInput(_items);
     this.SetContent(_items);
@@ -681,11 +680,11 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
 
   public override int AddItemStackNoUpdate(ItemStack _itemStack)
   {
-    int num = -1;
+    int slot = -1;
     switch (this.GridType)
     {
       case EnumCampfireGridType.Fuel:
-        num = base.AddItemStackNoUpdate(_itemStack);
+        slot = base.AddItemStackNoUpdate(_itemStack);
         break;
       case EnumCampfireGridType.Input:
         // Input merges into the first slot holding an item of the same class name, or into the
@@ -695,25 +694,25 @@ public class NGuiInvGridCampfire : NGuiInvGrid, ITileEntityChangedListener, INGu
           if (this.items[index].IsEmpty())
           {
             this.items[index] = _itemStack;
-            num = index;
+            slot = index;
             break;
           }
-          if (ItemClass.list[(int) _itemStack.itemValue.type].name.Equals(ItemClass.list[(int) this.items[index].itemValue.type].name))
+          if (ItemClass.list[_itemStack.itemValue.type].name.Equals(ItemClass.list[this.items[index].itemValue.type].name))
           {
             this.items[index].count += _itemStack.count;
-            num = index;
+            slot = index;
             break;
           }
         }
         break;
       case EnumCampfireGridType.Output:
-        num = base.AddItemStackNoUpdate(_itemStack);
+        slot = base.AddItemStackNoUpdate(_itemStack);
         break;
       case EnumCampfireGridType.Utensil:
-        num = base.AddItemStackNoUpdate(_itemStack);
+        slot = base.AddItemStackNoUpdate(_itemStack);
         break;
     }
-    return num;
+    return slot;
   }
 
   public void OnTileEntityChanged(TileEntity _te, object _dataObject)

@@ -44,36 +44,33 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
         gameManager = (GameManager)FindObjectOfType(typeof(GameManager));
         world = gameManager.World;
 
-        Transform transform = base.transform.parent;
+        Transform parent = base.transform.parent;
         // Only the child objects belonging to this grid's type are looked up, and the other fields
         // stay null. Code that touches them has to check GridType first.
         if (this.GridType == EnumForgeGridType.Fuel)
         {
-            this.litTexture = transform.Find("Background/TextureLit");
+            this.litTexture = parent.Find("Background/TextureLit");
             this.litTexture.gameObject.SetActive(false);
-            this.notLitTexture = transform.Find("Background/TextureNotLit");
-            Transform transform2 = transform.Find("lblFuel");
-            this.fuelLabel = transform2.GetComponent<UILabel>();
+            this.notLitTexture = parent.Find("Background/TextureNotLit");
+            this.fuelLabel = parent.Find("lblFuel").GetComponent<UILabel>();
         }
         else if (GridType == EnumForgeGridType.Input)
         {
-            inputLabel = transform.Find("lblInput").GetComponent<UILabel>();
-            metalTypeLabel = transform.Find("lblMetalType").GetComponent<UILabel>();
+            inputLabel = parent.Find("lblInput").GetComponent<UILabel>();
+            metalTypeLabel = parent.Find("lblMetalType").GetComponent<UILabel>();
         }
         else if (GridType == EnumForgeGridType.Mold)
         {
-            Transform transform4 = transform.Find("lblMold");
-            moldLabel = transform4.GetComponent<UILabel>();
-            burningItemSprite = transform.Find("sprItemBurning").GetComponent<UISprite>();
+            moldLabel = parent.Find("lblMold").GetComponent<UILabel>();
+            burningItemSprite = parent.Find("sprItemBurning").GetComponent<UISprite>();
             burningItemSprite.gameObject.SetActive(false);
-            previewSprite = transform.Find("sprPreview").GetComponent<UISprite>();
-            previewFilledSprite = transform.Find("sprPreviewFilled").GetComponent<UISprite>();
-            previewPercentageSprite = transform.Find("sprPreviewPercentage").GetComponent<UISprite>();
+            previewSprite = parent.Find("sprPreview").GetComponent<UISprite>();
+            previewFilledSprite = parent.Find("sprPreviewFilled").GetComponent<UISprite>();
+            previewPercentageSprite = parent.Find("sprPreviewPercentage").GetComponent<UISprite>();
         }
         else if (GridType == EnumForgeGridType.Output)
         {
-            Transform transform5 = transform.Find("lblOutput");
-            outputLabel = transform5.GetComponent<UILabel>();
+            outputLabel = parent.Find("lblOutput").GetComponent<UILabel>();
         }
     }
     
@@ -151,17 +148,17 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                         this.updateTimer.Reset();
                         this.forge.UpdateTick(this.world);
                     }
-                    int num = this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) + this.forge.GetFuelInStorage();
+                    int burnTime = this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) + this.forge.GetFuelInStorage();
                     // Fuel is counted in seconds, so 125 is formatted as 2 minutes and "05".
-                    this.fuelLabel.text = string.Format(Localization.Get("forgeFuelBurnTime"), num / 60, (num % 60).ToString("D2"));
+                    this.fuelLabel.text = string.Format(Localization.Get("forgeFuelBurnTime"), burnTime / 60, (burnTime % 60).ToString("D2"));
                     break;
                 }
             case EnumForgeGridType.Input:
                 {
-                    string text = this.GetMoldMaterialCategory();
-                    float num2 = (float)(this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(ConnectionManager.Instance.LocalPlayerId)) / 16f;
-                    this.inputLabel.text = string.Format(Localization.Get("forgeInputWeight"), num2.ToString("0.0"));
-                    this.metalTypeLabel.text = string.Format(Localization.Get("forgeInputType"), text != null ? text : string.Empty);
+                    string category = this.GetMoldMaterialCategory();
+                    float weight = (this.forge.GetInputWeight() + this.forge.GetCurrentMetalInForge(ConnectionManager.Instance.LocalPlayerId)) / 16f;
+                    this.inputLabel.text = string.Format(Localization.Get("forgeInputWeight"), weight.ToString("0.0"));
+                    this.metalTypeLabel.text = string.Format(Localization.Get("forgeInputType"), category != null ? category : string.Empty);
                     break;
                 }
             case EnumForgeGridType.Mold:
@@ -180,27 +177,27 @@ public class NGuiInvGridForge : NGuiInvGrid, ITileEntityChangedListener
                     // Lerp with Time.deltaTime eases the bar toward the real ratio over several
                     // frames. burningFuelValue is set when the burning item is refreshed; the bar
                     // stays empty until something burns.
-                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (this.burningFuelValue > 0) ? ((float)this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / (float)this.burningFuelValue) : 0f, Time.deltaTime);
-                    float num3 = 0f;
+                    this.burningItemSprite.fillAmount = Mathf.Lerp(this.burningItemSprite.fillAmount, (this.burningFuelValue > 0) ? ((float)this.forge.GetFuelLeft(ConnectionManager.Instance.LocalPlayerId) / this.burningFuelValue) : 0f, Time.deltaTime);
+                    float forged = 0f;
                     if (this.forge.GetOutputWeight() != 0)
                     {
                         // If the forged amount went down, a new casting has started, so the fill
                         // starts again from empty instead of easing back down.
                         if (this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId) < this.lastMetalForged)
                         {
-                            this.previewFilledSprite.fillAmount = num3;
+                            this.previewFilledSprite.fillAmount = forged;
                         }
                         this.lastMetalForged = this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId);
                         // For example, 24 forged out of an output weight of 48 gives a preview
                         // that is half filled.
-                        num3 = (float)this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId) / (float)this.forge.GetOutputWeight();
-                        this.previewFilledSprite.fillAmount = Mathf.Lerp(this.previewFilledSprite.fillAmount, num3, Time.deltaTime);
+                        forged = (float)this.forge.GetMetalForgedSoFar(ConnectionManager.Instance.LocalPlayerId) / this.forge.GetOutputWeight();
+                        this.previewFilledSprite.fillAmount = Mathf.Lerp(this.previewFilledSprite.fillAmount, forged, Time.deltaTime);
                     }
                     else
                     {
                         this.previewFilledSprite.fillAmount = 0f;
                     }
-                    this.previewPercentageSprite.fillAmount = num3;
+                    this.previewPercentageSprite.fillAmount = forged;
                     break;
                 }
             case EnumForgeGridType.Output:

@@ -38,10 +38,10 @@ public class NGuiInvGridLootContainer : NGuiInvGrid, ITileEntityChangedListener
 		this.uiGrid.maxPerLine = base.col;
 		this.createSlots();
 		base.SetContent(this.lootContainer.GetItems());
-		Transform transform = this.windowTransform.Find("Title/UILabel");
-		if (transform != null && transform.GetComponent<UILabel>() != null)
+		Transform titleLabel = this.windowTransform.Find("Title/UILabel");
+		if (titleLabel != null && titleLabel.GetComponent<UILabel>() != null)
 		{
-			transform.GetComponent<UILabel>().text = _lootContainerName;
+			titleLabel.GetComponent<UILabel>().text = _lootContainerName;
 		}
 		this.ResizeBackground();
 	}
@@ -57,19 +57,19 @@ public class NGuiInvGridLootContainer : NGuiInvGrid, ITileEntityChangedListener
 			return;
 		}
 		int padding = 32;
-		float width = (float)base.col * this.uiGrid.cellWidth + (float)padding;
+		float width = base.col * this.uiGrid.cellWidth + padding;
 		// Height leaves 3.5 paddings for title and button; e.g. 5 rows of 40 with padding 32 gives
 		// 312.
-		float height = (float)base.row * this.uiGrid.cellHeight + (float)padding * 3.5f;
-		UISprite component = background.GetComponent<UISprite>();
-		component.width = (int)width;
-		component.height = (int)(height - (float)(padding / 2));
+		float height = base.row * this.uiGrid.cellHeight + padding * 3.5f;
+		UISprite backgroundSprite = background.GetComponent<UISprite>();
+		backgroundSprite.width = (int)width;
+		backgroundSprite.height = (int)(height - padding / 2);
 		// Shifts the grid left by half its width, less half a cell, so the cells centre on the
 		// window.
-		float gridOffsetX = (float)base.col * this.uiGrid.cellWidth / 2f - this.uiGrid.cellWidth / 2f;
-		float topY = height / 2f - (float)padding;
-		float titleY = height / 2f - (float)padding;
-		Vector3 localPosition = new Vector3(-gridOffsetX, topY - this.uiGrid.cellHeight - (float)padding / 2.5f, gridTransform.localPosition.z);
+		float gridOffsetX = base.col * this.uiGrid.cellWidth / 2f - this.uiGrid.cellWidth / 2f;
+		float topY = height / 2f - padding;
+		float titleY = height / 2f - padding;
+		Vector3 localPosition = new Vector3(-gridOffsetX, topY - this.uiGrid.cellHeight - padding / 2.5f, gridTransform.localPosition.z);
 		Vector3 localPosition2 = new Vector3(buttonTakeAll.localPosition.x, -(topY - 10f), buttonTakeAll.localPosition.z);
 		Vector3 localPosition3 = new Vector3(title.localPosition.x, titleY, title.localPosition.z);
 		gridTransform.localPosition = localPosition;

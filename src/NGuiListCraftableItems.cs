@@ -107,12 +107,12 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		// Every category starts collapsed; UpdateRecipeList indexes this dictionary by group name,
 		// so a group missing here would throw there.
 		string[] groupNameArray = Groups.GetGroupNameArray(true, false);
-		foreach (string text in groupNameArray)
+		foreach (string groupName in groupNameArray)
 		{
-			categoryStates.Add(text, new ListItemData(ListItemState.ClosedCategory, text));
+			categoryStates.Add(groupName, new ListItemData(ListItemState.ClosedCategory, groupName));
 		}
 		// Not a real item group, so it is added by hand and must match the literal used in
-		// UpdateRecipeList and the text parsed in OnSelected.
+		// UpdateRecipeList and the groupName parsed in OnSelected.
 		categoryStates.Add("Scrap and Repair", new ListItemData(ListItemState.ClosedCategory, "Scrap and Repair"));
 		base.IsLocalized = true;
 	}
@@ -139,9 +139,9 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			ListItemData categoryData = categoryStates[categories[i]];
 			// The "+" or "-" prefix marks closed or open; OnSelected strips it again to recover
 			// the dictionary key.
-			NGuiListItem nGuiListItem = new NGuiListItem(string.Format("{1}{0}", categories[i], categoryData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
-			nGuiListItem.userData = categoryStates[categories[i]];
-			list.Add(nGuiListItem);
+			NGuiListItem categoryItem = new NGuiListItem(string.Format("{1}{0}", categories[i], categoryData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
+			categoryItem.userData = categoryStates[categories[i]];
+			list.Add(categoryItem);
 			listRecipeNames.Add(string.Empty);
 			// Because this is true, the filter keeps every recipe of the category regardless of
 			// craftability or crafted state.
@@ -149,100 +149,100 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			// Blocks take their group from block data, other items from ItemClass.GroupName;
 			// recipes with a crafting area or flagged wildcardForgeCategory are kept out of normal
 			// categories.
-			List<Recipe> list2 = CraftingManager.GetRecipes().Where((Recipe r) => ((!ItemClass.list[r.itemValue.type].IsBlock()) ? ItemClass.list[r.itemValue.type].GroupName : Block.list[Block.GetBlockValue(r.GetName()).type].GroupName).Equals(categories[i]) && r.craftingArea.Equals(string.Empty) && !r.wildcardForgeCategory && (showAll || r.CanBeCraftedWith(sumOfItems) || CraftingManager.AlreadyCraftedList.Contains(r.GetName()))).ToList();
-			IOrderedEnumerable<Recipe> source = list2.OrderByDescending((Recipe r) => r.CanBeCraftedWith(sumOfItems));
+			List<Recipe> categoryRecipes = CraftingManager.GetRecipes().Where((Recipe r) => ((!ItemClass.list[r.itemValue.type].IsBlock()) ? ItemClass.list[r.itemValue.type].GroupName : Block.list[Block.GetBlockValue(r.GetName()).type].GroupName).Equals(categories[i]) && r.craftingArea.Equals(string.Empty) && !r.wildcardForgeCategory && (showAll || r.CanBeCraftedWith(sumOfItems) || CraftingManager.AlreadyCraftedList.Contains(r.GetName()))).ToList();
+			IOrderedEnumerable<Recipe> byCraftable = categoryRecipes.OrderByDescending((Recipe r) => r.CanBeCraftedWith(sumOfItems));
 			// Order: craftable first, then already crafted, then alphabetical by localized name.
-			List<Recipe> list3 = source.ThenByDescending((Recipe r) => CraftingManager.AlreadyCraftedList.Contains(r.GetName())).ThenBy((Recipe r) => Localization.Get(r.GetName())).ToList();
-			int num = 0;
+			List<Recipe> sorted = byCraftable.ThenByDescending((Recipe r) => CraftingManager.AlreadyCraftedList.Contains(r.GetName())).ThenBy((Recipe r) => Localization.Get(r.GetName())).ToList();
+			int craftableCount = 0;
 			// A category with no recipes is dropped entirely, header included.
-			if (list3.Count == 0)
+			if (sorted.Count == 0)
 			{
-				list.Remove(nGuiListItem);
+				list.Remove(categoryItem);
 				continue;
 			}
-			for (int j = 0; j < list3.Count; j++)
+			for (int j = 0; j < sorted.Count; j++)
 			{
-				string name = list3[j].GetName();
-				Recipe recipe = list3[j];
-				bool flag = CraftingManager.AlreadyCraftedList.Contains(name);
-				bool flag2 = recipe.CanBeCraftedWith(sumOfItems);
+				string name = sorted[j].GetName();
+				Recipe recipe = sorted[j];
+				bool crafted = CraftingManager.AlreadyCraftedList.Contains(name);
+				bool craftable = recipe.CanBeCraftedWith(sumOfItems);
 				// Alpha is reset after scaling because multiplying a Color also scales alpha; 0.7
 				// gives a dimmed white for uncraftable rows.
-				Color color = colorDefault * 0.7f;
-				color.a = 1f;
-				Color color2 = colorCrafted * 0.6f;
-				color2.a = 1f;
-				Color color3 = color;
+				Color dimmed = colorDefault * 0.7f;
+				dimmed.a = 1f;
+				Color craftedDimmed = colorCrafted * 0.6f;
+				craftedDimmed.a = 1f;
+				Color rowColor = dimmed;
 				if (recipe.wildcardForgeCategory)
 				{
-					color3 = colorCategory;
+					rowColor = colorCategory;
 				}
-				else if (flag && flag2)
+				else if (crafted && craftable)
 				{
-					// num counts recipes craftable now; crafted-and-craftable shows bright green,
+					// craftableCount counts recipes craftable now; crafted-and-craftable shows bright green,
 					// crafted-but-not-craftable dim green.
-					num++;
-					color3 = colorCrafted;
+					craftableCount++;
+					rowColor = colorCrafted;
 				}
-				else if (flag && !flag2)
+				else if (crafted && !craftable)
 				{
-					color3 = color2;
+					rowColor = craftedDimmed;
 				}
-				else if (flag2)
+				else if (craftable)
 				{
-					num++;
-					color3 = colorDefault;
+					craftableCount++;
+					rowColor = colorDefault;
 				}
 				if (categoryStates[categories[i]].State.Equals(ListItemState.OpenCategory))
 				{
-					NGuiListItem nGuiListItem2 = new NGuiListItem(string.Format("   {0}", Localization.Get(name)), color3);
-					nGuiListItem2.userData = new ListItemData(flag ? ListItemState.Crafted : ListItemState.NotCrafted, name, recipe);
-					list.Add(nGuiListItem2);
+					NGuiListItem recipeItem = new NGuiListItem(string.Format("   {0}", Localization.Get(name)), rowColor);
+					recipeItem.userData = new ListItemData(crafted ? ListItemState.Crafted : ListItemState.NotCrafted, name, recipe);
+					list.Add(recipeItem);
 					listRecipeNames.Add(recipe.GetName());
 				}
 			}
 			// Header shows craftable/total, e.g. " (3/12)"; the count is highlighted in white only
 			// when above zero, otherwise the header is dimmed.
-			if (num == 0)
+			if (craftableCount == 0)
 			{
-				nGuiListItem.color *= 0.6f;
-				nGuiListItem.color.a = 1f;
-				nGuiListItem.text += $" ({num}/{list3.Count})";
+				categoryItem.color *= 0.6f;
+				categoryItem.color.a = 1f;
+				categoryItem.text += $" ({craftableCount}/{sorted.Count})";
 			}
 			else
 			{
-				nGuiListItem.text += $" ([FFFFFF]{num}[-]/{list3.Count})";
+				categoryItem.text += $" ([FFFFFF]{craftableCount}[-]/{sorted.Count})";
 			}
 		}
 		ListItemData scrapData = categoryStates["Scrap and Repair"];
-		NGuiListItem nGuiListItem3 = new NGuiListItem(string.Format("{0}Scrap and Repair", scrapData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
-		nGuiListItem3.userData = categoryStates["Scrap and Repair"];
+		NGuiListItem scrapItem = new NGuiListItem(string.Format("{0}Scrap and Repair", scrapData.State.Equals(ListItemState.ClosedCategory) ? "+" : "-"), colorCategory);
+		scrapItem.userData = categoryStates["Scrap and Repair"];
 		// Insert at 0 so this section always sits above all categories; its sub-rows then take
 		// positions 1, 2, 3 and onward.
-		list.Insert(0, nGuiListItem3);
+		list.Insert(0, scrapItem);
 		if (categoryStates["Scrap and Repair"].State.Equals(ListItemState.OpenCategory))
 		{
-			NGuiListItem nGuiListItem4 = new NGuiListItem(string.Format("   {0}", Localization.Get("breakdownWeapon")), colorDefault);
-			NGuiListItem nGuiListItem5 = new NGuiListItem(string.Format("   {0}", Localization.Get("repairWeapon")), colorDefault);
-			nGuiListItem4.userData = new ListItemData(ListItemState.Breakdown);
-			nGuiListItem5.userData = new ListItemData(ListItemState.Repair);
-			list.Insert(1, nGuiListItem4);
-			list.Insert(2, nGuiListItem5);
+			NGuiListItem breakdownItem = new NGuiListItem(string.Format("   {0}", Localization.Get("breakdownWeapon")), colorDefault);
+			NGuiListItem repairItem = new NGuiListItem(string.Format("   {0}", Localization.Get("repairWeapon")), colorDefault);
+			breakdownItem.userData = new ListItemData(ListItemState.Breakdown);
+			repairItem.userData = new ListItemData(ListItemState.Repair);
+			list.Insert(1, breakdownItem);
+			list.Insert(2, repairItem);
 			Recipe[] recipes = CraftingManager.GetRecipes();
 			// Forge wildcard recipes: crafted-and-craftable first, then crafted-but-not-craftable,
 			// then the rest.
-			List<Recipe> list4 = recipes.Where((Recipe r) => r.craftingArea.Equals(string.Empty) && r.wildcardForgeCategory).OrderBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && r.CanBeCraftedWith(sumOfItems)) ? 0 : 1).ThenBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && !r.CanBeCraftedWith(sumOfItems)) ? 0 : 1)
+			List<Recipe> wildcardRecipes = recipes.Where((Recipe r) => r.craftingArea.Equals(string.Empty) && r.wildcardForgeCategory).OrderBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && r.CanBeCraftedWith(sumOfItems)) ? 0 : 1).ThenBy((Recipe r) => (CraftingManager.AlreadyCraftedList.Contains(r.GetName()) && !r.CanBeCraftedWith(sumOfItems)) ? 0 : 1)
 				.ToList();
 			// Starts after the header and the Breakdown and Repair rows.
-			int num2 = 3;
-			foreach (Recipe item in list4)
+			int index = 3;
+			foreach (Recipe item in wildcardRecipes)
 			{
-				string name2 = item.GetName();
-				bool flag3 = CraftingManager.AlreadyCraftedList.Contains(name2);
-				NGuiListItem nGuiListItem6 = new NGuiListItem(string.Format("   {0}", Localization.Get(name2)), item.wildcardForgeCategory ? colorDefault : (flag3 ? colorCrafted : colorDefault));
-				nGuiListItem6.userData = new ListItemData(flag3 ? ListItemState.Crafted : ListItemState.NotCrafted, name2, item);
-				list.Insert(num2, nGuiListItem6);
-				num2++;
+				string wildcardName = item.GetName();
+				bool wildcardCrafted = CraftingManager.AlreadyCraftedList.Contains(wildcardName);
+				NGuiListItem wildcardItem = new NGuiListItem(string.Format("   {0}", Localization.Get(wildcardName)), item.wildcardForgeCategory ? colorDefault : (wildcardCrafted ? colorCrafted : colorDefault));
+				wildcardItem.userData = new ListItemData(wildcardCrafted ? ListItemState.Crafted : ListItemState.NotCrafted, wildcardName, item);
+				list.Insert(index, wildcardItem);
+				index++;
 			}
 		}
 		SetContent(list.ToArray(), false);
@@ -305,7 +305,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			if (content[i].text.Equals(string.Format("   {0}", Localization.Get(name))))
 			{
 				content[i].color = colorCrafted;
-				if ((bool)content[i].uiLabel)
+				if (content[i].uiLabel)
 				{
 					content[i].uiLabel.color = colorCrafted;
 				}
@@ -407,22 +407,22 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		craftingGrid.OutlineRecipe(itemData.Recipe);
 		ItemStack[] itemStack = bagGrid.GetItemStack();
 		ItemStack[] itemStack2 = quickAccessGrid.GetItemStack();
-		ItemStack[] array = new ItemStack[itemStack.Length + itemStack2.Length];
-		for (int i = 0; i < array.Length; i++)
+		ItemStack[] bagAndBelt = new ItemStack[itemStack.Length + itemStack2.Length];
+		for (int i = 0; i < bagAndBelt.Length; i++)
 		{
-			array[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+			bagAndBelt[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
 		}
 		Recipe recipe = itemData.Recipe;
 		// Switching to a different recipe first returns the old ingredients, then re-reads bag and
-		// belt so the array reflects the returned items.
+		// belt so the bagAndBelt reflects the returned items.
 		if (!recipe.Equals(craftingGrid.GetCraftableRecipe()))
 		{
 			ReturnCraftingGridItems();
 			craftingGrid.ClearItemStack();
 			craftingGrid.SetSelectedRecipe(recipe);
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < bagAndBelt.Length; i++)
 			{
-				array[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+				bagAndBelt[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
 			}
 		}
 		if (recipe.tooltip != null)
@@ -438,16 +438,16 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			craftingGrid.UpdateCraftedItem();
 			return;
 		}
-		// Shift takes as many sets as the stacks allow (-1); otherwise one set. num is how many
+		// Shift takes as many sets as the stacks allow (-1); otherwise one set. sets is how many
 		// sets were removed and scales each ingredient placed on the grid.
-		int num = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(array, 1) : recipe.RemoveRecipeFromItemStack(array, -1));
-		// The combined array is split back: the first itemStack.Length entries go to the bag, the
+		int sets = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(bagAndBelt, 1) : recipe.RemoveRecipeFromItemStack(bagAndBelt, -1));
+		// The combined bagAndBelt is split back: the first itemStack.Length entries go to the bag, the
 		// rest to the belt.
-		bagGrid.SetContent(ItemStack.GetSlice(array, 0, itemStack.Length));
-		quickAccessGrid.SetContent(ItemStack.GetSlice(array, itemStack.Length, itemStack2.Length));
+		bagGrid.SetContent(ItemStack.GetSlice(bagAndBelt, 0, itemStack.Length));
+		quickAccessGrid.SetContent(ItemStack.GetSlice(bagAndBelt, itemStack.Length, itemStack2.Length));
 		foreach (Vector2i key in recipe.ingredients.Keys)
 		{
-			craftingGrid.AddItemStackNoUpdate(key, new ItemStack(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * num));
+			craftingGrid.AddItemStackNoUpdate(key, new ItemStack(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * sets));
 		}
 		craftingGrid.UpdateContent();
 		craftingGrid.UpdateCraftedItem();

@@ -42,43 +42,43 @@ public class NGuiListItemGroup : global::NGuiList
 	private void loadGroups()
 	{
 		this.groups.Clear();
-		string text = string.Empty;
+		string fileName = string.Empty;
 		try
 		{
 			// One failing file stops all loading; groups loaded before it stay in the list.
 			object[] files = DataLoader.GetFiles(DataLoader.PreferredDataPath("Data/Config/Groups"), "group*.xml");
 			foreach (FileInfo fileInfo in files)
 			{
-				text = fileInfo.Name;
-				GroupBlock item = GroupBlock.FromXml(text, this.creativeMenuGrid.col, this.creativeMenuGrid.row);
+				fileName = fileInfo.Name;
+				GroupBlock item = GroupBlock.FromXml(fileName, this.creativeMenuGrid.col, this.creativeMenuGrid.row);
 				this.groups.Add(item);
 			}
 		}
 		catch (Exception ex)
 		{
-			Log.Error("Loading and parsing block group file '" + text + "': " + ex.Message);
+			Log.Error("Loading and parsing block group file '" + fileName + "': " + ex.Message);
 		}
-		List<string> list = new List<string>();
-		list.Add("[All]");
-		list.Add("[All Blocks]");
-		list.Add("[All Items]");
+		List<string> names = new List<string>();
+		names.Add("[All]");
+		names.Add("[All Blocks]");
+		names.Add("[All Items]");
 		foreach (GroupBlock groupBlock in this.groups)
 		{
-			list.Add(groupBlock.name);
+			names.Add(groupBlock.name);
 		}
-		base.SetContent(global::NGuiListItem.ToArray(list.ToArray()));
+		base.SetContent(global::NGuiListItem.ToArray(names.ToArray()));
 		base.Select(0);
 	}
 
 	private ItemStack[] toItemStackArray(List<ItemValue> _itemList)
 	{
-		ItemStack[] array = new ItemStack[_itemList.Count];
+		ItemStack[] stacks = new ItemStack[_itemList.Count];
 		for (int i = 0; i < _itemList.Count; i++)
 		{
 			// Each group entry fills a full stack of 99.
-			array[i] = new ItemStack(_itemList[i], 99);
+			stacks[i] = new ItemStack(_itemList[i], 99);
 		}
-		return array;
+		return stacks;
 	}
 
 	protected override void OnSelected(int _idx, string _text)
@@ -98,9 +98,9 @@ public class NGuiListItemGroup : global::NGuiList
 		{
 			// -1 marks a fixed entry, which turns off group editing.
 			this.selectedGroup = -1;
-			ItemStack[] array = this.creativeMenuGrid.GetAllBlocks();
+			ItemStack[] allBlocks = this.creativeMenuGrid.GetAllBlocks();
 			ItemStack[] allItems = this.creativeMenuGrid.GetAllItems();
-			List<ItemStack> list = new List<ItemStack>(array);
+			List<ItemStack> list = new List<ItemStack>(allBlocks);
 			list.AddRange(allItems);
 			this.creativeMenuGrid.SetContent(list.ToArray(), true);
 		}

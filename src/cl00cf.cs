@@ -85,7 +85,7 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
 
   public void NGuiButtonOnClick(Transform _t) {
     // Any click other than the on-bedroll button selects spawning near the bedroll.
-    this.IsSpawnOnBedroll = (Object) _t == (Object) this.onBedrollButton.transform;
+    this.IsSpawnOnBedroll = _t == this.onBedrollButton.transform;
     this.windowManager.Close(this);
   }
 }
