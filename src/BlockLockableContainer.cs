@@ -40,7 +40,7 @@ public class BlockLockableContainer : Block
     BlockValue _blockValue,
     EntityAlive _ea)
   {
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
+    SecureTileEntity tileEntity = (SecureTileEntity) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
       return;
     // Clears any state already stored in the tile entity. Only a player placing the block becomes
@@ -59,7 +59,7 @@ public class BlockLockableContainer : Block
     Vector3i _blockPos,
     EntityAlive _entityFocusing)
   {
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
+    SecureTileEntity tileEntity = (SecureTileEntity) _world.GetTileEntity(_blockPos);
     string blockName = Localization.Get(Block.list[_blockValue.type].GetLocalizationKey(_blockValue.meta2));
     // No tile entity gives an empty string. Otherwise it shows the locked or unlocked tooltip with
     // the key binding and the block's localized name.
@@ -72,7 +72,7 @@ public class BlockLockableContainer : Block
     Vector3i _blockPos,
     EntityAlive _entityFocusing)
   {
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
+    SecureTileEntity tileEntity = (SecureTileEntity) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
       return new BlockActivationCommand[0];
     string playerId = SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(_entityFocusing.EntityName);
@@ -98,16 +98,16 @@ public class BlockLockableContainer : Block
     BlockValue _blockValue)
   {
     base.OnBlockAdded(world, _chunk, _x, _y, _z, _blockValue);
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) world.GetTileEntity(new Vector3i(_x, _y, _z));
+    SecureTileEntity tileEntity = (SecureTileEntity) world.GetTileEntity(new Vector3i(_x, _y, _z));
     // An existing tile entity is kept, so its contents and owner survive. A new one is sized from
     // the loot list entry.
     if (tileEntity != null)
       return;
-    SecureTileEntity2 _te = new SecureTileEntity2(_chunk);
-    _te.localChunkPos = new Vector3i(World.toBlockXZ(_x), _y, World.toBlockXZ(_z));
-    _te.lootListIndex = (ushort) this.lootList;
-    _te.SetContainerSize(LootContainer.lootList[this.lootList].size);
-    _chunk.AddTileEntity(_te);
+    SecureTileEntity newEntity = new SecureTileEntity(_chunk);
+    newEntity.localChunkPos = new Vector3i(World.toBlockXZ(_x), _y, World.toBlockXZ(_z));
+    newEntity.lootListIndex = (ushort) this.lootList;
+    newEntity.SetContainerSize(LootContainer.lootList[this.lootList].size);
+    _chunk.AddTileEntity(newEntity);
   }
 
   public override void OnBlockRemoved(
@@ -119,7 +119,7 @@ public class BlockLockableContainer : Block
     BlockValue _blockValue)
   {
     base.OnBlockRemoved(world, _chunk, _x, _y, _z, _blockValue);
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) world.GetTileEntity(new Vector3i(_x, _y, _z));
+    SecureTileEntity tileEntity = (SecureTileEntity) world.GetTileEntity(new Vector3i(_x, _y, _z));
     if (tileEntity == null)
       return;
     // The touched flags are reset on the entity that stays after removal.
@@ -151,7 +151,7 @@ public class BlockLockableContainer : Block
       _blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
       return this.OnBlockActivated(_indexInBlockActivationCommands, _world, _blockPos, _cIdx, _blockValue, _player);
     }
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
+    SecureTileEntity tileEntity = (SecureTileEntity) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
       return false;
     switch (_indexInBlockActivationCommands)
@@ -196,7 +196,7 @@ public class BlockLockableContainer : Block
       _blockPos = new Vector3i(_blockPos.x, _blockPos.y - 1, _blockPos.z);
       return this.OnBlockActivated(_world, _blockPos, _cIdx, _blockValue, _player);
     }
-    SecureTileEntity2 tileEntity = (SecureTileEntity2) _world.GetTileEntity(_blockPos);
+    SecureTileEntity tileEntity = (SecureTileEntity) _world.GetTileEntity(_blockPos);
     if (tileEntity == null)
       return false;
     _player.AimingGun = false;

@@ -58,7 +58,7 @@ public class GUIWindowCrafting : GUIWindow
 		{
 			return;
 		}
-		global::NGuiInvGridCrafting component = transform.GetComponent<NGuiInvGridCrafting>();
+		NGuiInvGridCrafting component = transform.GetComponent<NGuiInvGridCrafting>();
 		if (component == null)
 		{
 			return;

@@ -18,13 +18,13 @@ public class GUIWindowCreativeMenu : GUIWindow
 
 	public override void OnOpen()
 	{
-		Transform transform = NGUIWindowManager.Instance.Open(EnumNGUIWindow.CreativeMenu);
-		NGuiEdtItemFulltextSearch componentInChildren = transform.gameObject.GetComponentInChildren<global::NGuiEdtItemFulltextSearch>();
-		if (componentInChildren && componentInChildren.transform.GetComponent<UIInput>())
+		Transform window = NGUIWindowManager.Instance.Open(EnumNGUIWindow.CreativeMenu);
+		NGuiEdtItemFulltextSearch searchField = window.gameObject.GetComponentInChildren<NGuiEdtItemFulltextSearch>();
+		if (searchField && searchField.transform.GetComponent<UIInput>())
 		{
 			// Focuses the search box and clears it, so typing starts a new search.
-			componentInChildren.transform.GetComponent<UIInput>().selected = true;
-			componentInChildren.transform.GetComponent<UIInput>().text = string.Empty;
+			searchField.transform.GetComponent<UIInput>().selected = true;
+			searchField.transform.GetComponent<UIInput>().text = string.Empty;
 		}
 		this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayerId(), "Crafting/open_block_menu");
 	}
@@ -32,13 +32,13 @@ public class GUIWindowCreativeMenu : GUIWindow
 	public override void OnClose()
 	{
 		base.OnClose();
-		Transform transform = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.CreativeMenu).Find("ListGroups");
-		if (transform != null)
+		Transform listGroups = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.CreativeMenu).Find("ListGroups");
+		if (listGroups != null)
 		{
-			global::NGuiListItemGroup component;
-			if ((component = transform.GetComponent<NGuiListItemGroup>()) != null)
+			NGuiListItemGroup groupList;
+			if ((groupList = listGroups.GetComponent<NGuiListItemGroup>()) != null)
 			{
-				foreach (GroupBlock groupBlock in component.groups)
+				foreach (GroupBlock groupBlock in groupList.groups)
 				{
 					// Only changed groups are written to file.
 					if (groupBlock.bDirty)

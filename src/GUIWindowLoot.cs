@@ -39,9 +39,9 @@ public class GUIWindowLoot : GUIWindow
 			this.gameManager.World.audioManager.PlayOneShot(this.gameManager.World.GetLocalPlayerId(), LootContainer.lootList[this.lootContainer.lootListIndex].soundClose);
 		}
 		NGUIWindowManager.Instance.Close(EnumNGUIWindow.LootContainer);
-		if (NGUIWindowManager.Instance.NGuiInvGridLootContainer != null && NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<global::NGuiInvGridLootContainer>() != null)
+		if (NGUIWindowManager.Instance.NGuiInvGridLootContainer != null && NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<NGuiInvGridLootContainer>() != null)
 		{
-			NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<global::NGuiInvGridLootContainer>().SetTileEntityLootContainer(null, null);
+			NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<NGuiInvGridLootContainer>().SetTileEntityLootContainer(null, null);
 		}
 		Vector3i v = this.lootContainer.ToWorldPos();
 		this.windowManager.Close(EnumNGUIWindow.Bag.ToString());
@@ -128,9 +128,9 @@ public class GUIWindowLoot : GUIWindow
 	protected void OpenContainer()
 	{
 		NGUIWindowManager.Instance.Open(EnumNGUIWindow.LootContainer);
-		if (NGUIWindowManager.Instance.NGuiInvGridLootContainer != null && NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<global::NGuiInvGridLootContainer>() != null)
+		if (NGUIWindowManager.Instance.NGuiInvGridLootContainer != null && NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<NGuiInvGridLootContainer>() != null)
 		{
-			NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<global::NGuiInvGridLootContainer>().SetTileEntityLootContainer(this.lootContainerName, this.lootContainer);
+			NGUIWindowManager.Instance.NGuiInvGridLootContainer.GetComponent<NGuiInvGridLootContainer>().SetTileEntityLootContainer(this.lootContainerName, this.lootContainer);
 		}
 		if (!this.windowManager.IsWindowOpen(EnumNGUIWindow.Bag.ToString()))
 		{

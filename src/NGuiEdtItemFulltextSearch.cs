@@ -11,11 +11,11 @@ public class NGuiEdtItemFulltextSearch : MonoBehaviour
 	{
 		if (this.invGridCreativeMenu)
 		{
-			this.creativeMenuGrid = this.invGridCreativeMenu.GetComponent<global::NGuiInvGridCreativeMenu>();
+			this.creativeMenuGrid = this.invGridCreativeMenu.GetComponent<NGuiInvGridCreativeMenu>();
 		}
 		if (this.lstGroups)
 		{
-			this.groupList = this.lstGroups.GetComponent<global::NGuiList>();
+			this.groupList = this.lstGroups.GetComponent<NGuiList>();
 		}
 		this.input = base.transform.GetComponent<UIInput>();
 		EventDelegate.Add(this.input.onChange, new EventDelegate.Callback(this.OnInput));
@@ -60,9 +60,9 @@ public class NGuiEdtItemFulltextSearch : MonoBehaviour
 
 	public Transform lstGroups;
 
-	private global::NGuiInvGridCreativeMenu creativeMenuGrid;
+	private NGuiInvGridCreativeMenu creativeMenuGrid;
 
-	private global::NGuiList groupList;
+	private NGuiList groupList;
 
 	private UIInput input;
 

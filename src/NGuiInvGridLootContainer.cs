@@ -92,7 +92,7 @@ public class NGuiInvGridLootContainer : NGuiInvGrid, ITileEntityChangedListener
 			Transform child = base.grid.GetChild(i);
 			if (child != null)
 			{
-				global::NGuiDragAndDropItem dragAndDropItem = NGuiDragAndDropContainer.GetDragAndDropItem(child);
+				NGuiDragAndDropItem dragAndDropItem = NGuiDragAndDropContainer.GetDragAndDropItem(child);
 				if (dragAndDropItem != null && !dragAndDropItem.itemStack.IsEmpty())
 				{
 					int amount = dragAndDropItem.itemStack.count;

@@ -9,7 +9,7 @@ public class NGuiKeypad : MonoBehaviour
 {
 	public static NGuiKeypad Instance;
 
-	public SecureTileEntity2 SecureTileEntity;
+	public SecureTileEntity SecureTileEntity;
 
 	private void Awake()
 	{

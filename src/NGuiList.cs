@@ -43,7 +43,7 @@ public class NGuiList : MonoBehaviour
 	protected virtual void Awake()
 	{
 		goListItems = transform.Find("GridPanel").gameObject;
-		if ((bool)ScrollBar)
+		if (ScrollBar)
 		{
 			ScrollBarComponent = ScrollBar.GetComponent<UIScrollBar>();
 		}
@@ -146,7 +146,7 @@ public class NGuiList : MonoBehaviour
 			SelectedListEntry = null;
 		}
 
-		if ((bool)ScrollBarComponent && _resetScrollbar)
+		if (ScrollBarComponent && _resetScrollbar)
 		{
 			ScrollBarComponent.scrollValue = 0;
 		}
@@ -206,7 +206,7 @@ public class NGuiList : MonoBehaviour
 				cb.isChecked = true;
 			}
 
-			if (_bAdjustScrollbar && (bool)ScrollBarComponent)
+			if (_bAdjustScrollbar && ScrollBarComponent)
 			{
 				// Scroll position is the share of rows before the selection, e.g. index 5 of 20
 				// gives 0.25.
@@ -224,7 +224,7 @@ public class NGuiList : MonoBehaviour
 		// The scrollbar is left alone on clicks since the clicked row is already visible.
 		doSelect(_idx, false);
 
-		if ((bool)OnSelectedEventReceiver)
+		if (OnSelectedEventReceiver)
 		{
 			if (OnSelectedEventReceiverMethodName != null)
 			{

@@ -223,7 +223,7 @@ public class NGuiListCookableItems : NGuiList, IInvGridChangedListener
 			if (content[i].text.Equals(Localization.Get(strName)) || content[i].text.Equals(strName))
 			{
 				content[i].color = CUnlocking;
-				if ((bool)content[i].uiLabel)
+				if (content[i].uiLabel)
 				{
 					content[i].uiLabel.color = CUnlocking;
 				}

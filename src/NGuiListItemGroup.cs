@@ -7,13 +7,13 @@ using UnityEngine;
 /// Group list for the creative menu; the first three entries are fixed and groups follow from index
 /// 3.
 /// </summary>
-public class NGuiListItemGroup : global::NGuiList
+public class NGuiListItemGroup : NGuiList
 {
 	protected override void Awake()
 	{
 		base.Awake();
 		this.selectedIndex = 0;
-		this.creativeMenuGrid = base.transform.parent.Find("InvGridItems").GetComponent<global::NGuiInvGridCreativeMenu>();
+		this.creativeMenuGrid = base.transform.parent.Find("InvGridItems").GetComponent<NGuiInvGridCreativeMenu>();
 		for (int i = 0; i < base.transform.parent.childCount; i++)
 		{
 			Transform child = base.transform.parent.GetChild(i);
@@ -66,7 +66,7 @@ public class NGuiListItemGroup : global::NGuiList
 		{
 			names.Add(groupBlock.name);
 		}
-		base.SetContent(global::NGuiListItem.ToArray(names.ToArray()));
+		base.SetContent(NGuiListItem.ToArray(names.ToArray()));
 		base.Select(0);
 	}
 
@@ -136,7 +136,7 @@ public class NGuiListItemGroup : global::NGuiList
 
 	public List<GroupBlock> groups = new List<GroupBlock>();
 
-	private global::NGuiInvGridCreativeMenu creativeMenuGrid;
+	private NGuiInvGridCreativeMenu creativeMenuGrid;
 
 	private UICheckbox editGroupCheckbox;
 

@@ -42,7 +42,7 @@ public class NGuiWindowChat : MonoBehaviour
 	{
 		if (!this.isShowingAll)
 		{
-			global::UIScrollBar component = this.chatOutputScrollbar.GetComponent<global::UIScrollBar>();
+			UIScrollBar component = this.chatOutputScrollbar.GetComponent<UIScrollBar>();
 			if (component.scrollValue < 1f)
 			{
 				// Eases halfway to the bottom each frame, so the view settles on the newest line

@@ -160,7 +160,7 @@ public class BlockTests
 		Block chest = Block.list[bv("storageChest").type];
 		world.SetBlockRPC(pos, bv("storageChest"));
 		chest.PlaceBlock(world, pos, bv("storageChest"), owner);
-		SecureTileEntity2 te = (SecureTileEntity2)world.GetTileEntity(pos);
+		SecureTileEntity te = (SecureTileEntity)world.GetTileEntity(pos);
 		Assert.Equal(8, te.items.Length);
 		Assert.True(te.IsOwner("200001"));
 		System.Func<EntityPlayer, string> enabled = (EntityPlayer _p) => string.Join(",", System.Array.ConvertAll(chest.GetBlockActivationCommands(world, bv("storageChest"), pos, _p), (BlockActivationCommand c) => c.enabled ? c.text : "-"));
@@ -179,7 +179,7 @@ public class BlockTests
 		Vector3i placed = new Vector3i(2, 11, 0);
 		world.SetBlockRPC(placed, bv("storageChest"));
 		chest.PlaceBlock(world, placed, bv("storageChest"), null);
-		Assert.False(((SecureTileEntity2)world.GetTileEntity(placed)).bPlayerStorage);
+		Assert.False(((SecureTileEntity)world.GetTileEntity(placed)).bPlayerStorage);
 	}
 
 	[Fact]

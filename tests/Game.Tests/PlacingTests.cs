@@ -15,11 +15,11 @@ public class PlacingTests
 	}
 
 	/// <summary>A client start with the UI and a chest placed from the belt, which the player looks at.</summary>
-	private static SecureTileEntity2 PlaceChest(GameManager _gm)
+	private static SecureTileEntity PlaceChest(GameManager _gm)
 	{
 		PlacingTests.Hold(_gm, "storageChest", 1, 0f);
 		InventoryUi.Key(KeyCode.Mouse1);
-		return (SecureTileEntity2)_gm.World.GetTileEntity(new Vector3i(0, 11, 2));
+		return (SecureTileEntity)_gm.World.GetTileEntity(new Vector3i(0, 11, 2));
 	}
 
 	/// <summary>Q opens the radial menu: the labels of its shown buttons.</summary>
@@ -51,7 +51,7 @@ public class PlacingTests
 		PlacingTests.Hold(gm, "storageChest", 2, 0f);
 		InventoryUi.Key(KeyCode.Mouse1);
 		Assert.Equal("storageChest", Scene.BlockAt(gm.World, 0, 11, 2));
-		Assert.True(((SecureTileEntity2)gm.World.GetTileEntity(new Vector3i(0, 11, 2))).IsOwner(SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(player.EntityName)));
+		Assert.True(((SecureTileEntity)gm.World.GetTileEntity(new Vector3i(0, 11, 2))).IsOwner(SingletonMonoBehaviour<Authenticator>.Instance.GetPlayerId(player.EntityName)));
 		Assert.Equal(InventoryUi.Stack("storageChest", 1), InventoryUi.Shown(ui.belt, 0));
 
 		PlacingTests.Hold(gm, "spikesStage2", 1, 90f);
@@ -66,7 +66,7 @@ public class PlacingTests
 	{
 		GameManager gm = Scene.Start(false);
 		InventoryUi ui = InventoryUi.Build();
-		SecureTileEntity2 chest = PlacingTests.PlaceChest(gm);
+		SecureTileEntity chest = PlacingTests.PlaceChest(gm);
 		Assert.Equal("Search,lock,keypad", PlacingTests.Radial(ui));
 		InventoryUi.Click(ui.radial.Buttons[1]);
 		Assert.True(chest.IsLocked());
@@ -84,7 +84,7 @@ public class PlacingTests
 	{
 		GameManager gm = Scene.Start(false);
 		InventoryUi ui = InventoryUi.Build();
-		SecureTileEntity2 chest = PlacingTests.PlaceChest(gm);
+		SecureTileEntity chest = PlacingTests.PlaceChest(gm);
 		PlacingTests.Radial(ui);
 		InventoryUi.Click(ui.radial.Buttons[1]);
 		PlacingTests.Radial(ui);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// The tile entity of a lockable container: a loot container with an owner, a lock, a password and
 /// the players it lets in.
 /// </summary>
-public class SecureTileEntity2 : TileEntityLootContainer
+public class SecureTileEntity : TileEntityLootContainer
 {
 	public bool bPlayerStorage;
 
@@ -16,7 +16,7 @@ public class SecureTileEntity2 : TileEntityLootContainer
 
 	private List<string> allowedUsers = new List<string>();
 
-	public SecureTileEntity2(Chunk _chunk) : base(_chunk)
+	public SecureTileEntity(Chunk _chunk) : base(_chunk)
 	{
 	}
 
