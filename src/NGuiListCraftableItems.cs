@@ -250,46 +250,46 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 
 	private Dictionary<ItemValue, int> GetSumOfItems()
 	{
-		Dictionary<ItemValue, int> dictionary = new Dictionary<ItemValue, int>();
-		ItemStack[] itemStack = bagGrid.GetItemStack();
-		for (int i = 0; i < itemStack.Length; i++)
+		Dictionary<ItemValue, int> sums = new Dictionary<ItemValue, int>();
+		ItemStack[] bag = bagGrid.GetItemStack();
+		for (int i = 0; i < bag.Length; i++)
 		{
-			ItemStack stack = itemStack[i];
-			if (dictionary.ContainsKey(stack.itemValue))
+			ItemStack stack = bag[i];
+			if (sums.ContainsKey(stack.itemValue))
 			{
-				dictionary[stack.itemValue] += stack.count;
+				sums[stack.itemValue] += stack.count;
 			}
 			else
 			{
-				dictionary[stack.itemValue] = stack.count;
+				sums[stack.itemValue] = stack.count;
 			}
 		}
-		ItemStack[] itemStack2 = quickAccessGrid.GetItemStack();
-		for (int i = 0; i < itemStack2.Length; i++)
+		ItemStack[] belt = quickAccessGrid.GetItemStack();
+		for (int i = 0; i < belt.Length; i++)
 		{
-			ItemStack stack2 = itemStack2[i];
-			if (dictionary.ContainsKey(stack2.itemValue))
+			ItemStack stack = belt[i];
+			if (sums.ContainsKey(stack.itemValue))
 			{
-				dictionary[stack2.itemValue] += stack2.count;
+				sums[stack.itemValue] += stack.count;
 			}
 			else
 			{
-				dictionary[stack2.itemValue] = stack2.count;
+				sums[stack.itemValue] = stack.count;
 			}
 		}
 		if (NGuiDragAndDropItemRoot.item != null)
 		{
-			ItemStack itemStack3 = NGuiDragAndDropItemRoot.item.itemStack;
-			if (dictionary.ContainsKey(itemStack3.itemValue))
+			ItemStack held = NGuiDragAndDropItemRoot.item.itemStack;
+			if (sums.ContainsKey(held.itemValue))
 			{
-				dictionary[itemStack3.itemValue] += itemStack3.count;
+				sums[held.itemValue] += held.count;
 			}
 			else
 			{
-				dictionary[itemStack3.itemValue] = itemStack3.count;
+				sums[held.itemValue] = held.count;
 			}
 		}
-		return dictionary;
+		return sums;
 	}
 
 	/// <summary>
@@ -405,12 +405,12 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			return;
 		}
 		craftingGrid.OutlineRecipe(itemData.Recipe);
-		ItemStack[] itemStack = bagGrid.GetItemStack();
-		ItemStack[] itemStack2 = quickAccessGrid.GetItemStack();
-		ItemStack[] bagAndBelt = new ItemStack[itemStack.Length + itemStack2.Length];
+		ItemStack[] bag = bagGrid.GetItemStack();
+		ItemStack[] belt = quickAccessGrid.GetItemStack();
+		ItemStack[] bagAndBelt = new ItemStack[bag.Length + belt.Length];
 		for (int i = 0; i < bagAndBelt.Length; i++)
 		{
-			bagAndBelt[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+			bagAndBelt[i] = ((i < bag.Length) ? bag[i] : belt[i - bag.Length]);
 		}
 		Recipe recipe = itemData.Recipe;
 		// Switching to a different recipe first returns the old ingredients, then re-reads bag and
@@ -422,7 +422,7 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 			craftingGrid.SetSelectedRecipe(recipe);
 			for (int i = 0; i < bagAndBelt.Length; i++)
 			{
-				bagAndBelt[i] = ((i < itemStack.Length) ? itemStack[i] : itemStack2[i - itemStack.Length]);
+				bagAndBelt[i] = ((i < bag.Length) ? bag[i] : belt[i - bag.Length]);
 			}
 		}
 		if (recipe.tooltip != null)
@@ -441,10 +441,10 @@ public class NGuiListCraftableItems : NGuiList, IInvGridChangedListener
 		// Shift takes as many sets as the stacks allow (-1); otherwise one set. sets is how many
 		// sets were removed and scales each ingredient placed on the grid.
 		int sets = ((!Input.GetKey(KeyCode.LeftShift)) ? recipe.RemoveRecipeFromItemStack(bagAndBelt, 1) : recipe.RemoveRecipeFromItemStack(bagAndBelt, -1));
-		// The combined bagAndBelt is split back: the first itemStack.Length entries go to the bag, the
+		// The combined bagAndBelt is split back: the first bag.Length entries go to the bag, the
 		// rest to the belt.
-		bagGrid.SetContent(ItemStack.GetSlice(bagAndBelt, 0, itemStack.Length));
-		quickAccessGrid.SetContent(ItemStack.GetSlice(bagAndBelt, itemStack.Length, itemStack2.Length));
+		bagGrid.SetContent(ItemStack.GetSlice(bagAndBelt, 0, bag.Length));
+		quickAccessGrid.SetContent(ItemStack.GetSlice(bagAndBelt, bag.Length, belt.Length));
 		foreach (Vector2i key in recipe.ingredients.Keys)
 		{
 			craftingGrid.AddItemStackNoUpdate(key, new ItemStack(recipe.ingredients[key].itemValue, recipe.ingredients[key].count * sets));
