@@ -26,7 +26,7 @@ public class GUIInGame
 		}
 		if (inputs.isInputDown[9])
 		{
-			this.toggleWindow(cl00ca.fd0006);
+			this.toggleWindow(GUIWindowInventory.ID);
 		}
 		if (inputs.isInputDown[10])
 		{
@@ -38,11 +38,11 @@ public class GUIInGame
 		}
 		if (inputs.isInputDown[14])
 		{
-			this.toggleWindow(cl00cd.fd0007);
+			this.toggleWindow(GUIWindowScoreboard.ID);
 		}
 		if (inputs.isInputDown[15])
 		{
-			this.toggleWindow(cl00ce.fd0004);
+			this.toggleWindow(GUIWindowRadialMenu.ID);
 		}
 		EntityPlayer player = this.gameManager.World.GetLocalPlayer();
 		if (inputs.isInputDown[12] && player.inventory.holdingItem != null && player.inventory.holdingItem.IsBlock())

@@ -67,7 +67,7 @@ public class GUIWindow
 	}
 
 	/// <summary>A toggle of the window's layout.</summary>
-	public bool md000d(bool _value, string _text)
+	public bool GUILayoutToggle(bool _value, string _text)
 	{
 		return GUILayout.Toggle(_value, _text);
 	}

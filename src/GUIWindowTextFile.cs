@@ -19,22 +19,15 @@ public abstract class GUIWindowTextFile : GUIWindow
 		GUI.skin.textArea.wordWrap = false;
 		GUI.skin.textArea.fontSize = 10;
 		GUILayout.Space(20f);
-		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.BeginVertical();
+		GUILayout.BeginHorizontal();
 		GUILayout.Space(20f);
-		this.scrollPosition = GUILayout.BeginScrollView(this.scrollPosition, new GUILayoutOption[]
-		{
-			GUILayout.Width(560f),
-			GUILayout.Height(370f)
-		});
-		GUILayout.Label(this.textAsset.text, new GUILayoutOption[]
-		{
-			GUILayout.ExpandHeight(true)
-		});
+		this.scrollPosition = GUILayout.BeginScrollView(this.scrollPosition, GUILayout.Width(560f), GUILayout.Height(370f));
+		GUILayout.Label(this.textAsset.text, GUILayout.ExpandHeight(true));
 		GUILayout.EndScrollView();
 		GUILayout.EndHorizontal();
 		GUILayout.Space(10f);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.BeginHorizontal();
 		GUILayout.Space(20f);
 		if (this.GUILayoutButton("Ok"))
 		{

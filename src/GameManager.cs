@@ -88,27 +88,27 @@ public class GameManager : MonoBehaviour
 		this.windowManager = new GUIWindowManager();
 		this.console = new ConsoleSdtd(this);
 		this.windowManager.Add(this.console);
-		this.windowManager.Add(new cl00ca());
+		this.windowManager.Add(new GUIWindowInventory());
 		this.windowManager.Add(new GUIWindowCharacter(this));
 		this.windowManager.Add(new GUIWindowCrafting(this));
-		this.windowManager.Add(new cl00c7(this));
-		this.windowManager.Add(new cl00c3(EnumNGUIWindow.Bag));
-		this.windowManager.Add(new cl00c3(EnumNGUIWindow.TitleMenu));
+		this.windowManager.Add(new GUIWindowFriends(this));
+		this.windowManager.Add(new GUIWindowNGUI(EnumNGUIWindow.Bag));
+		this.windowManager.Add(new GUIWindowNGUI(EnumNGUIWindow.TitleMenu));
 		this.windowManager.Add(new GUIWindowCreativeMenu(this));
 		this.windowManager.Add(new GUIWindowLoot(this));
 		this.windowManager.Add(new GUIWindowCampfire(this));
-		this.windowManager.Add(new cl00c6(this));
+		this.windowManager.Add(new GUIWindowForge(this));
 		this.windowManager.Add(new SpawnDebugWindow(this));
 		this.windowManager.Add(new PropertiesSelectionWindow());
 		this.windowManager.Add(new VisibilityWindow());
 		this.windowManager.Add(new SpawnPointPropsWindow(this));
 		this.windowManager.Add(new PlaceholderWindow(this));
-		this.windowManager.Add(new cl00c1(this));
-		this.windowManager.Add(new cl00c4());
-		this.windowManager.Add(new cl00c5(this));
-		this.windowManager.Add(new cl00cc());
-		this.windowManager.Add(new cl00cd(this));
-		this.windowManager.Add(new cl00ce(this));
+		this.windowManager.Add(new GUIWindowEditDecal(this));
+		this.windowManager.Add(new GUIWindowSkins());
+		this.windowManager.Add(new GUIWindowEditTileEntity(this));
+		this.windowManager.Add(new GUIWindowOptions());
+		this.windowManager.Add(new GUIWindowScoreboard(this));
+		this.windowManager.Add(new GUIWindowRadialMenu(this));
 		this.windowManager.Add(new GUIWindowLicense());
 		this.windowManager.Add(new GUIWindowInfo());
 		this.addCommands();
@@ -234,7 +234,7 @@ public class GameManager : MonoBehaviour
 			this.worldEnvironment.WorldTimeChanged();
 		}
 		this.biomeIntensityTracker.SendBiomeIntensityUpdates(this.biomeProvider);
-		cl00cf respawn = (cl00cf)this.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
+		GUIWindowRespawn respawn = (GUIWindowRespawn)this.windowManager.GetWindow(EnumNGUIWindow.Respawn.ToString());
 		EntityPlayer localPlayer = this.World.GetLocalPlayer();
 		if (localPlayer != null && localPlayer.IsDead() && !this.localPlayerSpawning)
 		{
@@ -244,7 +244,7 @@ public class GameManager : MonoBehaviour
 		{
 			this.localPlayerMustSpawn = false;
 			this.localPlayerSpawning = true;
-			respawn.md0001(localPlayer.SpawnPoints.Count > 0);
+			respawn.SetBedrollChoiceActive(localPlayer.SpawnPoints.Count > 0);
 			this.windowManager.Open(respawn, true);
 		}
 		else if (this.localPlayerSpawning && !this.windowManager.IsWindowOpen(respawn.ID))
@@ -412,8 +412,8 @@ public class GameManager : MonoBehaviour
 		}
 		else if (te is TileEntityForge)
 		{
-			((cl00c6)this.windowManager.GetWindow(cl00c6.fd0006)).md0002((TileEntityForge)te);
-			this.windowManager.Open(cl00c6.fd0006, true);
+			((GUIWindowForge)this.windowManager.GetWindow(GUIWindowForge.ID)).SetTileEntity((TileEntityForge)te);
+			this.windowManager.Open(GUIWindowForge.ID, true);
 		}
 	}
 

@@ -5,5 +5,4 @@ global using GameConstants = Constants;
 global using PerlinNoise = TS_PerlinNoise;
 global using BlockMesh = VoxelMesh;
 global using GameUtils = CommonUtils;
-global using NGuiWdwEntityEdit = cl00c2;
 global using WorldConstants = Constants;

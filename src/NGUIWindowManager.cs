@@ -23,11 +23,11 @@ public class NGUIWindowManager : MonoBehaviour
 		GameManager gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
 		if (this.GetWindow(EnumNGUIWindow.EditEntity) != null)
 		{
-			gameManager.windowManager.Add(new cl00c2());
+			gameManager.windowManager.Add(new NGuiWdwEntityEdit());
 		}
 		if (this.GetWindow(EnumNGUIWindow.Respawn) != null)
 		{
-			gameManager.windowManager.Add(new cl00cf(gameManager));
+			gameManager.windowManager.Add(new GUIWindowRespawn(gameManager));
 		}
 		if (base.GetComponentsInChildren<NGuiWindowChat>(true).Length > 0)
 		{
@@ -35,7 +35,7 @@ public class NGUIWindowManager : MonoBehaviour
 		}
 		if (this.GetWindow(EnumNGUIWindow.Keypad) != null)
 		{
-			gameManager.windowManager.Add(new cl00c3(EnumNGUIWindow.Keypad));
+			gameManager.windowManager.Add(new GUIWindowNGUI(EnumNGUIWindow.Keypad));
 		}
 		foreach (NGuiInvGridCrafting crafting in base.GetComponentsInChildren<NGuiInvGridCrafting>(true))
 		{

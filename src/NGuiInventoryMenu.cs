@@ -11,7 +11,7 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 
 	private GameManager gameManager;
 
-	private cl00ca inventoryWindow;
+	private GUIWindowInventory inventoryWindow;
 
 	private Color selectedColor;
 
@@ -19,7 +19,7 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 	{
 		selectedColor = new Color(0.9607843f, 0.9019608f, 109f / 255f, 1f);
 		gameManager = (GameManager)FindObjectOfType(typeof(GameManager));
-		inventoryWindow = (cl00ca)gameManager.windowManager.GetWindow(cl00ca.fd0006);
+		inventoryWindow = (GUIWindowInventory)gameManager.windowManager.GetWindow(GUIWindowInventory.ID);
 		if (btnCrafting != null)
 		{
 			btnCrafting.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
@@ -40,15 +40,15 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 	/// </summary>
 	protected void Update()
 	{
-		if (inventoryWindow.md0004().Equals(GUIWindowCrafting.ID))
+		if (inventoryWindow.GetOpenTab().Equals(GUIWindowCrafting.ID))
 		{
 			HighlightButton(btnCrafting);
 		}
-		else if (inventoryWindow.md0004().Equals(GUIWindowCharacter.ID))
+		else if (inventoryWindow.GetOpenTab().Equals(GUIWindowCharacter.ID))
 		{
 			HighlightButton(btnCharacter);
 		}
-		else if (inventoryWindow.md0004().Equals(cl00c7.fd0004))
+		else if (inventoryWindow.GetOpenTab().Equals(GUIWindowFriends.ID))
 		{
 			HighlightButton(btnFriends);
 		}
@@ -58,15 +58,15 @@ public class NGuiInventoryMenu : MonoBehaviour, INGuiButtonOnClick
 	{
 		if (_t == btnCrafting)
 		{
-			inventoryWindow.md0005(GUIWindowCrafting.ID);
+			inventoryWindow.OpenTab(GUIWindowCrafting.ID);
 		}
 		else if (_t == btnCharacter)
 		{
-			inventoryWindow.md0005(GUIWindowCharacter.ID);
+			inventoryWindow.OpenTab(GUIWindowCharacter.ID);
 		}
 		else if (_t == btnFriends)
 		{
-			inventoryWindow.md0005(cl00c7.fd0004);
+			inventoryWindow.OpenTab(GUIWindowFriends.ID);
 		}
 	}
 

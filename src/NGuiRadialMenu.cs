@@ -53,6 +53,6 @@ public class NGuiRadialMenu : MonoBehaviour, INGuiButtonOnClick
 		World world = this.gameManager.World;
 		BlockValue blockValue = world.GetBlock(this.blockPos);
 		Block.list[blockValue.type].OnBlockActivated(this.commandIndices[System.Array.IndexOf(this.Buttons, _t)], world, this.blockPos, 0, blockValue, world.GetLocalPlayer());
-		this.gameManager.windowManager.Close(cl00ce.fd0004);
+		this.gameManager.windowManager.Close(GUIWindowRadialMenu.ID);
 	}
 }

@@ -108,8 +108,8 @@ public class DirectorTests
 		InventoryUi ui = InventoryUi.Build();
 		EntityZombie zombie = (EntityZombie)EntityFactory.CreateEntity(EntityClass.FromString("zombie"), new Vector3(5.5f, 11f, 5.5f));
 		gm.World.SpawnEntityInWorld(zombie, false);
-		cl00c2 editor = gm.windowManager.GetWindow<cl00c2>(EnumNGUIWindow.EditEntity.ToString());
-		editor.md0001(zombie);
+		NGuiWdwEntityEdit editor = gm.windowManager.GetWindow<NGuiWdwEntityEdit>(EnumNGUIWindow.EditEntity.ToString());
+		editor.SetEntity(zombie);
 		gm.windowManager.Open(editor, true);
 		ui.yaw.sliderValue = 0.25f;
 		Assert.Equal(90f, zombie.rotation.y, 3);

@@ -24,7 +24,7 @@ public class InventoryTests
 		InventoryUi.Click(ui.btnCharacter);
 		Assert.True(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Character).gameObject.activeSelf);
 		InventoryUi.Key(KeyCode.Tab);
-		Assert.False(gm.windowManager.IsWindowOpen(cl00ca.fd0006));
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowInventory.ID));
 		Assert.False(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Bag).gameObject.activeSelf);
 		Assert.False(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Character).gameObject.activeSelf);
 	}

@@ -70,7 +70,7 @@ public class PlacingTests
 		Assert.Equal("Search,lock,keypad", PlacingTests.Radial(ui));
 		InventoryUi.Click(ui.radial.Buttons[1]);
 		Assert.True(chest.IsLocked());
-		Assert.False(gm.windowManager.IsWindowOpen(cl00ce.fd0004));
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowRadialMenu.ID));
 		Assert.False(NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.RadialMenu).gameObject.activeSelf);
 		Assert.Equal("Search,unlock,keypad", PlacingTests.Radial(ui));
 		InventoryUi.Click(ui.radial.Buttons[1]);

@@ -153,7 +153,7 @@ public class StationTests
 		InventoryUi ui = StationTests.PlaceAndLook(gm, "forge");
 		ui.bag.SetContent(new ItemStack[] { InventoryUi.Stack("wood", 2), InventoryUi.Stack("ironBarMold", 1), InventoryUi.Stack("scrapIron", 5) });
 		InventoryUi.Key(KeyCode.E);
-		Assert.True(gm.windowManager.IsWindowOpen(cl00c6.fd0006));
+		Assert.True(gm.windowManager.IsWindowOpen(GUIWindowForge.ID));
 		InventoryUi.Move(ui.bag, 0, ui.forgeFuel, 0);
 		InventoryUi.Move(ui.bag, 1, ui.forgeMold, 0);
 		InventoryUi.Move(ui.bag, 2, ui.forgeInput, 0);

@@ -39,20 +39,20 @@ public class WindowTests
 	{
 		GameManager gm = Scene.Start(false);
 		InventoryUi.Build();
-		gm.windowManager.Open(cl00cc.fd0005, true);
+		gm.windowManager.Open(GUIWindowOptions.ID, true);
 		GUILayout.SetSlider(10f);
 		GUI.Press(" Invert mouse");
 		GUI.Press("1920 x 1080");
 		Scene.Frames(1);
 		GUI.Press("Ok");
 		Scene.Frames(1);
-		Assert.False(gm.windowManager.IsWindowOpen(cl00cc.fd0005));
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowOptions.ID));
 		Assert.True(WindowTests.ngui(EnumNGUIWindow.TitleMenu));
 		Assert.Equal(10, GamePrefs.GetInt(EnumGamePrefs.OptionsViewDistance));
 		Assert.Equal(1, PlayerPrefs.GetInt("controls.invertmouse"));
 		Assert.Equal(1920, PlayerPrefs.GetInt("Screenmanager Resolution Width"));
 		Assert.Equal(1920, Screen.width);
-		gm.windowManager.Open(cl00cc.fd0005, true);
+		gm.windowManager.Open(GUIWindowOptions.ID, true);
 		GUI.labels.Clear();
 		Scene.Frames(1);
 		Assert.Contains("Chunks view distance: (10)", GUI.labels);
@@ -99,8 +99,8 @@ public class WindowTests
 	{
 		GameManager gm = Scene.Start(false);
 		Vector3i pos = new Vector3i(4, 10, 4);
-		cl00c1 decals = (cl00c1)gm.windowManager.GetWindow(cl00c1.fd0004);
-		decals.md0003(pos, BlockFace.North);
+		GUIWindowEditDecal decals = (GUIWindowEditDecal)gm.windowManager.GetWindow(GUIWindowEditDecal.ID);
+		decals.SetBlock(pos, BlockFace.North);
 		gm.windowManager.Open(decals, true);
 		GUI.Press(" Decal on");
 		GUILayout.SetTextField("7");
@@ -112,14 +112,14 @@ public class WindowTests
 		Assert.True(block.hasDecal);
 		Assert.Equal(7, block.decalTex);
 		Assert.Equal(BlockFace.North, block.decalFace);
-		Assert.False(gm.windowManager.IsWindowOpen(cl00c1.fd0004));
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowEditDecal.ID));
 		gm.World.SetBlockRPC(new Vector3i(5, 11, 5), Block.GetBlockValue("storageChest"));
-		cl00c5 sign = (cl00c5)gm.windowManager.GetWindow(cl00c5.fd0004);
-		sign.md0003(gm.World.GetTileEntity(new Vector3i(5, 11, 5)));
+		GUIWindowEditTileEntity sign = (GUIWindowEditTileEntity)gm.windowManager.GetWindow(GUIWindowEditTileEntity.ID);
+		sign.SetTileEntity(gm.World.GetTileEntity(new Vector3i(5, 11, 5)));
 		gm.windowManager.Open(sign, true);
 		GUI.Press("Ok");
 		Scene.Frames(1);
-		Assert.False(gm.windowManager.IsWindowOpen(cl00c5.fd0004));
+		Assert.False(gm.windowManager.IsWindowOpen(GUIWindowEditTileEntity.ID));
 	}
 
 	[Fact]

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-//////////////////////////
-// cl00cf
-public class cl00cf : cl00c3, INGuiButtonOnClick {
+public class GUIWindowRespawn : GUIWindowNGUI, INGuiButtonOnClick {
   private GameManager gameManager;
   private bool canJoin;
   private UILabel infoLabel;
@@ -16,18 +14,18 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
   /// </summary>
   private float delay; // Delay counter
 
-  public cl00cf(GameManager _gm) : base(EnumNGUIWindow.Respawn) {
+  public GUIWindowRespawn(GameManager _gm) : base(EnumNGUIWindow.Respawn) {
     this.gameManager = _gm;
     Transform window = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.Respawn);
     this.titleLabel = window.Find("lblTitle").GetComponent<UILabel>();
     this.infoLabel = window.Find("lblInfo").GetComponent<UILabel>();
     this.nearBedrollButton = window.Find("btnSpawnNearBedroll").GetComponent<UIButton>();
-    this.nearBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = (INGuiButtonOnClick) this;
+    this.nearBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
     this.onBedrollButton = window.Find("btnSpawnOnBedroll").GetComponent<UIButton>();
-    this.onBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = (INGuiButtonOnClick) this;
+    this.onBedrollButton.transform.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
   }
 
-  public void md0001(bool _bActive) {
+  public void SetBedrollChoiceActive(bool _bActive) {
     this.bedrollChoiceActive = _bActive;
   }
 
@@ -40,7 +38,7 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
     if (GameStats.GetInt(EnumGameStats.GameState) == 2) {
       this.windowManager.Close(this);
     } else {
-      if ((double) this.delay > 0.0) {
+      if (this.delay > 0f) {
         this.delay -= Time.deltaTime;
         return;
       }
@@ -51,7 +49,7 @@ public class cl00cf : cl00c3, INGuiButtonOnClick {
           string name = GamePrefs.GetString(EnumGamePrefs.GameName);
           string modeName = this.gameManager.gameStatsManager.GetModeName();
           if (modeName != null && !modeName.IsEmpty<char>() && (name != null && !name.IsEmpty<char>()))
-            this.infoLabel.text = string.Format("Starting '{0}' mode {1}...", (object) name, (object) modeName);
+            this.infoLabel.text = string.Format("Starting '{0}' mode {1}...", name, modeName);
         }
       } else if (this.bedrollChoiceActive && this.gameManager.World != null && (this.gameManager.World.GetLocalPlayer() != null && this.gameManager.World.GetLocalPlayer().SpawnPoints.Count > 0)) {
         this.infoLabel.gameObject.SetActive(false);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
  
-public class cl00c4 : GUIWindow
+public class GUIWindowSkins : GUIWindow
 {
 
 	
@@ -12,9 +12,9 @@ public class cl00c4 : GUIWindow
 	
 	private int skinIndex;
 	
-	public cl00c4() : base(fd0007, 450, 500, true)
+	public GUIWindowSkins() : base(ID, 450, 500, true)
 	{
-		skins = md0004();
+		skins = LoadSkins();
         // A saved index that is out of range after the skin set shrinks is reset to 0 by the check
         // below.
         if (PlayerPrefs.HasKey("skin.index"))
@@ -41,7 +41,7 @@ public class cl00c4 : GUIWindow
         }
 	}
 	
-	public static string fd0007 = typeof(cl00c4).Name;
+	public static string ID = typeof(GUIWindowSkins).Name;
     
     public override void OnGUI(bool _inputActive)
     {
@@ -52,7 +52,7 @@ public class cl00c4 : GUIWindow
     {
     }
     
-    public static UnityEngine.Object[] md0004()
+    public static UnityEngine.Object[] LoadSkins()
     {
         return Resources.LoadAll("Skins", typeof(Texture2D));
     }

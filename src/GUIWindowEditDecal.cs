@@ -1,7 +1,7 @@
 using UnityEngine;
 
  
-public class cl00c1 : GUIWindow
+public class GUIWindowEditDecal : GUIWindow
 {
 	
 	private Vector3i blockPos;
@@ -12,46 +12,37 @@ public class cl00c1 : GUIWindow
 	
 	private GameManager gameManager;
 	
-	public cl00c1(GameManager _gm) : base(fd0004, 220, 140, true)
+	public GUIWindowEditDecal(GameManager _gm) : base(ID, 220, 140, true)
 	{
 		gameManager = _gm;
 	}
 	
-	public static string fd0004 = typeof(cl00c1).Name;
+	public static string ID = typeof(GUIWindowEditDecal).Name;
    
     public override void OnGUI(bool _inputActive)
     {
         base.OnGUI(_inputActive);
         GUILayout.Space(20f);
-        GUILayout.BeginVertical(new GUILayoutOption[0]);
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.BeginVertical();
+        GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
         // Unity immediate-mode GUI calls this method every frame, so the decal flag and texture
         // index are written into the cached block on each draw, but nothing reaches the world
         // until Ok is pressed.
-        block.hasDecal = GUILayout.Toggle(block.hasDecal, " Decal on", new GUILayoutOption[]
-			{
-				GUILayout.Width(80f)
-			});
+        block.hasDecal = GUILayout.Toggle(block.hasDecal, " Decal on", GUILayout.Width(80f));
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
-        GUILayout.Label("Texture idx:", new GUILayoutOption[]
-			{
-			GUILayout.Width(80f)
-			});
+        GUILayout.Label("Texture idx:", GUILayout.Width(80f));
         // An empty or non-numeric field keeps the index; the byte cast keeps only the low 8 bits,
         // so 300 becomes 44.
         int textureIdx;
-        if (int.TryParse(GUILayout.TextField(block.decalTex.ToString(), new GUILayoutOption[]
-			{
-				GUILayout.Width(40f)
-			}), out textureIdx))
+        if (int.TryParse(GUILayout.TextField(block.decalTex.ToString(), GUILayout.Width(40f)), out textureIdx))
             block.decalTex = (byte)textureIdx;
         GUILayout.EndHorizontal();
         GUILayout.Space(10f);
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
         if (GUILayoutButton("Ok"))
         {
@@ -77,7 +68,7 @@ public class cl00c1 : GUIWindow
     /// Call this before the window is drawn: block stays null until then and the draw code
     /// dereferences it.
     /// </summary>
-    public void md0003(Vector3i _blockPos, BlockFace _blockFace)
+    public void SetBlock(Vector3i _blockPos, BlockFace _blockFace)
     {
         blockFace = _blockFace;
         blockPos = _blockPos;

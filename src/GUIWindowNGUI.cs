@@ -5,7 +5,7 @@ using UnityEngine;
 /// Base for windows whose content is an NGUI prefab: opening and closing only forward to
 /// NGUIWindowManager with the stored enum, and the window name is the enum's name.
 /// </summary>
-public class cl00c3 : GUIWindow
+public class GUIWindowNGUI : GUIWindow
 {
 	
 	protected EnumNGUIWindow nguiEnum;
@@ -13,12 +13,12 @@ public class cl00c3 : GUIWindow
 	/// <summary>
 	/// An empty Rect is passed because NGUI, not the base window, handles layout.
 	/// </summary>
-	public cl00c3(EnumNGUIWindow _nguiEnum) : base(_nguiEnum.ToString(), new Rect())
+	public GUIWindowNGUI(EnumNGUIWindow _nguiEnum) : base(_nguiEnum.ToString(), new Rect())
 	{
 		nguiEnum = _nguiEnum;
 	}
 	
-	public cl00c3(EnumNGUIWindow _nguiEnum, bool _bDrawBackground) : base(_nguiEnum.ToString(), new Rect(), _bDrawBackground)
+	public GUIWindowNGUI(EnumNGUIWindow _nguiEnum, bool _bDrawBackground) : base(_nguiEnum.ToString(), new Rect(), _bDrawBackground)
 	{
 		nguiEnum = _nguiEnum;
 	}

@@ -4,17 +4,17 @@ using UnityEngine;
 /// <summary>
 /// Friends panel that always opens the bag together with it and closes the bag together with it.
 /// </summary>
-public class cl00c7 : GUIWindow
+public class GUIWindowFriends : GUIWindow
 {
 	
 	private GameManager gameManager;
 	
-	public cl00c7(GameManager _gameManager) : base(fd0004, 0, 0, false)
+	public GUIWindowFriends(GameManager _gameManager) : base(ID, 0, 0, false)
 	{
 		gameManager = _gameManager;
 	}
 	
-	public static string fd0004 = typeof(cl00c7).Name;
+	public static string ID = typeof(GUIWindowFriends).Name;
    
     public override void OnOpen()
     {

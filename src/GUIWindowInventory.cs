@@ -2,24 +2,24 @@
 /// The inventory: it shows one of its tabs (the character, crafting or friends window, each with the
 /// bag) and switches between them; the character tab comes first.
 /// </summary>
-public class cl00ca : GUIWindow
+public class GUIWindowInventory : GUIWindow
 {
-	public static string fd0006 = typeof(cl00ca).Name;
+	public static string ID = typeof(GUIWindowInventory).Name;
 
 	private string openTab = GUIWindowCharacter.ID;
 
-	public cl00ca() : base(cl00ca.fd0006, 0, 0, false)
+	public GUIWindowInventory() : base(GUIWindowInventory.ID, 0, 0, false)
 	{
 	}
 
 	/// <summary>The window ID of the tab shown.</summary>
-	public string md0004()
+	public string GetOpenTab()
 	{
 		return this.openTab;
 	}
 
 	/// <summary>Closes the tab shown and opens the one with this window ID.</summary>
-	public void md0005(string _id)
+	public void OpenTab(string _id)
 	{
 		this.windowManager.Close(this.openTab);
 		this.openTab = _id;

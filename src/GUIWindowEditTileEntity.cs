@@ -3,24 +3,24 @@ using UnityEngine;
  
 /// <summary>
 /// Window with only an Ok button that closes it. The GameManager and the tile entity passed to
-/// md0003 are not used.
+/// SetTileEntity are not used.
 /// </summary>
-public class cl00c5 : GUIWindow
+public class GUIWindowEditTileEntity : GUIWindow
 {
 
-	public cl00c5(GameManager _gm) : base(fd0004, 240, 180, true)
+	public GUIWindowEditTileEntity(GameManager _gm) : base(ID, 240, 180, true)
 	{
 		
 	}
 	
-	public static string fd0004 = typeof(cl00c5).Name;
+	public static string ID = typeof(GUIWindowEditTileEntity).Name;
 
     public override void OnGUI(bool _inputActive)
     {
         base.OnGUI(_inputActive);
         GUILayout.Space(20f);
-        GUILayout.BeginVertical(new GUILayoutOption[0]);
-        GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+        GUILayout.BeginVertical();
+        GUILayout.BeginHorizontal();
         GUILayout.Space(20f);
         if (GUILayoutButton("Ok"))
         {
@@ -31,7 +31,7 @@ public class cl00c5 : GUIWindow
         GUILayout.EndVertical();
     }
 
-    public void md0003(TileEntity _te)
+    public void SetTileEntity(TileEntity _te)
     {
     }
     

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class cl00c6 : GUIWindow
+public class GUIWindowForge : GUIWindow
 {
 
 	
@@ -9,18 +9,18 @@ public class cl00c6 : GUIWindow
 	
 	private GameManager gameManager;
 	
-	public cl00c6(GameManager _gm) : base(fd0006, 0, 0, false)
+	public GUIWindowForge(GameManager _gm) : base(ID, 0, 0, false)
 	{
 		gameManager = _gm;
 	}
 	
-	public static string fd0006 = typeof(cl00c6).Name;
+	public static string ID = typeof(GUIWindowForge).Name;
 	
 	/// <summary>
 	/// Call this before opening: both opening and closing use tileEntityForge, and closing also
 	/// unlocks it on the server.
 	/// </summary>
-	public void md0002(TileEntityForge _te)
+	public void SetTileEntity(TileEntityForge _te)
 	{
 		tileEntityForge = _te;
 	}
@@ -47,25 +47,25 @@ public class cl00c6 : GUIWindow
 		{
 			return;
 		}
-		Transform transform = window.Find("InvFuel");
-		if (transform != null && transform.GetComponent<NGuiInvGridForge>() != null)
+		Transform fuel = window.Find("InvFuel");
+		if (fuel != null && fuel.GetComponent<NGuiInvGridForge>() != null)
 		{
-			transform.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
+			fuel.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
 		}
-		Transform transform2 = window.Find("InvInput");
-		if (transform2 != null && transform2.GetComponent<NGuiInvGridForge>() != null)
+		Transform input = window.Find("InvInput");
+		if (input != null && input.GetComponent<NGuiInvGridForge>() != null)
 		{
-			transform2.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
+			input.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
 		}
-		Transform transform3 = window.Find("InvMold");
-		if (transform3 != null && transform3.GetComponent<NGuiInvGridForge>() != null)
+		Transform mold = window.Find("InvMold");
+		if (mold != null && mold.GetComponent<NGuiInvGridForge>() != null)
 		{
-			transform3.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
+			mold.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
 		}
-		Transform transform4 = window.Find("InvOutput");
-		if (transform4 != null && transform4.GetComponent<NGuiInvGridForge>() != null)
+		Transform output = window.Find("InvOutput");
+		if (output != null && output.GetComponent<NGuiInvGridForge>() != null)
 		{
-			transform4.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
+			output.GetComponent<NGuiInvGridForge>().SetTileEntityForge(_te);
 		}
 	
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Entity editor on an NGUI window. The sliders map 0..1 onto yaw 0..360 degrees and onto health
 /// 0..max health.
 /// </summary>
-public class cl00c2 : cl00c3, INGuiButtonOnClick
+public class NGuiWdwEntityEdit : GUIWindowNGUI, INGuiButtonOnClick
 {
 
 	
@@ -23,13 +23,13 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 	
 	private Transform closeButton;
 	
-	public cl00c2() : base(EnumNGUIWindow.EditEntity)
+	public NGuiWdwEntityEdit() : base(EnumNGUIWindow.EditEntity)
 	{
 		yawSlider = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("sldYaw").GetComponent<UISlider>();
-		EventDelegate.Add(yawSlider.onChange, new EventDelegate.Callback(md0006));
+		EventDelegate.Add(yawSlider.onChange, OnYawChanged);
 		yawLabel = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblYawDegree").GetComponent<UILabel>();
 		healthSlider = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("sldHealth").GetComponent<UISlider>();
-		EventDelegate.Add(healthSlider.onChange, new EventDelegate.Callback(md0007));
+		EventDelegate.Add(healthSlider.onChange, OnHealthChanged);
 		healthLabel = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblHealthValue").GetComponent<UILabel>();
 		deleteButton = NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("btnDeleteEntity");
 		this.deleteButton.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
@@ -37,7 +37,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		this.closeButton.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
 	}
 	
-	public void md0001(Entity _e)
+	public void SetEntity(Entity _e)
 	{
 		entity = _e;
 		// A yaw of 90 degrees puts the slider at 0.25.
@@ -48,7 +48,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 			// One slider step per health point from 0 to the maximum, so the slider snaps to whole
 			// values; entities that are not EntityAlive get no steps and show 0 health.
 			healthSlider.numberOfSteps = entityAlive.GetMaxHealth() + 1;
-			healthSlider.sliderValue = (float)entityAlive.Health / (float)entityAlive.GetMaxHealth();
+			healthSlider.sliderValue = (float)entityAlive.Health / entityAlive.GetMaxHealth();
 		}
 		else
 		{
@@ -71,12 +71,12 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 	
 	private void UpdateHealthLabel()
 	{
-		int num = 0;
+		int health = 0;
 		if (entity is EntityAlive)
 		{
-			num = ((EntityAlive)entity).Health;
+			health = ((EntityAlive)entity).Health;
 		}
-		healthLabel.text = string.Format("{0}", num);
+		healthLabel.text = string.Format("{0}", health);
 	}
    
     public override void OnOpen()
@@ -85,7 +85,7 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
         NGUIWindowManager.Instance.GetWindow(EnumNGUIWindow.EditEntity).Find("lblEntityName").GetComponent<UILabel>().text = entity.name;
     }
 	
-	public void md0006()
+	public void OnYawChanged()
 	{
 		// UIProgressBar.current is only set while an NGUI onChange callback is running, so this
 		// method is only meaningful as the slider's callback.
@@ -94,12 +94,12 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
 		UpdateYawLabel();
 	}
 	
-	public void md0007()
+	public void OnHealthChanged()
 	{
-		float num = UIProgressBar.current.value;
+		float value = UIProgressBar.current.value;
 		if (entity is EntityAlive)
 		{
-			((EntityAlive)entity).Health = (int)cl0001.md0019(num * (float)((EntityAlive)entity).GetMaxHealth(), 1f);
+			((EntityAlive)entity).Health = (int)GUIUtils.AtLeast(value * ((EntityAlive)entity).GetMaxHealth(), 1f);
 			UpdateHealthLabel();
 		}
 	}
@@ -113,12 +113,12 @@ public class cl00c2 : cl00c3, INGuiButtonOnClick
         }
         if (_t == deleteButton)
         {
-            // The entity is marked for unloading first, then living entities also get md00d4
-            // called with int.MaxValue, before the window closes.
+            // The entity is marked for unloading first, then living entities also take
+            // int.MaxValue damage, before the window closes.
             entity.MarkToUnload();
             if (entity is EntityAlive)
             {
-                ((EntityAlive)entity).DamageEntity(2147483647);
+                ((EntityAlive)entity).DamageEntity(int.MaxValue);
             }
             windowManager.Close(this);
             return;
