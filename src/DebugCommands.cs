@@ -122,8 +122,8 @@ public class SpawnDebugWindow : ConsoleWindow
     /// </summary>
     private Vector3 getLookAt()
     {
-        Ray ray = Camera.main.ScreenPointToRay(new Vector3((float) UnityEngine.Screen.width / 2f,
-            (float) UnityEngine.Screen.height / 2f, 0f));
+        Ray ray = Camera.main.ScreenPointToRay(new Vector3(UnityEngine.Screen.width / 2f,
+            UnityEngine.Screen.height / 2f, 0f));
         ray.origin += Camera.main.transform.forward * 0.1f;
 
         if (Voxel.Raycast(this.m_GameManager.World, ray, 100f, 255, 0f))
@@ -449,7 +449,7 @@ public class SpawnPointPropsWindow : ConsoleWindow
         GUILayout.Label("Heading (" + m_curSpawnPoint.spawnPosition.heading + "/" + getDirFromFloatDir(m_curSpawnPoint.spawnPosition.heading) + "):", GUILayout.Width(180));
         GUILayout.Space(5f);
         // The slider spans 0 to 359. The int cast truncates, so 358.7 is stored as 358.
-        m_curSpawnPoint.spawnPosition.heading = (int) GUILayout.HorizontalSlider((float) m_curSpawnPoint.spawnPosition.heading, 0.0f, 359f, GUILayout.Width(350));
+        m_curSpawnPoint.spawnPosition.heading = (int) GUILayout.HorizontalSlider(m_curSpawnPoint.spawnPosition.heading, 0.0f, 359f, GUILayout.Width(350));
         GUILayout.EndHorizontal();
 
         GUILayout.EndVertical();

@@ -26,8 +26,8 @@ public class FPS{
         this.fpsAccumulator += Time.timeScale / Time.deltaTime;
         this.frameCount++;
         // When this returns true, Counter has just been refreshed and the window restarts.
-        if ((double)this.timeLeft <= 0.0) {
-            this.Counter = this.fpsAccumulator / (float)this.frameCount;
+        if (this.timeLeft <= 0f) {
+            this.Counter = this.fpsAccumulator / this.frameCount;
             this.timeLeft = this.restartTime;
             this.fpsAccumulator = 0f;
             this.frameCount = 0;

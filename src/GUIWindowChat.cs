@@ -29,7 +29,7 @@ public class GUIWindowChat : GUIWindow
     // Escape closes the chat only when a key event is present.
     if (Event.current == null || !Event.current.isKey || Event.current.keyCode != KeyCode.Escape)
       return;
-    this.windowManager.Close((GUIWindow) this);
+    this.windowManager.Close(this);
   }
 
   public override void OnOpen()

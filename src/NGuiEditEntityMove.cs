@@ -45,34 +45,34 @@ public class NGuiEditEntityMove : MonoBehaviour
 		if (this.entity != null)
 		{
 			// Per-frame step; holding Left Shift makes it ten times larger.
-			float num = 0.025f;
+			float step = 0.025f;
 			if (Input.GetKey(KeyCode.LeftShift))
 			{
-				num = 0.25f;
+				step = 0.25f;
 			}
 			if (Input.GetKey(KeyCode.W))
 			{
-				this.entity.entityEditMove += this.entity.transform.forward * num;
+				this.entity.entityEditMove += this.entity.transform.forward * step;
 			}
 			if (Input.GetKey(KeyCode.S))
 			{
-				this.entity.entityEditMove -= this.entity.transform.forward * num;
+				this.entity.entityEditMove -= this.entity.transform.forward * step;
 			}
 			if (Input.GetKey(KeyCode.A))
 			{
-				this.entity.entityEditMove -= this.entity.transform.right * num;
+				this.entity.entityEditMove -= this.entity.transform.right * step;
 			}
 			if (Input.GetKey(KeyCode.D))
 			{
-				this.entity.entityEditMove += this.entity.transform.right * num;
+				this.entity.entityEditMove += this.entity.transform.right * step;
 			}
 			if (Input.GetKey(KeyCode.Space))
 			{
-				this.entity.entityEditMove.y = this.entity.entityEditMove.y + num;
+				this.entity.entityEditMove.y = this.entity.entityEditMove.y + step;
 			}
 			if (Input.GetKey(KeyCode.C))
 			{
-				this.entity.entityEditMove.y = this.entity.entityEditMove.y - num;
+				this.entity.entityEditMove.y = this.entity.entityEditMove.y - step;
 			}
 		}
 	}

@@ -52,7 +52,7 @@ public class NGuiEdtGamePref : MonoBehaviour
 	{
 		// Submitting the input (Enter) presses the start button; without a button assigned submit
 		// does nothing.
-		if ((bool)btnStart)
+		if (btnStart)
 		{
 			btnStart.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}

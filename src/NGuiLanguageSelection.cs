@@ -21,7 +21,7 @@ public class NGuiLanguageSelection : MonoBehaviour
 		{
 			popupList.items.Clear();
 			int i = 0;
-			for (int num = Localization.knownLanguages.Length; i < num; i++)
+			for (int count = Localization.knownLanguages.Length; i < count; i++)
 			{
 				popupList.items.Add(Localization.knownLanguages[i]);
 			}

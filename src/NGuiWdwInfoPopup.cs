@@ -150,31 +150,31 @@ public class NGuiWdwInfoPopup : SingletonMonoBehaviour<NGuiWdwInfoPopup>
 
 	protected void ResizeWindow()
 	{
-		float num = this.uiContent.height + 16;
-		float num2 = this.uiContent.width + 16;
-		if ((float)this.uiHeader.width > (float)this.uiContent.width)
+		float height = this.uiContent.height + 16;
+		float width = this.uiContent.width + 16;
+		if (this.uiHeader.width > this.uiContent.width)
 		{
-			num2 = (float)this.uiHeader.width + 16;
+			width = this.uiHeader.width + 16;
 		}
-		this.uiDivider.width = (int)num2;
-		this.uiBackground.width = (int)num2;
-		this.uiBackground.height = (int)num;
+		this.uiDivider.width = (int)width;
+		this.uiBackground.width = (int)width;
+		this.uiBackground.height = (int)height;
 	}
 
 	protected void UpdatePosition()
 	{
 		// The 16 pixel offset places the popup below and right of the cursor.
 		base.transform.localPosition = new Vector3((Input.mousePosition.x - Screen.width / 2 + 16f) * this.GetPixelRatioFactor(), (Input.mousePosition.y - Screen.height / 2 - 16f) * this.GetPixelRatioFactor(), -40f);
-		float num = (float)this.uiBackground.width + base.transform.localPosition.x;
-		float num2 = base.transform.localPosition.y - (float)this.uiBackground.height;
+		float right = this.uiBackground.width + base.transform.localPosition.x;
+		float bottom = base.transform.localPosition.y - this.uiBackground.height;
 		// Flips left or up when the popup would go past the right or bottom edge of the screen.
-		if (num > (float)(Screen.width / 2))
+		if (right > Screen.width / 2)
 		{
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x - (float)this.uiBackground.width * base.transform.localScale.y, base.transform.localPosition.y, base.transform.localPosition.z);
+			base.transform.localPosition = new Vector3(base.transform.localPosition.x - this.uiBackground.width * base.transform.localScale.y, base.transform.localPosition.y, base.transform.localPosition.z);
 		}
-		if (num2 < (float)(-(float)(Screen.height / 2)))
+		if (bottom < -(Screen.height / 2))
 		{
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + (float)this.uiBackground.height * base.transform.localScale.y, base.transform.localPosition.z);
+			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.uiBackground.height * base.transform.localScale.y, base.transform.localPosition.z);
 		}
 		if (this.uiBackground.alpha == 0f)
 		{
